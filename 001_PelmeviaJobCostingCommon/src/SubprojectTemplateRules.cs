@@ -1,0 +1,67 @@
+using System;
+using System.Data.SqlClient;
+using Wasp.Generated;
+using Wasp.DataAccess;
+using Wasp.Remoting;
+using Utility;
+
+namespace Pelmevia.JobCostingCommon
+{
+    public class SubprojectTemplateRules
+    {
+        public static bool Is4DigitNumberFormat(string sTaskTemplateNumber)
+        {
+            try
+            {
+                decimal dNumber = System.Convert.ToDecimal(sTaskTemplateNumber);
+
+                // Length is taken from the converted value's text, so leading zeros drop out:
+                // "0123" becomes "123" and fails. A minus sign counts toward the four characters.
+                if (dNumber.ToString().Trim().Length != 4)
+                    return false;
+
+                // "-123" passes the length check as four characters, so the sign is rejected here.
+                if (dNumber < 0)
+                    return false;
+            }
+            catch(OverflowException)
+            {
+            }
+            catch(FormatException)
+            {
+            }
+            catch (Exception)
+            {
+            }
+
+            // Good format
+            return true;
+        }
+
+        public static WtSubprojectTemplates[] FindSubprojectTemplate(string sSubprojectTemplateNumber)
+        {
+            // Starts empty so a bad number or a failed lookup returns an empty array, never null.
+            WtSubprojectTemplates[] templates = new WtSubprojectTemplates[] { };
+
+            try
+            {
+                WtSubprojectTemplates subproj = new WtSubprojectTemplates();
+                subproj.AddKeyField("subproject_template_number");
+                subproj.SubprojectTemplateNumber = System.Convert.ToInt32(sSubprojectTemplateNumber);
+
+                templates = subproj.RetrieveArray();
+            }
+            catch(OverflowException)
+            {
+            }
+            catch(FormatException)
+            {
+            }
+            catch (Exception)
+            {
+            }
+
+            return templates;
+        }
+    }
+}
