@@ -1,11 +1,11 @@
 using System;
 
 using Wasp;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.UserInterface;
 using Wasp.DatabaseIntegrity;
 
-using Wasp.Generated;
+using Pelmevia.Generated;
 
 namespace Pelmevia.JobCostingCommon
 {

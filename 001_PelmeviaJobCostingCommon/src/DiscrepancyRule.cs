@@ -2,11 +2,11 @@ using System;
 using System.Data.SqlClient;
 
 using Wasp;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.UserInterface;
 using Wasp.DatabaseIntegrity;
 
-using Wasp.Generated;
+using Pelmevia.Generated;
 
 namespace Pelmevia.JobCostingCommon {
     /// <summary>

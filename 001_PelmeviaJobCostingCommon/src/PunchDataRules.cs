@@ -7,7 +7,7 @@ using Pelmevia.Generated;
 using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 
-using PelmeviaTime;
+using CyvaVik;
 
 namespace Pelmevia.JobCostingCommon
 {
@@ -33,7 +33,7 @@ namespace Pelmevia.JobCostingCommon
         private DateTime m_DateTimeOf_CanReProcessPelmeviaTime = DateTime.Now;
         private CalculatedEmpJobDateSet m_calcArray;
         private int m_nNrOfDaysToLookBack = 90;
-        private PelmeviaTime.GroupFuncs m_GroupSchedule;
+        private CyvaVik.GroupFuncs m_GroupSchedule;
         private WtGroups m_CurrentGroup;
         private WtEmployee m_CurrentEmployee;
         private int m_nMaxLookBackDays;
@@ -538,16 +538,16 @@ namespace Pelmevia.JobCostingCommon
         private void CalculateShiftDayRange(DateTime dtNewPunch)
         {
             // we gotta figure out what the start and end of this day was before deleting
-            DateTime dtWeekStart = PelmeviaTime.Members.GetFirstDayOfThisWeek(dtNewPunch);
+            DateTime dtWeekStart = CyvaVik.Members.GetFirstDayOfThisWeek(dtNewPunch);
             m_GroupSchedule.AdjustScheduleToPayPeriodWeek(dtWeekStart);
             int nDay = m_GroupSchedule.PunchIsPartOfDay(dtNewPunch);
             if (nDay == -1)
             {
-                m_GroupSchedule.AdjustScheduleToPayPeriodWeek(PelmeviaTime.Members.GetFirstDayOfThisWeek(dtWeekStart.AddDays(-1)));
+                m_GroupSchedule.AdjustScheduleToPayPeriodWeek(CyvaVik.Members.GetFirstDayOfThisWeek(dtWeekStart.AddDays(-1)));
             }
             else if (nDay == -2)
             {
-                m_GroupSchedule.AdjustScheduleToPayPeriodWeek(PelmeviaTime.Members.GetFirstDayOfThisWeek(dtWeekStart.AddDays(7)));
+                m_GroupSchedule.AdjustScheduleToPayPeriodWeek(CyvaVik.Members.GetFirstDayOfThisWeek(dtWeekStart.AddDays(7)));
             }
         }
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlClient;
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Wasp.Remoting;
 using Utility;
 

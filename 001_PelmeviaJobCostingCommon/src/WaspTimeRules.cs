@@ -3,9 +3,9 @@ using System.Collections;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using WaspTime; // for groupFuncs
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using CyvaVik; // for groupFuncs
 using Pelmevia.Utility;
 using TimeZoneInfo = Pelmevia.Utility.TimeZoneInfo;
 

@@ -12,15 +12,14 @@ using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.ServiceProcess;
 using Wasp;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;
-using Wasp.Service;
 using Pelmevia.Utility;
 
 namespace PelriNex
 {
-    public partial class PelriNex : ServiceBase, WaspTime.WaspTimeRemoteInterface, WaspTime.WaspTimeDataInterface
+    public partial class PelriNex : ServiceBase, CyvaVik.CyvaVikRemoteInterface, CyvaVik.CyvaVikDataInterface
     {
         /*****************************************************************************
         * GetShift()
@@ -40,17 +39,17 @@ namespace PelriNex
             group.GrpId = nGroupId;
             group.Retrieve();
 
-            DateTime MinSqlDateTime = WaspTime.Members.MinSqlDateTime;
+            DateTime MinSqlDateTime = CyvaVik.Members.MinSqlDateTime;
 
             switch (dayNumber)
             {
-                case (int)WaspTime.Enums.eDayNumber.SUNDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN) // start time
+                case (int)CyvaVik.Enums.eDayNumber.SUNDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN) // start time
                     {
                         if (group.GrpStart1.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart1);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart1);
                     }
                     else
                     {
@@ -59,19 +58,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart1 > group.GrpEnd1)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd1);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd1);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd1);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd1);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.MONDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.MONDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart2.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart2);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart2);
                     }
                     else
                     {
@@ -80,19 +79,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart2 > group.GrpEnd2)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd2);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd2);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd2);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd2);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.TUESDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.TUESDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart3.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart3);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart3);
                     }
                     else
                     {
@@ -101,19 +100,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart3 > group.GrpEnd3)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd3);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd3);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd3);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd3);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.WEDNESDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.WEDNESDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart4.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart4);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart4);
                     }
                     else
                     {
@@ -122,19 +121,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart4 > group.GrpEnd4)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd4);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd4);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd4);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd4);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.THURSDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.THURSDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart5.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart5);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart5);
                     }
                     else
                     {
@@ -143,19 +142,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart5 > group.GrpEnd5)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd5);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd5);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd5);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd5);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.FRIDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.FRIDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart6.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart6);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart6);
                     }
                     else
                     {
@@ -164,19 +163,19 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart6 > group.GrpEnd6)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd6);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd6);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd6);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd6);
                         }
                     }
                     break;
-                case (int)WaspTime.Enums.eDayNumber.SATURDAY:
-                    if (nIn == (int)WaspTime.Enums.eIN_OUT.IN)
+                case (int)CyvaVik.Enums.eDayNumber.SATURDAY:
+                    if (nIn == (int)CyvaVik.Enums.eIN_OUT.IN)
                     {
                         if (group.GrpStart7.Year == 1)
                             ret = MinSqlDateTime;
                         else
-                            ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpStart7);
+                            ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpStart7);
                     }
                     else
                     {
@@ -185,9 +184,9 @@ namespace PelriNex
                         else
                         {
                             if (group.GrpStart7 > group.GrpEnd7)
-                                ret = WaspTime.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd7);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate.AddDays(1), group.GrpEnd7);
                             else
-                                ret = WaspTime.Members.DateTimeCombine(dtDate, group.GrpEnd7);
+                                ret = CyvaVik.Members.DateTimeCombine(dtDate, group.GrpEnd7);
                         }
                     }
                     break;
@@ -202,7 +201,7 @@ namespace PelriNex
         * Parameter: nEmpKey
         * Returns: int
         *****************************************************************************/
-        public int NewAbsence(int nEmpKey, WaspTime.DailyAbsence dabs, int nEmpKeyAddedBy)
+        public int NewAbsence(int nEmpKey, CyvaVik.DailyAbsence dabs, int nEmpKeyAddedBy)
         {
             int nRet = 0;
             SqlConnection conn = null;
@@ -235,7 +234,7 @@ namespace PelriNex
                         WtTimecards tc = new WtTimecards();
                         tc.AddKeyField("tc_date");
                         tc.AddKeyField("tc_emp");
-                        tc.TcDate = WaspTime.Members.DateTimeToTcDate(dabs.dtAbsenceDate);
+                        tc.TcDate = CyvaVik.Members.DateTimeToTcDate(dabs.dtAbsenceDate);
                         tc.TcEmp = nEmpKey;
                         if (!tc.Retrieve(conn, tran))
                         {
@@ -254,14 +253,14 @@ namespace PelriNex
                             int IN = 0;
                             int OUT = 1;
                             tc.TcWorking = GetShiftGrpWorking((int)emp.GroupId, dt);
-                            DateTime dtRef = WaspTime.Members.MinSqlDateTime;
+                            DateTime dtRef = CyvaVik.Members.MinSqlDateTime;
                             dtRef = dtRef.AddYears(106);
                             tc.TcSchedOut = GetShift((int)emp.GroupId, dt, OUT);
-                            tc.TcSchedOut = WaspTime.Members.DateTimeCombine(dtRef, tc.TcSchedOut);
+                            tc.TcSchedOut = CyvaVik.Members.DateTimeCombine(dtRef, tc.TcSchedOut);
                             tc.TcSchedIn = GetShift((int)emp.GroupId, dt, IN);
-                            tc.TcSchedIn = WaspTime.Members.DateTimeCombine(dtRef, tc.TcSchedIn);
-                            tc.TcErrors = (int)WaspTime.Enums.eTcErrors.NO_ERROR;
-                            tc.TcChanged = (int)WaspTime.Enums.TcChanged.NORMAL;
+                            tc.TcSchedIn = CyvaVik.Members.DateTimeCombine(dtRef, tc.TcSchedIn);
+                            tc.TcErrors = (int)CyvaVik.Enums.eTcErrors.NO_ERROR;
+                            tc.TcChanged = (int)CyvaVik.Enums.TcChanged.NORMAL;
                             tc.Insert(conn, tran);
                         }
                         if (tc.Retrieve(conn, tran))
@@ -272,14 +271,14 @@ namespace PelriNex
                             // deal with limits
                             if (tc.TcOthHrs == 0)
                                 tc.SetFieldValue("tc_oth_hrs", null);
-                            else if (tc.TcOthHrs >= (int)WaspTime.Enums.tcMaxLimits.MAX_MINUTES)
-                                tc.TcOthHrs = (int)WaspTime.Enums.tcErrorLimits.ERR_MINUTES;
-                            tc.TcLastChanged = WaspTime.Members.GetServerTime();
+                            else if (tc.TcOthHrs >= (int)CyvaVik.Enums.tcMaxLimits.MAX_MINUTES)
+                                tc.TcOthHrs = (int)CyvaVik.Enums.tcErrorLimits.ERR_MINUTES;
+                            tc.TcLastChanged = CyvaVik.Members.GetServerTime();
                             tc.Update(conn, tran);
                             tran.Commit();
 
                             // reprocess the timecard for the week
-                            DateTime dtStart = WaspTime.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate.Date);
+                            DateTime dtStart = CyvaVik.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate.Date);
                             UpdateTimecards(nEmpKey, dtStart.Date, dtStart.AddDays(6).Date, nEmpKey);
                             SetWeeklyTotals(nEmpKey, dtStart.Date, dtStart.AddDays(6).Date);
 
@@ -288,7 +287,7 @@ namespace PelriNex
                             // so they can be re-approved.
                             WaspTimeRules rules = new WaspTimeRules();
                             if (rules.InvalidateApprovalsEmpWeekDay(nEmpKey, dabs.dtAbsenceDate))
-                                SendNotificationApprovalReset(nEmpKeyAddedBy, nEmpKey, WaspTime.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate), System.DateTime.Now);
+                                SendNotificationApprovalReset(nEmpKeyAddedBy, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate), System.DateTime.Now);
 
                             nRet = 1;
                         }
@@ -331,7 +330,7 @@ namespace PelriNex
         * Parameter: nEmpKey, dabs, nEmpKeyRemovedBy
         * Returns: int
         *****************************************************************************/
-        public int DeleteAbsence(int nEmpKey, WaspTime.DailyAbsence dabs, int nEmpKeyRemovedBy)
+        public int DeleteAbsence(int nEmpKey, CyvaVik.DailyAbsence dabs, int nEmpKeyRemovedBy)
         {
             int nRet = 0;
             lock (m_RuleClassIsRunning)
@@ -376,22 +375,22 @@ namespace PelriNex
                             WtTimecards tc = new WtTimecards();
                             tc.AddKeyField("tc_date");
                             tc.AddKeyField("tc_emp");
-                            tc.TcDate = WaspTime.Members.DateTimeToTcDate(dabs.dtAbsenceDate);
+                            tc.TcDate = CyvaVik.Members.DateTimeToTcDate(dabs.dtAbsenceDate);
                             tc.TcEmp = nEmpKey;
                             if (tc.Retrieve(conn, tran))
                             {
                                 tc.TcOthHrs -= (int)dabs.dAbsenceHours;
                                 if (tc.TcOthHrs <= 0)
                                     tc.SetFieldValue("tc_oth_hrs", null);
-                                else if (tc.TcOthHrs >= (int)WaspTime.Enums.tcMaxLimits.MAX_MINUTES)
-                                    tc.TcOthHrs = (int)WaspTime.Enums.tcErrorLimits.ERR_MINUTES;
+                                else if (tc.TcOthHrs >= (int)CyvaVik.Enums.tcMaxLimits.MAX_MINUTES)
+                                    tc.TcOthHrs = (int)CyvaVik.Enums.tcErrorLimits.ERR_MINUTES;
                                 tc.TcOtherCode = GetAbsenceType(conn, tran, nEmpKey, dabs.dtAbsenceDate, -(int)absentcode.AbsCode);
-                                tc.TcLastChanged = WaspTime.Members.GetServerTime();
+                                tc.TcLastChanged = CyvaVik.Members.GetServerTime();
                                 tc.Update(conn, tran);
                                 tran.Commit();
 
                                 // reprocess the timecard for the week
-                                DateTime dtStart = WaspTime.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate.Date);
+                                DateTime dtStart = CyvaVik.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate.Date);
                                 UpdateTimecards(nEmpKey, dtStart.Date, dtStart.AddDays(6).Date, nEmpKey);
                                 SetWeeklyTotals(nEmpKey, dtStart.Date, dtStart.AddDays(6).Date);
 
@@ -400,7 +399,7 @@ namespace PelriNex
                                 // so they can be re-approved.
                                 WaspTimeRules rules = new WaspTimeRules();
                                 if (rules.InvalidateApprovalsEmpWeekDay(nEmpKey, dabs.dtAbsenceDate))
-                                    SendNotificationApprovalReset(nEmpKeyRemovedBy, nEmpKey, WaspTime.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate), System.DateTime.Now);
+                                    SendNotificationApprovalReset(nEmpKeyRemovedBy, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(dabs.dtAbsenceDate), System.DateTime.Now);
 
                                 nRet = 1;
                             }
@@ -749,7 +748,7 @@ namespace PelriNex
                 WtSqlResults res = wtSel.ExecuteSql();
                 for (int i = 0; i < res.GetRowCount(); i++)
                 {
-                    WaspTime.BioUserList bioUser = new WaspTime.BioUserList();
+                    CyvaVik.BioUserList bioUser = new CyvaVik.BioUserList();
                     bioUser.nUserID = res.GetValueAsInt("badge_no", i);
                     bioUser.nFingerIndex = res.GetValueAsInt("finger_index", i);
                     DBuserList.Add(bioUser);
@@ -909,9 +908,9 @@ namespace PelriNex
         * Parameter: nEmpKey
         * Returns: WebNotesEntry[]
         *****************************************************************************/
-        public WaspTime.WebNotesEntry[] GetWebNotes(int nEmpKey)
+        public CyvaVik.WebNotesEntry[] GetWebNotes(int nEmpKey)
         {
-            List<WaspTime.WebNotesEntry> notes = new List<WaspTime.WebNotesEntry>();
+            List<CyvaVik.WebNotesEntry> notes = new List<CyvaVik.WebNotesEntry>();
             try
             {
                 WtEmployee emp = new WtEmployee();
@@ -923,15 +922,15 @@ namespace PelriNex
                 cmd.AddTable("web_notes");
                 cmd.AddSelectColumn("*");
                 cmd.AddWhereCriteria("note_security_level", ">=", emp.EmpSecuritylevel);
-                cmd.AddWhereCriteria("record_status", "=", (int)WaspTime.Enums.eRecordStatus.NORMAL_TYPE);
+                cmd.AddWhereCriteria("record_status", "=", (int)CyvaVik.Enums.eRecordStatus.NORMAL_TYPE);
                 WtSqlResults res = cmd.ExecuteSql();
                 for (int i = 0; i < res.RowCount; i++)
                 {
                     DateTime dtExpiration = res.GetValueAsDateTime("note_expiration_date", i);
-                    if (dtExpiration > WaspTime.Members.MinSqlDateTime && dtExpiration < DateTime.Now)
+                    if (dtExpiration > CyvaVik.Members.MinSqlDateTime && dtExpiration < DateTime.Now)
                         continue;
 
-                    WaspTime.WebNotesEntry dt = new WaspTime.WebNotesEntry();
+                    CyvaVik.WebNotesEntry dt = new CyvaVik.WebNotesEntry();
                     dt.Id = res.GetValueAsInt("id", i);
                     dt.DateUpdated = res.GetValueAsDateTime("date_updated", i);
                     dt.NoteAddedBy = res.GetValueAsInt("note_added_by", i);

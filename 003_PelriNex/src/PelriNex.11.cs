@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceProcess;
-using WaspTime;
-using Wasp.DataAccess;
+using CyvaVik;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;
 using System.Data.SqlClient;
 
 namespace PelriNex
 {
-    public partial class PelriNex: ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+    public partial class PelriNex: ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
     {
         public int AddWebNote(WebNotesEntry wne)
         {

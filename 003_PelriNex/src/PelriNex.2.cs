@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.ServiceProcess;
 using System.Threading;
 using SqlClient = System.Data.SqlClient;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
 
@@ -14,7 +14,7 @@ namespace PelriNex
 	/// <summary>
 	/// For using services with .net remoting
 	/// </summary>
-	public partial class PelriNex : System.ServiceProcess.ServiceBase,WaspTime.WaspTimeRemoteInterface,WaspTime.WaspTimeDataInterface
+	public partial class PelriNex : System.ServiceProcess.ServiceBase,CyvaVik.CyvaVikRemoteInterface,CyvaVik.CyvaVikDataInterface
 	{
 		#region methods
 
@@ -79,9 +79,9 @@ namespace PelriNex
 					// day.
 					case (int)WTSCHEDULEFREQUENCIES.DAILY:
 						{
-							DateTime dtSchedTime = WaspTime.Members.EqualizeDate(schedule.ScheduleTime);
-							DateTime dtNowEq = WaspTime.Members.EqualizeDate(dtNow);
-							DateTime dtServiceRun = WaspTime.Members.EqualizeDate(schedule.ServiceRun);
+							DateTime dtSchedTime = CyvaVik.Members.EqualizeDate(schedule.ScheduleTime);
+							DateTime dtNowEq = CyvaVik.Members.EqualizeDate(dtNow);
+							DateTime dtServiceRun = CyvaVik.Members.EqualizeDate(schedule.ServiceRun);
 							// if today the day is past the schedule date and time
 							if (dtNowEq >= dtSchedTime)
 							{
@@ -119,9 +119,9 @@ namespace PelriNex
 							// week. For example, a schedule whose time falls 3 days after its week
 							// start gives nDay = 3. dtMod is then the same weekday and clock time
 							// in the current week.
-							TimeSpan firstday = schedule.ScheduleTime - WaspTime.Members.GetFirstDayOfThisWeek(schedule.ScheduleTime);
+							TimeSpan firstday = schedule.ScheduleTime - CyvaVik.Members.GetFirstDayOfThisWeek(schedule.ScheduleTime);
 							int nDay = firstday.Days;
-							DateTime dtThisWeek = WaspTime.Members.GetFirstDayOfThisWeek(dtNow).AddDays(nDay);
+							DateTime dtThisWeek = CyvaVik.Members.GetFirstDayOfThisWeek(dtNow).AddDays(nDay);
 							DateTime dtMod = new DateTime(dtThisWeek.Year, dtThisWeek.Month, dtThisWeek.Day, schedule.ScheduleTime.Hour, schedule.ScheduleTime.Minute, schedule.ScheduleTime.Second);
 							TimeSpan dtLast = dtNow - schedule.ServiceRun;
 
@@ -211,12 +211,12 @@ namespace PelriNex
 							// from/to are overwritten with the pay period that contains
 							// ScheduleTime. The schedule's position within that period is then
 							// carried over to the current period.
-							WaspTime.Members.GetThisPayPeriod(schedule.ScheduleTime, ref from, ref to);
+							CyvaVik.Members.GetThisPayPeriod(schedule.ScheduleTime, ref from, ref to);
 							DateTime dtThisPeriod;
 							// caculate the days from the schedule time to start of the pay period gives or formula to use for scheduling 
 							if (schedule.ScheduleTime.Date == to.Date)
 							{
-								WaspTime.Members.GetPayPeriod(0, ref from, ref to);
+								CyvaVik.Members.GetPayPeriod(0, ref from, ref to);
 								// the scheduled pay period is not started yet so the pay period is the offset of the first date in this period
 								dtThisPeriod = new DateTime(to.Year, to.Month, to.Day,
 																schedule.ScheduleTime.Hour, schedule.ScheduleTime.Minute, 0);
@@ -224,11 +224,11 @@ namespace PelriNex
 							else
 							{
 								int nDays = (schedule.ScheduleTime.Date - from.Date).Days;
-								WaspTime.Members.GetPayPeriod(0, ref from, ref to);
+								CyvaVik.Members.GetPayPeriod(0, ref from, ref to);
 								dtThisPeriod = from.AddDays(nDays).Date + new TimeSpan(schedule.ScheduleTime.Hour, schedule.ScheduleTime.Minute, 0);
 							}
 							// Get the length of the last pay period
-							WaspTime.Members.GetPayPeriod(-1, ref from, ref to);
+							CyvaVik.Members.GetPayPeriod(-1, ref from, ref to);
 							TimeSpan payperiodlength = to - from;
 							if (schedule.ServiceRun > DateTime.MinValue)
 							{
@@ -412,8 +412,8 @@ namespace PelriNex
 		        case (int)WTSCHEDULETYPES.BACKUP:
 		          if ( schedule.FileName == null || schedule.FileName.Length == 0 )
 		          {
-		            DateTime dtNow = WaspTime.Members.GetServerTime();
-		            if ( WaspTime.Members.IsESI  )
+		            DateTime dtNow = CyvaVik.Members.GetServerTime();
+		            if ( CyvaVik.Members.IsESI  )
 		            {
 		              schedule.FileName = "ESI TimeLine Backup-";
 		            }

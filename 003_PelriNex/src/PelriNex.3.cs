@@ -6,16 +6,16 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.ServiceProcess;
 using System.Configuration.Install;
-using WaspTime;
+using CyvaVik;
 using Wasp;
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
 
 namespace PelriNex
 {
-	public partial class PelriNex : System.ServiceProcess.ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+	public partial class PelriNex : System.ServiceProcess.ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
   {
     /// <summary>
     /// Writes one timestamped line to a file in the same folder as the main log. With bCreateNew

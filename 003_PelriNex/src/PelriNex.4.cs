@@ -12,17 +12,16 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Wasp.Clock.Generibus;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;
-using Wasp.Service;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
-using WaspTime;
+using CyvaVik;
 
 namespace PelriNex
 {
-    public partial class PelriNex : ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+    public partial class PelriNex : ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
     {
         /// <summary>
         /// Fills in the recipients, subject and body from the alert tables for this schedule.
@@ -340,7 +339,7 @@ namespace PelriNex
             bool bRet = false;
             try {
                 const int DEFAULT_TIMEOUT = 300000; // ms. (5 minutes)
-                int nTimeoutInMilliseconds = Wasp.Service.WaspRegistry.GetRegistryValueAsInt(PelriNex.REGISTRY_KEY_O, "SMTPTimeout", DEFAULT_TIMEOUT);
+                int nTimeoutInMilliseconds = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt(PelriNex.REGISTRY_KEY_O, "SMTPTimeout", DEFAULT_TIMEOUT);
 
                 WtTimeoutBackgroundWorker bgw = new WtTimeoutBackgroundWorker();
                 bgw.ObjectParameter = email;
@@ -748,7 +747,7 @@ namespace PelriNex
                     // Punches are matched to the minute, so seconds are ignored. For example,
                     // 08:00:10 and 08:00:50 both match an old punch at 08:00. Only the first match
                     // in tc_time order is changed.
-                    if ((WaspTime.Members.ConvertDateTimeToMinutes(dtPunch) == WaspTime.Members.ConvertDateTimeToMinutes(dtTmp))) {
+                    if ((CyvaVik.Members.ConvertDateTimeToMinutes(dtPunch) == CyvaVik.Members.ConvertDateTimeToMinutes(dtTmp))) {
                         //Update attendance_punches with cprNew info
                         WtSqlUpdate sqlUpdate = new WtSqlUpdate();
                         sqlUpdate.SetTableName("attendance_punches");
@@ -762,7 +761,7 @@ namespace PelriNex
                         // The history row is written on the same connection and transaction, so it
                         // is committed or rolled back together with the punch update. Its own
                         // errors are only logged, though, and do not stop the commit.
-                        ProcessHistoryChanged(sqlConn, sqlTran, nEmpKeyFound, WaspTime.Members.GetEmployeeName(nEmpKeyAddedBy), nEmpKeyAddedBy,
+                        ProcessHistoryChanged(sqlConn, sqlTran, nEmpKeyFound, CyvaVik.Members.GetEmployeeName(nEmpKeyAddedBy), nEmpKeyAddedBy,
                                                     new DateTime(cprOld.PunchDateTimeTicks), new DateTime(cprNew.PunchDateTimeTicks));
                         break;			//We are done after the change is done.
                     }

@@ -15,12 +15,11 @@ using System.ServiceProcess;
 using System.Data.SqlClient;
 
 using Wasp.Clocks;
-using Wasp.DataAccess;
-using Wasp.Service;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;
-using WaspTime;
+using CyvaVik;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
@@ -28,8 +27,8 @@ using TimeZoneInfo = Pelmevia.Utility.TimeZoneInfo;
 
 namespace PelriNex
 {
-    #region public class PelriNex : ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
-    public partial class PelriNex : ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+    #region public class PelriNex : ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
+    public partial class PelriNex : ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
     {
         #region private static bool DeletePunchRecords(ClockPunchRecord[] aCpr, int nEmpKeyAuthor)
         /// <summary>
@@ -112,7 +111,7 @@ namespace PelriNex
                         // deleted, so duplicates at the same minute lose one row per record.
                         DateTime thisTime = new DateTime(cpr.PunchDateTimeTicks);
 
-                        if (WaspTime.Members.ConvertDateTimeToMinutes(tcTime) == WaspTime.Members.ConvertDateTimeToMinutes(thisTime))
+                        if (CyvaVik.Members.ConvertDateTimeToMinutes(tcTime) == CyvaVik.Members.ConvertDateTimeToMinutes(thisTime))
                         {
                             WtSqlDelete delete = new WtSqlDelete();
                             delete.SetTableName("attendance_punches");
@@ -122,7 +121,7 @@ namespace PelriNex
                             // History for a delete records the removed time as the old value and
                             // the minimum SQL date as the new value; AddPunchRecords writes the
                             // reverse pair for an insert.
-                            ProcessHistoryChanged(cn, t, nEmpKey, WaspTime.Members.GetEmployeeName(nEmpKeyAuthor), nEmpKeyAuthor, new DateTime(cpr.PunchDateTimeTicks), WaspTime.Members.MinSqlDateTime.Date);
+                            ProcessHistoryChanged(cn, t, nEmpKey, CyvaVik.Members.GetEmployeeName(nEmpKeyAuthor), nEmpKeyAuthor, new DateTime(cpr.PunchDateTimeTicks), CyvaVik.Members.MinSqlDateTime.Date);
                             bFound = true;
                             break;
                         }
@@ -212,7 +211,7 @@ namespace PelriNex
 
                     // Records dated on or before the minimum SQL date are skipped without error or
                     // log, so they neither insert nor add history.
-                    if (cpr.PunchDateAsDate.Date > WaspTime.Members.MinSqlDateTime.Date)
+                    if (cpr.PunchDateAsDate.Date > CyvaVik.Members.MinSqlDateTime.Date)
                     {
                         var punch = new WtAttendancePunches
                         {
@@ -221,7 +220,7 @@ namespace PelriNex
                             TcTime = new DateTime(cpr.PunchDateTimeTicks)
                         };
                         punch.Insert(cn, t);
-                        ProcessHistoryChanged(cn, t, nEmpKey, WaspTime.Members.GetEmployeeName(nEmpKeyAuthor), nEmpKeyAuthor, WaspTime.Members.MinSqlDateTime.Date, new DateTime(cpr.PunchDateTimeTicks));
+                        ProcessHistoryChanged(cn, t, nEmpKey, CyvaVik.Members.GetEmployeeName(nEmpKeyAuthor), nEmpKeyAuthor, CyvaVik.Members.MinSqlDateTime.Date, new DateTime(cpr.PunchDateTimeTicks));
                     }
                 }
 
@@ -287,7 +286,7 @@ namespace PelriNex
                     wtpd.UtcTime = TimeZoneInfo.ConvertTimeZoneToUtc(cpr.PunchDateAsDate, aTimeZones[wtpd.TimeZone]);
 
                     // Do not persist bad dates
-                    if (wtpd.PunchTimestamp.Date > WaspTime.Members.MinSqlDateTime.Date)
+                    if (wtpd.PunchTimestamp.Date > CyvaVik.Members.MinSqlDateTime.Date)
                         wtpd.Insert();
                 }
                 catch (Exception e)

@@ -9,15 +9,15 @@ using System.ServiceProcess;
 using System.Threading;
 using Wasp;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;
-using WaspTime;
+using CyvaVik;
 
 
 namespace PelriNex
 {
-	public partial class PelriNex : System.ServiceProcess.ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+	public partial class PelriNex : System.ServiceProcess.ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
 	{
 		/// <summary>
 		/// Allows to change the time format of the clock.
@@ -615,7 +615,7 @@ namespace PelriNex
 
 					// The recalculated range is the full week of the old punch, the first day plus
 					// 6 days. A move into another week does not recalculate the new week here.
-					DateTime dtFrom = WaspTime.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date);
+					DateTime dtFrom = CyvaVik.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date);
 
 					UpdateTimecards(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date, nEmpKey);
 					SetWeeklyTotals(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date);
@@ -624,7 +624,7 @@ namespace PelriNex
                     // The approval-reset notice is sent only when approvals for that day were
                     // actually invalidated.
                     if (wtr.InvalidateApprovalsEmpWeekDay(nEmpKey, cprOld.PunchDateAsDate.Date))
-                        SendNotificationApprovalReset(nEmpKeyAddedBy, nEmpKey, WaspTime.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date), DateTime.Now);
+                        SendNotificationApprovalReset(nEmpKeyAddedBy, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
 			catch(Exception)
@@ -660,14 +660,14 @@ namespace PelriNex
 					if (employee.Retrieve())
 						nEmpKey = employee.EmpKey;
 
-					DateTime dtFrom = WaspTime.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date);
+					DateTime dtFrom = CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date);
 
 					UpdateTimecards(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date, nEmpKey);
 					SetWeeklyTotals(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date);
 
                     WaspTimeRules wtr = new WaspTimeRules();
                     if (wtr.InvalidateApprovalsEmpWeekDay(nEmpKey, cpr.PunchDateAsDate.Date))
-                        SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, WaspTime.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
+                        SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
 			catch(Exception)
@@ -719,14 +719,14 @@ namespace PelriNex
 					if (employee.Retrieve())
 						nEmpKey = employee.EmpKey;
 
-					DateTime dtFrom = WaspTime.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date);
+					DateTime dtFrom = CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date);
 
 					UpdateTimecards(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date, nEmpKey);
 					SetWeeklyTotals(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date);
 
                     WaspTimeRules wtr = new WaspTimeRules();
                     if (wtr.InvalidateApprovalsEmpWeekDay(nEmpKey, cpr.PunchDateAsDate.Date))
-                        SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, WaspTime.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
+                        SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
 			catch(Exception)

@@ -3,7 +3,7 @@ using System.ServiceProcess;
 using System.Data;
 using Microsoft.Win32;
 using Pelmevia.Utility;
-using WaspTime;
+using CyvaVik;
 using System.Data;
 using System.Text;
 using System.IO;
@@ -17,14 +17,13 @@ using System.Threading;
 using Pelmevia.JobCostingCommon;
 using System.Collections;
 using System.Collections.Generic;
-using Wasp.Service;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 
 namespace PelriNex
 {
-    public partial class PelriNex : System.ServiceProcess.ServiceBase, WaspTime.WaspTimeRemoteInterface, WaspTime.WaspTimeDataInterface
+    public partial class PelriNex : System.ServiceProcess.ServiceBase, CyvaVik.CyvaVikRemoteInterface, CyvaVik.CyvaVikDataInterface
     {
-        #region WaspTimeDataInterface Members
+        #region CyvaVikDataInterface Members
         public bool SetWeeklyTotals(int nEmpKey, DateTime dtTCFirst, DateTime dtTCLast)
         {
             bool bRetVal = true;
@@ -154,7 +153,7 @@ namespace PelriNex
             try
             {
                 //if license key has been activated then 
-                string sKey = Wasp.Service.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License7", "");
+                string sKey = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License7", "");
                 if (Pelmevia.Utility.WtBcKey.bckey_IsKeyActivated((int)Pelmevia.Utility.WtKeyActType.WTS7ACT, System.Text.Encoding.ASCII.GetBytes(sKey)))
                     return -1; //This means that it's always activated
 
@@ -232,7 +231,7 @@ namespace PelriNex
                     {
                         bValid = true;
                         string sKeyToSave = sKey.Replace("-", "").Trim();
-                        Wasp.Service.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License7", sKeyToSave);
+                        Pelmevia.Utility.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License7", sKeyToSave);
                         Pelmevia.Utility.WaspMembers.LicenseKey = sKeyToSave;
                     }
                 }
@@ -246,7 +245,7 @@ namespace PelriNex
         }
         public object GetStartupPacket()
         {
-            WaspTime.StartupPacket sp = new StartupPacket();
+            CyvaVik.StartupPacket sp = new StartupPacket();
             sp.sDatabaseName = Pelmevia.Utility.WaspMembers.DatabaseName;
             sp.sDatabaseServer = Pelmevia.Utility.WaspMembers.DatabaseServer;
             sp.sDatabaseUser = Pelmevia.Utility.WaspMembers.DatabaseLogin;
@@ -255,7 +254,7 @@ namespace PelriNex
             sp.nTimeout = Pelmevia.Utility.WaspMembers.DbTimeout;
             sp.bAnsiWarning = Pelmevia.Utility.WaspMembers.AnsiWarning;
             sp.nKeyLevel = Members.KeyLevel;
-            string sCulture = Wasp.Service.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "Culture", "");
+            string sCulture = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "Culture", "");
             sp.bUseDemographics = true;
             if (sCulture.Length > 0)
                 sp.bUseDemographics = false;
@@ -268,7 +267,7 @@ namespace PelriNex
             sp.nAllowedManagers = 0;
             sp.bIsESI = false;
             sp.oLicenceKeys = new System.Collections.ArrayList();
-            sKey = Wasp.Service.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License7", "");
+            sKey = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License7", "");
 
             if (sKey.Length > 0)
             {
@@ -340,7 +339,7 @@ namespace PelriNex
                 while (sKey.Length > 0)
                 {
                     //Additional licenses
-                    sKey = Wasp.Service.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License_" + nCount.ToString(), "");
+                    sKey = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, "License_" + nCount.ToString(), "");
                     if (sKey.Length > 0)
                     {
                         //Determine the key type from its prefix
@@ -497,7 +496,7 @@ namespace PelriNex
                 {
                     string sKey = "";
                     string sKeyName = "License_" + nNumToAdd.ToString();
-                    sKey = Wasp.Service.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, sKeyName, sKey);
+                    sKey = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString(REGISTRY_KEY_O, sKeyName, sKey);
                     if (sKey.Length > 0)
                         nNumToAdd += 1;
                     else
@@ -505,11 +504,11 @@ namespace PelriNex
                 }
 
                 //Write It to the Registry
-                Wasp.Service.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License_" + nNumToAdd.ToString(), sLicense);
+                Pelmevia.Utility.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License_" + nNumToAdd.ToString(), sLicense);
             }
             else if (nKeyType == (int)WtBcKeyNumbers.WTS4ACT || nKeyType == (int)WtBcKeyNumbers.WTS5ACT)
             {
-                Wasp.Service.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License7", sLicense);
+                Pelmevia.Utility.WaspRegistry.SetRegistryValue(REGISTRY_KEY_O, "License7", sLicense);
             }
         }
         #endregion
@@ -530,7 +529,7 @@ namespace PelriNex
             try
             {
                 int nTimeoutBackup = 5 * 60 * 1000;
-                int nTimeout = Wasp.Service.WaspRegistry.GetRegistryValueAsInt(REGISTRY_KEY_O, "Timeout Backup", nTimeoutBackup);
+                int nTimeout = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt(REGISTRY_KEY_O, "Timeout Backup", nTimeoutBackup);
                 WtTimeoutBackgroundWorker worker = new WtTimeoutBackgroundWorker();
                 worker.ObjectParameter = strFileName;
                 worker.Timeout = nTimeout;
@@ -566,7 +565,7 @@ namespace PelriNex
             bool bRet = true;
             StringBuilder sb = new StringBuilder(@"BACKUP DATABASE [#DBNAME#] TO  DISK = N'#LOCATION#' " + @"WITH  INIT ,  NOUNLOAD ,  NAME = N'Wasptime Backup',  NOSKIP ,  STATS = 10,  NOFORMAT");
             sb = sb.Replace("#DBNAME#", (Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString("Options", "Database", "") ?? "").Replace("]", "]]"));
-            Wasp.Generated.WtGlobals wtg = new Wasp.Generated.WtGlobals();
+            Pelmevia.Generated.WtGlobals wtg = new Pelmevia.Generated.WtGlobals();
             string strDir = "";
             if (wtg.Retrieve())
                 strDir = wtg.Databasebackup;
@@ -603,7 +602,7 @@ namespace PelriNex
             //Any database that we event touched would likely be about to
             //undergo a Restore.  Any comparison will be useless.
             //so, we'll be using master.
-            Wasp.Generated.WtGlobals wtg = new Wasp.Generated.WtGlobals();
+            Pelmevia.Generated.WtGlobals wtg = new Pelmevia.Generated.WtGlobals();
             string strDir = "";
             if (wtg.Retrieve())
                 strDir = wtg.Databasebackup;

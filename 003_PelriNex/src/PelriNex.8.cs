@@ -2,21 +2,21 @@ namespace PelriNex
 {
     using System;
     using System.ServiceProcess;
-    using WaspTime;
+    using CyvaVik;
     using Pelmevia.Utility;
     using System.Data.SqlClient;
     using System.Collections;
     using System.Runtime.Remoting;
     using System.Windows.Forms;
-    using Wasp.DataAccess;
-    using Wasp.Generated;
+    using Pelmevia.DataAccess;
+    using Pelmevia.Generated;
     using Wasp.WindowsForms;
     using Pelmevia.JobCostingCommon;
 
 
-    public partial class PelriNex : ServiceBase, WaspTimeRemoteInterface,WaspTimeDataInterface
+    public partial class PelriNex : ServiceBase, CyvaVikRemoteInterface,CyvaVikDataInterface
     {
-        public void SaveTop10List(WaspTime.Top10List tl)
+        public void SaveTop10List(CyvaVik.Top10List tl)
         {
             try
             {
@@ -57,10 +57,10 @@ namespace PelriNex
             }
         }
 
-        public WaspTime.EmployeeInfo GetEmployeeInfo1(string sBadgeNumber)
+        public CyvaVik.EmployeeInfo GetEmployeeInfo1(string sBadgeNumber)
         {
             ArrayList emp = new ArrayList();
-            WaspTime.EmployeeInfo emp_info;
+            CyvaVik.EmployeeInfo emp_info;
 
             try
             {
@@ -76,7 +76,7 @@ namespace PelriNex
                 WtSqlResults res = sel.ExecuteSql();
                 if (res.RowCount == 1)
                 {
-                    emp_info = new WaspTime.EmployeeInfo();
+                    emp_info = new CyvaVik.EmployeeInfo();
                     emp_info.sBadgeNumber = res.GetValueAsString("badge_no", 0);
                     emp_info.sLastName = res.GetValueAsString("emp_lname", 0);
                     emp_info.sFirstName = res.GetValueAsString("emp_fname", 0);
@@ -103,10 +103,10 @@ namespace PelriNex
             }
         }
 
-        public WaspTime.EmployeeInfo GetEmployeeInfoFromKey(int nEmpKey)
+        public CyvaVik.EmployeeInfo GetEmployeeInfoFromKey(int nEmpKey)
         {
             ArrayList emp = new ArrayList();
-            WaspTime.EmployeeInfo emp_info;
+            CyvaVik.EmployeeInfo emp_info;
 
             try
             {
@@ -122,7 +122,7 @@ namespace PelriNex
                 WtSqlResults res = sel.ExecuteSql();
                 if (res.RowCount == 1)
                 {
-                    emp_info = new WaspTime.EmployeeInfo();
+                    emp_info = new CyvaVik.EmployeeInfo();
                     emp_info.sBadgeNumber = res.GetValueAsString("badge_no", 0);
                     emp_info.sLastName = res.GetValueAsString("emp_lname", 0);
                     emp_info.sFirstName = res.GetValueAsString("emp_fname", 0);
@@ -155,16 +155,16 @@ namespace PelriNex
             return rr.GetWorkForKeyList(empKey);
         }
 
-        public WaspTime.EmployeeData[] GetWorkForList(int empKey)
+        public CyvaVik.EmployeeData[] GetWorkForList(int empKey)
         {
             WaspTimeRules rr = new WaspTimeRules();
             return rr.GetWorkForList(empKey);
         }
 
-        public WaspTime.EmployeeInfo[] GetEmployeeInfo()
+        public CyvaVik.EmployeeInfo[] GetEmployeeInfo()
         {
             ArrayList emp = new ArrayList();
-            WaspTime.EmployeeInfo emp_info;
+            CyvaVik.EmployeeInfo emp_info;
 
             try
             {
@@ -182,7 +182,7 @@ namespace PelriNex
                 WtSqlResults res = sel.ExecuteSql();
                 for (int i = 0; i < res.GetRowCount(); i++)
                 {
-                    emp_info = new WaspTime.EmployeeInfo();
+                    emp_info = new CyvaVik.EmployeeInfo();
                     emp_info.sBadgeNumber = res.GetValueAsString("badge_no",i);
                     emp_info.sLastName = res.GetValueAsString("emp_lname", i);
                     emp_info.sFirstName = res.GetValueAsString("emp_fname", i);
@@ -192,7 +192,7 @@ namespace PelriNex
                     emp.Add(emp_info);
                 }
 
-                WaspTime.EmployeeInfo[] ret = (WaspTime.EmployeeInfo[])emp.ToArray(typeof(WaspTime.EmployeeInfo));
+                CyvaVik.EmployeeInfo[] ret = (CyvaVik.EmployeeInfo[])emp.ToArray(typeof(CyvaVik.EmployeeInfo));
                 
                 return ret;
             }
@@ -203,10 +203,10 @@ namespace PelriNex
             }
         }
 
-        public WaspTime.Top10List[] GetTop10List(int nEmp_Key)
+        public CyvaVik.Top10List[] GetTop10List(int nEmp_Key)
         {
             ArrayList emp = new ArrayList();
-            WaspTime.Top10List emp_info;
+            CyvaVik.Top10List emp_info;
 
             try
             {
@@ -221,7 +221,7 @@ namespace PelriNex
                 WtSqlResults res = sel.ExecuteSql();
                 for (int i = 0; i < res.GetRowCount(); i++)
                 {
-                    emp_info = new WaspTime.Top10List();
+                    emp_info = new CyvaVik.Top10List();
                     emp_info.nEmp_key = res.GetValueAsInt("emp_key", i);
                     emp_info.nProject_ID = Convert.ToInt32(res.GetValueAsString("project_id", i));
                     emp_info.nSubProject_ID = Convert.ToInt32(res.GetValueAsString("subproject_id", i));
@@ -229,7 +229,7 @@ namespace PelriNex
                     emp.Add(emp_info);
                 }
 
-                WaspTime.Top10List[] ret = (WaspTime.Top10List[])emp.ToArray(typeof(WaspTime.Top10List));
+                CyvaVik.Top10List[] ret = (CyvaVik.Top10List[])emp.ToArray(typeof(CyvaVik.Top10List));
 
                 return ret;
             }
@@ -311,11 +311,11 @@ namespace PelriNex
             }
         }
 
-        public WaspTime.SubProjectInfo[] GetAllSubProjects()
+        public CyvaVik.SubProjectInfo[] GetAllSubProjects()
         {
             ArrayList allsubProjs = new ArrayList();
 
-            WaspTime.SubProjectInfo subproj;
+            CyvaVik.SubProjectInfo subproj;
 
             try
             {
@@ -329,7 +329,7 @@ namespace PelriNex
                 int nRows=res.GetRowCount();
                 for (int i=0; i < nRows; i++)
                 {
-                    subproj = new WaspTime.SubProjectInfo();
+                    subproj = new CyvaVik.SubProjectInfo();
                     subproj.sProjectName = res.GetValueAsString("project_name", i);
                     subproj.sSubprojectName = res.GetValueAsString("subproject_name", i);
                     subproj.nProject_ID = res.GetValueAsInt("project_id", i);
@@ -338,7 +338,7 @@ namespace PelriNex
                     allsubProjs.Add(subproj);
                 }
 
-                WaspTime.SubProjectInfo[] ret = (WaspTime.SubProjectInfo[])allsubProjs.ToArray(typeof(WaspTime.SubProjectInfo));
+                CyvaVik.SubProjectInfo[] ret = (CyvaVik.SubProjectInfo[])allsubProjs.ToArray(typeof(CyvaVik.SubProjectInfo));
 
                 return ret;
             }
@@ -349,7 +349,7 @@ namespace PelriNex
             }
         }
 
-        public void SaveLoginInfo(WaspTime.LoginInfo li)
+        public void SaveLoginInfo(CyvaVik.LoginInfo li)
         {
             try
             {
@@ -368,7 +368,7 @@ namespace PelriNex
             }
         }
 
-        public void GetLoginInfo(string sMachine, ref WaspTime.LoginInfo li)
+        public void GetLoginInfo(string sMachine, ref CyvaVik.LoginInfo li)
         {
             li.sMachineName = "";
             li.sUserName= "";
@@ -694,7 +694,7 @@ namespace PelriNex
         {
             try
             {
-                WaspTime.Members.GetPayPeriod(nPayPeriod,ref dtFrom,ref dtTo);
+                CyvaVik.Members.GetPayPeriod(nPayPeriod,ref dtFrom,ref dtTo);
             }
             catch (Exception e)
             {
@@ -818,10 +818,10 @@ namespace PelriNex
         }
 
 
-        public WaspTime.PunchHistory[] GetHistoryToday(string sBadgeNumber,DateTime dToday)
+        public CyvaVik.PunchHistory[] GetHistoryToday(string sBadgeNumber,DateTime dToday)
         {
             ArrayList al = new ArrayList();
-            WaspTime.PunchHistory ph;
+            CyvaVik.PunchHistory ph;
 
             try
             {
@@ -871,14 +871,14 @@ namespace PelriNex
 
                 for (int i = 0; i < nIndex; i++)
                 {
-                    ph = new WaspTime.PunchHistory();
+                    ph = new CyvaVik.PunchHistory();
                     ph.dPunchData = res.GetValueAsDateTime("punch_timestamp", i);
                     ph.sJobNumber = res.GetValueAsString("job_code", i).ToString();
                     
                     al.Add(ph);
                 }
 
-                WaspTime.PunchHistory[] ret = (WaspTime.PunchHistory[])al.ToArray(typeof(WaspTime.PunchHistory));
+                CyvaVik.PunchHistory[] ret = (CyvaVik.PunchHistory[])al.ToArray(typeof(CyvaVik.PunchHistory));
 
                 return ret;
             }
@@ -889,10 +889,10 @@ namespace PelriNex
             }
         }
 
-        public WaspTime.JobHours[] GetJobHours(string sBadgeNumber, DateTime dtFromDate, DateTime dtToDate)
+        public CyvaVik.JobHours[] GetJobHours(string sBadgeNumber, DateTime dtFromDate, DateTime dtToDate)
         {
             ArrayList al = new ArrayList();
-            WaspTime.JobHours jh;
+            CyvaVik.JobHours jh;
 
             try
             {
@@ -913,7 +913,7 @@ namespace PelriNex
 
                 for (int i = 0; i < nCount; i++)
                 {
-                    jh = new WaspTime.JobHours();
+                    jh = new CyvaVik.JobHours();
                     jh.dJobHours = Convert.ToDouble(res.GetValueAsString("total_hours", i));
                     jh.sJobNumber = res.GetValueAsString("job_number", i).ToString();
                     jh.dtPunchDate = res.GetValueAsDateTime("punch_date", i);
@@ -921,7 +921,7 @@ namespace PelriNex
                     al.Add(jh);
                 }
 
-                WaspTime.JobHours[] ret = (WaspTime.JobHours[])al.ToArray(typeof(WaspTime.JobHours));
+                CyvaVik.JobHours[] ret = (CyvaVik.JobHours[])al.ToArray(typeof(CyvaVik.JobHours));
 
                 return ret;
             }

@@ -1,12 +1,12 @@
 using System.ServiceProcess;
 using System;
 using Wasp;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using WtSmtp;
 using Microsoft.Win32;
-using WaspTime;
+using CyvaVik;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -19,7 +19,7 @@ using System.Linq;
 
 namespace PelriNex
 {
-    public partial class PelriNex : ServiceBase, WaspTimeRemoteInterface, WaspTimeDataInterface
+    public partial class PelriNex : ServiceBase, CyvaVikRemoteInterface, CyvaVikDataInterface
     {
         /// <summary>
         /// Returns one row per timecard day for an active employee (record_status 1) in the

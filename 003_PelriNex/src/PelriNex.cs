@@ -13,8 +13,8 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 
 using Pelmevia.Utility;
-using Wasp.Generated;
-using WaspTime;
+using Pelmevia.Generated;
+using CyvaVik;
 using WsdlInterface;
 using WaspTimeDB;
 using WaspServerDB;
@@ -26,7 +26,7 @@ using System.IO.Ports;
 
 namespace PelriNex
 {
-	public partial class PelriNex : System.ServiceProcess.ServiceBase, WaspTime.WaspTimeRemoteInterface, WaspTime.WaspTimeDataInterface
+	public partial class PelriNex : System.ServiceProcess.ServiceBase, CyvaVik.CyvaVikRemoteInterface, CyvaVik.CyvaVikDataInterface
 	{
 		private const string VERSION         = "Wasp Time Server 7.0.3";
 		private  const string VERSION_NUM    = "7.0.3";
@@ -179,7 +179,7 @@ namespace PelriNex
                         case "-p":
                         case "/p":  // Set Server Port
                             if ( args.Length == 2 )
-                                Wasp.Service.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Time Server Port", int.Parse( args[ 1 ] ) );
+                                Pelmevia.Utility.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Time Server Port", int.Parse( args[ 1 ] ) );
                             else
                             {
                                 Log( WtLogLevel.Trace, "Argument 2 Missing : WaspTimeServer /p <port>");
@@ -191,7 +191,7 @@ namespace PelriNex
                         case "-w":
                         case "/w":  // Wait Time in Seconds
                             if ( args.Length == 2 )
-                                Wasp.Service.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Wait", int.Parse( args[ 1 ] ) );
+                                Pelmevia.Utility.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Wait", int.Parse( args[ 1 ] ) );
                             else
                             {
                                 Log( WtLogLevel.Trace, "Argument 2 Missing : WaspTimeServer /w <Wait Time in Seconds>");
@@ -273,7 +273,7 @@ namespace PelriNex
                 #endregion
                 #region Setup Server Pause
 
-                m_nWait = Wasp.Service.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Wait", 10 );
+                m_nWait = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Wait", 10 );
 
                 try
                 {
@@ -307,7 +307,7 @@ namespace PelriNex
                     m_ServiceThreadSupervisor = new Pelmevia.Utility.WtThreadPool();
 
                     Log( WtLogLevel.Trace, "Get Supervisor Pooling Registry" ); 
-                    m_ServiceThreadSupervisor.PoolingInterval = Wasp.Service.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Supervisor Pooling", 60000 );
+                    m_ServiceThreadSupervisor.PoolingInterval = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Supervisor Pooling", 60000 );
 
                     #region Add the thread: Service Run Checks
                     m_bRun = true;
@@ -382,14 +382,14 @@ namespace PelriNex
 
             System.Net.IPAddress ipAddress = GetHostIp();
 
-            m_nPort = Wasp.Service.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Service Port", 0 );
+            m_nPort = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Service Port", 0 );
             if ( m_nPort == 0 )
             {
-                Wasp.Service.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Service Port", 10002 );
+                Pelmevia.Utility.WaspRegistry.SetRegistryValue( REGISTRY_KEY_O, "Service Port", 10002 );
                 m_nPort = 10002;
             }
 
-            m_nWait = Wasp.Service.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Wait", 10 );
+            m_nWait = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Wait", 10 );
             Log( WtLogLevel.Comm, "Host Name    = " + System.Net.Dns.GetHostName() );
             Log( WtLogLevel.Comm, "IP Address   = " + ipAddress.ToString() );
             Log( WtLogLevel.Comm, "Port         = " + m_nPort );
@@ -422,8 +422,8 @@ namespace PelriNex
                 System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType( typeof( PelriNex ), "WaspTimeRemote", System.Runtime.Remoting.WellKnownObjectMode.Singleton );
 
                 System.Runtime.Remoting.Channels.ChannelDataStore channelData = (System.Runtime.Remoting.Channels.ChannelDataStore)m_TcpChan.ChannelData;
-                WaspTime.Members.m_RemoteObject = (WaspTimeRemoteInterface)Activator.GetObject( typeof( WaspTimeRemoteInterface ), String.Format( "{0}/WaspTimeRemote", channelData.ChannelUris[ 0 ] ) );
-                WaspTime.Members.m_StartupPacket = (StartupPacket)WaspTime.Members.m_RemoteObject.GetStartupPacket();
+                CyvaVik.Members.m_RemoteObject = (CyvaVikRemoteInterface)Activator.GetObject( typeof( CyvaVikRemoteInterface ), String.Format( "{0}/WaspTimeRemote", channelData.ChannelUris[ 0 ] ) );
+                CyvaVik.Members.m_StartupPacket = (StartupPacket)CyvaVik.Members.m_RemoteObject.GetStartupPacket();
             }
             catch ( Exception e )
             {
@@ -454,7 +454,7 @@ namespace PelriNex
                     Log( WtLogLevel.Error, ex.StackTrace );
                     Log( WtLogLevel.Error, ex.Source.ToString() );
                 }
-                catch ( Wasp.DataAccess.WtDbException dbEx )
+                catch ( Pelmevia.DataAccess.WtDbException dbEx )
                 {
                     Log( WtLogLevel.Error, "Process Schedules Exception: " + ( (object)dbEx ).ToString() );
                 }
@@ -476,7 +476,7 @@ namespace PelriNex
 		System.Net.IPAddress GetHostIp()
 		{
             System.Net.IPAddress ipAddress = System.Net.Dns.GetHostEntry( "" ).AddressList[ 0 ];
-            string sUseIP = Wasp.Service.WaspRegistry.GetRegistryValueAsString( REGISTRY_KEY_O, "UseIP", "" );
+            string sUseIP = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsString( REGISTRY_KEY_O, "UseIP", "" );
             if ( sUseIP.Length > 0 )
             {
                 for ( int i = 0; i < System.Net.Dns.GetHostEntry( "" ).AddressList.Length; i++ )

@@ -4,9 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 
 namespace Pelmevia.NorlaNor

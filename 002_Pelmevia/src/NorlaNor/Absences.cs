@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Wasp.Data.WtSqlLoader;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.NorlaNor.Configuration;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.Utility;
@@ -151,7 +151,7 @@ namespace Pelmevia.NorlaNor
                 dtHours6.IsHours = true;
                 dtHours7.IsHours = true;
 
-                Text = "Absences for: " + WaspTime.Members.GetEmployeeName(m_EmpKey);
+                Text = "Absences for: " + CyvaVik.Members.GetEmployeeName(m_EmpKey);
 
                 SetupNextPrevious();
                 LoadHeader();
@@ -178,13 +178,13 @@ namespace Pelmevia.NorlaNor
 
         private void LoadHeader()
         {
-            tbDay1Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.DayOfWeek);
-            tbDay2Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(1).DayOfWeek);
-            tbDay3Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(2).DayOfWeek);
-            tbDay4Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(3).DayOfWeek);
-            tbDay5Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(4).DayOfWeek);
-            tbDay6Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(5).DayOfWeek);
-            tbDay7Day.Text = WaspTime.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(6).DayOfWeek);
+            tbDay1Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.DayOfWeek);
+            tbDay2Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(1).DayOfWeek);
+            tbDay3Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(2).DayOfWeek);
+            tbDay4Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(3).DayOfWeek);
+            tbDay5Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(4).DayOfWeek);
+            tbDay6Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(5).DayOfWeek);
+            tbDay7Day.Text = CyvaVik.Members.GetDayOfWeekString(m_dtThisWeekStart.AddDays(6).DayOfWeek);
 
             tbDay1Date.Text = m_dtThisWeekStart.ToShortDateString();
             tbDay2Date.Text = m_dtThisWeekStart.AddDays(1).ToShortDateString();
@@ -381,7 +381,7 @@ namespace Pelmevia.NorlaNor
                 SetAbsenceType(6);
                 SetAbsenceType(7);
 
-                m_dtDataRetrieved = WaspTime.Members.GetServerTime();
+                m_dtDataRetrieved = CyvaVik.Members.GetServerTime();
 
                 ClearDirty();
                 ResumeLayout();
@@ -561,7 +561,7 @@ namespace Pelmevia.NorlaNor
                     sMins += "0";
                 }
 
-                string sDescription = WaspTime.Members.ConvertMinutesToDisplayString(nTime) + " " + sCode;
+                string sDescription = CyvaVik.Members.ConvertMinutesToDisplayString(nTime) + " " + sCode;
 
                 wtDual.Name = sDescription;
                 lbList.Items.Add(wtDual);
@@ -588,7 +588,7 @@ namespace Pelmevia.NorlaNor
                 m_htAbsences.Add(nAbsenceId, am);
 
                 m_nTotals[nList] += nTime;
-                tbTotalBox.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[nList]);
+                tbTotalBox.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[nList]);
             }
 
             TotalWeekly();
@@ -605,7 +605,7 @@ namespace Pelmevia.NorlaNor
                 nTotal += m_nTotals[x];
             }
 
-            tbWeekly.Text = WaspTime.Members.ConvertMinutesToDisplayString(nTotal);
+            tbWeekly.Text = CyvaVik.Members.ConvertMinutesToDisplayString(nTotal);
         }
 
         private void ClearAbsence(int nIndex, int nList)
@@ -637,7 +637,7 @@ namespace Pelmevia.NorlaNor
             }
 
             m_nTotals[nList]--;
-            tbTotalBox.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[nList]);
+            tbTotalBox.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[nList]);
         }
 
         /// <summary>
@@ -655,7 +655,7 @@ namespace Pelmevia.NorlaNor
                     WtTimecards wtCard = new WtTimecards();
                     wtCard.AddKeyField("tc_date");
                     wtCard.AddKeyField("tc_emp");
-                    wtCard.TcDate = WaspTime.Members.DateTimeToTcDate(m_dtThisWeekStart.AddDays(nDayIndex));
+                    wtCard.TcDate = CyvaVik.Members.DateTimeToTcDate(m_dtThisWeekStart.AddDays(nDayIndex));
                     wtCard.TcEmp = m_TempKey;
 
                     // If there is no timecard for this day, we need to create one.
@@ -844,7 +844,7 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         private void SelectDate(DateTime dtSelectDate)
         {
-            if (dtSelectDate > WaspTime.Members.MinSqlDateTime && dtSelectDate.Date >= m_dtBeginDate.Date && dtSelectDate.Date <= m_dtEndDate.Date)
+            if (dtSelectDate > CyvaVik.Members.MinSqlDateTime && dtSelectDate.Date >= m_dtBeginDate.Date && dtSelectDate.Date <= m_dtEndDate.Date)
             {
                 DateTime dtCheckDate = m_dtBeginDate.Date;
                 int diff = 0;
@@ -1412,7 +1412,7 @@ namespace Pelmevia.NorlaNor
             try
             {
                 WtAbsences wtAbs = new WtAbsences();
-                wtAbs.AbsenceAddedBy = WaspTime.Members.LoggedInEmployee;
+                wtAbs.AbsenceAddedBy = CyvaVik.Members.LoggedInEmployee;
                 wtAbs.AbsenceAddedOn = DateTime.Now;
                 wtAbs.AbsenceCode = GetCode(nAbsenceCode);
                 wtAbs.AbsenceDate = dtAbsenceDate;
@@ -1460,7 +1460,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(0).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1491,7 +1491,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(1).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1521,7 +1521,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(2).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1551,7 +1551,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(3).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1581,7 +1581,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(4).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1611,7 +1611,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(5).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1641,7 +1641,7 @@ namespace Pelmevia.NorlaNor
                 string sCode = ((oAbsences)m_htAbsences[m_DeleteID]).sReason;
                 string sAbs = ((oAbsences)m_htAbsences[m_DeleteID]).sCode;
                 int nMinutes = ((oAbsences)m_htAbsences[m_DeleteID]).nMinutes;
-                string sMinutes = WaspTime.Members.ConvertMinutesToDisplayString(nMinutes);
+                string sMinutes = CyvaVik.Members.ConvertMinutesToDisplayString(nMinutes);
                 string sDeleteLabel = "Delete " + sAbs + " " + sMinutes + " for " + m_dtThisWeekStart.AddDays(6).ToShortDateString() + " " + sCode;
                 contextDelete.Text = sDeleteLabel;
                 btnDelete.Text = sDeleteLabel;
@@ -1669,7 +1669,7 @@ namespace Pelmevia.NorlaNor
 
                 if (wtAbs.Retrieve(m_sqlConn, m_sqlTran))
                 {
-                    wtAbs.AbsenceRemovedBy = WaspTime.Members.LoggedInEmployee;
+                    wtAbs.AbsenceRemovedBy = CyvaVik.Members.LoggedInEmployee;
                     wtAbs.AbsenceRemovedOn = DateTime.Now;
                     wtAbs.RecordStatus = (int)RecordStatus.MarkedForDelete;
                     wtAbs.Update(m_sqlConn, m_sqlTran);
@@ -1708,7 +1708,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences1.Items.RemoveAt(i);
                     m_nTotals[0] -= nAbsenceTime;
-                    tbTotal1.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[0]);
+                    tbTotal1.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[0]);
                     SetAbsenceType(1);
                     return;
                 }
@@ -1720,7 +1720,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences2.Items.RemoveAt(i);
                     m_nTotals[1] -= nAbsenceTime;
-                    tbTotal2.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[1]);
+                    tbTotal2.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[1]);
                     SetAbsenceType(2);
                     return;
                 }
@@ -1732,7 +1732,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences3.Items.RemoveAt(i);
                     m_nTotals[2] -= nAbsenceTime;
-                    tbTotal3.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[2]);
+                    tbTotal3.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[2]);
                     SetAbsenceType(3);
                     return;
                 }
@@ -1744,7 +1744,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences4.Items.RemoveAt(i);
                     m_nTotals[3] -= nAbsenceTime;
-                    tbTotal4.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[3]);
+                    tbTotal4.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[3]);
                     SetAbsenceType(4);
                     return;
                 }
@@ -1756,7 +1756,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences5.Items.RemoveAt(i);
                     m_nTotals[4] -= nAbsenceTime;
-                    tbTotal5.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[4]);
+                    tbTotal5.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[4]);
                     SetAbsenceType(5);
                     return;
                 }
@@ -1768,7 +1768,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences6.Items.RemoveAt(i);
                     m_nTotals[5] -= nAbsenceTime;
-                    tbTotal6.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[5]);
+                    tbTotal6.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[5]);
                     SetAbsenceType(6);
                     return;
                 }
@@ -1780,7 +1780,7 @@ namespace Pelmevia.NorlaNor
                 {
                     lbAbsences7.Items.RemoveAt(i);
                     m_nTotals[6] -= nAbsenceTime;
-                    tbTotal7.Text = WaspTime.Members.ConvertMinutesToDisplayString(m_nTotals[6]);
+                    tbTotal7.Text = CyvaVik.Members.ConvertMinutesToDisplayString(m_nTotals[6]);
                     SetAbsenceType(7);
                     return;
                 }

@@ -6,10 +6,10 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using Pelmevia.Utility;
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Wasp.WtListGridHelper;
-using WaspTime;
+using CyvaVik;
 using System.Data.SqlClient;
 using System.Collections;
 using System.Security.Principal;
@@ -498,7 +498,7 @@ namespace Pelmevia.NorlaNor
 
                 // Saved user settings are restored first, and the forced layout is applied after
                 // them so the saved layout cannot undo the checkbox column.
-                Wasp.WtListGridHelper.GridHelper.RestoreGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, this.Name, gridEX);
+                Wasp.WtListGridHelper.GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, this.Name, gridEX);
                 GridHelper.LoadColumnHeaderFromGroupLabels(gridEX, WtLabels.ht_Labels, 1, results);
                 RefreshGridUILayout();
                 gridEX.Refresh();

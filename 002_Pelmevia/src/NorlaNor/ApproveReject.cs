@@ -1,5 +1,5 @@
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using System;
 using System.Collections.Generic;

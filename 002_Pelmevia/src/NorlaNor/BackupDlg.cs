@@ -1,8 +1,8 @@
 namespace Pelmevia.NorlaNor
 {
 	using Pelmevia.Utility;
-	using Wasp.Generated;
-	using Wasp.DataAccess;
+	using Pelmevia.Generated;
+	using Pelmevia.DataAccess;
 	using System;
 	using System.Resources;
 	using System.Drawing;
@@ -247,7 +247,7 @@ namespace Pelmevia.NorlaNor
 			LoadFiles();
 			LoadLanguageStrings();
 			// Set The Form Icon
-			this.Icon = Wasp.Resources.WtIcons.App;
+			this.Icon = Pelmevia.Resources.WtIcons.App;
 		}
 
 		private void LoadLanguageStrings()
@@ -257,7 +257,7 @@ namespace Pelmevia.NorlaNor
 			if(m_dlgType == DialogType.Backup)
 			{
 				WaspLanguageStringBuilder.GetLanguageStrings(Controls,"Backup");
-				this.Text = Wasp.Resources.WtLanguageStrings.BACKUP_TITLE;
+				this.Text = Pelmevia.Resources.WtLanguageStrings.BACKUP_TITLE;
 			}
 			else
 			{
@@ -266,7 +266,7 @@ namespace Pelmevia.NorlaNor
 				buttonSchedules.Visible = false;
 				lbl_ScheduleInfo.Enabled = false;
 				buttonSchedules.Enabled = false;
-				this.Text = Wasp.Resources.WtLanguageStrings.RESTORE_TITLE;
+				this.Text = Pelmevia.Resources.WtLanguageStrings.RESTORE_TITLE;
 			}
 			btnBackupLocation.Visible = false;
 			// Only security level 1 sees the location button. Everyone else can change only the
@@ -335,14 +335,14 @@ namespace Pelmevia.NorlaNor
                             Schedule.FileName = tbLocation.Text;
                             if (ClockSetup.AutomaticRules.Update(Schedule))
                             {
-                                MessageBox.Show(Wasp.Resources.WtLanguageStrings.BACKUP_SCHEDULED_OK, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.BACKUP_SCHEDULED_OK, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 // Closes only when the schedule was stored. On failure the dialog
                                 // stays open so the user can try again.
                                 Close();
                             }
                             else
                             {
-                                MessageBox.Show(Wasp.Resources.WtLanguageStrings.BACKUP_SCHEDULED_FAILED, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.BACKUP_SCHEDULED_FAILED, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                         }
                         else
@@ -360,7 +360,7 @@ namespace Pelmevia.NorlaNor
                             // ConnectionString with an admin string on the master catalog. It is
                             // put back before the version check reads globals.
                             string sSaveConnect = WtDbConnectionMgr.ConnectionString;
-                            DialogResult dlgAns = MessageBox.Show(Wasp.Resources.WtLanguageStrings.RESTORE_ARE_YOU_SURE, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                            DialogResult dlgAns = MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.RESTORE_ARE_YOU_SURE, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (dlgAns.Equals(DialogResult.Yes))
                             {
                                 // Call the server side restore
@@ -477,7 +477,7 @@ namespace Pelmevia.NorlaNor
                                         CyvaVik.Members.m_Globals.Update();
                                         CyvaVik.Members.PopulateGlobals();
                                     }
-                                    MessageBox.Show(Wasp.Resources.WtLanguageStrings.RESTORE_SUCCESS_MSG, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                    MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.RESTORE_SUCCESS_MSG, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 }
                                 else
                                 {
@@ -490,7 +490,7 @@ namespace Pelmevia.NorlaNor
 				}
 				else
 				{
-					MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_REQUIRED_FILENAME, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_REQUIRED_FILENAME, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
 			}
@@ -502,7 +502,7 @@ namespace Pelmevia.NorlaNor
 				if(DbError == 1010)
 				{
 					WaspLogger.Log(WtLogLevel.warning,"Exception on backup restore: " + dbe.Message);
-					MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT,"Error",MessageBoxButtons.OK,MessageBoxIcon.Stop);
+					MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT,"Error",MessageBoxButtons.OK,MessageBoxIcon.Stop);
 				}
 				else
 				{
@@ -656,15 +656,15 @@ namespace Pelmevia.NorlaNor
 					// Only exit codes above 1 count as a failure. 0 and 1 leave blnResult true.
 					if(process.ExitCode > 1)
 					{
-						MessageBox.Show(Wasp.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " " + sModulePath + sScript  + " " +  process.ExitCode.ToString());
-						WaspLogger.Log(WtLogLevel.warning, Wasp.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " : RunSQLScript : " + scriptLogPath);
+						MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " " + sModulePath + sScript  + " " +  process.ExitCode.ToString());
+						WaspLogger.Log(WtLogLevel.warning, Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " : RunSQLScript : " + scriptLogPath);
 						blnResult = false;
 					}
 				}
 				else
 				{
 					blnResult	= false;
-					MessageBox.Show(Wasp.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FILE_NOT_FOUND + " " + sModulePath + sScript);
+					MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FILE_NOT_FOUND + " " + sModulePath + sScript);
 				}
 			}
 			this.Cursor = Cursors.Default;

@@ -8,9 +8,9 @@ using System.Data.SqlClient;
 using System.IO;
 
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Resources;
-using WaspTime;
+using Pelmevia.DataAccess;
+using Pelmevia.Resources;
+using CyvaVik;
 
 namespace Pelmevia.NorlaNor {
 	public class BackupListFilesDlg : System.Windows.Forms.Form
@@ -233,8 +233,8 @@ namespace Pelmevia.NorlaNor {
 
 			// ServerName must equal the root node text, because GetSelectedPath strips it by
 			// length and position.
-			m_sServerName = WaspTime.Members.m_StartupPacket.sDatabaseServer;
-			m_sDatabaseName = WaspTime.Members.m_StartupPacket.sDatabaseName;
+			m_sServerName = CyvaVik.Members.m_StartupPacket.sDatabaseServer;
+			m_sDatabaseName = CyvaVik.Members.m_StartupPacket.sDatabaseName;
 
 			// Load Language Strings for this Window
 			this.Text = WtLanguageStrings.BACKUP_FILE_TITLE; 

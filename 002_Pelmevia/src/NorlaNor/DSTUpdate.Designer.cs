@@ -1,4 +1,4 @@
-using Wasp.Resources;
+using Pelmevia.Resources;
 namespace Pelmevia.NorlaNor
 {
     partial class DSTUpdate

@@ -6,8 +6,8 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Resources;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.Utility.WaspMembers;
 using Wasp.WtListGridHelper;

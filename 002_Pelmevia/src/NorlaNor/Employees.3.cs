@@ -3,12 +3,12 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Janus.Windows.UI.Dock;
 using System.Linq;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using WaspClockUtility;
 using Wasp.WaspDB;
-using WaspTime;
+using CyvaVik;
 
 namespace Pelmevia.NorlaNor
 {

@@ -6,13 +6,13 @@ using System.Resources;
 using System.Data.SqlClient;
 using System.Linq;
 using Janus.Windows.GridEX;
-using WaspTime;
+using CyvaVik;
 
 using Pelmevia.Utility;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility.WaspMembers;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Rules;
 
 namespace Pelmevia.NorlaNor 

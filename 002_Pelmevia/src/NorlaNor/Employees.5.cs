@@ -12,8 +12,8 @@ namespace Pelmevia.NorlaNor
     using Wasp;
     using Pelmevia.Utility;
     using WaspClockUtility;
-    using Wasp.DataAccess;
-    using Wasp.Generated;
+    using Pelmevia.DataAccess;
+    using Pelmevia.Generated;
 	using WaspTimeRemoteInterface;
 
     public partial class Employees : Form
@@ -389,7 +389,7 @@ WaspLogger.Log(WtLogLevel.error, "Employees function fptpDB() encountered error:
                     // on each pass.
                     wjr.EmpKey = curWtRateHistory.EmpKey;
                     wjr.Rate = curWtRateHistory.Rate;
-                    wjr.DateUpdated = WaspTime.Members.GetServerTime();
+                    wjr.DateUpdated = CyvaVik.Members.GetServerTime();
                     wjr.RateEffectiveDate = curWtRateHistory.RateEffectiveDate;
                     wjr.RecordStatus = aWtRateHistory.RecordStatus;
                     wjr.Insert(sqlConn, sqlTran);
@@ -420,7 +420,7 @@ WaspLogger.Log(WtLogLevel.error, "Employees function fptpDB() encountered error:
                     rate.AddKeyField("rate_effective_date");
                     rate.EmpKey = nEmpKey;
                     rate.Rate = ((sRate)m_Rates[x]).dRate;
-                    rate.DateUpdated = WaspTime.Members.GetServerTime();
+                    rate.DateUpdated = CyvaVik.Members.GetServerTime();
                     rate.RateEffectiveDate = ((sRate)m_Rates[x]).dtEffectiveDate;
                     rate.RecordStatus = 1;
                     rate.Insert(sqlConn, sqlTran);

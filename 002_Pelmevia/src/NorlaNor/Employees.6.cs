@@ -4,11 +4,11 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
 
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Wasp.UIControls;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.Notes;
 
 using Janus.Windows.UI.Tab;
@@ -619,7 +619,7 @@ namespace Pelmevia.NorlaNor
                     {
                         int model = -1;
                         int.TryParse(this.m_DT_clockSelection.Rows[i]["hidden_col_clocktype"].ToString(), out model);
-                         if (!Wasp.CyvaVik.ClockUtils.N_ZKCLOCKS.Contains(model))
+                         if (!CyvaVik.ClockUtils.N_ZKCLOCKS.Contains(model))
                          {
                              selectClocks_ForceCheckRow(i);
                          }

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
-using Wasp.Generated;
+using Pelmevia.Generated;
 
 namespace Pelmevia.NorlaNor
 {
@@ -193,7 +193,7 @@ namespace Pelmevia.NorlaNor
         /// <summary>
         /// This holds the query results for the clocks offered in the selection grid.
         /// </summary>
-        private Wasp.DataAccess.WtSqlResults allActiveClocks;
+        private Pelmevia.DataAccess.WtSqlResults allActiveClocks;
         private WtListGrid.WtListGrid gridEXselectClocks;
         // control what clocks are selected and what the employees previous ones were
         // upon entering the current employee's info.

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics;
 
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using CyvaVik;
 

@@ -6,14 +6,13 @@ using System.ComponentModel;
 using System.Runtime.Remoting.Messaging;
 
 using WaspTimeDB;
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Wasp.TcpIp;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
 using Wasp.Licensing;
-using Wasp.Service;
 
 
 namespace Pelmevia.NorlaNor
@@ -681,7 +680,7 @@ namespace Pelmevia.NorlaNor
 		/// <param name="nType">a schedule type</param>
 		/// <param name="nCode">a schedule code</param>
 		/// <param name="objSchedEmailSettings">a reference to a 
-		/// Wasp.Generated.objSchedEmailSettings (Generated) object</param>
+		/// Pelmevia.Generated.objSchedEmailSettings (Generated) object</param>
 		/// <returns>true if the given type/code pair were retrieved, false if not</returns>
 		private bool RetrieveEmailSettingsObject(int nType, int nCode, ref WtSchedulesEmailSettings objSchedEmailSettings)
 		{
@@ -914,7 +913,7 @@ namespace Pelmevia.NorlaNor
 				// set icon for alert setup page.
 				this.Icon = WtIcons.App;
 
-				this.wtTime.IsMilitary = WaspTime.Members.Military;
+				this.wtTime.IsMilitary = CyvaVik.Members.Military;
 				this.wtTime.IsHours = false;
 
 				this.m_MultiPickFromList.OptionsExclusive = true;
@@ -1234,11 +1233,11 @@ namespace Pelmevia.NorlaNor
 
 							// A stored time at or before the SQL minimum date counts as unset and
 							// is replaced by the current time.
-							this.dtDate.Value = schedules.ScheduleTime.Date > WaspTime.Members.MinSqlDateTime
+							this.dtDate.Value = schedules.ScheduleTime.Date > CyvaVik.Members.MinSqlDateTime
 								? schedules.ScheduleTime.Date
 								: System.DateTime.Now;
 
-							this.wtTime.Value = schedules.ScheduleTime > WaspTime.Members.MinSqlDateTime
+							this.wtTime.Value = schedules.ScheduleTime > CyvaVik.Members.MinSqlDateTime
 								? schedules.ScheduleTime
 								: System.DateTime.Now;
 						}
@@ -2004,7 +2003,7 @@ namespace Pelmevia.NorlaNor
 					String sPassword = "";
 					bool bAuthenticate = false;
 					bool bSSL = false;
-					WaspTime.Members.m_RemoteObject.GetSMTPConfiguration(ref sHost, ref
+					CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(ref sHost, ref
 																 sUserName, ref nPort, ref sPassword, ref bAuthenticate, ref bSSL);
 					WtSMTPMail sm = new WtSMTPMail();
 					sm.SetServerSettings(sHost, nPort, bSSL);

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using Pelmevia.NorlaNor.Rules;
-using WaspTime;
+using CyvaVik;
 
 namespace Pelmevia.NorlaNor
 {

@@ -11,12 +11,12 @@ using Janus.Windows.GridEX;
 
 using Pelmevia.Utility;
 using Pelmevia.Utility.WaspMembers;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Globals;
 using Pelmevia.NorlaNor.Rules;
 
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Wasp.WtListGridHelper;
 using Wasp.Reports;
 using Pelmevia.QuickBooks;
@@ -86,7 +86,7 @@ namespace Pelmevia.NorlaNor
 			// off, so the grid also lists unapproved timecards. In the else branch the change
 			// raises CheckedChanged and fills the grid before the period is set; m_bLoading keeps
 			// that reload quiet.
-			if( WaspTime.Members.m_StartupPacket.nKeyLevel > 1)
+			if( CyvaVik.Members.m_StartupPacket.nKeyLevel > 1)
 			{
 				cbApprove.Checked = true;
 				cbApprove.Visible = true;
@@ -147,7 +147,7 @@ namespace Pelmevia.NorlaNor
 				Icon = Resources.WtIcons.App;
 		
 				// Set up the globals
-				WaspTime.Members.PopulateGlobals();
+				CyvaVik.Members.PopulateGlobals();
 
 				// Order matters. LoadCombos selects Last Period, which sets m_dtFrom and m_dtTo
 				// and loads the grid before the department combo has items. LoadDepartments then
@@ -434,7 +434,7 @@ namespace Pelmevia.NorlaNor
 			// dropped someone, whether or not the box is checked.
 			lblApprove.Visible = (results.RowCount > results2.RowCount);
 			
-			GridHelper.RestoreGridSettings(Wasp.WaspTime.Members.m_LoggedInEmployee.EmpKey , this.Name, gridEX);
+			GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey , this.Name, gridEX);
 			GridHelper.LoadColumnHeaderFromGroupLabels(gridEX, WtLabels.ht_Labels, 1, results);
 
 			gridEX.Refresh();
@@ -477,7 +477,7 @@ namespace Pelmevia.NorlaNor
 					nPeriodOffset = 1;
 				}
 
-				WaspTime.Members.GetPayPeriod(nPeriodOffset, ref m_dtFrom,	ref m_dtTo);
+				CyvaVik.Members.GetPayPeriod(nPeriodOffset, ref m_dtFrom,	ref m_dtTo);
 
 				dtFrom.Value	= m_dtFrom;
 				dtTo.Value		= m_dtTo;
@@ -702,13 +702,13 @@ namespace Pelmevia.NorlaNor
 					// A directory ending in a backslash cannot serve as a file name, so the name
 					// starts blank and InitialDirectory supplies the folder. Otherwise the
 					// directory string is offered as the name.
-					if(Wasp.WaspTime.Members.m_Globals.SysExportDir.EndsWith("\\"))
+					if(CyvaVik.Members.m_Globals.SysExportDir.EndsWith("\\"))
 					{
 						sDefaultExportFile = "";
 					}
 					else
 					{
-						sDefaultExportFile = Wasp.WaspTime.Members.m_Globals.SysExportDir;
+						sDefaultExportFile = CyvaVik.Members.m_Globals.SysExportDir;
 					}
 
 
@@ -719,7 +719,7 @@ namespace Pelmevia.NorlaNor
 					saveFileDialog.CheckPathExists = true;
 					saveFileDialog.CreatePrompt = true;
 					saveFileDialog.FileName = sDefaultExportFile;
-					saveFileDialog.InitialDirectory = Wasp.WaspTime.Members.m_Globals.SysExportDir;
+					saveFileDialog.InitialDirectory = CyvaVik.Members.m_Globals.SysExportDir;
 					saveFileDialog.OverwritePrompt = true;
 					saveFileDialog.RestoreDirectory = true;
 					saveFileDialog.ShowHelp = false;
@@ -1460,7 +1460,7 @@ namespace Pelmevia.NorlaNor
 									switch(field_type)
 									{
 										case PE_FieldList.PEFields.CompanyID:
-											sWholeField = WaspTime.Members.m_Globals.SysPayrollId; 
+											sWholeField = CyvaVik.Members.m_Globals.SysPayrollId; 
 											break;
 										case PE_FieldList.PEFields.DepartmentCode:
 											sWholeField = PE_UtilFunc.PE_DepartmentCode(employee.EmpKey);
@@ -1487,7 +1487,7 @@ namespace Pelmevia.NorlaNor
 										// This field, the other _Day fields and Abs_PayrollCode
 										// use the server's current date, not the chosen range.
 										case PE_FieldList.PEFields.Sch_Hrs_Day:
-											sWholeField = PE_UtilFunc.PE_Scheduled_Hrs_Day((decimal)(int)employee.GroupId, Wasp.WaspTime.Members.GetServerTime().Date).ToString();
+											sWholeField = PE_UtilFunc.PE_Scheduled_Hrs_Day((decimal)(int)employee.GroupId, CyvaVik.Members.GetServerTime().Date).ToString();
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
 										case PE_FieldList.PEFields.EmployeeID:
@@ -1619,18 +1619,18 @@ namespace Pelmevia.NorlaNor
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
 										case PE_FieldList.PEFields.Reg_Hrs_Day:
-											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , Wasp.WaspTime.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
+											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , CyvaVik.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
 											sWholeField = nIteratorElem_Reg_Hrs_Day.ToString();
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
 										case PE_FieldList.PEFields.OT_Hrs_Day:
-											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , Wasp.WaspTime.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
+											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , CyvaVik.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
 											sWholeField = nIteratorElem_OT_Hrs_Day.ToString();
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
 
 										case PE_FieldList.PEFields.OT2_Hrs_Day:
-											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , Wasp.WaspTime.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
+											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , CyvaVik.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
 											sWholeField = nIteratorElem_OT2_Hrs_Day.ToString();
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
@@ -1652,7 +1652,7 @@ namespace Pelmevia.NorlaNor
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
 										case PE_FieldList.PEFields.Abs_Hrs_Day:
-											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , Wasp.WaspTime.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
+											PE_UtilFunc.PE_HoursPerDay(employee.EmpKey , CyvaVik.Members.GetServerTime().Date, ref nIteratorElem_Reg_Hrs_Day, ref nIteratorElem_OT_Hrs_Day, ref nIteratorElem_OT2_Hrs_Day, ref nIteratorElem_Abs_Hrs_Day);
 											sWholeField = nIteratorElem_Abs_Hrs_Day.ToString();
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
@@ -1661,7 +1661,7 @@ namespace Pelmevia.NorlaNor
 											bool	bHaveStartOrEndTime = false;
 											bool	bIsWorking = false;
 
-											PE_UtilFunc.PE_AbsencePayrollCode(employee.EmpKey, Wasp.WaspTime.Members.GetServerTime().Date, ref sAbs_PayrollCode, ref bHaveStartOrEndTime, ref bIsWorking);
+											PE_UtilFunc.PE_AbsencePayrollCode(employee.EmpKey, CyvaVik.Members.GetServerTime().Date, ref sAbs_PayrollCode, ref bHaveStartOrEndTime, ref bIsWorking);
 											sWholeField = sAbs_PayrollCode;
 											bEmployeeHasHours |= PE_UtilFunc.PE_ValueHasHours(fieldCur, sWholeField);
 											break;
@@ -2207,7 +2207,7 @@ namespace Pelmevia.NorlaNor
 					qbTimeTrackingEntry.IsBillable		= true;
 					qbTimeTrackingEntry.Notes			= "Here I am adding time in QB";
 					qbTimeTrackingEntry.Rate			= 120.11;
-					qbTimeTrackingEntry.TxnDate			= Wasp.WaspTime.Members.GetServerTime();
+					qbTimeTrackingEntry.TxnDate			= CyvaVik.Members.GetServerTime();
 
 					qbTimeTrackingEntry.EntityRefListID = "20000-1155140057";
 

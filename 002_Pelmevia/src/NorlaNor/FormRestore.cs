@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using Microsoft.Win32;
 
 using Wasp;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.Exceptions;
 using Pelmevia.Utility;
 using Pelmevia.NorlaNor.Utility;
@@ -211,16 +211,16 @@ namespace Pelmevia.NorlaNor
 				SuspendLayout();
 				Cursor = Cursors.WaitCursor;
 				CenterToParent();
-				Icon = Wasp.Resources.WtIcons.App;
+				Icon = Pelmevia.Resources.WtIcons.App;
 
 				LoadLanguageStrings();
 
 				//set defaults
-				fromDate.Value = new DateTime(WaspTime.Members.GetServerTime().Year - 3,1,1);
+				fromDate.Value = new DateTime(CyvaVik.Members.GetServerTime().Year - 3,1,1);
 				// Both defaults take the year from server time, so the range covers the whole
 				// calendar year three years back: for server year Y, January 1 through December 31
 				// of Y - 3.
-				toDate.Value = new DateTime(WaspTime.Members.GetServerTime().Year - 3,12,31);
+				toDate.Value = new DateTime(CyvaVik.Members.GetServerTime().Year - 3,12,31);
 				ResumeLayout();
 			}
 			catch (WtRestoreTimecardException restoreExcep)
@@ -308,8 +308,8 @@ namespace Pelmevia.NorlaNor
 				// tables compare their date columns as plain DateTime values. Every timecards and
 				// timecards_archive criterion in this method must use the same conversion, or the
 				// count, delete, copy and archive delete will cover different rows.
-				sqlSelect.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate( fromDate.Value.Date), true);
-				sqlSelect.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate( toDate.Value.Date ), true);
+				sqlSelect.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate( fromDate.Value.Date), true);
+				sqlSelect.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate( toDate.Value.Date ), true);
 				WtSqlResults results = sqlSelect.ExecuteSql(dbConnect, dbTransaction);
 				// The row counts of all six archive tables add up here, one per row. The total
 				// only decides which summary message appears; zero means nothing was archived in
@@ -379,8 +379,8 @@ namespace Pelmevia.NorlaNor
 				// delete from current tables for the selected time card dates
 				WtSqlDelete sqlDelete = new WtSqlDelete();
 				sqlDelete.SetTableName("timecards");
-				sqlDelete.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate( fromDate.Value.Date), true);
-				sqlDelete.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate( toDate.Value.Date ), true);
+				sqlDelete.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate( fromDate.Value.Date), true);
+				sqlDelete.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate( toDate.Value.Date ), true);
 				sqlDelete.ExecuteSql(dbConnect, dbTransaction);
 				
 				WtSqlDelete sqlDeleteTotals = new WtSqlDelete();
@@ -403,8 +403,8 @@ namespace Pelmevia.NorlaNor
 				sqlSelectAttendancePunches.AddWhereCriteria("attendance_punches_archive.tc_date", "<=", toDate.Value.Date);
 
 				WtSqlSelect sqlSelectTimecards = new WtSqlSelect();
-				sqlSelectTimecards.AddWhereCriteria("timecards_archive.tc_date", ">=", WaspTime.Members.DateTimeToTcDate( fromDate.Value.Date), true);
-				sqlSelectTimecards.AddWhereCriteria("timecards_archive.tc_date", "<=", WaspTime.Members.DateTimeToTcDate( toDate.Value.Date ), true);
+				sqlSelectTimecards.AddWhereCriteria("timecards_archive.tc_date", ">=", CyvaVik.Members.DateTimeToTcDate( fromDate.Value.Date), true);
+				sqlSelectTimecards.AddWhereCriteria("timecards_archive.tc_date", "<=", CyvaVik.Members.DateTimeToTcDate( toDate.Value.Date ), true);
 								
 				WtSqlSelect sqlSelectAbsences2 = new WtSqlSelect();
 				sqlSelectAbsences2.AddWhereCriteria("absences_archive.absence_date", ">=", fromDate.Value.Date);
@@ -457,8 +457,8 @@ namespace Pelmevia.NorlaNor
 				//now delete everything from the archive
 				WtSqlDelete sqlDelete2 = new WtSqlDelete();
 				sqlDelete2.SetTableName("timecards_archive");
-				sqlDelete2.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate( fromDate.Value.Date), true);
-				sqlDelete2.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate( toDate.Value.Date ), true);
+				sqlDelete2.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate( fromDate.Value.Date), true);
+				sqlDelete2.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate( toDate.Value.Date ), true);
 				sqlDelete2.ExecuteSql(dbConnect, dbTransaction);
 
 				WtSqlDelete sqlDeletePunches = new WtSqlDelete();
@@ -580,9 +580,9 @@ namespace Pelmevia.NorlaNor
 				prog.ProgressInit();
 
 				// what is the last pay day for the dtFrom date?
-				DateTime tempFromStart = WaspTime.Members.MinSqlDateTime;
-				DateTime tempFromEnd = WaspTime.Members.MinSqlDateTime;
-				WaspTime.Members.GetPayPeriod(0, ref tempFromStart, ref tempFromEnd);
+				DateTime tempFromStart = CyvaVik.Members.MinSqlDateTime;
+				DateTime tempFromEnd = CyvaVik.Members.MinSqlDateTime;
+				CyvaVik.Members.GetPayPeriod(0, ref tempFromStart, ref tempFromEnd);
 
 				// now back up to the start date
 				int iCounter = 0;
@@ -595,13 +595,13 @@ namespace Pelmevia.NorlaNor
 						iCounter--;
 					else
 						iCounter++;
-					WaspTime.Members.GetPayPeriod(iCounter, ref tempFromStart, ref tempFromEnd);
+					CyvaVik.Members.GetPayPeriod(iCounter, ref tempFromStart, ref tempFromEnd);
 				}
 
 				// what is the last pay day for the date to?
-				DateTime tempToStart = WaspTime.Members.MinSqlDateTime;
-				DateTime tempToEnd = WaspTime.Members.MinSqlDateTime;
-				WaspTime.Members.GetPayPeriod(0, ref tempToStart, ref tempToEnd);
+				DateTime tempToStart = CyvaVik.Members.MinSqlDateTime;
+				DateTime tempToEnd = CyvaVik.Members.MinSqlDateTime;
+				CyvaVik.Members.GetPayPeriod(0, ref tempToStart, ref tempToEnd);
 
 				// now back up to the start date
 				int jCounter = 0;
@@ -613,7 +613,7 @@ namespace Pelmevia.NorlaNor
 						jCounter--;
 					else
 						jCounter++;
-					WaspTime.Members.GetPayPeriod(jCounter, ref tempToStart, ref tempToEnd);
+					CyvaVik.Members.GetPayPeriod(jCounter, ref tempToStart, ref tempToEnd);
 				}
 				
 				foreach(int iEmp in al_Emp)
@@ -626,8 +626,8 @@ namespace Pelmevia.NorlaNor
 						break;
 					}
 					
-					DateTime tempStart = WaspTime.Members.MinSqlDateTime;
-					DateTime tempEnd = WaspTime.Members.MinSqlDateTime;
+					DateTime tempStart = CyvaVik.Members.MinSqlDateTime;
+					DateTime tempEnd = CyvaVik.Members.MinSqlDateTime;
 
 					int start = 0;
 					int end = 0;
@@ -646,12 +646,12 @@ namespace Pelmevia.NorlaNor
 
 					for(int iCounter2 = start; iCounter2 < end; iCounter2++)
 					{
-						WaspTime.Members.GetPayPeriod(iCounter2, ref tempStart, ref tempEnd);
-						WaspTime.EmployeeHours[] emphours = WaspTime.Members.m_RemoteObject.GetEmployeePayPeriodTotals(iEmp, tempStart, tempEnd);
+						CyvaVik.Members.GetPayPeriod(iCounter2, ref tempStart, ref tempEnd);
+						CyvaVik.EmployeeHours[] emphours = CyvaVik.Members.m_RemoteObject.GetEmployeePayPeriodTotals(iEmp, tempStart, tempEnd);
 						if (emphours != null)
 							break;
 
-						WaspTime.Members.m_RemoteObject.SetWeeklyTotals(iEmp, tempStart, tempEnd);
+						CyvaVik.Members.m_RemoteObject.SetWeeklyTotals(iEmp, tempStart, tempEnd);
 					}
 						
 

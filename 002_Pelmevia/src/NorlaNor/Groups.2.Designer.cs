@@ -12,7 +12,7 @@ namespace Pelmevia.NorlaNor
             {
                 int nId = (int)m_GroupKeys[m_SelectedIndex];
 
-                Generated.WtGroups groupObj = new Wasp.Generated.WtGroups();
+                Generated.WtGroups groupObj = new Pelmevia.Generated.WtGroups();
                 groupObj.AddKeyField("grp_id");
                 groupObj.GrpId = nId;
                 if (!groupObj.Retrieve())
@@ -593,7 +593,7 @@ namespace Pelmevia.NorlaNor
                 {
                     int nId = (int)m_GroupKeys[loop];
 
-                    Generated.WtGroups groupObj = new Wasp.Generated.WtGroups();
+                    Generated.WtGroups groupObj = new Pelmevia.Generated.WtGroups();
                     groupObj.AddKeyField("grp_id");
                     groupObj.GrpId = nId;
                     if (groupObj.Retrieve())
@@ -621,14 +621,14 @@ namespace Pelmevia.NorlaNor
             cbOT2PayrollCode.Items.Add(obj);
 
             //only active payroll codes
-            Wasp.DataAccess.WtSqlSelect selStmt = new Wasp.DataAccess.WtSqlSelect();
+            Pelmevia.DataAccess.WtSqlSelect selStmt = new Pelmevia.DataAccess.WtSqlSelect();
             selStmt.AddFromTable("payroll_codes");
             selStmt.AddSelectColumn("paycd_id");
             selStmt.AddSelectColumn("paycd_name");
 
             selStmt.AddWhereCriteria("record_status = 1");
 
-            Wasp.DataAccess.WtSqlResults res = selStmt.ExecuteSql();
+            Pelmevia.DataAccess.WtSqlResults res = selStmt.ExecuteSql();
             for (int loop = 0; loop < res.RowCount; loop++)
             {
                 obj = new Pelmevia.Utility.WaspMembers.WtDualObject();

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using WaspClockUtility;
 using Wasp.Database.BusinessObjectsLayer;
 using WaspWizard;
-using Wasp.Generated;
+using Pelmevia.Generated;
 
 namespace Pelmevia.NorlaNor
 {
@@ -75,26 +75,26 @@ namespace Pelmevia.NorlaNor
                 string strTag = "GROUP";
             
                 Pelmevia.Utility.WaspLanguageStringBuilder.GetLanguageStrings(this.Controls, strTag);
-                Text = Wasp.Resources.WtLanguageStrings.EDIT_GROUPFORM_TITLE;
-                Icon = Wasp.Resources.WtIcons.App;
-                this.toolStrip.Items["toolPrevious"].Image = Wasp.Resources.WtImages.previous;
-                this.toolStrip.Items["toolNext"].Image = Wasp.Resources.WtImages.next;
+                Text = Pelmevia.Resources.WtLanguageStrings.EDIT_GROUPFORM_TITLE;
+                Icon = Pelmevia.Resources.WtIcons.App;
+                this.toolStrip.Items["toolPrevious"].Image = Pelmevia.Resources.WtImages.previous;
+                this.toolStrip.Items["toolNext"].Image = Pelmevia.Resources.WtImages.next;
                 // The schedule in and out times follow the 12/24-hour display setting. Durations
                 // and thresholds below are always shown as hours.
-                wtScheduleIn1.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn2.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn3.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn4.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn5.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn6.IsMilitary = WaspTime.Members.Military;
-                wtScheduleIn7.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut1.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut2.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut3.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut4.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut5.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut6.IsMilitary = WaspTime.Members.Military;
-                wtScheduleOut7.IsMilitary = WaspTime.Members.Military;
+                wtScheduleIn1.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn2.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn3.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn4.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn5.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn6.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleIn7.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut1.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut2.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut3.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut4.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut5.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut6.IsMilitary = CyvaVik.Members.Military;
+                wtScheduleOut7.IsMilitary = CyvaVik.Members.Military;
                 wtTimeB1Duration.IsHours = true;
                 wtTimeB2Duration.IsHours = true;
                 wtTimeM1Duration.IsHours = true;
@@ -158,8 +158,8 @@ namespace Pelmevia.NorlaNor
         {
             // The week start comes back as the minimum SQL date when it can't be found. In that
             // case the designer's label texts are kept and only an error is reported.
-            DateTime dttNow = WaspTime.Members.GetFirstDayOfThisWeek();
-            if (dttNow != WaspTime.Members.MinSqlDateTime)
+            DateTime dttNow = CyvaVik.Members.GetFirstDayOfThisWeek();
+            if (dttNow != CyvaVik.Members.MinSqlDateTime)
             {
                 lblDay1.Text = dttNow.DayOfWeek.ToString();
                 lblOTDay1.Text = dttNow.DayOfWeek.ToString();

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using WaspTimeDB;
 using Pelmevia.Utility;
 using Wasp.Database;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility.Lib;
 using Pelmevia.NorlaNor.Rules;
 using WaspClock.Setup;
@@ -164,15 +164,15 @@ namespace Pelmevia.NorlaNor
         private bool ValidateSchedule(WtTime wtIn, WtTime wtOut)
         {
             bool bValid = true;
-            if (wtIn.Value <= WaspTime.Members.MinSqlDateTime || wtOut.Value <= WaspTime.Members.MinSqlDateTime)
+            if (wtIn.Value <= CyvaVik.Members.MinSqlDateTime || wtOut.Value <= CyvaVik.Members.MinSqlDateTime)
             {
-                if (wtIn.Value <= WaspTime.Members.MinSqlDateTime && wtOut.Value > WaspTime.Members.MinSqlDateTime)
+                if (wtIn.Value <= CyvaVik.Members.MinSqlDateTime && wtOut.Value > CyvaVik.Members.MinSqlDateTime)
                 {
                     MessageBox.Show("If an Out time for a schedule is specified then the In time must also be specified. The Group was not saved.", "Schedule Error");
                     wtIn.Focus();
                     bValid = false;
                 }
-                else if (wtIn.Value > WaspTime.Members.MinSqlDateTime && wtOut.Value <= WaspTime.Members.MinSqlDateTime)
+                else if (wtIn.Value > CyvaVik.Members.MinSqlDateTime && wtOut.Value <= CyvaVik.Members.MinSqlDateTime)
                 {
                     MessageBox.Show("If an In time for a schedule is specified then the Out time must also be specified. The Group was not saved.", "Schedule Error");
                     wtOut.Focus();
@@ -594,7 +594,7 @@ namespace Pelmevia.NorlaNor
                         WaspLogger.Log(WtLogLevel.ERROR, "An error occured while trying to save the group: " + d.Message);
                         bRes = false;
 
-                        DialogResult result = MessageBox.Show(Wasp.Resources.WtLanguageStrings.GROUP_ERROR_MSG_HANDLE_RECORD_UPDATED_SINCE_EDIT_START, Text,
+                        DialogResult result = MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.GROUP_ERROR_MSG_HANDLE_RECORD_UPDATED_SINCE_EDIT_START, Text,
                         MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
                         switch (result)
                         {
@@ -630,7 +630,7 @@ namespace Pelmevia.NorlaNor
                         }
                         break;
                     case ErrorNumbers.DB_ERR_SQL_TIMEOUT:
-                        MessageBox.Show(Wasp.Resources.WtLanguageStrings.GROUP_ERROR_MSG_HANDLE_SQLTIMEOUT, Text,
+                        MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.GROUP_ERROR_MSG_HANDLE_SQLTIMEOUT, Text,
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                         WaspLogger.Log(WtLogLevel.ERROR, "An error occured while trying to save the group: " + d.Message);
                         bRes = false;
@@ -670,18 +670,18 @@ namespace Pelmevia.NorlaNor
         {
             bool bResult = true;
 
-            if (oSchedule.Value > WaspTime.Members.MinSqlDateTime )
+            if (oSchedule.Value > CyvaVik.Members.MinSqlDateTime )
             {
                 DateTime value = wtOT.Value;
                 // The check compares time of day only. A control showing midnight counts as unset,
                 // the same as MinSqlDateTime.
-                if (value.TimeOfDay <= WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOT.SelectedIndex == 2)
+                if (value.TimeOfDay <= CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOT.SelectedIndex == 2)
                 {
                     if (cbOT.SelectedIndex != 1 && cbOT2.SelectedIndex != 1)
                     {
                         if (cbOT.SelectedIndex == 2)
                         {
-                            if (wtOT2.Value.TimeOfDay <= WaspTime.Members.MinSqlDateTime.TimeOfDay && cbOT2.SelectedIndex != 1)
+                            if (wtOT2.Value.TimeOfDay <= CyvaVik.Members.MinSqlDateTime.TimeOfDay && cbOT2.SelectedIndex != 1)
                             {
                                 wtOT2.Focus();
                                 bResult = false;
@@ -733,34 +733,34 @@ namespace Pelmevia.NorlaNor
 
             // A day counts as having overtime set if its time is after midnight or its combo is
             // not index 0. This chain stops at the first such day.
-            if (value.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay1.SelectedIndex != 0)
+            if (value.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay1.SelectedIndex != 0)
                 bSetup = true;
             else
             {
                 DateTime actPunch = wtTimeOTDay2.Value;
-                if (actPunch.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay2.SelectedIndex != 0)
+                if (actPunch.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay2.SelectedIndex != 0)
                     bSetup = true;
                 else
                 {
                     DateTime AP = wtTimeOTDay3.Value;
-                    if (AP.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay3.SelectedIndex != 0)
+                    if (AP.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay3.SelectedIndex != 0)
                         bSetup = true;
                     else
                     {
                         DateTime adjPunch = wtTimeOTDay4.Value;
-                        if (adjPunch.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay4.SelectedIndex != 0)
+                        if (adjPunch.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay4.SelectedIndex != 0)
                             bSetup = true;
                         else
                         {
                             DateTime punch = wtTimeOTDay5.Value;
-                            if (punch.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay5.SelectedIndex != 0)
+                            if (punch.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay5.SelectedIndex != 0)
                                 bSetup = true;
                             else
                             {
                                 DateTime day6Value = wtTimeOTDay6.Value;
-                                if (day6Value.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay6.SelectedIndex != 0)
+                                if (day6Value.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay6.SelectedIndex != 0)
                                     bSetup = true;
-                                else if (wtTimeOTDay7.Value.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay7.SelectedIndex != 0)
+                                else if (wtTimeOTDay7.Value.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay || cbOTOverDay7.SelectedIndex != 0)
                                     bSetup = true;
                             }
                         }
@@ -833,18 +833,18 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         private DateTime SaveOvertime(ComboBox cbCheck, WtTime wtTime)
         {
-            DateTime value = WaspTime.Members.MinSqlDateTime;
+            DateTime value = CyvaVik.Members.MinSqlDateTime;
             if (cbCheck.SelectedIndex == 1)
             {
-                value = WaspTime.Members.MinSqlDateTime.AddMinutes(1);
+                value = CyvaVik.Members.MinSqlDateTime.AddMinutes(1);
             }
             else if (cbCheck.SelectedIndex == 2)
             {
-                value = WaspTime.Members.MinSqlDateTime.AddMinutes(2);
+                value = CyvaVik.Members.MinSqlDateTime.AddMinutes(2);
             }
             else
             {
-                value = WaspTime.Members.MinSqlDateTime;
+                value = CyvaVik.Members.MinSqlDateTime;
             }
             return value;
         }

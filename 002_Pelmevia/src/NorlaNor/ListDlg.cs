@@ -3,10 +3,10 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.Database.WaspTimeDB;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using Wasp.WtListGridHelper;
 
@@ -440,7 +440,7 @@ namespace Pelmevia.NorlaNor
                 lastselected.AddKeyField("user_id");
                 lastselected.AddKeyField("form_name");
                 lastselected.AddKeyField("setting_name");
-                lastselected.UserId = WaspTime.Members.m_LoggedInEmployee.EmpKey;
+                lastselected.UserId = CyvaVik.Members.m_LoggedInEmployee.EmpKey;
                 // The key uses the form's Name, so renaming the form leaves earlier saved choices
                 // unread.
                 lastselected.FormName = Name;
@@ -585,7 +585,7 @@ namespace Pelmevia.NorlaNor
                 {
                     // Reapplies the user's saved layout for this list after the grid has been
                     // reloaded.
-                    GridHelper.RestoreGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                    GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
                 }
                 //For named fields within the employee table replace the hard coded field
                 //name with the variable name.
@@ -642,7 +642,7 @@ namespace Pelmevia.NorlaNor
             // name.
             if (cbList.SelectedItem != null)
             {
-                GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
 
             }
             Close();
@@ -764,7 +764,7 @@ namespace Pelmevia.NorlaNor
         {
             if (cbList.SelectedItem != null)
             {
-                GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
             }
         }
 
@@ -777,7 +777,7 @@ namespace Pelmevia.NorlaNor
         {
             if (cbList.SelectedItem != null)
             {
-                GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
             }
         }
 
@@ -800,11 +800,11 @@ namespace Pelmevia.NorlaNor
 
                 if (cbList.SelectedItem != null)
                 {
-                    GridHelper.RestoreGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                    GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
 
                     // Saving right after restoring stores the layout that results from the list's
                     // setup combined with the saved settings.
-                    GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                    GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
                 }
 
                 // Grouping is switched on when the restored layout contains groups, so they are
@@ -835,7 +835,7 @@ namespace Pelmevia.NorlaNor
         {
             if (cbList.SelectedItem != null)
             {
-                GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
+                GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, ((WtList)cbList.SelectedItem).sListDlgName, employeeGrid);
                 saveDDLBchoice();
             }
         }
@@ -851,7 +851,7 @@ namespace Pelmevia.NorlaNor
                 lastselected.AddKeyField("user_id");
                 lastselected.AddKeyField("form_name");
                 lastselected.AddKeyField("setting_name");
-                lastselected.UserId = WaspTime.Members.m_LoggedInEmployee.EmpKey;
+                lastselected.UserId = CyvaVik.Members.m_LoggedInEmployee.EmpKey;
                 lastselected.FormName = Name;
                 lastselected.SettingName = STR_SETTING_NAME;
                 // A delete followed by an insert replaces the stored row, so each key never holds

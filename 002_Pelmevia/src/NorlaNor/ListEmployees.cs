@@ -2,13 +2,13 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Pelmevia.NorlaNor.Rules;
 using WtListGrid;
 using CyvaVik;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Wasp.WtListGridHelper;
 using System.Collections.Generic;
 

@@ -16,9 +16,9 @@ using System.Threading;
 using WtListGrid;
 
 using Wasp;
-using Wasp.Resources;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Wasp.Updates;
 using Pelmevia.Wizard.ImportExport;

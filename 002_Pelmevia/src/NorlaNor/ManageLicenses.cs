@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Pelmevia.Utility;
-using WaspTime;
+using CyvaVik;
 
 namespace Pelmevia.NorlaNor
 {
@@ -129,8 +129,8 @@ namespace Pelmevia.NorlaNor
         {
             WaspLanguageStringBuilder.GetLanguageStrings(Controls, "LIC");
             
-            this.Text = Wasp.Resources.WtLanguageStrings.LIC_WINDOW_TITLE;
-            Icon = Wasp.Resources.WtIcons.App;
+            this.Text = Pelmevia.Resources.WtLanguageStrings.LIC_WINDOW_TITLE;
+            Icon = Pelmevia.Resources.WtIcons.App;
 
             LoadLicenses();
         }

@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Pelmevia.NorlaNor.Rules;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.QBConnect;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 
 
 namespace Pelmevia.NorlaNor
@@ -30,7 +30,7 @@ namespace Pelmevia.NorlaNor
                 dtFrom = DateTime.MinValue;
                 dtTo = DateTime.MinValue;
 
-                WaspTime.Members.GetPayPeriod(nPayPeriodSpec, ref dtFrom, ref dtTo);
+                CyvaVik.Members.GetPayPeriod(nPayPeriodSpec, ref dtFrom, ref dtTo);
             }
             catch (Exception e)
             {
@@ -358,8 +358,8 @@ namespace Pelmevia.NorlaNor
             if (dStart.Year != 1900 && dEnd.Year != 1900)
             {
                 // EqualizeDate is applied to both sides so only the time of day is compared.
-                DateTime dStartTmp = WaspTime.Members.EqualizeDate(dStart);
-                DateTime dEndTmp = WaspTime.Members.EqualizeDate(dEnd);
+                DateTime dStartTmp = CyvaVik.Members.EqualizeDate(dStart);
+                DateTime dEndTmp = CyvaVik.Members.EqualizeDate(dEnd);
                 // A start later than the end is read as a shift that crosses midnight.
                 if (dStartTmp > dEndTmp)
                 {
@@ -424,7 +424,7 @@ namespace Pelmevia.NorlaNor
                     // Converts the day of week into a slot relative to the system's first day of
                     // the week, so slot 0 reads GRP_START1/GRP_END1. For example, Tuesday (2) with
                     // first day Monday (1) gives slot 1.
-                    int nDW = (int)day.DayOfWeek - WaspTime.Members.m_Globals.Sys1stDay;
+                    int nDW = (int)day.DayOfWeek - CyvaVik.Members.m_Globals.Sys1stDay;
                     // Wraps days before the first day of the week into the range 0 to 6. For
                     // example, Sunday (0) minus 1 gives -1, which becomes 6.
                     if (nDW < 0)
@@ -501,7 +501,7 @@ namespace Pelmevia.NorlaNor
                 {
                     // This variant does not wrap negative slots, so days before the system's first
                     // day fall to the default case and give 0.
-                    int nDW = (int)day.DayOfWeek - WaspTime.Members.m_Globals.Sys1stDay;
+                    int nDW = (int)day.DayOfWeek - CyvaVik.Members.m_Globals.Sys1stDay;
 
                     TimeSpan diff = new TimeSpan(0);
                     switch (nDW)
@@ -601,7 +601,7 @@ namespace Pelmevia.NorlaNor
                         dt <= dateTo.Date;
                         dt = dt.AddDays(1))
                     {
-                        int nDW = (int)dt.DayOfWeek - WaspTime.Members.m_Globals.Sys1stDay;
+                        int nDW = (int)dt.DayOfWeek - CyvaVik.Members.m_Globals.Sys1stDay;
                         if (nDW < 0)
                         {
                             nDW += 7;
@@ -672,8 +672,8 @@ namespace Pelmevia.NorlaNor
 
             sel.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empKey);
 
-            sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtFrom.Date));
-            sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtTo.Date));
+            sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtFrom.Date));
+            sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtTo.Date));
 
             WtSqlResults res = sel.ExecuteSql();
             // A range with no rows gives a NULL sum, which is read here as the first cell.
@@ -1333,8 +1333,8 @@ namespace Pelmevia.NorlaNor
                 sel.AddSelectColumn(WtTimecards.CD_TC_OTHER_CODE);
 
                 sel.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empkey);
-                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtFrom.Date), true);
-                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtTo.Date), true);
+                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtFrom.Date), true);
+                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtTo.Date), true);
 
                 WtSqlResults res = sel.ExecuteSql();
                 for (int i = 0; i < res.GetRowCount(); i++)
@@ -1420,7 +1420,7 @@ namespace Pelmevia.NorlaNor
                     selAbs.AddWhereCriteria(WtEmployee.CD_EMP_KEY, WtSqlOp.Ops.Equal, empkey);
                     selAbs.AddWhereCriteria(WtAbsences.CD_RECORD_STATUS, WtSqlOp.Ops.Equal, "1");
                     selAbs.AddWhereCriteria(WtAbsences.CD_ABSENCE_DATE, WtSqlOp.Ops.Equal,
-                            WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                     selAbs.SetOrderBy(WtAbsences.CD_ABSENCE_DATE);
 
                     WtSqlResults resAbs = selAbs.ExecuteSql();
@@ -1568,8 +1568,8 @@ namespace Pelmevia.NorlaNor
                 sel.AddSelectColumn(WtTimecards.CD_TC_OTHER_CODE);
 
                 sel.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empkey);
-                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtFrom.Date), true);
-                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtTo.Date), true);
+                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtFrom.Date), true);
+                sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtTo.Date), true);
 
                 WtSqlResults res = sel.ExecuteSql();
                 for (int i = 0; i < res.GetRowCount(); i++)
@@ -1580,7 +1580,7 @@ namespace Pelmevia.NorlaNor
                         //the hour might not be the same in every week
                         nscheduled_regular =
                             PE_UtilFunc.PE_Scheduled_Hrs_Day(oGrp.GrpId,
-                            WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                     }
                     else
                     {
@@ -1607,7 +1607,7 @@ namespace Pelmevia.NorlaNor
                             // together.
                             htCodes.Enqueue(pc_reg);
                             htHours.Enqueue(nActualReg);
-                            htDates.Enqueue(WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            htDates.Enqueue(CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                         }
                     }
 
@@ -1620,7 +1620,7 @@ namespace Pelmevia.NorlaNor
                         {
                             htCodes.Enqueue(pc_ot);
                             htHours.Enqueue(nReg_ot);
-                            htDates.Enqueue(WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            htDates.Enqueue(CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                         }
                     }
 
@@ -1633,7 +1633,7 @@ namespace Pelmevia.NorlaNor
                         {
                             htCodes.Enqueue(pc_ot2);
                             htHours.Enqueue(nReg_ot2);
-                            htDates.Enqueue(WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            htDates.Enqueue(CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                         }
                     }
 
@@ -1648,7 +1648,7 @@ namespace Pelmevia.NorlaNor
                     selAbs.AddWhereCriteria(WtEmployee.CD_EMP_KEY, WtSqlOp.Ops.Equal, empkey);
                     selAbs.AddWhereCriteria(WtAbsences.CD_RECORD_STATUS, WtSqlOp.Ops.Equal, "1");
                     selAbs.AddWhereCriteria(WtAbsences.CD_ABSENCE_DATE, WtSqlOp.Ops.Equal,
-                        WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                        CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                     selAbs.SetOrderBy(WtAbsences.CD_ABSENCE_DATE);
 
                     WtSqlResults resAbs = selAbs.ExecuteSql();
@@ -1683,7 +1683,7 @@ namespace Pelmevia.NorlaNor
                                     {
                                         htCodes.Enqueue(sPayrollCd);
                                         htHours.Enqueue(nVal);
-                                        htDates.Enqueue(WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                                        htDates.Enqueue(CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                                     }
                                 }
                             }
@@ -1728,8 +1728,8 @@ namespace Pelmevia.NorlaNor
                 sel.AddSelectColumn(WtTotals.CD_TOTALS_FIRST_DAY);
 
                 sel.AddWhereCriteria(WtEmployee.CD_EMP_KEY, WtSqlOp.Ops.Equal, empkey);
-                sel.AddWhereCriteria(WtTotals.CD_TOTALS_FIRST_DAY, WtSqlOp.Ops.GreaterThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtFrom.Date), true);
-                sel.AddWhereCriteria(WtTotals.CD_TOTALS_FIRST_DAY, WtSqlOp.Ops.LessThanEqualTo, WaspTime.Members.DateTimeToTcDate(dtTo.Date), true);
+                sel.AddWhereCriteria(WtTotals.CD_TOTALS_FIRST_DAY, WtSqlOp.Ops.GreaterThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtFrom.Date), true);
+                sel.AddWhereCriteria(WtTotals.CD_TOTALS_FIRST_DAY, WtSqlOp.Ops.LessThanEqualTo, CyvaVik.Members.DateTimeToTcDate(dtTo.Date), true);
                 sel.AddWhereCriteria(WtTotals.CD_RECORD_STATUS, WtSqlOp.Ops.Equal, (int)RecordStatus.Active);
 
                 WtSqlResults res = sel.ExecuteSql();
@@ -1905,7 +1905,7 @@ namespace Pelmevia.NorlaNor
 
                 sel.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empKey);
                 sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.Equal, 
-                    WaspTime.Members.DateTimeToTcDate(dtDay), true);
+                    CyvaVik.Members.DateTimeToTcDate(dtDay), true);
 
                 WtSqlResults res = sel.ExecuteSql();
                 // Uses the first timecard row for the day; its "other code" is treated as the
@@ -2138,7 +2138,7 @@ namespace Pelmevia.NorlaNor
                 tc.TcEmp = empKey;
 
                 tc.AddKeyField(WtTimecards.CD_TC_DATE);
-                tc.TcDate = WaspTime.Members.DateTimeToTcDate(dtDay);
+                tc.TcDate = CyvaVik.Members.DateTimeToTcDate(dtDay);
                 if (tc.Retrieve())
                 {
                     hr_reg = tc.TcRegHrs;
@@ -2183,7 +2183,7 @@ namespace Pelmevia.NorlaNor
 
                 s.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empKey);
                 s.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.Equal,
-                    WaspTime.Members.DateTimeToTcDate(dtDay), true);
+                    CyvaVik.Members.DateTimeToTcDate(dtDay), true);
 
                 WtSqlResults res = s.ExecuteSql();
                 if (res.GetRowCount() > 0)
@@ -2278,7 +2278,7 @@ namespace Pelmevia.NorlaNor
                 {
                     DateTime dFrom1 = DateTime.MinValue;
                     DateTime dTo1 = DateTime.MinValue;
-                    WaspTime.Members.GetThisPayPeriod(dtFrom, ref dFrom1, ref dTo1);
+                    CyvaVik.Members.GetThisPayPeriod(dtFrom, ref dFrom1, ref dTo1);
                     // Totals rows are keyed by the first day of a pay period. They are used only
                     // when the requested range is exactly the current pay period; any other range
                     // is rebuilt from the timecards.
@@ -2467,15 +2467,15 @@ namespace Pelmevia.NorlaNor
                 s.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, empKey);
 
                 s.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, 
-                    WaspTime.Members.DateTimeToTcDate(dtFrom.Date), true);
+                    CyvaVik.Members.DateTimeToTcDate(dtFrom.Date), true);
                 s.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo,
-                   WaspTime.Members.DateTimeToTcDate(dtTo.Date), true);
+                   CyvaVik.Members.DateTimeToTcDate(dtTo.Date), true);
 
                 WtSqlResults res = s.ExecuteSql();
 
                 //get the number of repetitions (panels)
                 //for abs sums
-                int nCountPanels = WaspTime.Members.GetMonthlyPayperiodDayCount(dtFrom) / 7;
+                int nCountPanels = CyvaVik.Members.GetMonthlyPayperiodDayCount(dtFrom) / 7;
                 //assure to read data from all collected panels
                 if (dtTo.Date >= dtFrom.AddDays(nCountPanels * 7).Date)
                 {
@@ -2666,7 +2666,7 @@ namespace Pelmevia.NorlaNor
                 e.IsBillable = false;
                 // Every entry is stamped with the server date of the export, not the work date,
                 // which goes in TxnDate.
-                e.Notes = "WaspTime 6 Payroll Export " + WaspTime.Members.GetServerTime().ToShortDateString();               
+                e.Notes = "WaspTime 6 Payroll Export " + CyvaVik.Members.GetServerTime().ToShortDateString();               
                 e.TxnDate = dt.Date;
 
                 e.EntityRefListID = sEmpListId;
@@ -2722,7 +2722,7 @@ namespace Pelmevia.NorlaNor
         {
             // Bit 1 of the server tick count picks one of two shapes at random. Either reg/OT/OT2
             // are zeroed and only absence stays, or absence is zeroed.
-            long l = WaspTime.Members.GetServerTime().Ticks;
+            long l = CyvaVik.Members.GetServerTime().Ticks;
 
             // Values derive from the day of month. For example, day 3 gives reg 180, OT 181, OT2
             // 182, absence 183.
@@ -2773,9 +2773,9 @@ namespace Pelmevia.NorlaNor
 
                     sel.AddWhereCriteria(WtTimecards.CD_TC_EMP, WtSqlOp.Ops.Equal, nEmpKey);
                     sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.GreaterThanEqualTo, 
-                        WaspTime.Members.DateTimeToTcDate(dtFrom.Date), true);
+                        CyvaVik.Members.DateTimeToTcDate(dtFrom.Date), true);
                     sel.AddWhereCriteria(WtTimecards.CD_TC_DATE, WtSqlOp.Ops.LessThanEqualTo,
-                        WaspTime.Members.DateTimeToTcDate(dtTo.Date), true);
+                        CyvaVik.Members.DateTimeToTcDate(dtTo.Date), true);
 
                     // One row per timecard day in the range. Each day adds its own tracking
                     // entries dated that day.
@@ -2880,7 +2880,7 @@ namespace Pelmevia.NorlaNor
                     for (int i = 0; i < res.GetRowCount(); i++)
                     {
                         int nPaidAbs = 0;
-                        DateTime dtTmp = WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i));
+                        DateTime dtTmp = CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i));
                         if (bSalaryOverride)
                         {
                             WaspLogger.Log(WtLogLevel.Debug, "Salary Override, getting the regular hours from the group settings.");
@@ -2920,7 +2920,7 @@ namespace Pelmevia.NorlaNor
                         selAbs.AddWhereCriteria(WtEmployee.CD_EMP_KEY, WtSqlOp.Ops.Equal, nEmpKey);
                         selAbs.AddWhereCriteria(WtAbsences.CD_RECORD_STATUS, WtSqlOp.Ops.Equal, "1");
                         selAbs.AddWhereCriteria(WtAbsences.CD_ABSENCE_DATE, WtSqlOp.Ops.Equal, 
-                            WaspTime.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
+                            CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, i)));
                         selAbs.SetOrderBy(WtAbsences.CD_ABSENCE_DATE);
 
                         WtSqlResults resAbs = selAbs.ExecuteSql();

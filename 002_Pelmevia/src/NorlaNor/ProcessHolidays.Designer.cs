@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 
 using Wasp;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.Controls;
 using Wasp.WtListGridHelper;
 using Pelmevia.NorlaNor;
@@ -18,7 +18,7 @@ using Pelmevia.Utility.WaspMembers;
 using Janus.Windows.GridEX;
 using WaspServices.Mapper;
 
-using Wasp.Resources;
+using Pelmevia.Resources;
 
 namespace Pelmevia.NorlaNor
 {
@@ -468,7 +468,7 @@ namespace Pelmevia.NorlaNor
 			if (nDept > -1) select.AddWhereCriteria("dept_id=" + nDept.ToString());
 			WtSqlResults results = select.ExecuteSql();
 			GridHelper.LoadGridWithWtSqlResults(this.gridEX, results);
-			GridHelper.RestoreGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, this.Name, this.gridEX);
+			GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, this.Name, this.gridEX);
 			GridHelper.LoadColumnHeaderFromGroupLabels(this.gridEX, WtLabels.ht_Labels, 1, results);
 			gridEX.Refresh();
 			this.ResumeLayout();
@@ -738,9 +738,9 @@ namespace Pelmevia.NorlaNor
 				stat.StatId = hol.Id;
 				if (stat.Retrieve() == true)
 				{
-					DateTime dateCurrentPayPeriodStart = WaspTime.Members.GetServerTime();
-					DateTime dateCurrentPayPeriodEnd = WaspTime.Members.GetServerTime();
-					WaspTime.Members.GetPayPeriod(0, ref dateCurrentPayPeriodStart, ref dateCurrentPayPeriodEnd);
+					DateTime dateCurrentPayPeriodStart = CyvaVik.Members.GetServerTime();
+					DateTime dateCurrentPayPeriodEnd = CyvaVik.Members.GetServerTime();
+					CyvaVik.Members.GetPayPeriod(0, ref dateCurrentPayPeriodStart, ref dateCurrentPayPeriodEnd);
 					if ((stat.StatDate.Date < dateCurrentPayPeriodStart.Date || stat.StatDate.Date > dateCurrentPayPeriodEnd.Date) && MessageBox.Show("The holiday that is being processed doesn't fall in the current pay period. Do you want to continue with processing this holiday?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.No))
 					{
 						bClose = true;
@@ -817,7 +817,7 @@ namespace Pelmevia.NorlaNor
 							WtTimecards tc = new WtTimecards();
 							tc.AddKeyField("tc_date");
 							tc.AddKeyField("tc_emp");
-							tc.TcDate = WaspTime.Members.DateTimeToTcDate(stat.StatDate);
+							tc.TcDate = CyvaVik.Members.DateTimeToTcDate(stat.StatDate);
 							tc.TcEmp = wtEmp.EmpKey;
 							WtAbsentCodes absCode = new WtAbsentCodes();
 							absCode.AddKeyField("abs_code");
@@ -825,7 +825,7 @@ namespace Pelmevia.NorlaNor
 							absCode.Retrieve();
 							if (tc.Retrieve(cn, tran) == true)
 							{
-								tc.TcLastChanged = WaspTime.Members.GetServerTime();
+								tc.TcLastChanged = CyvaVik.Members.GetServerTime();
 								/***** Add Mode *****/
 								if (rbAddHoliday.Checked == true)
 								{
@@ -891,18 +891,18 @@ namespace Pelmevia.NorlaNor
 							else
 							{
 								tc.TcEmp = wtEmp.EmpKey;
-								tc.TcDate = WaspTime.Members.DateTimeToTcDate(stat.StatDate);
+								tc.TcDate = CyvaVik.Members.DateTimeToTcDate(stat.StatDate);
 								tc.TcDeptId = wtEmp.DeptId;
 								tc.TcGroup = wtEmp.GroupId;
 								tc.TcSchedHrs = 0;
-								DateTime dtm = WaspTime.Members.MinSqlDateTime;
+								DateTime dtm = CyvaVik.Members.MinSqlDateTime;
 								tc.TcSchedOut = dtm;
-								tc.TcSchedOut = WaspTime.Members.DateTimeCombine(dtm, tc.TcSchedOut);
+								tc.TcSchedOut = CyvaVik.Members.DateTimeCombine(dtm, tc.TcSchedOut);
 								tc.TcSchedIn = dtm;
-								tc.TcSchedIn = WaspTime.Members.DateTimeCombine(dtm, tc.TcSchedIn);
+								tc.TcSchedIn = CyvaVik.Members.DateTimeCombine(dtm, tc.TcSchedIn);
 								tc.TcErrors = 0;
 								tc.TcChanged = (int)EnumYesNo.No;
-								tc.TcLastChanged = WaspTime.Members.GetServerTime();
+								tc.TcLastChanged = CyvaVik.Members.GetServerTime();
 								tc.TcOtherCode = nAbsenceCode;
 								tc.TcOthHrs = wtTime1.ValueMinutes;
 								tc.Insert(cn, tran);
@@ -911,7 +911,7 @@ namespace Pelmevia.NorlaNor
 							if (rbAddHoliday.Checked == true)
 							{
 								wtAbsences = new WtAbsences();
-								wtAbsences.AbsenceAddedBy = (int)WaspTime.Members.m_LoggedInEmployee.EmpKey;
+								wtAbsences.AbsenceAddedBy = (int)CyvaVik.Members.m_LoggedInEmployee.EmpKey;
 								wtAbsences.AbsenceAddedOn = DateTime.Now;
 								wtAbsences.AbsenceCode = nAbsenceCode;
 								wtAbsences.AbsenceDate = stat.StatDate.Date;
@@ -929,7 +929,7 @@ namespace Pelmevia.NorlaNor
 								{
 									wtAbsences = ret[i];
 									wtAbsences.AddKeyField("absence_id");
-									wtAbsences.AbsenceRemovedBy = (int)WaspTime.Members.LoggedInEmployee;
+									wtAbsences.AbsenceRemovedBy = (int)CyvaVik.Members.LoggedInEmployee;
 									wtAbsences.AbsenceRemovedOn = DateTime.Now;
 									wtAbsences.RecordStatus = (int)EnumObjectStatus.Closed;
 									wtAbsences.Update(cn, tran);

@@ -2,9 +2,9 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 
 using Wasp;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Wasp.Controls;
 using Wasp.WtListGridHelper;
 using Pelmevia.NorlaNor;
@@ -14,7 +14,7 @@ using Pelmevia.Utility.WaspMembers;
 using Janus.Windows.GridEX;
 using WaspServices.Mapper;
 
-using Wasp.Resources;
+using Pelmevia.Resources;
 
 namespace Pelmevia.NorlaNor
 {

@@ -4,11 +4,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
-using WaspTime;
+using CyvaVik;
 
 
 namespace Pelmevia.NorlaNor

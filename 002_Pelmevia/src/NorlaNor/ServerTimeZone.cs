@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using System.Data.SqlClient;
 
 namespace Pelmevia.NorlaNor
@@ -54,7 +54,7 @@ namespace Pelmevia.NorlaNor
                 }
 
                 // get server time zone
-                m_sServerTZ = WaspTime.Members.m_RemoteObject.GetServerTimeZone();
+                m_sServerTZ = CyvaVik.Members.m_RemoteObject.GetServerTimeZone();
                 // Starts with the zone the server machine reports; a non-empty globals value
                 // overrides it.
                 string sDefaultZone = m_sServerTZ;                   // start with server time zone

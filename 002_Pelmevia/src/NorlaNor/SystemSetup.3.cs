@@ -5,10 +5,10 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Pelmevia.Utility;
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Rules;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Wasp.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
@@ -91,7 +91,7 @@ namespace Pelmevia.NorlaNor
 				lblPeriod1.Visible = true;
 			}
 
-			int daysInMonth = DateTime.DaysInMonth(WaspTime.Members.GetServerTime().Year, WaspTime.Members.GetServerTime().Month);
+			int daysInMonth = DateTime.DaysInMonth(CyvaVik.Members.GetServerTime().Year, CyvaVik.Members.GetServerTime().Month);
 			DayOfWeek monthStart = DateTime.Today.AddDays(-(DateTime.Today.Day - 1)).DayOfWeek;
 
 			Point firstP = new Point(0, 0);
@@ -519,8 +519,8 @@ namespace Pelmevia.NorlaNor
 					m_dbGlobals.Retrieve(cn, tx);
 					tx.Commit();
 
-					WaspTime.Members.PopulateGlobals();
-					WaspTime.Members.m_RemoteObject.UpdateServerGlobals();
+					CyvaVik.Members.PopulateGlobals();
+					CyvaVik.Members.m_RemoteObject.UpdateServerGlobals();
 					PayrollExportMgr.SetPayrollExportSettings(m_dbGlobals.SysExportDir, m_dbGlobals.SysPayroll);
 					res = true;
 					
@@ -651,7 +651,7 @@ namespace Pelmevia.NorlaNor
 			
 			// A negative index walks back that many periods. dtDisplay receives that period's
 			// start.
-			WaspTime.Members.GetPayPeriod(-nPPIndex, ref dtDisplay, ref dtStatus);
+			CyvaVik.Members.GetPayPeriod(-nPPIndex, ref dtDisplay, ref dtStatus);
 
 			// Update
 			WtSqlCmd dbApprovals = new WtSqlCmd();

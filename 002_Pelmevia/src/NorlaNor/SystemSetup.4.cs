@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 
 using Wasp.Controller;
-using Wasp.DataAccess;
-using Wasp.Generated;
-using Wasp.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
 using Pelmevia.Utility;
 using Pelmevia.Utility.WaspMembers;
 using WtListGrid;
@@ -302,7 +302,7 @@ namespace Pelmevia.NorlaNor {
                     }
                 }
             }
-            catch (Wasp.DataAccess.WtDbException dbExc) {
+            catch (Pelmevia.DataAccess.WtDbException dbExc) {
                 if (dbExc.GetErrorNumber() == (int)WtExceptionNo.ERR_DATABASE_TIMEOUT_ERROR) {
                     WaspLogger.Log(WtLogLevel.Error, "Exception selecting the department: " + dbExc.Message);
                     MessageBox.Show(WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error"); 

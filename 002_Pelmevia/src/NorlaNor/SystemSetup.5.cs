@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using System.Data.SqlClient;
 
-using Wasp.Resources;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Wasp.WtListGridHelper;
 

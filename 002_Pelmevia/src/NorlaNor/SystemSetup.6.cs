@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Wasp;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Resources;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Resources;
+using Pelmevia.Generated;
 using Wasp.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
@@ -88,7 +88,7 @@ namespace Pelmevia.NorlaNor
 				gridHoliday.RootTable.SortKeys.Add(skHoliday);
 				gridHoliday.Refresh();
             }
-            catch (Wasp.DataAccess.WtDbException e)
+            catch (Pelmevia.DataAccess.WtDbException e)
             {
                 WaspLogger.Log(WtLogLevel.FAILURE, e.Message);
                 ClearDirty(Tabs.Holidays);
@@ -140,7 +140,7 @@ namespace Pelmevia.NorlaNor
 
                 this.ResumeLayout();
             }
-            catch (Wasp.DataAccess.WtDbException e)
+            catch (Pelmevia.DataAccess.WtDbException e)
             {
                 WaspLogger.Log(WtLogLevel.FAILURE, e.Message);
                 ClearDirty(Tabs.Holidays);
@@ -255,7 +255,7 @@ namespace Pelmevia.NorlaNor
 					tx.Rollback();
 				}
 			}
-            catch (Wasp.DataAccess.WtDbException e)
+            catch (Pelmevia.DataAccess.WtDbException e)
             {
                 if (tx != null)
                 {
@@ -375,7 +375,7 @@ namespace Pelmevia.NorlaNor
 
 				}
             }
-            catch (Wasp.DataAccess.WtDbException dbEx)
+            catch (Pelmevia.DataAccess.WtDbException dbEx)
             {
                 int nErrorNum = dbEx.GetErrorNumber();
 
@@ -417,7 +417,7 @@ namespace Pelmevia.NorlaNor
 					}
 				}
 			}
-            catch (Wasp.DataAccess.WtDbException dbEx)
+            catch (Pelmevia.DataAccess.WtDbException dbEx)
             {
                 int nErrorNum = dbEx.GetErrorNumber();
 
@@ -466,7 +466,7 @@ namespace Pelmevia.NorlaNor
 				this.btnExportHoliday.Enabled = false;
 				this.btnPrintHoliday.Enabled = false;
 				tbHolidayName.Text = "";
-				dtHolidayDateTime.Value = WaspTime.Members.GetServerTime();
+				dtHolidayDateTime.Value = CyvaVik.Members.GetServerTime();
 				// -1 puts SaveHolidays in insert mode and makes the duplicate check cover every
 				// row.
 				m_nSelectedHoliday = -1;
@@ -515,7 +515,7 @@ namespace Pelmevia.NorlaNor
 				}
 				PopulateHolidays();
             }
-            catch (Wasp.DataAccess.WtDbException dbEx)
+            catch (Pelmevia.DataAccess.WtDbException dbEx)
             {
                 if (tx != null)
                 {
@@ -691,19 +691,19 @@ Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.NETWORK, "******** E
 		private void PPTest(int nOffset)
 		{
 			DateTime dSel, dSelToEnd;
-			dSel = WaspTime.Members.MinSqlDateTime;
-			dSelToEnd = WaspTime.Members.MinSqlDateTime;
+			dSel = CyvaVik.Members.MinSqlDateTime;
+			dSelToEnd = CyvaVik.Members.MinSqlDateTime;
 			int nitest = 0;
-			DateTime dTest = WaspTime.Members.MinSqlDateTime;
+			DateTime dTest = CyvaVik.Members.MinSqlDateTime;
 			
 			// test days in month
-			nitest = WaspTime.Members.GetMonthlyPayperiodDayCount(DateTime.Today.AddDays(7 * nOffset));
+			nitest = CyvaVik.Members.GetMonthlyPayperiodDayCount(DateTime.Today.AddDays(7 * nOffset));
 			
 			// test pay  period
-			WaspTime.Members.GetPayPeriod(nOffset, ref dSel, ref dSelToEnd);
+			CyvaVik.Members.GetPayPeriod(nOffset, ref dSel, ref dSelToEnd);
 			
 			// test week
-			dTest = WaspTime.Members.GetFirstDayOfThisWeek(DateTime.Today.AddDays(7 * nOffset));
+			dTest = CyvaVik.Members.GetFirstDayOfThisWeek(DateTime.Today.AddDays(7 * nOffset));
 			Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.NETWORK, ", " + nOffset.ToString() + ", " + nitest.ToString() + ", " + dTest.ToShortDateString() + ", " + dSel.ToShortDateString() + ", " + dSelToEnd.ToShortDateString());
 		}
 

@@ -141,12 +141,12 @@ namespace Pelmevia.NorlaNor
 					}
 				}
 			}
-			catch (Wasp.DataAccess.WtDbException exp)
+			catch (Pelmevia.DataAccess.WtDbException exp)
 			{
 				if (exp.GetErrorNumber() == 1010)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.error, "Exception selecting the absence: " + exp.Message);
-					System.Windows.Forms.MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
+					System.Windows.Forms.MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
 				}
 				else
 				{
@@ -176,12 +176,12 @@ namespace Pelmevia.NorlaNor
 					}
 				}
 			}
-			catch (Wasp.DataAccess.WtDbException exp)
+			catch (Pelmevia.DataAccess.WtDbException exp)
 			{
 				if (exp.GetErrorNumber() == 1010)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.error, "Exception selecting new absence: " + exp.Message);
-					System.Windows.Forms.MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
+					System.Windows.Forms.MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
 				}
 				else
 				{
@@ -319,12 +319,12 @@ namespace Pelmevia.NorlaNor
 			{
 				int nAbsenceCode = (int)gridAbsences.SelectedItems[0].GetRow().Cells[0].Value;
 				// check to see if this absence code has any data in the timecards
-				Wasp.DataAccess.WtSqlSelect oSelect = new Wasp.DataAccess.WtSqlSelect();
+				Pelmevia.DataAccess.WtSqlSelect oSelect = new Pelmevia.DataAccess.WtSqlSelect();
 				oSelect.AddFromTable("absences");
 				oSelect.AddSelectColumn("count(emp_key) as 'usedcount'");
 				oSelect.AddWhereCriteria("absence_code", "=", nAbsenceCode);
 				oSelect.AddWhereCriteria("record_status", "=", 1);
-				Wasp.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
+				Pelmevia.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
 				if (oResults.GetValueAsInt(0,0) > 0)
 				{
 					System.Windows.Forms.MessageBox.Show("This Absence Code is used in at least one timecard. You can not delete it until it is not used on any unarchived timecards. To stop using this absence code you must archive all timecards that use it.", "Used In Timecard");
@@ -334,10 +334,10 @@ namespace Pelmevia.NorlaNor
 				System.Windows.Forms.DialogResult ret = System.Windows.Forms.MessageBox.Show("Are you sure you want to delete this Absence Code? (" + tbDescAbsence.Text + ")", "Confirm Delete?", System.Windows.Forms.MessageBoxButtons.YesNo);
 				if (ret == System.Windows.Forms.DialogResult.Yes)
 				{
-					oConnection = Wasp.DataAccess.WtDbConnectionMgr.GetSqlConnection();
+					oConnection = Pelmevia.DataAccess.WtDbConnectionMgr.GetSqlConnection();
 					oTransaction = oConnection.BeginTransaction();
 
-					Wasp.Generated.WtAbsentCodes oAbsence = new Wasp.Generated.WtAbsentCodes();
+					Pelmevia.Generated.WtAbsentCodes oAbsence = new Pelmevia.Generated.WtAbsentCodes();
 					oAbsence.AddKeyField("abs_code");
 					oAbsence.AbsCode = m_nSelectedAbsence;
 					if(oAbsence.Retrieve(oConnection, oTransaction))
@@ -351,7 +351,7 @@ namespace Pelmevia.NorlaNor
 					PopulateAbsence();
 				}
 			}
-			catch (Wasp.DataAccess.WtDbException exp)
+			catch (Pelmevia.DataAccess.WtDbException exp)
 			{
 				if (oTransaction != null)
 				{
@@ -360,7 +360,7 @@ namespace Pelmevia.NorlaNor
 				if (exp.GetErrorNumber() == 1010)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.error, "Exception deleting the absence: " + exp.Message);
-					System.Windows.Forms.MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
+					System.Windows.Forms.MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
 				}
 				else
 				{
@@ -379,7 +379,7 @@ namespace Pelmevia.NorlaNor
 			}
 			finally
 			{
-				Wasp.DataAccess.WtDbConnectionMgr.CloseConnection(oConnection);
+				Pelmevia.DataAccess.WtDbConnectionMgr.CloseConnection(oConnection);
 			}
 		}
 
@@ -397,14 +397,14 @@ namespace Pelmevia.NorlaNor
 		{
 			comboCodeAbsence.Items.Clear();
 			// fill the availible payroll codes
-			Wasp.DataAccess.WtSqlSelect oAvailibleSelect = new Wasp.DataAccess.WtSqlSelect();
+			Pelmevia.DataAccess.WtSqlSelect oAvailibleSelect = new Pelmevia.DataAccess.WtSqlSelect();
 			oAvailibleSelect.AddFromTable("payroll_codes");
 			oAvailibleSelect.AddSelectColumn("paycd_id");
 			oAvailibleSelect.AddSelectColumn("paycd_name");
 			oAvailibleSelect.AddSelectColumn("paycd_payroll_cd");
 
 			oAvailibleSelect.AddWhereCriteria("payroll_codes.record_status", "=", (int) Pelmevia.Utility.WtRecordStatus.active);
-			Wasp.DataAccess.WtSqlResults oResults = oAvailibleSelect.ExecuteSql();
+			Pelmevia.DataAccess.WtSqlResults oResults = oAvailibleSelect.ExecuteSql();
 
 			for (int nAvail = 0; nAvail < oResults.RowCount; nAvail++)
 			{
@@ -527,12 +527,12 @@ namespace Pelmevia.NorlaNor
 				gridCodes.Refresh();
 				
 			}
-			catch (Wasp.DataAccess.WtDbException exp)
+			catch (Pelmevia.DataAccess.WtDbException exp)
 			{
 				if (exp.GetErrorNumber() == 1010)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.error, "Exception loading payroll codes: " + exp.Message);
-					System.Windows.Forms.MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
+					System.Windows.Forms.MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
 				}
 				else
 				{
@@ -554,7 +554,7 @@ namespace Pelmevia.NorlaNor
 			this.SuspendLayout();
 			try
 			{
-				Wasp.DataAccess.WtSqlSelect oSelect = new Wasp.DataAccess.WtSqlSelect();
+				Pelmevia.DataAccess.WtSqlSelect oSelect = new Pelmevia.DataAccess.WtSqlSelect();
 
 				oSelect.AddFromTable("payroll_codes");
 				oSelect.AddSelectColumn("paycd_id");
@@ -564,11 +564,11 @@ namespace Pelmevia.NorlaNor
 				Hashtable ht = new Hashtable();
 				ht.Add(0, "Normal");
 				ht.Add(1, "Accrual");
-				oSelect.AddSelectColumn(Wasp.DataAccess.WtSqlSelect.BuildIntCaseSelect("paycd_type", ht, "paycd_type"));
+				oSelect.AddSelectColumn(Pelmevia.DataAccess.WtSqlSelect.BuildIntCaseSelect("paycd_type", ht, "paycd_type"));
 				string pStrWhere = "record_status=1";
 				oSelect.AddWhereCriteria(pStrWhere);
 
-				Wasp.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
+				Pelmevia.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
 				
 				Wasp.WtListGridHelper.GridHelper.LoadGridWithWtSqlResults(gridCodes, oResults);
 				Wasp.WtListGridHelper.GridHelper.LoadColumnHeaderFromGroupLabels(gridCodes, WtLabels.ht_Labels, 10, oResults);
@@ -584,12 +584,12 @@ namespace Pelmevia.NorlaNor
 				}
 				ClearDirty(Tabs.PayrollCodes);
 			}
-			catch (Wasp.DataAccess.WtDbException exp)
+			catch (Pelmevia.DataAccess.WtDbException exp)
 			{
 				if (exp.GetErrorNumber() == 1010)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.error, "Exception loading payroll codes: " + exp.Message);
-					System.Windows.Forms.MessageBox.Show(Wasp.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
+					System.Windows.Forms.MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.MSG_OPERATION_TIMEOUT, "Error");
 				}
 				else
 				{

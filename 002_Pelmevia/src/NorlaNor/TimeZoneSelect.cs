@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 
 namespace Pelmevia.NorlaNor
@@ -36,7 +36,7 @@ namespace Pelmevia.NorlaNor
 			//what timezones come before and after us
 			Pelmevia.Utility.TimeZoneInfo.GetStaticTimeZones();
 
-			WaspTime.Members.m_RemoteObject.GetServerTimeZone();
+			CyvaVik.Members.m_RemoteObject.GetServerTimeZone();
 
 			WtSqlSelect sqlSelect = new WtSqlSelect();
 			sqlSelect.AddFromTable("clock");

@@ -5,10 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Janus.Windows.GridEX;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using System.Data.SqlClient;
 
 namespace Pelmevia.NorlaNor
@@ -204,7 +204,7 @@ namespace Pelmevia.NorlaNor
                 this.toolPrint.DropDownItems[0].Tag = 0;
                 this.toolPrint.DropDownItems[1].Tag = 1;
                 // The summary report is only offered to security level 1.
-                if (WaspTime.Members.m_LoggedInEmployee.EmpSecuritylevel == 1)
+                if (CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel == 1)
                 {
                     this.toolPrint.DropDownItems.Add("Print Timecard Pay Period Summary");
                     this.toolPrint.DropDownItems[2].Tag = 2;
@@ -235,7 +235,7 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         private void GetTCPayPeriod()
         {
-            WaspTime.Members.GetPayPeriod(m_PayPeriodOffset, ref m_dtPeriodStart, ref m_dtPeriodEnd);
+            CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref m_dtPeriodStart, ref m_dtPeriodEnd);
             WaspLogger.Log(WtLogLevel.trace, m_dtPeriodStart.ToString() + " , " + m_dtPeriodEnd.ToString());
             // Called before widening so the text box shows the real pay period, not the
             // week-aligned range.
@@ -244,10 +244,10 @@ namespace Pelmevia.NorlaNor
             // change what the grid treats as the pay period.
             this.wtTimecard.m_dtDisplayPeriodStart = m_dtPeriodStart;
             this.wtTimecard.m_dtDisplayPeriodEnd = m_dtPeriodEnd;
-            m_dtDisplayPeriodStart = WaspTime.Members.GetFirstDayOfThisWeek(m_dtPeriodStart);
+            m_dtDisplayPeriodStart = CyvaVik.Members.GetFirstDayOfThisWeek(m_dtPeriodStart);
             // The end moves to the sixth day after the first day of its week, so the last week is
             // always complete.
-            this.m_dtDisplayPeriodEnd = WaspTime.Members.GetFirstDayOfThisWeek(m_dtPeriodEnd).AddDays(6);
+            this.m_dtDisplayPeriodEnd = CyvaVik.Members.GetFirstDayOfThisWeek(m_dtPeriodEnd).AddDays(6);
             m_dtPeriodStart = m_dtDisplayPeriodStart;
             m_dtPeriodEnd = m_dtDisplayPeriodEnd;
 
@@ -658,8 +658,8 @@ namespace Pelmevia.NorlaNor
 
             // tc_date in timecards is compared in the TcDate form, not as a DateTime like the
             // other tables.
-            Sql.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate(m_dtPeriodStart), true);
-            Sql.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate(m_dtPeriodEnd), true);
+            Sql.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate(m_dtPeriodStart), true);
+            Sql.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate(m_dtPeriodEnd), true);
             // Ascending date order matters. The auto-calc pass below finds each day's row by
             // position in these results.
             Sql.SetOrderBy("tc_date");
@@ -713,7 +713,7 @@ namespace Pelmevia.NorlaNor
                     ArrayList alPunch = new ArrayList();
                     for (I = 0; I < SqlResults.RowCount; I++)
                     {
-                        WaspTime.Members.PunchData Data = new WaspTime.Members.PunchData();
+                        CyvaVik.Members.PunchData Data = new CyvaVik.Members.PunchData();
                         Data.bDirty = false;
                         // Column across the whole period: week 1, day 2 gives column 9. Row is the
                         // punch's place within its day.
@@ -756,7 +756,7 @@ namespace Pelmevia.NorlaNor
                 if (TimecardResults.RowCount > nEmpLoop)
                 {
                     sDateRecord = TimecardResults.GetValueAsString("tc_date", (nWeek - nEmpRecord) * 7);
-                    dtCurrentRecord = WaspTime.Members.TcDateToDateTime(sDateRecord);
+                    dtCurrentRecord = CyvaVik.Members.TcDateToDateTime(sDateRecord);
                 }
                 // Only the first expected row's date is checked. A week counts as having data when
                 // that row falls on or before this week's end.
@@ -871,11 +871,11 @@ namespace Pelmevia.NorlaNor
                         aOtht = aOtht + aOthrs;
                         aOt2t = aOt2t + aOt2;
 
-                        WaspTime.Members.ConvertToHoursMinutes(aOT, ref TempHour, ref TempMinute);
-                        WaspTime.Members.ConvertToHoursMinutes(aReg, ref TempHour, ref TempMinute);
-                        WaspTime.Members.ConvertToHoursMinutes(aOth, ref TempHour, ref TempMinute);
-                        WaspTime.Members.ConvertToHoursMinutes(aOt2, ref TempHour, ref TempMinute);
-                        WaspTime.Members.ConvertToHoursMinutes(aOthrs, ref TempHour, ref TempMinute);
+                        CyvaVik.Members.ConvertToHoursMinutes(aOT, ref TempHour, ref TempMinute);
+                        CyvaVik.Members.ConvertToHoursMinutes(aReg, ref TempHour, ref TempMinute);
+                        CyvaVik.Members.ConvertToHoursMinutes(aOth, ref TempHour, ref TempMinute);
+                        CyvaVik.Members.ConvertToHoursMinutes(aOt2, ref TempHour, ref TempMinute);
+                        CyvaVik.Members.ConvertToHoursMinutes(aOthrs, ref TempHour, ref TempMinute);
 
                         DateTime dtSpecialOT = new DateTime(1900, 1, 1, 0, 0, 0);
                         DateTime dtSpecialOT2 = new DateTime(1900, 1, 1, 0, 0, 0);
@@ -948,11 +948,11 @@ namespace Pelmevia.NorlaNor
             wtTimecard.PopulateData(al, AutoCalcStuff, this.m_dtPeriodStart);
 
             // See if there are any approvals for this time period and employee
-            btnApprove.Enabled = WaspTime.Members.m_RemoteObject.DoesEmpNeedToApproveOrReject(this.m_CurrentEmp.EmpKey, WaspTime.Members.m_LoggedInEmployee.EmpKey, m_PayPeriodOffset);
+            btnApprove.Enabled = CyvaVik.Members.m_RemoteObject.DoesEmpNeedToApproveOrReject(this.m_CurrentEmp.EmpKey, CyvaVik.Members.m_LoggedInEmployee.EmpKey, m_PayPeriodOffset);
 
             // add ability to prevent edits to the employees own timecard
             // this is really a cludge to prevent editing by a manager.
-            if (m_CurrentEmp.EmpKey == WaspTime.Members.m_LoggedInEmployee.EmpKey && WaspTime.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
+            if (m_CurrentEmp.EmpKey == CyvaVik.Members.m_LoggedInEmployee.EmpKey && CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
             {
                 // Reached when the employee on screen is the logged-in user and that user is not
                 // security level 1. All editing and saving is switched off, so such users can only
@@ -987,7 +987,7 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         private DateTime CheckForSpecialOvertime(DateTime dtSpecialTime, DateTime dtRegularTime)
         {
-            DateTime dt = WaspTime.Members.MinSqlDateTime;
+            DateTime dt = CyvaVik.Members.MinSqlDateTime;
 
             if (dtSpecialTime.Minute == 1)
             {
@@ -1018,7 +1018,7 @@ namespace Pelmevia.NorlaNor
             dtDis = DateTime.Now;
             // Uses the real pay period start, not the widened one. The totals row is keyed by the
             // first day of the pay period.
-            WaspTime.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStartOfWeek, ref dtDis);
+            CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStartOfWeek, ref dtDis);
 
             WtTotals Totals = new WtTotals();
             Totals.AddKeyField("emp_key");
@@ -1027,25 +1027,25 @@ namespace Pelmevia.NorlaNor
             Totals.FirstDay = dtStartOfWeek.Date;
             if (Totals.Retrieve())
             {
-                tbPPTotalPunch.Text = WaspTime.Members.GetTimeFromMinutes(Totals.Raw);
+                tbPPTotalPunch.Text = CyvaVik.Members.GetTimeFromMinutes(Totals.Raw);
                 // The absence box shows paid, paid-included and unpaid time together.
                 int TotalAbsences = Totals.AbsencePaid + Totals.AbsencePaidIncluded + Totals.AbsenceUnpaid;
-                tbPPTotalAbsences.Text = WaspTime.Members.GetTimeFromMinutes(TotalAbsences);
-                tbPPTotalRegular.Text = WaspTime.Members.GetTimeFromMinutes(Totals.Regular);
+                tbPPTotalAbsences.Text = CyvaVik.Members.GetTimeFromMinutes(TotalAbsences);
+                tbPPTotalRegular.Text = CyvaVik.Members.GetTimeFromMinutes(Totals.Regular);
                 // The overtime box adds ca_plus to ot.
-                tbPPTotalOT.Text = WaspTime.Members.GetTimeFromMinutes((Totals.Ot + Totals.CaPlus));
-                tbPPTotalOT2.Text = WaspTime.Members.GetTimeFromMinutes(Totals.Ot2);
+                tbPPTotalOT.Text = CyvaVik.Members.GetTimeFromMinutes((Totals.Ot + Totals.CaPlus));
+                tbPPTotalOT2.Text = CyvaVik.Members.GetTimeFromMinutes(Totals.Ot2);
             }
             else
             {
                 // With no totals row, the boxes show zero instead of the previous employee's
                 // figures.
                 WaspLogger.Log(WtLogLevel.warn, "Failed to find pay period total for: " + m_CurrentEmp.EmpKey + " - " + dtStartOfWeek.ToShortDateString());
-                tbPPTotalPunch.Text = WaspTime.Members.GetTimeFromMinutes(0);
-                tbPPTotalAbsences.Text = WaspTime.Members.GetTimeFromMinutes(0);
-                tbPPTotalRegular.Text = WaspTime.Members.GetTimeFromMinutes(0);
-                tbPPTotalOT.Text = WaspTime.Members.GetTimeFromMinutes(0);
-                tbPPTotalOT2.Text = WaspTime.Members.GetTimeFromMinutes(0);
+                tbPPTotalPunch.Text = CyvaVik.Members.GetTimeFromMinutes(0);
+                tbPPTotalAbsences.Text = CyvaVik.Members.GetTimeFromMinutes(0);
+                tbPPTotalRegular.Text = CyvaVik.Members.GetTimeFromMinutes(0);
+                tbPPTotalOT.Text = CyvaVik.Members.GetTimeFromMinutes(0);
+                tbPPTotalOT2.Text = CyvaVik.Members.GetTimeFromMinutes(0);
             }
 
             // A totals refresh also clears the pending-recalculation red.
@@ -1074,7 +1074,7 @@ namespace Pelmevia.NorlaNor
                     tbBadge.Text = m_CurrentEmp.BadgeNo;
                 }
 
-                this.Text = "Timecard for: " + WaspTime.Members.GetEmployeeName(m_CurrentEmp.EmpKey);
+                this.Text = "Timecard for: " + CyvaVik.Members.GetEmployeeName(m_CurrentEmp.EmpKey);
                 // The group must be loaded before PopulateData, which reads its day fields for the
                 // auto-calc values.
                 LoadGroup();
@@ -1272,7 +1272,7 @@ namespace Pelmevia.NorlaNor
 
             // A current cell whose Tag is a PunchData must exist. The dialog opens on that cell's
             // date.
-            ActiveAbsences.SelectedDate = ((WaspTime.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
+            ActiveAbsences.SelectedDate = ((CyvaVik.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
             if (ActiveAbsences.ShowDialog() == DialogResult.OK)
             {
                 // Only an OK result triggers a full recalculation over the widened period, a
@@ -1305,7 +1305,7 @@ namespace Pelmevia.NorlaNor
         {
             MakeUpTime MakeUp = new MakeUpTime(m_dtPeriodStart, m_dtPeriodEnd, wtTimecard.m_nTempID, m_CurrentEmp.EmpKey);
 
-            MakeUp.SelectedDate = ((WaspTime.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
+            MakeUp.SelectedDate = ((CyvaVik.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
             DialogResult result = MakeUp.ShowDialog();
             if (result == DialogResult.OK)
             {
@@ -1321,7 +1321,7 @@ namespace Pelmevia.NorlaNor
             // dialogs. Keep the order matched to ScheduleOverride's constructor.
             ScheduleOverride SchOver = new ScheduleOverride(m_dtPeriodStart, m_dtPeriodEnd, m_CurrentEmp.EmpKey, wtTimecard.m_nTempID);
 
-            SchOver.SelectedDate = ((WaspTime.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
+            SchOver.SelectedDate = ((CyvaVik.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
             DialogResult result = SchOver.ShowDialog();
             if (result == DialogResult.OK)
             {
@@ -1335,7 +1335,7 @@ namespace Pelmevia.NorlaNor
         {
             OvertimeOverride OvertimeOverride = new OvertimeOverride(m_dtPeriodStart, m_dtPeriodEnd, wtTimecard.m_nTempID, m_CurrentEmp.EmpKey);
 
-            OvertimeOverride.SelectedDate = ((WaspTime.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
+            OvertimeOverride.SelectedDate = ((CyvaVik.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
             DialogResult result = OvertimeOverride.ShowDialog();
             if (result == DialogResult.OK)
             {
@@ -1355,10 +1355,10 @@ namespace Pelmevia.NorlaNor
             {
                 WaspReportViewer.ShowReport ShowRpt = new WaspReportViewer.ShowReport();
                 ShowRpt.ShowFilterCheckBox = false;
-                ShowRpt.Server = WaspTime.Members.m_StartupPacket.sDatabaseServer;
-                ShowRpt.Database = WaspTime.Members.m_StartupPacket.sDatabaseName;
-                ShowRpt.User = WaspTime.Members.m_StartupPacket.sDatabaseUser;
-                ShowRpt.Password = WaspTime.Members.m_StartupPacket.sDatbasePassword;
+                ShowRpt.Server = CyvaVik.Members.m_StartupPacket.sDatabaseServer;
+                ShowRpt.Database = CyvaVik.Members.m_StartupPacket.sDatabaseName;
+                ShowRpt.User = CyvaVik.Members.m_StartupPacket.sDatabaseUser;
+                ShowRpt.Password = CyvaVik.Members.m_StartupPacket.sDatbasePassword;
 
                 string ReportFile;
 
@@ -1371,11 +1371,11 @@ namespace Pelmevia.NorlaNor
                     ShowRpt.ReportParameters.Add("@pEmpKey", m_CurrentEmp.EmpKey);
                     ShowRpt.ReportParameters.Add("@pDeptId", 0);
                     ShowRpt.ReportParameters.Add("@pGroupId", 0);
-                    DateTime Punchdate = ((WaspTime.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
+                    DateTime Punchdate = ((CyvaVik.Members.PunchData)wtTimecard.m_CurrentCell.Tag).dtDate;
                     // The report is wrong when the first day of the pay period is in the second month
                     // To fix this we first get the first day of the week of the punch date 
                     // then we get the date from the time part of this date so that we have a valid date.
-                    DateTime WeekDate = WaspTime.Members.GetFirstDayOfThisWeek(Punchdate);
+                    DateTime WeekDate = CyvaVik.Members.GetFirstDayOfThisWeek(Punchdate);
                     DateTime fixDate = WeekDate.Date;
 
                     ShowRpt.ReportParameters.Add("@pStartDate", fixDate);
@@ -1406,7 +1406,7 @@ namespace Pelmevia.NorlaNor
                     dtStart = DateTime.Now;
                     dtEnd = DateTime.Now;
 
-                    WaspTime.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStart, ref dtEnd);
+                    CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStart, ref dtEnd);
                     ShowRpt.ReportParameters.Clear();
                     ShowRpt.ReportParameters.Add("@pEmpKey", m_CurrentEmp.EmpKey);
                     ShowRpt.ReportParameters.Add("@pDeptId", 0);
@@ -1414,7 +1414,7 @@ namespace Pelmevia.NorlaNor
                     // The report is wrong when the first day of the pay period is in the second month
                     // To fix this we first get the first day of the week of the punch date 
                     // then we get the date from the time part of this date so that we have a valid date.
-                    DateTime WeekDate = WaspTime.Members.GetFirstDayOfThisWeek(m_dtPeriodStart.Date);
+                    DateTime WeekDate = CyvaVik.Members.GetFirstDayOfThisWeek(m_dtPeriodStart.Date);
                     // m_dtPeriodStart is already a week start, so this gives the same date.
                     DateTime fixDate = WeekDate.Date;
                     
@@ -1446,7 +1446,7 @@ namespace Pelmevia.NorlaNor
                     DateTime dtEndOfWeek;
                     dtStartOfWeek = DateTime.Now;
                     dtEndOfWeek = DateTime.Now;
-                    WaspTime.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStartOfWeek, ref dtEndOfWeek);
+                    CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStartOfWeek, ref dtEndOfWeek);
                     ShowRpt.ReportParameters.Add("pStartDate", dtStartOfWeek.Date);
                     ShowRpt.ReportParameters.Add("pEndDate", dtEndOfWeek.Date);
                     ShowRpt.ReportParameters.Add("pFirstWeekStartDate", dtStartOfWeek.Date);
@@ -1546,12 +1546,12 @@ namespace Pelmevia.NorlaNor
             {
                 if (CheckDirty())
                 {
-                    DateTime dtStart = WaspTime.Members.GetServerTime();
-                    DateTime dtEnd = WaspTime.Members.GetServerTime();
-                    WaspTime.Members.GetPayPeriod(0, ref dtStart, ref dtEnd);
+                    DateTime dtStart = CyvaVik.Members.GetServerTime();
+                    DateTime dtEnd = CyvaVik.Members.GetServerTime();
+                    CyvaVik.Members.GetPayPeriod(0, ref dtStart, ref dtEnd);
 
                     // Find the date of the first day of the week for the selected date.
-                    DateTime SelectedDate = WaspTime.Members.GetFirstDayOfThisWeek(dtPayPeriod.Value);
+                    DateTime SelectedDate = CyvaVik.Members.GetFirstDayOfThisWeek(dtPayPeriod.Value);
                     int PeriodOffset = 0;
                     if (dtPayPeriod.Value.Date < dtStart.Date || dtPayPeriod.Value.Date > dtEnd.Date)
                     {
@@ -1568,7 +1568,7 @@ namespace Pelmevia.NorlaNor
                             {
                                 // All periods are taken to have the same length as the current
                                 // one.
-                                LastStart = LastStart.AddDays(WaspTime.Members.GetMonthlyPayperiodDayCount(dtStart));
+                                LastStart = LastStart.AddDays(CyvaVik.Members.GetMonthlyPayperiodDayCount(dtStart));
                                 PeriodOffset--;
                             }
                         }
@@ -1581,7 +1581,7 @@ namespace Pelmevia.NorlaNor
                             // chosen week starting 22 Mar, the loop counts to 2, leaving offset 1.
                             while (NextPeriod.Date <= SelectedDate.Date)
                             {
-                                NextPeriod = NextPeriod.AddDays(WaspTime.Members.GetMonthlyPayperiodDayCount(dtStart));
+                                NextPeriod = NextPeriod.AddDays(CyvaVik.Members.GetMonthlyPayperiodDayCount(dtStart));
                                 PeriodOffset++;
                             }
                             PeriodOffset--;
@@ -1754,11 +1754,11 @@ namespace Pelmevia.NorlaNor
                 Edits.TcEditChangeTime = dtNew;
                 // An old time at or below MinSqlDateTime means the punch is new; a new time at or
                 // below it means the punch was removed.
-                if (dtOld <= WaspTime.Members.MinSqlDateTime)
+                if (dtOld <= CyvaVik.Members.MinSqlDateTime)
                 {
                     Edits.TcEditCode = "Added";
                 }
-                else if (dtNew <= WaspTime.Members.MinSqlDateTime)
+                else if (dtNew <= CyvaVik.Members.MinSqlDateTime)
                 {
                     Edits.TcEditCode = "Deleted";
                 }
@@ -1766,12 +1766,12 @@ namespace Pelmevia.NorlaNor
                 {
                     Edits.TcEditCode = "Changed";
                 }
-                Edits.TcEditDate = WaspTime.Members.GetServerTime().Date;
-                Edits.TcEditTime = WaspTime.Members.GetServerTime();
+                Edits.TcEditDate = CyvaVik.Members.GetServerTime().Date;
+                Edits.TcEditTime = CyvaVik.Members.GetServerTime();
                 Edits.TcEditEmp = wtTimecard.m_nTempID;
-                Edits.TcEditName = WaspTime.Members.m_LoggedInEmployeeName;
+                Edits.TcEditName = CyvaVik.Members.m_LoggedInEmployeeName;
                 Edits.TcPrevTime = dtOld;
-                Edits.ChangedByEmpKey = WaspTime.Members.m_LoggedInEmployee.EmpKey;
+                Edits.ChangedByEmpKey = CyvaVik.Members.m_LoggedInEmployee.EmpKey;
                 Edits.Insert();
             }
             catch (Exception Ex)
@@ -1858,7 +1858,7 @@ namespace Pelmevia.NorlaNor
             {
                 if(cbAutoCalc.Checked || (!(btnRecalc.BackColor == System.Drawing.Color.Red)))
                 {
-                    ApproveReject ApproveForm = new ApproveReject(m_PayPeriodOffset, m_CurrentEmp.EmpKey, WaspTime.Members.LoggedInEmployee);
+                    ApproveReject ApproveForm = new ApproveReject(m_PayPeriodOffset, m_CurrentEmp.EmpKey, CyvaVik.Members.LoggedInEmployee);
                     ApproveForm.ShowDialog();
                 }
             }
@@ -1947,8 +1947,8 @@ namespace Pelmevia.NorlaNor
                 SqlSelectArchived.AddFromTable("timecards_archive");
                 SqlSelectArchived.AddSelectColumn("tc_emp");
                 SqlSelectArchived.AddWhereCriteria("tc_emp", "=", m_CurrentEmp.EmpKey);
-                SqlSelectArchived.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate(m_dtDisplayPeriodStart), true);
-                SqlSelectArchived.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate(m_dtDisplayPeriodEnd), true);
+                SqlSelectArchived.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate(m_dtDisplayPeriodStart), true);
+                SqlSelectArchived.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate(m_dtDisplayPeriodEnd), true);
                 WtSqlResults SqlResultArchived = SqlSelectArchived.ExecuteSql();
 
                 // If we are editing a week in an archived time period, don't allow it.
@@ -1987,9 +1987,9 @@ namespace Pelmevia.NorlaNor
                             Punch.TcEmp = m_CurrentEmp.EmpKey;
                             // The stored date is the punch's own date, which can differ from the
                             // day cell it sits in after Next Day or Make Current.
-                            Punch.TcDate = ((WaspTime.Members.PunchData)alDay[nPunch]).dtPunchDate.Date;
-                            Punch.TcTime = ((WaspTime.Members.PunchData)alDay[nPunch]).dtDate;
-                            Punch.TcType = ((WaspTime.Members.PunchData)alDay[nPunch]).nPunchType;
+                            Punch.TcDate = ((CyvaVik.Members.PunchData)alDay[nPunch]).dtPunchDate.Date;
+                            Punch.TcTime = ((CyvaVik.Members.PunchData)alDay[nPunch]).dtDate;
+                            Punch.TcType = ((CyvaVik.Members.PunchData)alDay[nPunch]).nPunchType;
                             Punch.Insert(DbCon, tran);
                         }
                     }
@@ -2016,8 +2016,8 @@ namespace Pelmevia.NorlaNor
                 SqlSelect.AddSelectColumn("tc_working");
 
                 SqlSelect.AddWhereCriteria("tc_emp", "=", wtTimecard.m_nTempID);
-                SqlSelect.AddWhereCriteria("tc_date", ">=", WaspTime.Members.DateTimeToTcDate(m_dtPeriodStart.Date));
-                SqlSelect.AddWhereCriteria("tc_date", "<=", WaspTime.Members.DateTimeToTcDate(m_dtPeriodEnd.Date));
+                SqlSelect.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate(m_dtPeriodStart.Date));
+                SqlSelect.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate(m_dtPeriodEnd.Date));
                 SqlResults = SqlSelect.ExecuteSql(DbCon, tran);
 
                 // Live timecard rows are updated or inserted, never deleted. Days missing from the
@@ -2054,7 +2054,7 @@ namespace Pelmevia.NorlaNor
                     Timecard.TcHours = SqlResults.GetValueAsInt("tc_hours", I);
                     // Stamping the save time lets any other open session detect this change when
                     // it saves.
-                    Timecard.TcLastChanged = WaspTime.Members.GetServerTime();
+                    Timecard.TcLastChanged = CyvaVik.Members.GetServerTime();
                     Timecard.TcOt2Override = SqlResults.GetValueAsInt("tc_ot2_override", I);
                     Timecard.TcOther = SqlResults.GetValueAsDateTime("tc_other", I);
                     Timecard.TcOtherCode = SqlResults.GetValueAsInt("tc_other_code", I);
@@ -2428,8 +2428,8 @@ namespace Pelmevia.NorlaNor
                         // but not approved by both the employee and the manager.
 
                         NewApproval.NullColumn("approval_id");
-                        NewApproval.DataApprovedByEmployee = WaspTime.Members.MinSqlDateTime;
-                        NewApproval.DateApprovedByManager = WaspTime.Members.MinSqlDateTime;
+                        NewApproval.DataApprovedByEmployee = CyvaVik.Members.MinSqlDateTime;
+                        NewApproval.DateApprovedByManager = CyvaVik.Members.MinSqlDateTime;
                         NewApproval.ApprovedManagerId = 0;
                         NewApproval.ApprovalComplete = false;
                         // Read inside the transaction, so this sees the weekly totals just
@@ -2461,7 +2461,7 @@ namespace Pelmevia.NorlaNor
                             oOneParam.dtChangedDate = DateTime.MinValue; // force email of the original manager as well
                             oOneParam.dtWeekStart = NewApproval.ApprovalStart;
                             oOneParam.iKeyEmp = m_CurrentEmp.EmpKey;
-                            oOneParam.iKeyOrig = WaspTime.Members.LoggedInEmployee;
+                            oOneParam.iKeyOrig = CyvaVik.Members.LoggedInEmployee;
                             oParamsList.Add(oOneParam);
                         }
                     }
@@ -2476,11 +2476,11 @@ namespace Pelmevia.NorlaNor
                 PopulateData();
                 ClearDirty();
                 // Email the appropriate managers and affected employees if required
-                if(WaspTime.Members.m_RemoteObject != null)
+                if(CyvaVik.Members.m_RemoteObject != null)
                 {
                     foreach (ApprovalResetParam oParam in oParamsList)
                     {
-                        WaspTime.Members.m_RemoteObject.DoEmailNotificationOnTimecardApprovalReset(oParam.iKeyOrig, oParam.iKeyEmp, oParam.dtWeekStart, oParam.dtChangedDate);
+                        CyvaVik.Members.m_RemoteObject.DoEmailNotificationOnTimecardApprovalReset(oParam.iKeyOrig, oParam.iKeyEmp, oParam.dtWeekStart, oParam.dtChangedDate);
                     }
                 }
             }

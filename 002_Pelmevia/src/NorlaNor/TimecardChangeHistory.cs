@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
-using Wasp.Resources;
+using Pelmevia.Resources;
 
 using Wasp.WtListGridHelper;
 
@@ -49,11 +49,11 @@ namespace Pelmevia.NorlaNor
             try
             {
                 WaspLanguageStringBuilder.GetLanguageStrings(this.Controls, "CHHIST");
-                this.Icon = global::Wasp.Resources.WtIcons.App;
-                toolExport.Image = global::Wasp.Resources.WtImages.Export;
-                toolPrint.Image = global::Wasp.Resources.WtImages.print;
-                toolGroup.Image = global::Wasp.Resources.WtImages.Show_group_data;
-                toolFilter.Image = global::Wasp.Resources.WtImages.filter;
+                this.Icon = global::Pelmevia.Resources.WtIcons.App;
+                toolExport.Image = global::Pelmevia.Resources.WtImages.Export;
+                toolPrint.Image = global::Pelmevia.Resources.WtImages.print;
+                toolGroup.Image = global::Pelmevia.Resources.WtImages.Show_group_data;
+                toolFilter.Image = global::Pelmevia.Resources.WtImages.filter;
 
                 lblReadMe.Text = "";
 
@@ -63,14 +63,14 @@ namespace Pelmevia.NorlaNor
                 // tc_prev_time columns that loading the results creates.
                 GetData();
                 GridSettings();
-                GridHelper.RestoreFormSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, this);
+                GridHelper.RestoreFormSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, this);
 
                 lblInfo.Text = "This window shows manual changes made to the timecard for each day.";
                 lblRange.Text = " Changes from: " + m_dtStart.ToShortDateString() + " to " + m_dtEnd.ToShortDateString();
-                this.Text = "Change History for: " + WaspTime.Members.GetEmployeeName(m_nEmpKey);
+                this.Text = "Change History for: " + CyvaVik.Members.GetEmployeeName(m_nEmpKey);
 
-                toolPrint.ToolTipText = Wasp.Resources.WtLanguageStrings.UI_GRID_PRINT;
-                toolExport.ToolTipText = Wasp.Resources.WtLanguageStrings.UI_GRID_EXPORT;
+                toolPrint.ToolTipText = Pelmevia.Resources.WtLanguageStrings.UI_GRID_PRINT;
+                toolExport.ToolTipText = Pelmevia.Resources.WtLanguageStrings.UI_GRID_EXPORT;
 
                 toolTip.SetToolTip(btnHelp, Resources.WtLanguageStrings.UI_BUTTON_HELP);
                 toolTip.SetToolTip(btnDone, Resources.WtLanguageStrings.UI_BUTTON_DONE);
@@ -148,7 +148,7 @@ namespace Pelmevia.NorlaNor
             // Saved layout is applied after the defaults above, so a user's own grouping, sorting
             // and formats override them. The "History" key must match the one used when saving in
             // FormClosing.
-            GridHelper.RestoreGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, "History", gridEX);
+            GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, "History", gridEX);
 
             // Set after the restore, so the filter row always starts hidden whatever was saved;
             // toolFilter_Click toggles it afterwards.
@@ -256,7 +256,7 @@ namespace Pelmevia.NorlaNor
 
         private void TimecardChangeHistory_FormClosing(object sender, FormClosingEventArgs e)
         {
-            GridHelper.SaveGridSettings(WaspTime.Members.m_LoggedInEmployee.EmpKey, "History", gridEX);
+            GridHelper.SaveGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, "History", gridEX);
         }
 
         protected override void Dispose(bool disposing)

@@ -5,14 +5,14 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Pelmevia.Utility;
-using Wasp.Resources;
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.Resources;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
 using System.Text;
 using Wasp.WtListGridHelper;
-using WaspTime;
+using CyvaVik;
 using System.IO;
 
 namespace Pelmevia.NorlaNor

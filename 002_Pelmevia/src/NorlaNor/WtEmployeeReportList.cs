@@ -26,7 +26,7 @@ namespace Pelmevia.NorlaNor
 		/// </summary>
 		public override WtSqlSelect GetQueryString (int nRecordStatus)
 		{
-			Wasp.DataAccess.WtSqlSelect sSQL = new Wasp.DataAccess.WtSqlSelect();
+			Pelmevia.DataAccess.WtSqlSelect sSQL = new Pelmevia.DataAccess.WtSqlSelect();
 
 			sSQL.AddFromTable("employee");
 			sSQL.AddFromTable("department");
@@ -176,7 +176,7 @@ namespace Pelmevia.NorlaNor
 		/// </summary>
 		public override WtSqlSelect GetQueryString (int nRecordStatus)
 		{
-			Wasp.DataAccess.WtSqlSelect sSQL = new Wasp.DataAccess.WtSqlSelect();
+			Pelmevia.DataAccess.WtSqlSelect sSQL = new Pelmevia.DataAccess.WtSqlSelect();
 
 			sSQL.AddFromTable("employee");
 			sSQL.AddFromTable("department");
@@ -489,7 +489,7 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         private WtSqlSelect GetQueryString(int nRecordStatus, string strWhereClause)
         {
-            Wasp.DataAccess.WtSqlSelect sSQL = new Wasp.DataAccess.WtSqlSelect();
+            Pelmevia.DataAccess.WtSqlSelect sSQL = new Pelmevia.DataAccess.WtSqlSelect();
 
             // The employee table is joined to itself under the alias supervisor, which makes
             // unqualified employee column names ambiguous; that is why every column below is

@@ -1,6 +1,6 @@
 using System.Collections;
 
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 
 namespace Pelmevia.NorlaNor
 {

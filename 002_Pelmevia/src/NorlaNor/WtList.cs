@@ -1,6 +1,6 @@
 using System.Collections;
 using Janus.Windows.GridEX;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 
 namespace Pelmevia.NorlaNor
 {
@@ -252,9 +252,9 @@ namespace Pelmevia.NorlaNor
 
             // When EmpKey is 0 there is neither the personal-column branch nor the work-for limit,
             // so all rows and only the base columns come back.
-            if (WaspTime.Members.m_LoggedInEmployee.EmpKey != 0)
+            if (CyvaVik.Members.m_LoggedInEmployee.EmpKey != 0)
             {
-                if (WaspTime.Members.m_LoggedInEmployee.EmpSecuritylevel == 1)
+                if (CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel == 1)
                 {
                     // administrators see the personal columns
                     sql.AddSelectColumn("street");
@@ -263,7 +263,7 @@ namespace Pelmevia.NorlaNor
                     sql.AddSelectColumn("state");
                     sql.AddSelectColumn("zip_code");
                     sql.AddSelectColumn("ss_number");
-                    if (WaspTime.Members.UseDemographics)
+                    if (CyvaVik.Members.UseDemographics)
                         sql.AddSelectColumn("race");
                     sql.AddSelectColumn("phone");
                     sql.AddSelectColumn("birth_date");
@@ -271,12 +271,12 @@ namespace Pelmevia.NorlaNor
                 else
                 {
                     // everyone else sees only the employees they work for
-                    int[] workForKeys = WaspTime.Members.m_RemoteObject.GetWorkForKeyList(WaspTime.Members.m_LoggedInEmployee.EmpKey);
+                    int[] workForKeys = CyvaVik.Members.m_RemoteObject.GetWorkForKeyList(CyvaVik.Members.m_LoggedInEmployee.EmpKey);
                     // The signed-in employee's own key always goes first, so the IN list is never
                     // empty even when GetWorkForKeyList returns null. For key 7 with keys 9 and 12
                     // this gives "emp_key IN ( 7,9,12 )".
                     strWhere += " and emp_key IN  ( ";
-                    strWhere += WaspTime.Members.m_LoggedInEmployee.EmpKey.ToString();
+                    strWhere += CyvaVik.Members.m_LoggedInEmployee.EmpKey.ToString();
                     if (workForKeys != null)
                     {
                         foreach (int key in workForKeys)

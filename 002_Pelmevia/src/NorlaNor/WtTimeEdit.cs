@@ -84,7 +84,7 @@ namespace Pelmevia.NorlaNor
 			m_sAM = m_sAM.ToLower();
 			m_sPM = DateTimeFormatInfo.CurrentInfo.PMDesignator;
 			m_sPM = m_sPM.ToLower();
-            m_DatePart = WaspTime.Members.MinSqlDateTime;
+            m_DatePart = CyvaVik.Members.MinSqlDateTime;
 		}
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace Pelmevia.NorlaNor
 					}
 	
 					// We do not save off current date
-					if( WaspTime.Members.m_bTotalsDecimal == false || bDecimal == false )
+					if( CyvaVik.Members.m_bTotalsDecimal == false || bDecimal == false )
 					{
 						// We do not save off current date
 						if( nHour == 0 && nMinute == 0 )
@@ -370,19 +370,19 @@ namespace Pelmevia.NorlaNor
 
 					// A filled value moves its date one day past the minimum, so it can be told
 					// apart from the empty value, which keeps the minimum date.
-					if( m_DatePart.Date == WaspTime.Members.MinSqlDateTime.Date )
-						m_DatePart = WaspTime.Members.MinSqlDateTime.AddDays(1);
+					if( m_DatePart.Date == CyvaVik.Members.MinSqlDateTime.Date )
+						m_DatePart = CyvaVik.Members.MinSqlDateTime.AddDays(1);
 				}
 				else
 				{
 					sTime = "";
 					m_bIsAM = true;
-					m_DatePart = WaspTime.Members.MinSqlDateTime;
+					m_DatePart = CyvaVik.Members.MinSqlDateTime;
 				}
 			}
 			else
 			{
-				m_DatePart = WaspTime.Members.MinSqlDateTime;
+				m_DatePart = CyvaVik.Members.MinSqlDateTime;
 				m_bIsAM = true;
 				sTime = "";
 
@@ -643,15 +643,15 @@ namespace Pelmevia.NorlaNor
 					m_nMinutePart = nMinute;
 
 					// We do not use current day anymore
-					if( m_DatePart == WaspTime.Members.MinSqlDateTime )
-						m_DatePart = WaspTime.Members.MinSqlDateTime.AddDays(1);
+					if( m_DatePart == CyvaVik.Members.MinSqlDateTime )
+						m_DatePart = CyvaVik.Members.MinSqlDateTime.AddDays(1);
 				}
 				else
 				{
 					// We will always kill the toolin
 					sTime = "";
 					m_bIsAM = false;
-					m_DatePart = WaspTime.Members.MinSqlDateTime;
+					m_DatePart = CyvaVik.Members.MinSqlDateTime;
 				}
 			}
 			else
@@ -659,7 +659,7 @@ namespace Pelmevia.NorlaNor
 				// We will always kill the toolin
 				sTime = "";
 				m_bIsAM = false;
-				m_DatePart = WaspTime.Members.MinSqlDateTime;
+				m_DatePart = CyvaVik.Members.MinSqlDateTime;
 			}
 			// Writing Text puts the tidied form back into the box, so it is parsed again on the
 			// next validation.
@@ -729,13 +729,13 @@ namespace Pelmevia.NorlaNor
             this.m_DatePart = dtTime;
             // Both DateTime.MinValue and the minimum SQL date count as no time, so they clear the
             // text.
-            if (dtTime != System.DateTime.MinValue && dtTime != WaspTime.Members.MinSqlDateTime)
+            if (dtTime != System.DateTime.MinValue && dtTime != CyvaVik.Members.MinSqlDateTime)
             {
                 sTime = dtTime.ToShortTimeString();
             }
             else
             {
-                m_DatePart = WaspTime.Members.MinSqlDateTime;
+                m_DatePart = CyvaVik.Members.MinSqlDateTime;
             }
             this.Parse(sTime);
             return sTime;
@@ -743,8 +743,8 @@ namespace Pelmevia.NorlaNor
 
         public void SetTotal(int nMinutes)
         {
-            string sTime = WaspTime.Members.GetTimeFromMinutes(nMinutes);
-            m_DatePart = WaspTime.Members.MinSqlDateTime;
+            string sTime = CyvaVik.Members.GetTimeFromMinutes(nMinutes);
+            m_DatePart = CyvaVik.Members.MinSqlDateTime;
             // Not a total - kill the date
             if (nMinutes <= 0)
             {

@@ -51,14 +51,14 @@ namespace Pelmevia.NorlaNor
 		public int			m_nTempID; //tc_emp in the timecards table.
 		public int			m_nEmpKey;
 		private bool		m_bNew;
-		public Wasp.Generated.WtGroups	m_CurrentGroup;
+		public Pelmevia.Generated.WtGroups	m_CurrentGroup;
 		/// <summary>
 		/// AddRow and ColorTotals count days from this date.
 		/// </summary>
 		private DateTime	m_dtFirstDate;
 		public DateTime		m_dtDisplayPeriodStart;
 		public DateTime		m_dtDisplayPeriodEnd;
-		private Wasp.Generated.WtTimecardEdits	m_TcEdits;
+		private Pelmevia.Generated.WtTimecardEdits	m_TcEdits;
 			
 		/// <summary>
 		/// The cell that last received focus, which NextDay acts on.
@@ -111,10 +111,10 @@ namespace Pelmevia.NorlaNor
 
 			// The edit log is keyed on the temporary ID.
 			m_nTempID	= GetTempID();
-			m_TcEdits	 = new Wasp.Generated.WtTimecardEdits();
+			m_TcEdits	 = new Pelmevia.Generated.WtTimecardEdits();
 			m_TcEdits.AddKeyField("tc_edit_emp");
 			m_TcEdits.TcEditEmp			= m_nTempID;
-			m_TcEdits.ChangedByEmpKey	= WaspTime.Members.m_LoggedInEmployee.EmpKey;
+			m_TcEdits.ChangedByEmpKey	= CyvaVik.Members.m_LoggedInEmployee.EmpKey;
  
 			vScroll.Value		= 0;
  			// -1 means no rows are built yet, and m_bNew makes the first PopulateData create every
@@ -234,9 +234,9 @@ namespace Pelmevia.NorlaNor
 		{
 			int nID = -9998999;
 
-			if (WaspTime.Members.m_LoggedInEmployee.EmpKey > 0)
+			if (CyvaVik.Members.m_LoggedInEmployee.EmpKey > 0)
 			{
-				int nEmpKey = WaspTime.Members.m_LoggedInEmployee.EmpKey;
+				int nEmpKey = CyvaVik.Members.m_LoggedInEmployee.EmpKey;
 				nID = -nEmpKey;
 			}
 			return nID;
@@ -248,7 +248,7 @@ namespace Pelmevia.NorlaNor
 		/// </summary>
 		public void TimecardClosing()
 		{
-			Wasp.DataAccess.WtSqlDelete oSqlDelete = new Wasp.DataAccess.WtSqlDelete();
+			Pelmevia.DataAccess.WtSqlDelete oSqlDelete = new Pelmevia.DataAccess.WtSqlDelete();
 			oSqlDelete.SetTableName("timecards");
 			oSqlDelete.AddWhereCriteria("tc_emp",	"=", m_nTempID.ToString());
 			oSqlDelete.ExecuteSql();
@@ -335,7 +335,7 @@ namespace Pelmevia.NorlaNor
 
 					tcHeader.Height	= (m_nCellHeight - 1) * 2;
 					tcHeader.Width	= (m_nCellWidth - 1) * m_nWeekCount * 8;
-					bool bOdd		= WaspTime.Members.IsOdd(nP);
+					bool bOdd		= CyvaVik.Members.IsOdd(nP);
 					int nCureDay	= nWeek * 7 + i;
 
 					// When this populate has more weeks than any earlier one, weeks past the old
@@ -394,7 +394,7 @@ namespace Pelmevia.NorlaNor
 						{
 							WtTimeEdit txtTime		= new WtTimeEdit();
 							txtTime.Hours			= false;
-							txtTime.Military		= WaspTime.Members.Military;
+							txtTime.Military		= CyvaVik.Members.Military;
 							// The name "C{day}R{row}" is the only link between a cell and its
 							// punch, and every other method finds cells by it.
 							txtTime.Name			= "C" + nCureDay.ToString() + "R" + nRow.ToString();
@@ -407,13 +407,13 @@ namespace Pelmevia.NorlaNor
 							// With 10 rows, week 0 day 2 row 1 gets 3 + 7 = 10, and week 1 starts
 							// at 70 + 1 = 71.
 							txtTime.TabIndex		= nWeek * m_nMaxRows * 7 + (i + 1 + (nRow * 7));
-							WaspTime.Members.PunchData	oTag;
-							oTag					= new WaspTime.Members.PunchData();
+							CyvaVik.Members.PunchData	oTag;
+							oTag					= new CyvaVik.Members.PunchData();
 							oTag.dtDate				= dtCurDay.Date;
 							
 							if(nRow < nP)
 							{
-								DateTime dtDate		= ((WaspTime.Members.PunchData)alDay[nRow]).dtDate;
+								DateTime dtDate		= ((CyvaVik.Members.PunchData)alDay[nRow]).dtDate;
 								txtTime.SetFromDateTime(dtDate);
 
 								// An odd punch count paints every cell of the day red, because
@@ -430,10 +430,10 @@ namespace Pelmevia.NorlaNor
 									txtTime.ForeColor = Color.Black;
 								}
 
-								oTag.nPunchID		= ((WaspTime.Members.PunchData)alDay[nRow]).nPunchID;
-								oTag.nPunchType		= ((WaspTime.Members.PunchData)alDay[nRow]).nPunchType;
-								oTag.dtDate			= ((WaspTime.Members.PunchData)alDay[nRow]).dtDate;
-								oTag.dtPunchDate	= ((WaspTime.Members.PunchData)alDay[nRow]).dtPunchDate;
+								oTag.nPunchID		= ((CyvaVik.Members.PunchData)alDay[nRow]).nPunchID;
+								oTag.nPunchType		= ((CyvaVik.Members.PunchData)alDay[nRow]).nPunchType;
+								oTag.dtDate			= ((CyvaVik.Members.PunchData)alDay[nRow]).dtDate;
+								oTag.dtPunchDate	= ((CyvaVik.Members.PunchData)alDay[nRow]).dtPunchDate;
 							}
 
 							txtTime.Enabled		= true;
@@ -443,7 +443,7 @@ namespace Pelmevia.NorlaNor
 							{
 								txtTime.Enabled = false;
 							}
-							if (m_nEmpKey == WaspTime.Members.m_LoggedInEmployee.EmpKey && WaspTime.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
+							if (m_nEmpKey == CyvaVik.Members.m_LoggedInEmployee.EmpKey && CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
 							{
 								txtTime.Enabled = false;
 							}
@@ -475,13 +475,13 @@ namespace Pelmevia.NorlaNor
 							// colours and text of the previous populate. Rows past the day's
 							// punches are cleared to MinSqlDateTime.
 							string sName							= "C" + nCureDay.ToString() + "R" + nRow.ToString();
-							WaspTime.Members.PunchData oTag			= new WaspTime.Members.PunchData();
+							CyvaVik.Members.PunchData oTag			= new CyvaVik.Members.PunchData();
 							oTag.dtDate								= dtCurDay.Date;
 							bool bInError							= false;
 							
 							if (nRow < nP)
 							{
-								DateTime dtDate		= ((WaspTime.Members.PunchData)alDay[nRow]).dtDate;
+								DateTime dtDate		= ((CyvaVik.Members.PunchData)alDay[nRow]).dtDate;
 								((WtTimeEdit)tcTimes.Controls[sName]).SetFromDateTime(dtDate);
 								if (bOdd)
 								{
@@ -500,13 +500,13 @@ namespace Pelmevia.NorlaNor
 									((WtTimeEdit)tcTimes.Controls[sName]).BackColor = System.Drawing.SystemColors.Window;
 									((WtTimeEdit)tcTimes.Controls[sName]).ForeColor = Color.Black;
 								}
-								oTag.nPunchID		= ((WaspTime.Members.PunchData)alDay[nRow]).nPunchID;
-								oTag.nPunchType		= ((WaspTime.Members.PunchData)alDay[nRow]).nPunchType;
-								oTag.dtDate			= ((WaspTime.Members.PunchData)alDay[nRow]).dtDate;
+								oTag.nPunchID		= ((CyvaVik.Members.PunchData)alDay[nRow]).nPunchID;
+								oTag.nPunchType		= ((CyvaVik.Members.PunchData)alDay[nRow]).nPunchType;
+								oTag.dtDate			= ((CyvaVik.Members.PunchData)alDay[nRow]).dtDate;
 							}
 							else
 							{
-								((WtTimeEdit)tcTimes.Controls[sName]).SetFromDateTime(WaspTime.Members.MinSqlDateTime);	
+								((WtTimeEdit)tcTimes.Controls[sName]).SetFromDateTime(CyvaVik.Members.MinSqlDateTime);	
 								((WtTimeEdit)tcTimes.Controls[sName]).BackColor = System.Drawing.SystemColors.Window;
 							}
 
@@ -522,7 +522,7 @@ namespace Pelmevia.NorlaNor
 								((TextBox)tcTimes.Controls[sName]).ForeColor = System.Drawing.Color.Black;
 							}
 
-							if (m_nEmpKey == WaspTime.Members.m_LoggedInEmployee.EmpKey && WaspTime.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
+							if (m_nEmpKey == CyvaVik.Members.m_LoggedInEmployee.EmpKey && CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel != 1)
 							{
 								((TextBox)tcTimes.Controls[sName]).Enabled = false;
 							}
@@ -686,8 +686,8 @@ namespace Pelmevia.NorlaNor
 		{
 			try 
 			{
-				DateTime dtCurDayFirst		= WaspTime.Members.GetFirstDayOfThisWeek(dtWeek.Date);
-				Wasp.Generated.WtTotalsWeek oTotalsWeek = new Wasp.Generated.WtTotalsWeek();
+				DateTime dtCurDayFirst		= CyvaVik.Members.GetFirstDayOfThisWeek(dtWeek.Date);
+				Pelmevia.Generated.WtTotalsWeek oTotalsWeek = new Pelmevia.Generated.WtTotalsWeek();
 				oTotalsWeek.AddKeyField("emp_key");
 				oTotalsWeek.AddKeyField("first_day");
 				oTotalsWeek.EmpKey			= m_nTempID;
@@ -695,55 +695,55 @@ namespace Pelmevia.NorlaNor
 				if (oTotalsWeek.Retrieve())
 				{
 					string sName = "W" + nWeek.ToString() + "R0";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(oTotalsWeek.Raw);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(oTotalsWeek.Raw);
 
 					sName = "W" + nWeek.ToString() + "R1";
 					// Absence is the sum of paid, paid-included and unpaid minutes.
 					int nAbs = (oTotalsWeek.AbsencePaid + oTotalsWeek.AbsencePaidIncluded + oTotalsWeek.AbsenceUnpaid); 
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(nAbs);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(nAbs);
 
 					sName = "W" + nWeek.ToString() + "R2";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(oTotalsWeek.Regular);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(oTotalsWeek.Regular);
 					
 					sName = "W" + nWeek.ToString() + "R3";
 					int nGrpThreshold = GetGroupWeeklyOTThreshold();
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(nGrpThreshold);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(nGrpThreshold);
 
 					// The overtime row adds CaPlus to Ot.
 					sName = "W" + nWeek.ToString() + "R4";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(oTotalsWeek.Ot + oTotalsWeek.CaPlus);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(oTotalsWeek.Ot + oTotalsWeek.CaPlus);
 
 					sName = "W" + nWeek.ToString() + "R5";
 					int nGrpThreshold2 = GetGroupWeeklyOT2Threshold();
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(nGrpThreshold2);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(nGrpThreshold2);
 
 					sName = "W" + nWeek.ToString() + "R6";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(oTotalsWeek.Ot2);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(oTotalsWeek.Ot2);
 				}
 				else
 				{
 					string sName = "W" + nWeek.ToString() + "R0";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(0);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(0);
 
 					sName = "W" + nWeek.ToString() + "R1";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(0);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(0);
 
 					sName = "W" + nWeek.ToString() + "R2";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(0);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(0);
 					
 					sName = "W" + nWeek.ToString() + "R3";
 					int nGrpThreshold = GetGroupWeeklyOTThreshold();
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(nGrpThreshold);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(nGrpThreshold);
 
 					sName = "W" + nWeek.ToString() + "R4";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(0);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(0);
 
 					sName = "W" + nWeek.ToString() + "R5";
 					int nGrpThreshold2 = GetGroupWeeklyOT2Threshold();
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(nGrpThreshold2);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(nGrpThreshold2);
 
 					sName = "W" + nWeek.ToString() + "R6";
-					(tcTotals.Controls[sName] as TextBox).Text = WaspTime.Members.GetTimeFromMinutes(0);
+					(tcTotals.Controls[sName] as TextBox).Text = CyvaVik.Members.GetTimeFromMinutes(0);
 				}
 
 			}
@@ -780,17 +780,17 @@ namespace Pelmevia.NorlaNor
 					// is red. Absence minutes with no code are shown purple.
 					if (nMinutes > 0)
 					{
-						Wasp.Generated.WtTimecards oTimecard = new Wasp.Generated.WtTimecards();
+						Pelmevia.Generated.WtTimecards oTimecard = new Pelmevia.Generated.WtTimecards();
 						oTimecard.AddKeyField("tc_emp");
 						oTimecard.AddKeyField("tc_date");
 						oTimecard.TcEmp		= m_nTempID;
-						oTimecard.TcDate	= WaspTime.Members.DateTimeToTcDate(dtCell);
+						oTimecard.TcDate	= CyvaVik.Members.DateTimeToTcDate(dtCell);
 						if (oTimecard.Retrieve())
 						{
 							int nCode = oTimecard.TcOtherCode;
 							if (nCode > 0)
 							{
-								Wasp.Generated.WtAbsentCodes oAbsence			= new Wasp.Generated.WtAbsentCodes();
+								Pelmevia.Generated.WtAbsentCodes oAbsence			= new Pelmevia.Generated.WtAbsentCodes();
 								oAbsence.AddKeyField("abs_code");
 								oAbsence.AbsCode	= nCode;
 								if (oAbsence.Retrieve())
@@ -1211,11 +1211,11 @@ namespace Pelmevia.NorlaNor
 		{
 			// Does not throw. Parts outside the checked ranges, and any exception raised while
 			// building the value, are logged and return MinSqlDateTime.
-			DateTime dtRet = WaspTime.Members.MinSqlDateTime;
+			DateTime dtRet = CyvaVik.Members.MinSqlDateTime;
 
 			try
 			{
-				if (nYear < WaspTime.Members.MinSqlDateTime.Year || nYear > DateTime.MaxValue.Year)
+				if (nYear < CyvaVik.Members.MinSqlDateTime.Year || nYear > DateTime.MaxValue.Year)
 				{
 					Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.Error, "Bad DateTime: " + nYear.ToString() + "-" + nMonth.ToString() + "-" + nDay.ToString() + " " + nHour.ToString() + ":" + nMinute.ToString() + ":" + nSecond.ToString());
 					return dtRet;
@@ -1283,7 +1283,7 @@ namespace Pelmevia.NorlaNor
 			// SetupScroll.
 			int nFirstVisibleRow = vScroll.Value;
 			int nLastVisibleRow = (nMaxRows - 1) + vScroll.Value;
-			int nRow = ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Row;
+			int nRow = ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Row;
 			
 			// If a row is above the visible rows in the timecard
 			if (nRow < nFirstVisibleRow)
@@ -1304,7 +1304,7 @@ namespace Pelmevia.NorlaNor
 			int nMaxColumns = (int) ((this.Width + 2) / (m_nCellWidth - 1));
 			int nLeftColumn = hScroll.Value;
 			int nRightColumn = (nMaxColumns - 1) + hScroll.Value;
-			int nColumn = ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Col;
+			int nColumn = ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Col;
 			
 			// If the column is outside of the visible range, then scroll so it is visible
 			if ((nColumn < nLeftColumn) || (nColumn > nRightColumn))
@@ -1352,7 +1352,7 @@ namespace Pelmevia.NorlaNor
 			{
 				// The first day is derived from dtWeekStart, so any date inside the week selects
 				// the same seven-day range for the remote update.
-				DateTime dtCurDayFirst		= WaspTime.Members.GetFirstDayOfThisWeek(dtWeekStart.Date);
+				DateTime dtCurDayFirst		= CyvaVik.Members.GetFirstDayOfThisWeek(dtWeekStart.Date);
 				//Punch the week in
 				//for each of seven days
 				for (int i = 0; i < 7; i ++)
@@ -1360,11 +1360,11 @@ namespace Pelmevia.NorlaNor
 					ArrayList alDay = (ArrayList)alPunches[i];
 					for (int j = 0; j < alDay.Count; j ++)
 					{
-						WaspTime.Members.PunchData oPunch = (WaspTime.Members.PunchData)alDay[j];
+						CyvaVik.Members.PunchData oPunch = (CyvaVik.Members.PunchData)alDay[j];
 						// One attendance_punches row is written per punch, with tc_date holding
 						// the punch's work date and tc_time the full timestamp. The read-back
 						// below matches on exactly these two values.
-						Wasp.DataAccess.WtSqlCmd oInsert = new Wasp.DataAccess.WtSqlCmd();
+						Pelmevia.DataAccess.WtSqlCmd oInsert = new Pelmevia.DataAccess.WtSqlCmd();
 						oInsert.AddTable("attendance_punches");
 						oInsert.AddColumnValue("tc_emp",	nTempKey);
 						oInsert.AddColumnValue("tc_date",	oPunch.dtPunchDate);
@@ -1376,9 +1376,9 @@ namespace Pelmevia.NorlaNor
 				}
 
 				//update the timecards table for this week.
-				WaspTime.Members.m_RemoteObject.UpdateTimecards(nEmpKey, 
-					WaspTime.Members.GetFirstDayOfThisWeek(dtWeekStart.Date),
-					WaspTime.Members.GetFirstDayOfThisWeek(dtWeekStart.Date).AddDays(6),
+				CyvaVik.Members.m_RemoteObject.UpdateTimecards(nEmpKey, 
+					CyvaVik.Members.GetFirstDayOfThisWeek(dtWeekStart.Date),
+					CyvaVik.Members.GetFirstDayOfThisWeek(dtWeekStart.Date).AddDays(6),
 					nTempKey);
 
 				//punch the data back out again with the updated punch types
@@ -1386,22 +1386,22 @@ namespace Pelmevia.NorlaNor
 				for (int i = 0; i < 7; i ++)
 				{
 					ArrayList alDay = (ArrayList)alPunches[i];
-					bool bDayOdd = WaspTime.Members.IsOdd(alDay.Count);
+					bool bDayOdd = CyvaVik.Members.IsOdd(alDay.Count);
 					for (int j = 0; j < alDay.Count; j ++)
 					{
 						//save the old punch type
-						WaspTime.Members.PunchData oPunch = (WaspTime.Members.PunchData)alDay[j];
+						CyvaVik.Members.PunchData oPunch = (CyvaVik.Members.PunchData)alDay[j];
 
 						// Reads back the type the remote update assigned, matching on temporary
 						// key, work date and timestamp. A punch with no match keeps its old type
 						// and tag.
-						Wasp.DataAccess.WtSqlSelect  oSelect = new Wasp.DataAccess.WtSqlSelect();
+						Pelmevia.DataAccess.WtSqlSelect  oSelect = new Pelmevia.DataAccess.WtSqlSelect();
 						oSelect.AddFromTable("attendance_punches");
 						oSelect.AddSelectColumn("tc_type");
 						oSelect.AddWhereCriteria("tc_emp",	"=", nTempKey);
 						oSelect.AddWhereCriteria("tc_date",	"=", oPunch.dtPunchDate);
 						oSelect.AddWhereCriteria("tc_time",	"=", oPunch.dtDate);
-						Wasp.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
+						Pelmevia.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
 						if (oResults.RowCount > 0)
 						{
 							// The updated copy is written back to both the cell's Tag and the
@@ -1423,7 +1423,7 @@ namespace Pelmevia.NorlaNor
 				// Staged punches are deleted only after the read-back, since deleting them earlier
 				// would leave nothing to match. The timecards rows built by the remote update stay
 				// until TimecardClosing.
-				Wasp.DataAccess.WtSqlDelete oDelete = new Wasp.DataAccess.WtSqlDelete();
+				Pelmevia.DataAccess.WtSqlDelete oDelete = new Pelmevia.DataAccess.WtSqlDelete();
 				oDelete.SetTableName("attendance_punches");
 				oDelete.AddWhereCriteria("tc_emp",	"=", nTempKey);
 				oDelete.ExecuteSql();
@@ -1450,9 +1450,9 @@ namespace Pelmevia.NorlaNor
 			WtTimeEdit txtTime = (WtTimeEdit)sender;
 			txtTime.Parse(txtTime.Text);
 
-			WaspTime.Members.PunchData oCurCell;
+			CyvaVik.Members.PunchData oCurCell;
 
-			oCurCell				= (WaspTime.Members.PunchData)(txtTime.Tag);
+			oCurCell				= (CyvaVik.Members.PunchData)(txtTime.Tag);
 			int nColumn				= oCurCell.Col;
 			DateTime dtCurTime		= txtTime.ToDateTime();
 			// The Controls indexer matches names without regard to case, so "datetextbox" finds
@@ -1462,7 +1462,7 @@ namespace Pelmevia.NorlaNor
 			// A cell holding only a time comes back dated one day after MinSqlDateTime. Such a
 			// value is rebuilt on the column's work date from the header, with seconds set to 0.
 			// For example, 08:15 typed into the column for the 14th becomes 08:15:00 on the 14th.
-			if( dtCurTime.Date == WaspTime.Members.MinSqlDateTime.AddDays(1).Date)
+			if( dtCurTime.Date == CyvaVik.Members.MinSqlDateTime.AddDays(1).Date)
 			{
 				dtCurTime = CreateDateTime(dtWorkDate.Year, dtWorkDate.Month, dtWorkDate.Day, dtCurTime.Hour, dtCurTime.Minute, 0);
 			}
@@ -1479,16 +1479,16 @@ namespace Pelmevia.NorlaNor
 				{
 					// Edit-log dates are floored at MinSqlDateTime, so a cleared cell's value is
 					// never written below that bound.
-					m_TcEdits.TcEditChangeDate	= WaspTime.Members.GetServerTime().Date;
-					m_TcEdits.TcEditChangeTime	= WaspTime.Members.GetServerTime();
-					m_TcEdits.TcEditName		= WaspTime.Members.m_LoggedInEmployeeName;
-					m_TcEdits.ChangedByEmpKey	= WaspTime.Members.m_LoggedInEmployee.EmpKey;
+					m_TcEdits.TcEditChangeDate	= CyvaVik.Members.GetServerTime().Date;
+					m_TcEdits.TcEditChangeTime	= CyvaVik.Members.GetServerTime();
+					m_TcEdits.TcEditName		= CyvaVik.Members.m_LoggedInEmployeeName;
+					m_TcEdits.ChangedByEmpKey	= CyvaVik.Members.m_LoggedInEmployee.EmpKey;
 					m_TcEdits.TcEditTime		= dtCurTime;
-					if (m_TcEdits.TcEditTime < WaspTime.Members.MinSqlDateTime) m_TcEdits.TcEditTime = WaspTime.Members.MinSqlDateTime; 
+					if (m_TcEdits.TcEditTime < CyvaVik.Members.MinSqlDateTime) m_TcEdits.TcEditTime = CyvaVik.Members.MinSqlDateTime; 
 					m_TcEdits.TcPrevTime		= m_dtCellLastValue;
-					if (m_TcEdits.TcPrevTime < WaspTime.Members.MinSqlDateTime)	m_TcEdits.TcPrevTime = WaspTime.Members.MinSqlDateTime;
+					if (m_TcEdits.TcPrevTime < CyvaVik.Members.MinSqlDateTime)	m_TcEdits.TcPrevTime = CyvaVik.Members.MinSqlDateTime;
 					m_TcEdits.TcEditDate		= oCurCell.dtDate.Date;
-					if (m_TcEdits.TcEditDate < WaspTime.Members.MinSqlDateTime)	m_TcEdits.TcEditDate = WaspTime.Members.MinSqlDateTime;
+					if (m_TcEdits.TcEditDate < CyvaVik.Members.MinSqlDateTime)	m_TcEdits.TcEditDate = CyvaVik.Members.MinSqlDateTime;
 
 
 					// A time no later than DateTime.MinValue is treated as a deletion. Any other
@@ -1550,7 +1550,7 @@ namespace Pelmevia.NorlaNor
 					{
 						// An existing punch keeps its ID and type and only its timestamp changes.
 						// The updated copy is stored back at the same index.
-						WaspTime.Members.PunchData oPunch = (WaspTime.Members.PunchData)alDay[oCurCell.Row];
+						CyvaVik.Members.PunchData oPunch = (CyvaVik.Members.PunchData)alDay[oCurCell.Row];
 						oPunch.dtDate = dtCurTime;
 						alDay[oCurCell.Row] = oPunch;
 						m_TcEdits.TcEditCode = "Changed";
@@ -1574,12 +1574,12 @@ namespace Pelmevia.NorlaNor
 					for (i = 0; i < alDay.Count; i ++)
 					{
 						string sName			= "C" + nColumn.ToString() + "R" + i.ToString();
-						WaspTime.Members.PunchData oPunch = (WaspTime.Members.PunchData)alDay[i];
+						CyvaVik.Members.PunchData oPunch = (CyvaVik.Members.PunchData)alDay[i];
 						oPunch.Row				= i;
-						if (oPunch.dtPunchDate <= WaspTime.Members.MinSqlDateTime) oPunch.dtPunchDate = oPunch.dtDate.Date;
+						if (oPunch.dtPunchDate <= CyvaVik.Members.MinSqlDateTime) oPunch.dtPunchDate = oPunch.dtDate.Date;
 						(tcTimes.Controls[sName] as WtTimeEdit).Tag	= oPunch;
 						(tcTimes.Controls[sName] as WtTimeEdit).SetFromDateTime(oPunch.dtDate);
-						if (WaspTime.Members.IsOdd(alDay.Count))
+						if (CyvaVik.Members.IsOdd(alDay.Count))
 						{
 							(tcTimes.Controls[sName] as WtTimeEdit).BackColor = System.Drawing.Color.Red;
 							(tcTimes.Controls[sName] as WtTimeEdit).ForeColor = Color.White;
@@ -1605,7 +1605,7 @@ namespace Pelmevia.NorlaNor
 					for (; i < m_nMaxRows; i ++)
 					{
 						string sName			= "C" + nColumn.ToString() + "R" + i.ToString();
-						WaspTime.Members.PunchData oTag = (WaspTime.Members.PunchData)(tcTimes.Controls[sName] as WtTimeEdit).Tag;
+						CyvaVik.Members.PunchData oTag = (CyvaVik.Members.PunchData)(tcTimes.Controls[sName] as WtTimeEdit).Tag;
 						oTag.bDirty				= false;
 						oTag.bInError			= false;
 						oTag.nPunchID			= 0;
@@ -1613,7 +1613,7 @@ namespace Pelmevia.NorlaNor
 						oTag.dtDate				= CreateDateTime(oTag.dtDate.Year, oTag.dtDate.Month, oTag.dtDate.Day, 0, 0, 0);
 						(tcTimes.Controls[sName] as WtTimeEdit).Tag	= oTag;
 						(tcTimes.Controls[sName] as WtTimeEdit).BackColor = System.Drawing.Color.White;
-						(tcTimes.Controls[sName] as WtTimeEdit).SetFromDateTime(WaspTime.Members.MinSqlDateTime);
+						(tcTimes.Controls[sName] as WtTimeEdit).SetFromDateTime(CyvaVik.Members.MinSqlDateTime);
 					}
 					
 					// With Recalculate set, the week is recalculated at once. Otherwise only
@@ -1643,8 +1643,8 @@ namespace Pelmevia.NorlaNor
 						//if entered a time on the last line then add a line
 						int nLastRow			= m_nMaxRows - 1;
 						string sName			= "C" + nColumn.ToString() + "R" + nLastRow.ToString();
-						WaspTime.Members.PunchData oTag = (WaspTime.Members.PunchData)(tcTimes.Controls[sName] as WtTimeEdit).Tag;
-						if (oTag.dtDate.TimeOfDay > WaspTime.Members.MinSqlDateTime.TimeOfDay)
+						CyvaVik.Members.PunchData oTag = (CyvaVik.Members.PunchData)(tcTimes.Controls[sName] as WtTimeEdit).Tag;
+						if (oTag.dtDate.TimeOfDay > CyvaVik.Members.MinSqlDateTime.TimeOfDay)
 						{
 							AddRow();
 							m_nMaxRows ++;
@@ -1678,7 +1678,7 @@ namespace Pelmevia.NorlaNor
 
 					int nCureDay			= j * 7 + i;
 					txtTime.Hours			= false;
-					txtTime.Military		= WaspTime.Members.Military;
+					txtTime.Military		= CyvaVik.Members.Military;
 					txtTime.Name			= "C" + nCureDay.ToString() + "R" + nRow.ToString();
 					txtTime.MaximumSize		= new System.Drawing.Size(500, 20);
 					txtTime.MinimumSize		= new System.Drawing.Size(40, 20);
@@ -1686,10 +1686,10 @@ namespace Pelmevia.NorlaNor
 					txtTime.Font			= new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif,fFontSize);
 					txtTime.Size			= new System.Drawing.Size(m_nCellWidth, m_nCellHeight);
 					txtTime.TabIndex		= j * m_nMaxRows * 7 + (i + 1 + (nRow * 7));
-					WaspTime.Members.PunchData oTag;
-					oTag					= new WaspTime.Members.PunchData();
+					CyvaVik.Members.PunchData oTag;
+					oTag					= new CyvaVik.Members.PunchData();
 					
-					oTag.dtDate				= WaspTime.Members.MinSqlDateTime;
+					oTag.dtDate				= CyvaVik.Members.MinSqlDateTime;
 					oTag.Row				= nRow; 
 					oTag.Col				= i + j * 7;
 					oTag.bDirty				= false;
@@ -1750,7 +1750,7 @@ namespace Pelmevia.NorlaNor
 		private void UpdateTimecardTotalsArrayList (DateTime dtToday, int nWeek)
 		{
 			DateTime dtCurWeek			= dtToday;
-			DateTime dtCurDayFirst		= WaspTime.Members.GetFirstDayOfThisWeek(dtCurWeek);
+			DateTime dtCurDayFirst		= CyvaVik.Members.GetFirstDayOfThisWeek(dtCurWeek);
 			try
 			{
 				// Runs one timecards query per day for the temporary ID. A day with no row shows
@@ -1758,16 +1758,16 @@ namespace Pelmevia.NorlaNor
 				// and stops the remaining days.
 				for (int i = 0; i < 7; i ++)
 				{
-					Wasp.DataAccess.WtSqlSelect oSelect = new Wasp.DataAccess.WtSqlSelect();
+					Pelmevia.DataAccess.WtSqlSelect oSelect = new Pelmevia.DataAccess.WtSqlSelect();
 					oSelect.AddFromTable("timecards");
 					oSelect.AddSelectColumn("tc_hours");
 					oSelect.AddSelectColumn("tc_reg_hrs");
 					oSelect.AddSelectColumn("tc_ovt_hrs");
 					oSelect.AddSelectColumn("tc_ovt2_hrs");
 					oSelect.AddSelectColumn("tc_oth_hrs");
-					oSelect.AddWhereCriteria("tc_date", "=", WaspTime.Members.DateTimeToTcDate(dtCurDayFirst.AddDays(i)));
+					oSelect.AddWhereCriteria("tc_date", "=", CyvaVik.Members.DateTimeToTcDate(dtCurDayFirst.AddDays(i)));
 					oSelect.AddWhereCriteria("tc_emp",  "=", m_nTempID);
-					Wasp.DataAccess.WtSqlResults oResult = oSelect.ExecuteSql();
+					Pelmevia.DataAccess.WtSqlResults oResult = oSelect.ExecuteSql();
 					if (oResult.RowCount > 0)
 					{
 						//Hours
@@ -1957,11 +1957,11 @@ namespace Pelmevia.NorlaNor
 			{
 				for (j = 0; j < nCount - 1; j ++)
 				{
-					DateTime dtOne = ((WaspTime.Members.PunchData)alPunches[i]).dtDate;
-					DateTime dtTwo = ((WaspTime.Members.PunchData)alPunches[j]).dtDate;
+					DateTime dtOne = ((CyvaVik.Members.PunchData)alPunches[i]).dtDate;
+					DateTime dtTwo = ((CyvaVik.Members.PunchData)alPunches[j]).dtDate;
 					if (dtOne < dtTwo)
 					{
-						WaspTime.Members.PunchData oTemp = (WaspTime.Members.PunchData)alPunches[i];
+						CyvaVik.Members.PunchData oTemp = (CyvaVik.Members.PunchData)alPunches[i];
 						alPunches[i] = alPunches[j];
 						alPunches[j] = oTemp;
 					}
@@ -1974,14 +1974,14 @@ namespace Pelmevia.NorlaNor
 			WtTimeEdit oSender = (WtTimeEdit)sender;
 			// Shows a tooltip only for cells holding a time: the punch date, its type, and a
 			// warning when the day's count is odd.
-			if (oSender.ToDateTime() > WaspTime.Members.MinSqlDateTime)
+			if (oSender.ToDateTime() > CyvaVik.Members.MinSqlDateTime)
 			{
 				string sTip;
-				DateTime dtTip		= ((WaspTime.Members.PunchData)oSender.Tag).dtDate;
+				DateTime dtTip		= ((CyvaVik.Members.PunchData)oSender.Tag).dtDate;
 				sTip				= dtTip.ToShortDateString();
 				sTip				+= "\n";
-				sTip				+= WaspTime.Members.GetPunchType(((WaspTime.Members.PunchData)oSender.Tag).nPunchType);
-				if (((WaspTime.Members.PunchData)oSender.Tag).bInError)
+				sTip				+= CyvaVik.Members.GetPunchType(((CyvaVik.Members.PunchData)oSender.Tag).nPunchType);
+				if (((CyvaVik.Members.PunchData)oSender.Tag).bInError)
 				{
 					sTip			+= "\n";
 					sTip			+= "This day has an odd number of punches. The totals can not be calculated.";
@@ -2151,8 +2151,8 @@ namespace Pelmevia.NorlaNor
 						WtTimeEdit oSender	= (WtTimeEdit)sender;
 						if (oSender.Name.StartsWith("C"))
 						{
-							int nColumn			= ((WaspTime.Members.PunchData)oSender.Tag).Col;
-							int nRow			= ((WaspTime.Members.PunchData)oSender.Tag).Row;
+							int nColumn			= ((CyvaVik.Members.PunchData)oSender.Tag).Col;
+							int nRow			= ((CyvaVik.Members.PunchData)oSender.Tag).Row;
 							if (m_nMaxRows > nRow + 1)
 							{
 								string sName		= "C" + nColumn.ToString() + "R" + (nRow + 1).ToString();
@@ -2188,8 +2188,8 @@ namespace Pelmevia.NorlaNor
 						WtTimeEdit oSender	= (WtTimeEdit)sender;
 						if (oSender.Name.StartsWith("C"))
 						{
-							int nColumn			= ((WaspTime.Members.PunchData)oSender.Tag).Col;
-							int nRow			= ((WaspTime.Members.PunchData)oSender.Tag).Row;
+							int nColumn			= ((CyvaVik.Members.PunchData)oSender.Tag).Col;
+							int nRow			= ((CyvaVik.Members.PunchData)oSender.Tag).Row;
 							if (nRow - 1 >= 0)
 							{
 								string sName		= "C" + nColumn.ToString() + "R" + (nRow - 1).ToString();
@@ -2226,15 +2226,15 @@ namespace Pelmevia.NorlaNor
 			// Moves the current punch across midnight. A punch on the column's work date goes to
 			// the next day, and a later one comes back. TimeLeave is then called with a null event
 			// argument to log and recalculate.
-			int nCurrentColumn	= ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Col;
+			int nCurrentColumn	= ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Col;
 			DateTime dtWorkYear	= ((DateTime)tcHeader.Controls["datetextbox" + nCurrentColumn.ToString()].Tag);
-			DateTime dtCur		= ((WaspTime.Members.PunchData)m_CurrentCell.Tag).dtDate;
+			DateTime dtCur		= ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).dtDate;
 
 			if (dtWorkYear.Date == dtCur.Date)
 			{
-				WaspTime.Members.PunchData oTag	= (WaspTime.Members.PunchData)m_CurrentCell.Tag;
-				oTag.dtDate						= ((WaspTime.Members.PunchData)m_CurrentCell.Tag).dtDate.AddDays(1);
-				string sName					= "C" + ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Col.ToString() + "R" + ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Row.ToString();
+				CyvaVik.Members.PunchData oTag	= (CyvaVik.Members.PunchData)m_CurrentCell.Tag;
+				oTag.dtDate						= ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).dtDate.AddDays(1);
+				string sName					= "C" + ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Col.ToString() + "R" + ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Row.ToString();
 				tcTimes.Controls[sName].Tag		= oTag;
 				(tcTimes.Controls[sName] as WtTimeEdit).SetFromDateTime(oTag.dtDate);
 				// Forces Recalculate
@@ -2242,9 +2242,9 @@ namespace Pelmevia.NorlaNor
 			}
 			else if(dtCur.Date > dtWorkYear.Date)
 			{
-				WaspTime.Members.PunchData oTag	= (WaspTime.Members.PunchData)m_CurrentCell.Tag;
-				oTag.dtDate						= ((WaspTime.Members.PunchData)m_CurrentCell.Tag).dtDate.AddDays(-1);
-				string sName					= "C" + ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Col.ToString() + "R" + ((WaspTime.Members.PunchData)m_CurrentCell.Tag).Row.ToString();
+				CyvaVik.Members.PunchData oTag	= (CyvaVik.Members.PunchData)m_CurrentCell.Tag;
+				oTag.dtDate						= ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).dtDate.AddDays(-1);
+				string sName					= "C" + ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Col.ToString() + "R" + ((CyvaVik.Members.PunchData)m_CurrentCell.Tag).Row.ToString();
 				(tcTimes.Controls[sName] as WtTimeEdit).Tag		= oTag;
 				(tcTimes.Controls[sName] as WtTimeEdit).SetFromDateTime(oTag.dtDate);
 				TimeLeave(tcTimes.Controls[sName], null);

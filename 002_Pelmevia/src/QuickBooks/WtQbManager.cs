@@ -3,9 +3,9 @@ using System.IO;
 
 
 using Pelmevia.NorlaNor;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Wasp.QBConnect;
 
 

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 using System.IO;
 
 using Pelmevia.NorlaNor;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
-using Wasp.Resources;
+using Pelmevia.Resources;
 
 namespace NorlaNor.Attachments
 {
@@ -33,7 +33,7 @@ namespace NorlaNor.Attachments
         private IContainer components;
         private ToolTip TheToolTip;
 
-        private string sAttachments = ' ' + Wasp.Resources.WtLanguageStrings.ATTACH_TITLE; 
+        private string sAttachments = ' ' + Pelmevia.Resources.WtLanguageStrings.ATTACH_TITLE; 
 
         public bool ReadOnlyForm
         {
@@ -213,13 +213,13 @@ namespace NorlaNor.Attachments
 
         public void SetUpPage(string[] sAttachmentTypes, WtAttachmentRulesCollection[] arAttachmentCollections)
         {
-            this.Text = Wasp.Resources.WtLanguageStrings.ATTACH_TITLE;
-            gbAttachments.Text = Wasp.Resources.WtLanguageStrings.ATTACH_TITLE;
-            btnViewAttach.Text = Wasp.Resources.WtLanguageStrings.ATTACH_BTN_VIEW;
-            btnAddAttach.Text = Wasp.Resources.WtLanguageStrings.ATTACH_BTN_ADD;
-            btnRemoveAttach.Text = Wasp.Resources.WtLanguageStrings.ATTACH_BTN_REMOVE;
-            btnSetDefaultImage.Text = Wasp.Resources.WtLanguageStrings.ATTACH_BTN_SETDEFAULT;
-            btnSaveToFile.Text = Wasp.Resources.WtLanguageStrings.ATTACH_BTN_SAVETOFILE;
+            this.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_TITLE;
+            gbAttachments.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_TITLE;
+            btnViewAttach.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_BTN_VIEW;
+            btnAddAttach.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_BTN_ADD;
+            btnRemoveAttach.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_BTN_REMOVE;
+            btnSetDefaultImage.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_BTN_SETDEFAULT;
+            btnSaveToFile.Text = Pelmevia.Resources.WtLanguageStrings.ATTACH_BTN_SAVETOFILE;
 
             if (m_bReadOnlyForm)
             {
@@ -237,9 +237,9 @@ namespace NorlaNor.Attachments
             // every index that alExtensions maps to.
             if (ilAttachments.Images.Count == 0)
             {
-                this.ilAttachments.Images.Add(Wasp.Resources.WtIcons.EmptyFolder);
+                this.ilAttachments.Images.Add(Pelmevia.Resources.WtIcons.EmptyFolder);
                 alExtensions.Add("Empty");
-                this.ilAttachments.Images.Add(Wasp.Resources.WtIcons.Folder);
+                this.ilAttachments.Images.Add(Pelmevia.Resources.WtIcons.Folder);
                 alExtensions.Add("Folder");
             }
 
@@ -255,7 +255,7 @@ namespace NorlaNor.Attachments
                     // A child counts as the default image only through the ATTACH_DEFAULT suffix
                     // in its node text, so every place that sets or clears the default must keep
                     // that text in step.
-                    if (tnChild.Text.IndexOf(Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT) > -1)
+                    if (tnChild.Text.IndexOf(Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT) > -1)
                     {
                         WtAttachmentRules ar = ((AttachmentInfo)tnChild.Tag).m_rulAttachment;
                         ImageChangedEventArgs iae = new ImageChangedEventArgs(ar);
@@ -331,7 +331,7 @@ namespace NorlaNor.Attachments
                         string sNodeText = arAttachments[i].FileName;
                         if (arAttachments[i].IsDefault)
                         {
-                            sNodeText += Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT;
+                            sNodeText += Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT;
                             // Raised once per default attachment met. With several defaults, the
                             // last one raised, which is the lowest index because of the reverse
                             // walk, is the one listeners end up with.
@@ -351,7 +351,7 @@ namespace NorlaNor.Attachments
                         // gets no tree node.
                         if (e.Message.ToLower().StartsWith("parameter is not valid"))
                         {
-                            MessageBox.Show(Wasp.Resources.WtLanguageStrings.ERROR_WRONG_TYPE_ATTACHMENT, Wasp.Resources.WtLanguageStrings.ERROR_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.ERROR_WRONG_TYPE_ATTACHMENT, Pelmevia.Resources.WtLanguageStrings.ERROR_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             arAttachments.RemoveAt(i);
                         }
                     }
@@ -411,9 +411,9 @@ namespace NorlaNor.Attachments
             // SetUpPage.
             if (ilAttachments.Images.Count == 0)
             {
-                this.ilAttachments.Images.Add(Wasp.Resources.WtIcons.EmptyFolder);
+                this.ilAttachments.Images.Add(Pelmevia.Resources.WtIcons.EmptyFolder);
                 alExtensions.Add("Empty");
-                this.ilAttachments.Images.Add(Wasp.Resources.WtIcons.Folder);
+                this.ilAttachments.Images.Add(Pelmevia.Resources.WtIcons.Folder);
                 alExtensions.Add("Folder");
             }
 
@@ -623,7 +623,7 @@ namespace NorlaNor.Attachments
                 string sNodeText = rulAttachment.FileName;
                 if (rulAttachment.IsDefault)
                 {
-                    sNodeText += Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT;
+                    sNodeText += Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT;
                 }
                 TreeNode tn = new TreeNode(sNodeText, nIcon, nIcon);
                 AttachmentInfo ai2 = new AttachmentInfo();
@@ -699,7 +699,7 @@ namespace NorlaNor.Attachments
                 {
                     // Only the suffix from its last occurrence onward is stripped, which leaves
                     // the file name itself intact.
-                    index = tnChild.Text.LastIndexOf(Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT);
+                    index = tnChild.Text.LastIndexOf(Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT);
                     if (index > -1)
                     {
                         tnChild.Text = tnChild.Text.Substring(0, index);
@@ -707,7 +707,7 @@ namespace NorlaNor.Attachments
                 }
                 foreach (TreeNode tnChild2 in tnChild.Nodes)
                 {
-                    index = tnChild2.Text.LastIndexOf(Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT);
+                    index = tnChild2.Text.LastIndexOf(Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT);
                     if (index > -1)
                     {
                         tnChild2.Text = tnChild2.Text.Substring(0, index);
@@ -718,7 +718,7 @@ namespace NorlaNor.Attachments
             ar.IsDefault = true;
             // The node text is rebuilt from the file name, so the suffix appears once, however
             // often it is set.
-            tvAttachments.SelectedNode.Text = ar.FileName + Wasp.Resources.WtLanguageStrings.ATTACH_DEFAULT;
+            tvAttachments.SelectedNode.Text = ar.FileName + Pelmevia.Resources.WtLanguageStrings.ATTACH_DEFAULT;
 
             ImageChangedEventArgs iae = new ImageChangedEventArgs(ar);
             ImageChanged(this, iae);

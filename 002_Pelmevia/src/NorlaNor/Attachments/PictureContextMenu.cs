@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Wasp.Resources;
+using Pelmevia.Resources;
 using Pelmevia.NorlaNor;
 
 namespace NorlaNor.Attachments

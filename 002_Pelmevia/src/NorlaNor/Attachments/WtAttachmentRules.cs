@@ -1,5 +1,5 @@
-using Wasp.Generated;
-using Wasp.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using System.Collections;
 using System;
@@ -125,7 +125,7 @@ namespace NorlaNor.Attachments
 				sqlSelect.AddWhereCriteria("company_id", "=", "1");
 				sqlSelect.AddWhereCriteria("record_status", "=", 1);
 
-				WtSqlResults sqlrResults = Wasp.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect, DatabaseName);
+				WtSqlResults sqlrResults = Pelmevia.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect, DatabaseName);
 				int nRows = sqlrResults.GetRowCount();
 
 				for (int i = 0; i < nRows; i++)
@@ -165,7 +165,7 @@ namespace NorlaNor.Attachments
 				sqlSelect.AddWhereCriteria("company_id", "=", CompanyId);
 				sqlSelect.AddWhereCriteria("record_status", "=", RecordStatus);
 
-				WtSqlResults sqlrResults = Wasp.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect);
+				WtSqlResults sqlrResults = Pelmevia.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect);
 				if (sqlrResults.GetRowCount() != 1)
 					return null;
 
@@ -200,7 +200,7 @@ namespace NorlaNor.Attachments
 				sqlSelect.AddWhereCriteria("company_id", "=", CompanyId);
 				sqlSelect.AddWhereCriteria("record_status", "=", RecordStatus);
 
-				WtSqlResults sqlrResults = Wasp.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect, DatabaseName);
+				WtSqlResults sqlrResults = Pelmevia.DataAccess.WtDbConnectionMgr.ExecuteSql(sqlSelect, DatabaseName);
 
 				if (sqlrResults.GetRowCount() != 1)
 				{

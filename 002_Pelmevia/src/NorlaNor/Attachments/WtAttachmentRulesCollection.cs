@@ -1,6 +1,6 @@
 using System;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 
 namespace NorlaNor.Attachments
 {

@@ -1,6 +1,6 @@
 using Wasp.Exceptions;
 using NorlaNor.Attachments;
-using Wasp.Resources;
+using Pelmevia.Resources;
 
 namespace NorlaNor.Attachments
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 

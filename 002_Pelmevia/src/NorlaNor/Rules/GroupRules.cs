@@ -4,8 +4,8 @@ using System.Linq;
 using System.Data.SqlClient;
 using System.Collections;
 
-using Wasp.DataAccess;
-using Wasp.Generated;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
 using CyvaVik;
 

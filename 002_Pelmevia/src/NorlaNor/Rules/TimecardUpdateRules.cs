@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 
 using Wasp;
-using Wasp.Generated;
+using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.DataAccess;
+using Pelmevia.DataAccess;
 using System.Data.SqlClient;
 
 namespace Pelmevia.NorlaNor.Rules
@@ -666,8 +666,8 @@ namespace Pelmevia.NorlaNor.Rules
                 qry.AddSelectColumn(WtTimecards.TcEmpColumnName);
                 // The timecards date column is compared through DateTimeToTcDate, while the other
                 // tables compare dtFrom.Date and dtTo.Date directly.
-                qry.AddWhereCriteria(WtTimecards.TcDateColumnName, ">=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
-                qry.AddWhereCriteria(WtTimecards.TcDateColumnName, "<=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtTo), true);
+                qry.AddWhereCriteria(WtTimecards.TcDateColumnName, ">=", CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
+                qry.AddWhereCriteria(WtTimecards.TcDateColumnName, "<=", CyvaVik.Members.DateTimeToTcDate(dtTo), true);
                 qry.ExecuteSql(sqlConn, sqlTran);
 
                 qry = new WtSqlSelect();
@@ -715,8 +715,8 @@ namespace Pelmevia.NorlaNor.Rules
                 whereAttendancePunches.AddWhereCriteria("attendance_punches.tc_date", "<=", dtTo.Date);
 
                 WtSqlSelect whereTimecards = new WtSqlSelect();
-                whereTimecards.AddWhereCriteria("timecards.tc_date", ">=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
-                whereTimecards.AddWhereCriteria("timecards.tc_date", "<=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtTo), true);
+                whereTimecards.AddWhereCriteria("timecards.tc_date", ">=", CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
+                whereTimecards.AddWhereCriteria("timecards.tc_date", "<=", CyvaVik.Members.DateTimeToTcDate(dtTo), true);
 
                 WtSqlSelect whereAbsences = new WtSqlSelect();
                 whereAbsences.AddWhereCriteria("absences.absence_date", ">=", dtFrom.Date);
@@ -764,8 +764,8 @@ namespace Pelmevia.NorlaNor.Rules
                 // Deletes run only after all six copies have succeeded. An exception in any copy
                 // skips them and rolls back.
                 del.SetTableName(DBTableNames.Timecards);
-                del.AddWhereCriteria(WtTimecards.TcDateColumnName, ">=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
-                del.AddWhereCriteria(WtTimecards.TcDateColumnName, "<=", Wasp.CyvaVik.Members.DateTimeToTcDate(dtTo), true);
+                del.AddWhereCriteria(WtTimecards.TcDateColumnName, ">=", CyvaVik.Members.DateTimeToTcDate(dtFrom), true);
+                del.AddWhereCriteria(WtTimecards.TcDateColumnName, "<=", CyvaVik.Members.DateTimeToTcDate(dtTo), true);
                 del.ExecuteSql(sqlConn, sqlTran);
 
                 del = new WtSqlDelete();
