@@ -1,9 +1,6 @@
 using System;
 
-using Wasp;
 using Pelmevia.DataAccess;
-using Wasp.UserInterface;
-using Wasp.DatabaseIntegrity;
 
 using Pelmevia.Generated;
 

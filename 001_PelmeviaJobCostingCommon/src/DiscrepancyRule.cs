@@ -1,10 +1,7 @@
 using System;
 using System.Data.SqlClient;
 
-using Wasp;
 using Pelmevia.DataAccess;
-using Wasp.UserInterface;
-using Wasp.DatabaseIntegrity;
 
 using Pelmevia.Generated;
 

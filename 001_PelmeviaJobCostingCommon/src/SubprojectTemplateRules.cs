@@ -2,8 +2,6 @@ using System;
 using System.Data.SqlClient;
 using Pelmevia.Generated;
 using Pelmevia.DataAccess;
-using Wasp.Remoting;
-using Utility;
 
 namespace Pelmevia.JobCostingCommon
 {
