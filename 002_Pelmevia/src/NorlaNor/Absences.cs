@@ -11,7 +11,7 @@ using Pelmevia.Resources;
 using Pelmevia.NorlaNor.Configuration;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.Utility;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 
 namespace Pelmevia.NorlaNor
 {

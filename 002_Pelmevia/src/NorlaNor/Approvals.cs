@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Pelmevia.Utility;
 using Pelmevia.Generated;
 using Pelmevia.DataAccess;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using CyvaVik;
 using System.Data.SqlClient;
 using System.Collections;
@@ -32,7 +32,7 @@ namespace Pelmevia.NorlaNor
         private System.Windows.Forms.GroupBox gbWeek;
         private System.Windows.Forms.Label lblPayPeriod;
         private System.Windows.Forms.GroupBox gbEmployee;
-        private Wasp.WtListGrid.WtListGrid gridEX;
+        private WtListGrid.WtListGrid gridEX;
         private System.ComponentModel.IContainer components;
         private Button btnPreviousPayPeriod;
         private Button btnNextPayPeriod;
@@ -102,7 +102,7 @@ namespace Pelmevia.NorlaNor
             this.dtPayPeriod = new System.Windows.Forms.DateTimePicker();
             this.lblPayPeriod = new System.Windows.Forms.Label();
             this.gbEmployee = new System.Windows.Forms.GroupBox();
-            this.gridEX = new Wasp.WtListGrid.WtListGrid();
+            this.gridEX = new WtListGrid.WtListGrid();
             this.label1 = new System.Windows.Forms.Label();
             this.cbSendEmail = new System.Windows.Forms.CheckBox();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
@@ -494,11 +494,11 @@ namespace Pelmevia.NorlaNor
 
                 WtSqlResults results = select.ExecuteSql();
 
-                Wasp.WtListGridHelper.GridHelper.LoadGridWithWtSqlResults(gridEX, results);
+                Pelmevia.WtListGridHelper.GridHelper.LoadGridWithWtSqlResults(gridEX, results);
 
                 // Saved user settings are restored first, and the forced layout is applied after
                 // them so the saved layout cannot undo the checkbox column.
-                Wasp.WtListGridHelper.GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, this.Name, gridEX);
+                Pelmevia.WtListGridHelper.GridHelper.RestoreGridSettings(CyvaVik.Members.m_LoggedInEmployee.EmpKey, this.Name, gridEX);
                 GridHelper.LoadColumnHeaderFromGroupLabels(gridEX, WtLabels.ht_Labels, 1, results);
                 RefreshGridUILayout();
                 gridEX.Refresh();

@@ -9,8 +9,8 @@ using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Pelmevia.Resources;
 using Pelmevia.NorlaNor.Rules;
-using Pelmevia.Utility.WaspMembers;
-using Wasp.WtListGridHelper;
+using static Pelmevia.Utility.WaspMembers;
+using Pelmevia.WtListGridHelper;
 
 using Janus.Windows.UI.Dock;
 

@@ -17,8 +17,6 @@ namespace Pelmevia.NorlaNor
 	/// </summary>
 	public partial class Employees : System.Windows.Forms.Form
 	{
-		private WtSqlResults allActiveClocks;
-	    private DateTime frozenTime;
         
         /// <summary>
         /// Brings the clock at strCurClockIP in line with a badge change: push the user, refresh

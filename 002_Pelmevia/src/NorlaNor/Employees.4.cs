@@ -11,7 +11,7 @@ using CyvaVik;
 using Pelmevia.Utility;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Rules;
 

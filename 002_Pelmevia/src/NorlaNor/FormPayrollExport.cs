@@ -10,14 +10,14 @@ using System.Windows.Forms;
 using Janus.Windows.GridEX;
 
 using Pelmevia.Utility;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Globals;
 using Pelmevia.NorlaNor.Rules;
 
 using Pelmevia.Generated;
 using Pelmevia.Resources;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using Wasp.Reports;
 using Pelmevia.QuickBooks;
 using Wasp.WaspWebUpdate;

@@ -8,7 +8,7 @@ using Wasp.Database.WaspTimeDB;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
 {

@@ -9,7 +9,7 @@ using Pelmevia.NorlaNor.Rules;
 using WtListGrid;
 using CyvaVik;
 using Pelmevia.Resources;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using System.Collections.Generic;
 
 namespace Pelmevia.NorlaNor

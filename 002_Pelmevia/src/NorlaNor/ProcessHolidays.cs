@@ -6,10 +6,10 @@ using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Wasp.Controls;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 
 using Janus.Windows.GridEX;
 using WaspServices.Mapper;

@@ -9,7 +9,7 @@ using Pelmevia.Generated;
 using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.Resources;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
 {

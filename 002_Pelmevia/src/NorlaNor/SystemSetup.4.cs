@@ -8,41 +8,15 @@ using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 using WtListGrid;
 using WtListGridControl;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using Janus.Windows.GridEX;
 
 namespace Pelmevia.NorlaNor {
     public partial class SystemSetup : System.Windows.Forms.Form {
 
-        private System.Windows.Forms.GroupBox gbDept;
-        private System.Windows.Forms.TextBox tbDeptName;
-        private System.Windows.Forms.Button btnDelete_Dept;
-        private WtListGrid.WtListGrid gridDept;
-        private System.Windows.Forms.TextBox tbDeptCode;
-        private System.Windows.Forms.Button btnPrintDept;
-        private System.Windows.Forms.Button btnExportDept;
-        private WtListGrid.WtListGrid gridAbsences;
-        private System.Windows.Forms.Button btnDeleteAbsence;
-        private System.Windows.Forms.GroupBox gbAbsenceDetails;
-        private System.Windows.Forms.TextBox tbDescAbsence;
-        private System.Windows.Forms.Button btnPrintAbsences;
-        private System.Windows.Forms.Button btnExportAbsences;
-        private System.Windows.Forms.CheckBox cbOTAbsence;
-        private System.Windows.Forms.CheckBox cbPaidAbsence;
-        private System.Windows.Forms.ComboBox comboCodeAbsence;
-        private System.Windows.Forms.CheckBox cbSetAsDefaultAbsense;
-        private WtTime wtDefaultAbsenseHours;
-        private WtSqlSelect m_dbAbsences;
-
-        private bool m_bSuspendPick;
-
-        bool isnewabs = false;
-        private int m_nSelectedDeptId;
-        private int m_nSelectedAbsence;
-        private int currentDefaultAbsense;
 
 
         /// <summary>

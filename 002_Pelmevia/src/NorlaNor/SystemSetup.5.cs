@@ -8,7 +8,7 @@ using Pelmevia.Resources;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
 {

@@ -8,7 +8,7 @@ using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Pelmevia.Resources;
 using Pelmevia.Generated;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
 {

@@ -6,26 +6,6 @@ namespace Pelmevia.NorlaNor
 {
 	partial class SystemSetup : System.Windows.Forms.Form
 	{
-		WtListGrid.WtListGrid gridAbsences;
-		private System.Windows.Forms.Button btnDeleteAbsence;
-		private System.Windows.Forms.GroupBox gbAbsenceDetails;
-		private System.Windows.Forms.TextBox tbDescAbsence;
-		private System.Windows.Forms.Button btnPrintAbsences;
-		private System.Windows.Forms.Button btnExportAbsences;
-		private System.Windows.Forms.CheckBox cbOTAbsence;
-		private System.Windows.Forms.CheckBox cbPaidAbsence;
-		private System.Windows.Forms.ComboBox comboCodeAbsence;
-		WtListGrid.WtListGrid gridCodes;
-		private System.Windows.Forms.Button btnPrintCode;
-		private System.Windows.Forms.Button btnExportCode;
-		private System.Windows.Forms.GroupBox gbCodeDetails;
-		private System.Windows.Forms.Button btnDeleteCode;
-		bool m_bSuspendPick = false;
-		bool isnewabs = false;
-		int m_nSelectedAbsence = 0;
-		private System.Windows.Forms.CheckBox cbSetAsDefaultAbsense;
-		private WtTime wtDefaultAbsenseHours;
-		private int currentDefaultAbsense;
 
 		private void gridAbsences_SelectionChanged(object sender, System.EventArgs e)
 		{
@@ -391,7 +371,7 @@ namespace Pelmevia.NorlaNor
 
 		private void btnExportAbsences_Click(object sender, System.EventArgs e)
 		{
-			Wasp.WtListGridHelper.GridHelper.ExportGridToCSV(gridAbsences);
+			Pelmevia.WtListGridHelper.GridHelper.ExportGridToCSV(gridAbsences);
 		}
 		private void PopulateAbsencePayrollCodes()
 		{
@@ -509,7 +489,7 @@ namespace Pelmevia.NorlaNor
 			try
 			{
 				// Shared Stuff
-				Wasp.WtListGridHelper.GridHelper.SetDefaultGridSettings(gridCodes);
+				Pelmevia.WtListGridHelper.GridHelper.SetDefaultGridSettings(gridCodes);
 				gridCodes.FilterMode = Janus.Windows.GridEX.FilterMode.None;
 				gridCodes.EnableFilter = false;
 				gridCodes.EnableGrouping = false;
@@ -570,8 +550,8 @@ namespace Pelmevia.NorlaNor
 
 				Pelmevia.DataAccess.WtSqlResults oResults = oSelect.ExecuteSql();
 				
-				Wasp.WtListGridHelper.GridHelper.LoadGridWithWtSqlResults(gridCodes, oResults);
-				Wasp.WtListGridHelper.GridHelper.LoadColumnHeaderFromGroupLabels(gridCodes, WtLabels.ht_Labels, 10, oResults);
+				Pelmevia.WtListGridHelper.GridHelper.LoadGridWithWtSqlResults(gridCodes, oResults);
+				Pelmevia.WtListGridHelper.GridHelper.LoadColumnHeaderFromGroupLabels(gridCodes, WtLabels.ht_Labels, 10, oResults);
 
 				if(oResults.RowCount <= 0)
 				{

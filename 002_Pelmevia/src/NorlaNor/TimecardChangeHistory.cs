@@ -6,7 +6,7 @@ using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Resources;
 
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 
 namespace Pelmevia.NorlaNor
 {

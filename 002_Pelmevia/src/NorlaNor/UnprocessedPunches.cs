@@ -11,7 +11,7 @@ using Pelmevia.Generated;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
 using System.Text;
-using Wasp.WtListGridHelper;
+using Pelmevia.WtListGridHelper;
 using CyvaVik;
 using System.IO;
 

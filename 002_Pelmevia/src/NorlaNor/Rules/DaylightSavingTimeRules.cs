@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Pelmevia.Utility.WaspMembers;
+using static Pelmevia.Utility.WaspMembers;
 using CyvaVik;
 using TimeZoneInfo = Pelmevia.Utility.TimeZoneInfo;
 using TimeZoneInformation = Pelmevia.Utility.TimeZoneInfo.TimeZoneInformation;
