@@ -697,7 +697,7 @@ namespace Pelmevia.NorlaNor
                 sel.AddWhereCriteria(WtPayrollCodes.CD_RECORD_STATUS, WtSqlOp.Ops.Equal,
                     (int)RecordStatus.Active);
                 sel.AddWhereCriteria(WtPayrollCodes.CD_PAYCD_TYPE, WtSqlOp.Ops.Equal, 
-                    (int)PayrollCodeType.ACCRUAL);
+                    (int)SystemSetup.PayrollCodeType.Accrual);
 
                 WtSqlResults res = sel.ExecuteSql();
 

@@ -20,6 +20,15 @@ namespace Pelmevia.NorlaNor
 			Accrual
 		};
 
+		// Columns of gridCodes, in the order PopulatePayrollCodes selects them
+		private enum dcPayrollCode
+		{
+			db_id = 0,
+			Code,
+			CodeDesc,
+			Accrual
+		};
+
 		private enum PayrollExportTypes
 		{
 			None = 0,
