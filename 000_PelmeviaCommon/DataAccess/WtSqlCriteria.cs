@@ -144,7 +144,7 @@ namespace Pelmevia.DataAccess
 	/// <summary>Parameters collected while a builder writes its SQL; named @p0, @p1, ... unless a name is given.</summary>
 	internal class WtSqlParameters
 	{
-		readonly List<SqlParameter> m_Parameters = new List<SqlParameter>();
+		readonly List<KeyValuePair<string, object>> m_Parameters = new List<KeyValuePair<string, object>>();
 
 		public string Add(string name, object value)
 		{
@@ -156,15 +156,15 @@ namespace Pelmevia.DataAccess
 			{
 				name = "@" + name;
 			}
-			m_Parameters.Add(new SqlParameter(name, ToParameterValue(value)));
+			m_Parameters.Add(new KeyValuePair<string, object>(name, ToParameterValue(value)));
 			return name;
 		}
 
 		public void CopyTo(SqlCommand cmd)
 		{
-			foreach (SqlParameter p in m_Parameters)
+			foreach (KeyValuePair<string, object> p in m_Parameters)
 			{
-				cmd.Parameters.Add(p);
+				cmd.Parameters.AddWithValue(p.Key, p.Value);
 			}
 		}
 
