@@ -520,7 +520,7 @@ namespace Pelmevia.NorlaNor
                 this.Cursor = Cursors.WaitCursor;
                 if ((isNewEmployee && ckboxUpload.Checked) || !isNewEmployee)
                 {
-                    PelmeviaProgress progDlg = new PelmeviaProgress();
+                    Progress progDlg = new Progress();
                     progDlg.ProgressTitle = "Processing Clock ";
                     progDlg.ProgressOfText = "of";
                     progDlg.DisableCancelButton();
@@ -616,7 +616,7 @@ namespace Pelmevia.NorlaNor
             return zkFpClock;
         }
 
-        private string PushClockData_topNotDirty(int nCurrBadge, string extraLogInfo, PelmeviaProgress oProgress)
+        private string PushClockData_topNotDirty(int nCurrBadge, string extraLogInfo, Progress oProgress)
         {
             try {
                 List<int> untouchedCheckBoxs = new List<int>();
@@ -702,7 +702,7 @@ namespace Pelmevia.NorlaNor
             return extraLogInfo;
         }
 
-        private string PushClockData_topIsDirty(int nCurrBadge, string extraLogInfo, PelmeviaProgress oProgress, bool isNewEmployee = false)
+        private string PushClockData_topIsDirty(int nCurrBadge, string extraLogInfo, Progress oProgress, bool isNewEmployee = false)
         {
             try {
                 List<int> untouchedCheckBoxs = new List<int>();

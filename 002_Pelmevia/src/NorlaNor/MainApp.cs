@@ -1081,7 +1081,7 @@ namespace Pelmevia.NorlaNor
                         }
                     }
 
-                    WaspProgress pr = new WaspProgress();
+                    Progress pr = new Progress();
                     pr.ProgressTitle = "Updating Employee Data";
                     pr.ProgressOfText = "of";
                     // Get a total number of employees
