@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Diagnostics;
 using System.Runtime.Remoting;
 using System.ServiceProcess;
-using Wasp;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;

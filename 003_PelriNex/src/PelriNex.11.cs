@@ -483,7 +483,7 @@ namespace PelriNex
             catch (Exception e)
             {
                 bRes = true;
-                this.Log(WtLogLevel.FatalError, "Exception in CheckTimecardWeekError: "+ nEmpKey.ToString()+" "+dtWeekStart.ToShortDateString() + " " + e.Message);
+                Log(WtLogLevel.FatalError, "Exception in CheckTimecardWeekError: "+ nEmpKey.ToString()+" "+dtWeekStart.ToShortDateString() + " " + e.Message);
             }
             return bRes;
         }
@@ -585,7 +585,7 @@ namespace PelriNex
                         }
                         else
                         {
-                            this.Log(WtLogLevel.FatalError, "Attemp to approve timecard in error. timecard has missing punches. "+nEmpKey.ToString() +" "+ dtApproveStart.ToShortDateString());
+                            Log(WtLogLevel.FatalError, "Attemp to approve timecard in error. timecard has missing punches. "+nEmpKey.ToString() +" "+ dtApproveStart.ToShortDateString());
                             sqlTran.Rollback();
                             nRetVal = 0;
                         }
@@ -644,7 +644,7 @@ namespace PelriNex
                 }
                 else
                 {
-                    this.Log(WtLogLevel.FatalError, "Attemp to approve timecard without start entry: "+nEmpKey.ToString()+" "+ dtApproveStart.ToShortDateString());
+                    Log(WtLogLevel.FatalError, "Attemp to approve timecard without start entry: "+nEmpKey.ToString()+" "+ dtApproveStart.ToShortDateString());
                     sqlTran.Rollback();
                 }
 
@@ -652,7 +652,7 @@ namespace PelriNex
             catch (Exception sqle)
             {
                 sqlTran.Rollback();
-                this.Log(WtLogLevel.FatalError, "Exception approving time for: " + nEmpKey.ToString() + " " + dtApproveStart.ToShortDateString() + " " + sqle.Message);
+                Log(WtLogLevel.FatalError, "Exception approving time for: " + nEmpKey.ToString() + " " + dtApproveStart.ToShortDateString() + " " + sqle.Message);
             }
             finally
             {
@@ -699,7 +699,7 @@ namespace PelriNex
             }
             catch (Exception e)
             {
-                this.Log(WtLogLevel.FatalError, "Exception determining if an employee needs approval: " + nEmpKey.ToString() + " " + dtWeekStart.ToShortDateString() + " " + e.Message);
+                Log(WtLogLevel.FatalError, "Exception determining if an employee needs approval: " + nEmpKey.ToString() + " " + dtWeekStart.ToShortDateString() + " " + e.Message);
             }
 
             return bRes;
@@ -720,7 +720,7 @@ namespace PelriNex
             }
             catch (Exception e)
             {
-                this.Log(WtLogLevel.FatalError, "Exception in GetNextWebLogCleanupDateTime: " + e.Message);
+                Log(WtLogLevel.FatalError, "Exception in GetNextWebLogCleanupDateTime: " + e.Message);
             }
 
             return dtNext;
@@ -770,7 +770,7 @@ namespace PelriNex
             catch (Exception e)
             {
                 sqlTran.Rollback();
-                this.Log(WtLogLevel.FatalError, "Exception in GetNextWebLogCleanupDateTime: " + e.Message);
+                Log(WtLogLevel.FatalError, "Exception in GetNextWebLogCleanupDateTime: " + e.Message);
             }
             finally
             {
@@ -841,14 +841,14 @@ namespace PelriNex
                     else
                     {
                         nRes = 1;
-                        this.Log(WtLogLevel.FatalError, "Error retrieve password policy: policy id = " + policy.nPolicyID.ToString());
+                        Log(WtLogLevel.FatalError, "Error retrieve password policy: policy id = " + policy.nPolicyID.ToString());
                     }
 
                 }
             }
             catch (Exception e)
             {
-                this.Log(WtLogLevel.FatalError, "Error update password policy: " + e.ToString());
+                Log(WtLogLevel.FatalError, "Error update password policy: " + e.ToString());
                 nRes = 1;
             }
             return nRes;

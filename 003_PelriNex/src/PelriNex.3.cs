@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.ServiceProcess;
 using System.Configuration.Install;
 using CyvaVik;
-using Wasp;
 using Pelmevia.Generated;
 using Pelmevia.DataAccess;
 using Pelmevia.Utility;

@@ -11,7 +11,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Wasp.Clock.Generibus;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.JobCostingCommon;

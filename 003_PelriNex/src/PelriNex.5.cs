@@ -14,7 +14,7 @@ using System.Diagnostics;
 using System.ServiceProcess;
 using System.Data.SqlClient;
 
-using Wasp.Clocks;
+using Pelmevia.Clocks;
 using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Generated;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.ServiceProcess;
 using System.Threading;
-using Wasp;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;

@@ -580,7 +580,7 @@ namespace PelriNex
             }
             catch (WtDbException wtdbx)
             {
-                this.Log(LogLevel.ERROR, wtdbx.ToString());
+                Log(LogLevel.ERROR, wtdbx.ToString());
                 this.LogToFile(SpecialServiceFileName.Backup, "Database connection string: " + HidePassword(WtDbConnectionMgr.ConnectionString), true);
                 this.LogToFile(SpecialServiceFileName.Backup, "Backup command string: " + sb.ToString());
                 bRet = false;
@@ -656,7 +656,7 @@ namespace PelriNex
             }
             catch (Exception x)
             {
-                this.Log(LogLevel.ERROR, x.ToString());
+                Log(LogLevel.ERROR, x.ToString());
                 bRet = false;
             }
             finally

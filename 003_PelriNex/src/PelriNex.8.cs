@@ -10,7 +10,6 @@ namespace PelriNex
     using System.Windows.Forms;
     using Pelmevia.DataAccess;
     using Pelmevia.Generated;
-    using Wasp.WindowsForms;
     using Pelmevia.JobCostingCommon;
 
 

@@ -1,10 +1,8 @@
 using System.ServiceProcess;
 using System;
-using Wasp;
 using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Generated;
-using WtSmtp;
 using Microsoft.Win32;
 using CyvaVik;
 using System.Runtime.Remoting;

@@ -15,10 +15,6 @@ using System.Data.OleDb;
 using Pelmevia.Utility;
 using Pelmevia.Generated;
 using CyvaVik;
-using WsdlInterface;
-using WaspTimeDB;
-using WaspServerDB;
-using JobCostingComm;
 using System.IO.Ports;
 
 
@@ -304,7 +300,7 @@ namespace PelriNex
                 {
                     #region Setup Threads
 
-                    m_ServiceThreadSupervisor = new Pelmevia.Utility.WtThreadPool();
+                    m_ServiceThreadSupervisor = new WtThreadPool();
 
                     Log( WtLogLevel.Trace, "Get Supervisor Pooling Registry" ); 
                     m_ServiceThreadSupervisor.PoolingInterval = Pelmevia.Utility.WaspRegistry.GetRegistryValueAsInt( REGISTRY_KEY_O, "Supervisor Pooling", 60000 );
@@ -419,10 +415,10 @@ namespace PelriNex
             {
                 m_TcpChan = new System.Runtime.Remoting.Channels.Tcp.TcpChannel( m_nPort );
                 System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel( m_TcpChan );
-                System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType( typeof( PelriNex ), "WaspTimeRemote", System.Runtime.Remoting.WellKnownObjectMode.Singleton );
+                System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType( typeof( PelriNex ), "CyvaVikRemote", System.Runtime.Remoting.WellKnownObjectMode.Singleton );
 
                 System.Runtime.Remoting.Channels.ChannelDataStore channelData = (System.Runtime.Remoting.Channels.ChannelDataStore)m_TcpChan.ChannelData;
-                CyvaVik.Members.m_RemoteObject = (CyvaVikRemoteInterface)Activator.GetObject( typeof( CyvaVikRemoteInterface ), String.Format( "{0}/WaspTimeRemote", channelData.ChannelUris[ 0 ] ) );
+                CyvaVik.Members.m_RemoteObject = (CyvaVikRemoteInterface)Activator.GetObject( typeof( CyvaVikRemoteInterface ), String.Format( "{0}/CyvaVikRemote", channelData.ChannelUris[ 0 ] ) );
                 CyvaVik.Members.m_StartupPacket = (StartupPacket)CyvaVik.Members.m_RemoteObject.GetStartupPacket();
             }
             catch ( Exception e )
