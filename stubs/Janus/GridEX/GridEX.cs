@@ -1,0 +1,919 @@
+// Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX.GridEX, commercial, not available here).
+// A Control hosting a DataGridView in virtual mode: it shows the rows of the bound table (a DataTable, a DataView
+// or a table of a DataSet), keeps the row check boxes, selection and current row, orders rows by the groups and
+// sort keys set in code, writes edited cells back to the bound rows and raises the grid's events.
+// Group rows, the group-by box, the filter row and the record navigator are not drawn; their settings are kept.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEX : Control, ISupportInitialize
+	{
+		private readonly DataGridView view;
+		private readonly List<GridEXColumn> viewColumns = new List<GridEXColumn>();
+		private readonly List<GridEXRow> rows = new List<GridEXRow>();
+		private Dictionary<GridEXRow, int> positions = new Dictionary<GridEXRow, int>();
+		private Dictionary<DataRow, GridEXRow> rowsByDataRow = new Dictionary<DataRow, GridEXRow>();
+		private List<GridEXRow> selectedRows = new List<GridEXRow>();
+		private GridEXRow currentRow;
+		private object dataSource;
+		private string dataMember = "";
+		private DataView dataView;
+		private bool syncing;
+		private bool initializing;
+		private bool layoutPending;
+		private bool layoutPosted;
+		private InheritableBoolean allowEdit = InheritableBoolean.Default;
+		private InheritableBoolean rowHeaders = InheritableBoolean.Default;
+		private SelectionMode selectionMode = SelectionMode.SingleSelection;
+		private bool columnAutoResize;
+		private bool alternatingColors;
+
+		public GridEX()
+		{
+			view = new DataGridView();
+			view.Dock = DockStyle.Fill;
+			view.VirtualMode = true;
+			view.AutoGenerateColumns = false;
+			view.AllowUserToAddRows = false;
+			view.AllowUserToDeleteRows = false;
+			view.AllowUserToResizeRows = false;
+			view.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+			view.MultiSelect = false;
+			view.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
+			view.BackgroundColor = SystemColors.Window;
+			view.RowHeadersWidth = 24;
+
+			view.CellValueNeeded += View_CellValueNeeded;
+			view.CellValuePushed += View_CellValuePushed;
+			view.CellBeginEdit += View_CellBeginEdit;
+			view.CellEndEdit += View_CellEndEdit;
+			view.CellMouseClick += View_CellMouseClick;
+			view.CellClick += View_CellClick;
+			view.CellFormatting += View_CellFormatting;
+			view.CurrentCellDirtyStateChanged += View_CurrentCellDirtyStateChanged;
+			view.ColumnHeaderMouseClick += View_ColumnHeaderMouseClick;
+			view.SelectionChanged += View_SelectionChanged;
+			view.CurrentCellChanged += View_CurrentCellChanged;
+			view.DataError += View_DataError;
+			view.DoubleClick += delegate(object sender, EventArgs e) { OnDoubleClick(e); };
+			view.Click += delegate(object sender, EventArgs e) { OnClick(e); };
+			view.KeyDown += delegate(object sender, KeyEventArgs e) { OnKeyDown(e); };
+			view.HandleCreated += delegate(object sender, EventArgs e) { ApplySelectionToView(); };
+			Controls.Add(view);
+
+			BuiltInTexts = new GridEXBuiltInTexts();
+			SelectedItems = new GridEXSelectedItemCollection(this);
+			Size = new Size(200, 150);
+		}
+
+		#region Events
+
+		public event ColumnActionEventHandler CellEdited;
+		public event ColumnActionEventHandler CellUpdated;
+		public event ColumnActionEventHandler CellValueChanged;
+		public event ColumnActionEventHandler ColumnHeaderClick;
+		public event EventHandler CurrentCellChanged;
+		public event EventHandler SelectionChanged;
+		public event EventHandler SortKeysChanged;
+		public event EditingCellEventHandler EditingCell;
+		public event UpdatingCellEventHandler UpdatingCell;
+		public event RowCheckStateChangeEventHandler RowCheckStateChanged;
+		public event GroupsChangedEventHandler GroupsChanged;
+
+		#endregion
+
+		#region Settings kept for the code (not drawn by the stand-in)
+
+		public bool AllowColumnDrag { get; set; } = true;
+		public bool AllowGroupingMenu { get; set; } = true;
+		public InheritableBoolean AllowRemoveColumns { get; set; }
+		public bool AllowShowHide { get; set; } = true;
+		public bool CurrentCellDroppedDown { get; set; }
+		public bool EnableFilter { get; set; }
+		public bool EnableGrouping { get; set; } = true;
+		public FilterMode FilterMode { get; set; }
+		public string FilterRowInfoText { get; set; } = "";
+		public bool GroupByBoxVisible { get; set; } = true;
+		public HideSelection HideSelection { get; set; }
+		public bool KeepRowSettings { get; set; }
+		public string PageText { get; set; } = "";
+		public bool RecordNavigator { get; set; }
+		public InheritableBoolean RepeatHeaders { get; set; }
+		public string ReportTitle { get; set; } = "";
+		public VisualStyle VisualStyle { get; set; }
+		public GridEXBuiltInTexts BuiltInTexts { get; private set; }
+
+		#endregion
+
+		#region Settings that change the view
+
+		/// <summary>False makes every cell read-only (the row check boxes still work).</summary>
+		public InheritableBoolean AllowEdit
+		{
+			get { return allowEdit; }
+			set { allowEdit = value; OnLayoutChanged(); }
+		}
+
+		public bool AlternatingColors
+		{
+			get { return alternatingColors; }
+			set
+			{
+				alternatingColors = value;
+				view.AlternatingRowsDefaultCellStyle.BackColor = value ? SystemColors.ControlLight : Color.Empty;
+			}
+		}
+
+		/// <summary>Columns share the grid's width.</summary>
+		public bool ColumnAutoResize
+		{
+			get { return columnAutoResize; }
+			set
+			{
+				columnAutoResize = value;
+				view.AutoSizeColumnsMode = value ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+			}
+		}
+
+		public InheritableBoolean RowHeaders
+		{
+			get { return rowHeaders; }
+			set
+			{
+				rowHeaders = value;
+				view.RowHeadersVisible = value != InheritableBoolean.False;
+			}
+		}
+
+		public SelectionMode SelectionMode
+		{
+			get { return selectionMode; }
+			set
+			{
+				selectionMode = value;
+				view.MultiSelect = value == SelectionMode.MultipleSelection;
+			}
+		}
+
+		protected override void OnBackColorChanged(EventArgs e)
+		{
+			base.OnBackColorChanged(e);
+			view.BackgroundColor = BackColor;
+		}
+
+		protected override void OnContextMenuStripChanged(EventArgs e)
+		{
+			base.OnContextMenuStripChanged(e);
+			view.ContextMenuStrip = ContextMenuStrip;
+		}
+
+		#endregion
+
+		#region Binding
+
+		public object DataSource
+		{
+			get { return dataSource; }
+			set { SetDataBinding(value, dataMember); }
+		}
+
+		public string DataMember
+		{
+			get { return dataMember; }
+			set { SetDataBinding(dataSource, value); }
+		}
+
+		/// <summary>The layout of the bound table; null until the structure is first retrieved.</summary>
+		public GridEXTable RootTable { get; private set; }
+
+		/// <summary>
+		/// Binds the grid to a DataTable, a DataView or a DataSet (dataMember names the table). The first binding
+		/// also retrieves the structure; later bindings keep the columns, which find their fields by name.
+		/// </summary>
+		public void SetDataBinding(object dataSource, string dataMember)
+		{
+			if (dataView != null)
+				dataView.ListChanged -= DataView_ListChanged;
+			this.dataSource = dataSource;
+			this.dataMember = dataMember ?? "";
+			dataView = ResolveDataView();
+			if (dataView != null)
+				dataView.ListChanged += DataView_ListChanged;
+
+			if (RootTable == null)
+				RetrieveStructure();
+			else
+				ReloadRows();
+		}
+
+		/// <summary>Makes one column per field of the bound table, keyed and captioned by the field's name.</summary>
+		public void RetrieveStructure()
+		{
+			GridEXTable table = new GridEXTable(this);
+			if (dataView != null)
+			{
+				foreach (DataColumn dataColumn in dataView.Table.Columns)
+				{
+					GridEXColumn column = new GridEXColumn(table, dataColumn.ColumnName, dataColumn.DataType);
+					table.Columns.Add(column);
+				}
+			}
+			RootTable = table;
+			ReloadRows();
+			OnLayoutChanged();
+		}
+
+		/// <summary>Reads the rows of the bound table again.</summary>
+		public void Refetch()
+		{
+			ReloadRows();
+		}
+
+		public override void Refresh()
+		{
+			ApplyLayoutIfPending();
+			view.Invalidate();
+			base.Refresh();
+		}
+
+		private DataView ResolveDataView()
+		{
+			object source = dataSource;
+			DataSet dataSet = source as DataSet;
+			if (dataSet != null)
+				source = dataMember.Length == 0 ? (dataSet.Tables.Count > 0 ? dataSet.Tables[0] : null) : dataSet.Tables[dataMember];
+			DataTable dataTable = source as DataTable;
+			if (dataTable != null)
+				return dataTable.DefaultView;
+			return source as DataView;
+		}
+
+		private void DataView_ListChanged(object sender, ListChangedEventArgs e)
+		{
+			switch (e.ListChangedType)
+			{
+				case ListChangedType.ItemChanged:
+					view.Invalidate();
+					break;
+				case ListChangedType.ItemAdded:
+				case ListChangedType.ItemDeleted:
+				case ListChangedType.ItemMoved:
+				case ListChangedType.Reset:
+					ReloadRows();
+					break;
+			}
+		}
+
+		/// <summary>Rebuilds the row list from the bound table, keeping each row's check box, the selection and the current row.</summary>
+		private void ReloadRows()
+		{
+			GridEXRow oldCurrent = currentRow;
+			int oldSelectedCount = selectedRows.Count;
+
+			rows.Clear();
+			Dictionary<DataRow, GridEXRow> byDataRow = new Dictionary<DataRow, GridEXRow>();
+			if (dataView != null && RootTable != null)
+			{
+				foreach (DataRowView rowView in dataView)
+				{
+					GridEXRow row;
+					if (!rowsByDataRow.TryGetValue(rowView.Row, out row))
+						row = new GridEXRow(this, rowView.Row);
+					byDataRow[rowView.Row] = row;
+					rows.Add(row);
+				}
+			}
+			rowsByDataRow = byDataRow;
+			SortRows();
+
+			selectedRows = selectedRows.FindAll(r => positions.ContainsKey(r));
+			if (currentRow != null && !positions.ContainsKey(currentRow))
+				currentRow = null;
+			// A bound grid starts on its first row.
+			if (currentRow == null && rows.Count > 0)
+			{
+				currentRow = rows[0];
+				if (selectedRows.Count == 0)
+					selectedRows.Add(currentRow);
+			}
+			UpdateViewRowCount();
+
+			if (currentRow != oldCurrent)
+			{
+				CurrentCellChanged?.Invoke(this, EventArgs.Empty);
+				SelectionChanged?.Invoke(this, EventArgs.Empty);
+			}
+			else if (selectedRows.Count != oldSelectedCount)
+			{
+				SelectionChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		#endregion
+
+		#region Order (groups, then sort keys)
+
+		internal void OnRowOrderChanged()
+		{
+			SortRows();
+			if (!layoutPending && view.RowCount == rows.Count)
+			{
+				view.Invalidate();
+				ApplySelectionToView();
+			}
+		}
+
+		private void SortRows()
+		{
+			List<KeyValuePair<GridEXColumn, SortOrder>> keys = new List<KeyValuePair<GridEXColumn, SortOrder>>();
+			if (RootTable != null)
+			{
+				foreach (GridEXGroup group in RootTable.Groups)
+					if (group.Column != null)
+						keys.Add(new KeyValuePair<GridEXColumn, SortOrder>(group.Column, group.SortOrder));
+				foreach (GridEXSortKey key in RootTable.SortKeys)
+					if (key.Column != null)
+						keys.Add(new KeyValuePair<GridEXColumn, SortOrder>(key.Column, key.SortOrder));
+			}
+			if (keys.Count > 0)
+			{
+				Dictionary<GridEXRow, int> before = new Dictionary<GridEXRow, int>();
+				for (int i = 0; i < rows.Count; i++)
+					before[rows[i]] = i;
+				rows.Sort(delegate(GridEXRow a, GridEXRow b)
+				{
+					foreach (KeyValuePair<GridEXColumn, SortOrder> key in keys)
+					{
+						int result = CompareValues(a.GetValue(key.Key), b.GetValue(key.Key));
+						if (result != 0)
+							return key.Value == SortOrder.Descending ? -result : result;
+					}
+					return before[a].CompareTo(before[b]);
+				});
+			}
+			positions = new Dictionary<GridEXRow, int>();
+			for (int i = 0; i < rows.Count; i++)
+				positions[rows[i]] = i;
+		}
+
+		private static int CompareValues(object a, object b)
+		{
+			bool aEmpty = a == null || a == DBNull.Value;
+			bool bEmpty = b == null || b == DBNull.Value;
+			if (aEmpty || bEmpty)
+				return aEmpty == bEmpty ? 0 : (aEmpty ? -1 : 1);
+			string aText = a as string;
+			string bText = b as string;
+			if (aText != null && bText != null)
+				return string.Compare(aText, bText, StringComparison.CurrentCultureIgnoreCase);
+			if (a.GetType() == b.GetType() && a is IComparable)
+				return ((IComparable)a).CompareTo(b);
+			return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
+		}
+
+		#endregion
+
+		#region Rows
+
+		public int RowCount
+		{
+			get { return rows.Count; }
+		}
+
+		/// <summary>The row at the position, or null when there is none.</summary>
+		public GridEXRow GetRow(int position)
+		{
+			return position >= 0 && position < rows.Count ? rows[position] : null;
+		}
+
+		/// <summary>The current row, or null.</summary>
+		public GridEXRow GetRow()
+		{
+			return currentRow;
+		}
+
+		public GridEXRow[] GetRows()
+		{
+			return rows.ToArray();
+		}
+
+		public GridEXRow[] GetAllRecordTypeRows()
+		{
+			return rows.ToArray();
+		}
+
+		public GridEXRow[] GetCheckedRows()
+		{
+			return rows.FindAll(r => r.IsChecked).ToArray();
+		}
+
+		public void CheckAllRecords()
+		{
+			foreach (GridEXRow row in rows)
+				row.IsChecked = true;
+		}
+
+		public void UnCheckAllRecords()
+		{
+			foreach (GridEXRow row in rows)
+				row.IsChecked = false;
+		}
+
+		internal int PositionOf(GridEXRow row)
+		{
+			int position;
+			return positions.TryGetValue(row, out position) ? position : -1;
+		}
+
+		internal void InvalidateRow(GridEXRow row)
+		{
+			int position = PositionOf(row);
+			if (position >= 0 && position < view.RowCount)
+				view.InvalidateRow(position);
+		}
+
+		#endregion
+
+		#region Selection
+
+		public GridEXRow CurrentRow
+		{
+			get { return currentRow; }
+		}
+
+		/// <summary>The current row's position (-1 for none); setting it selects that row alone.</summary>
+		public int Row
+		{
+			get { return currentRow == null ? -1 : PositionOf(currentRow); }
+			set
+			{
+				GridEXRow row = GetRow(value);
+				List<GridEXRow> selection = new List<GridEXRow>();
+				if (row != null)
+					selection.Add(row);
+				ChangeSelection(row, selection);
+			}
+		}
+
+		public GridEXSelectedItemCollection SelectedItems { get; private set; }
+
+		internal List<int> SelectedPositions
+		{
+			get
+			{
+				List<int> list = new List<int>();
+				foreach (GridEXRow row in selectedRows)
+					list.Add(PositionOf(row));
+				list.Sort();
+				return list;
+			}
+		}
+
+		internal void AddToSelection(int position)
+		{
+			GridEXRow row = GetRow(position);
+			if (row == null)
+				return;
+			List<GridEXRow> selection = selectionMode == SelectionMode.MultipleSelection ? new List<GridEXRow>(selectedRows) : new List<GridEXRow>();
+			if (!selection.Contains(row))
+				selection.Add(row);
+			ChangeSelection(row, selection);
+		}
+
+		internal void ClearSelection()
+		{
+			ChangeSelection(currentRow, new List<GridEXRow>());
+		}
+
+		private void ChangeSelection(GridEXRow current, List<GridEXRow> selection)
+		{
+			bool currentChanged = current != currentRow;
+			bool selectionChanged = currentChanged || selection.Count != selectedRows.Count || !selection.TrueForAll(r => selectedRows.Contains(r));
+			currentRow = current;
+			selectedRows = selection;
+			ApplySelectionToView();
+			if (currentChanged)
+				CurrentCellChanged?.Invoke(this, EventArgs.Empty);
+			if (selectionChanged)
+				SelectionChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>Shows the current row and the selection in the view.</summary>
+		private void ApplySelectionToView()
+		{
+			if (viewColumns.Count == 0 || view.RowCount != rows.Count || layoutPending)
+				return;
+			syncing = true;
+			try
+			{
+				int position = currentRow == null ? -1 : PositionOf(currentRow);
+				if (position >= 0)
+				{
+					int columnIndex = view.CurrentCell != null ? view.CurrentCell.ColumnIndex : 0;
+					if (view.CurrentCell == null || view.CurrentCell.RowIndex != position)
+						view.CurrentCell = view.Rows[position].Cells[columnIndex];
+				}
+				else if (view.CurrentCell != null)
+				{
+					view.CurrentCell = null;
+				}
+				view.ClearSelection();
+				foreach (GridEXRow row in selectedRows)
+					view.Rows[PositionOf(row)].Selected = true;
+			}
+			finally
+			{
+				syncing = false;
+			}
+		}
+
+		private void View_SelectionChanged(object sender, EventArgs e)
+		{
+			if (syncing || view.RowCount != rows.Count)
+				return;
+			List<GridEXRow> selection = new List<GridEXRow>();
+			foreach (DataGridViewRow viewRow in view.SelectedRows)
+				selection.Add(rows[viewRow.Index]);
+			bool changed = selection.Count != selectedRows.Count || !selection.TrueForAll(r => selectedRows.Contains(r));
+			selectedRows = selection;
+			if (changed)
+				SelectionChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		private void View_CurrentCellChanged(object sender, EventArgs e)
+		{
+			if (syncing || view.RowCount != rows.Count)
+				return;
+			GridEXRow current = view.CurrentCell == null ? null : rows[view.CurrentCell.RowIndex];
+			bool changed = current != currentRow;
+			currentRow = current;
+			if (changed)
+				CurrentCellChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		#endregion
+
+		#region View layout
+
+		internal void OnLayoutChanged()
+		{
+			layoutPending = true;
+			if (initializing || layoutPosted || !IsHandleCreated)
+				return;
+			layoutPosted = true;
+			BeginInvoke(new MethodInvoker(ApplyLayoutIfPending));
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			ApplyLayoutIfPending();
+		}
+
+		/// <summary>Rebuilds the view's columns from the visible grid columns.</summary>
+		private void ApplyLayoutIfPending()
+		{
+			layoutPosted = false;
+			if (!layoutPending)
+				return;
+			layoutPending = false;
+			syncing = true;
+			try
+			{
+				if (view.IsCurrentCellInEditMode)
+					view.CancelEdit();
+				view.RowCount = 0;
+				view.Columns.Clear();
+				viewColumns.Clear();
+				if (RootTable != null)
+				{
+					foreach (GridEXColumn column in RootTable.Columns)
+					{
+						if (!column.Visible)
+							continue;
+						view.Columns.Add(CreateViewColumn(column));
+						viewColumns.Add(column);
+					}
+				}
+			}
+			finally
+			{
+				syncing = false;
+			}
+			UpdateViewRowCount();
+		}
+
+		private DataGridViewColumn CreateViewColumn(GridEXColumn column)
+		{
+			DataGridViewColumn viewColumn;
+			if (column.ShowsCheckBox)
+			{
+				viewColumn = new DataGridViewCheckBoxColumn();
+			}
+			else if (column.HasValueList && column.EditType == EditType.DropDownList)
+			{
+				DataGridViewComboBoxColumn combo = new DataGridViewComboBoxColumn();
+				combo.DataSource = column.ValueList.ToList();
+				combo.ValueMember = "Value";
+				combo.DisplayMember = "Text";
+				combo.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
+				viewColumn = combo;
+			}
+			else
+			{
+				viewColumn = new DataGridViewTextBoxColumn();
+			}
+			viewColumn.HeaderText = column.Caption;
+			viewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+			viewColumn.ReadOnly = !CanEdit(column);
+			viewColumn.ToolTipText = column.CellToolTipText;
+			if (column.WidthSet)
+				viewColumn.Width = column.Width;
+			if (column.TextAlignment == TextAlignment.Far)
+				viewColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+			return viewColumn;
+		}
+
+		private bool CanEdit(GridEXColumn column)
+		{
+			return allowEdit != InheritableBoolean.False && column.EditType != EditType.NoEdit && !column.ActAsSelector;
+		}
+
+		private void UpdateViewRowCount()
+		{
+			if (layoutPending)
+				return;
+			syncing = true;
+			try
+			{
+				int count = viewColumns.Count == 0 ? 0 : rows.Count;
+				if (view.RowCount != count)
+				{
+					if (view.IsCurrentCellInEditMode)
+						view.CancelEdit();
+					view.RowCount = count;
+				}
+				view.Invalidate();
+			}
+			finally
+			{
+				syncing = false;
+			}
+			ApplySelectionToView();
+		}
+
+		/// <summary>Sizes the columns to their contents.</summary>
+		public void AutoSizeColumns()
+		{
+			ApplyLayoutIfPending();
+			if (!columnAutoResize)
+				view.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+		}
+
+		/// <summary>Lets the user choose which of the columns offered in the field chooser are shown.</summary>
+		public void ShowHiddenFields()
+		{
+			if (RootTable == null)
+				return;
+			using (Form dialog = new Form())
+			{
+				CheckedListBox list = new CheckedListBox();
+				list.Dock = DockStyle.Fill;
+				list.CheckOnClick = true;
+				List<GridEXColumn> offered = new List<GridEXColumn>();
+				foreach (GridEXColumn column in RootTable.Columns)
+				{
+					if (!column.ShowInFieldChooser)
+						continue;
+					offered.Add(column);
+					list.Items.Add(column.Caption, column.Visible);
+				}
+				Button ok = new Button();
+				ok.Text = "OK";
+				ok.DialogResult = DialogResult.OK;
+				ok.Dock = DockStyle.Bottom;
+				dialog.Controls.Add(list);
+				dialog.Controls.Add(ok);
+				dialog.AcceptButton = ok;
+				dialog.Text = Text;
+				dialog.StartPosition = FormStartPosition.CenterParent;
+				dialog.ClientSize = new Size(240, 320);
+				if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
+					return;
+				for (int i = 0; i < offered.Count; i++)
+					offered[i].Visible = list.GetItemChecked(i);
+			}
+		}
+
+		#endregion
+
+		#region View events: values, editing, check boxes
+
+		private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+		{
+			if (e.RowIndex >= rows.Count || e.ColumnIndex >= viewColumns.Count)
+				return;
+			GridEXRow row = rows[e.RowIndex];
+			GridEXColumn column = viewColumns[e.ColumnIndex];
+			object value = row.GetValue(column);
+			if (view.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
+				e.Value = value is bool ? value : false;
+			else if (view.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn)
+				e.Value = value;
+			else
+				e.Value = column.FormatValue(value);
+		}
+
+		private void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+		{
+			if (e.RowIndex < 0 || e.RowIndex >= rows.Count)
+				return;
+			GridEXFormatStyle style = rows[e.RowIndex].RowStyle;
+			if (style == null)
+				return;
+			if (!style.BackColor.IsEmpty)
+				e.CellStyle.BackColor = style.BackColor;
+			if (!style.ForeColor.IsEmpty)
+				e.CellStyle.ForeColor = style.ForeColor;
+		}
+
+		private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+		{
+			EditingCellEventArgs args = new EditingCellEventArgs(viewColumns[e.ColumnIndex]);
+			EditingCell?.Invoke(this, args);
+			e.Cancel = args.Cancel;
+		}
+
+		/// <summary>An edit is offered to UpdatingCell, then written to the bound row, then reported.</summary>
+		private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
+		{
+			GridEXRow row = rows[e.RowIndex];
+			GridEXColumn column = viewColumns[e.ColumnIndex];
+			object value;
+			if (!TryConvert(column, e.Value, out value))
+				return;
+			UpdatingCellEventArgs args = new UpdatingCellEventArgs(column, value);
+			UpdatingCell?.Invoke(this, args);
+			if (args.Cancel)
+			{
+				view.InvalidateCell(e.ColumnIndex, e.RowIndex);
+				return;
+			}
+			row.SetValue(column, args.Value);
+			CellValueChanged?.Invoke(this, new ColumnActionEventArgs(column));
+			CellUpdated?.Invoke(this, new ColumnActionEventArgs(column));
+		}
+
+		private static bool TryConvert(GridEXColumn column, object value, out object result)
+		{
+			result = value;
+			if (value == null || value == DBNull.Value)
+			{
+				result = DBNull.Value;
+				return true;
+			}
+			Type type = column.DataType;
+			if (type == null || type == typeof(object) || type.IsInstanceOfType(value))
+				return true;
+			string text = value as string;
+			if (text != null && text.Length == 0 && type != typeof(string))
+			{
+				result = DBNull.Value;
+				return true;
+			}
+			try
+			{
+				result = Convert.ChangeType(value, type);
+				return true;
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
+			catch (InvalidCastException)
+			{
+				return false;
+			}
+			catch (OverflowException)
+			{
+				return false;
+			}
+		}
+
+		private void View_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.ColumnIndex < viewColumns.Count)
+				CellEdited?.Invoke(this, new ColumnActionEventArgs(viewColumns[e.ColumnIndex]));
+		}
+
+		/// <summary>Check boxes and drop-down lists take their value as soon as it is chosen.</summary>
+		private void View_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+		{
+			if (view.IsCurrentCellDirty && (view.CurrentCell is DataGridViewCheckBoxCell || view.CurrentCell is DataGridViewComboBoxCell))
+				view.CommitEdit(DataGridViewDataErrorContexts.Commit);
+		}
+
+		/// <summary>A click on the selector column ticks or unticks the row.</summary>
+		private void View_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Left || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= rows.Count)
+				return;
+			GridEXColumn column = viewColumns[e.ColumnIndex];
+			if (!column.ActAsSelector)
+				return;
+			GridEXRow row = rows[e.RowIndex];
+			row.IsChecked = !row.IsChecked;
+			RowCheckStateChanged?.Invoke(this, new RowCheckStateChangeEventArgs(row, row.CheckState));
+			CellValueChanged?.Invoke(this, new ColumnActionEventArgs(column));
+		}
+
+		/// <summary>A click on a drop-down list cell opens its editor (and its list when CurrentCellDroppedDown is set).</summary>
+		private void View_CellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(view.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn) || view.Columns[e.ColumnIndex].ReadOnly)
+				return;
+			if (view.BeginEdit(true) && CurrentCellDroppedDown)
+			{
+				ComboBox combo = view.EditingControl as ComboBox;
+				if (combo != null)
+					combo.DroppedDown = true;
+			}
+		}
+
+		/// <summary>A click on the selector column's header ticks every row, or unticks them all when all are ticked.</summary>
+		private void View_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.ColumnIndex < 0 || e.ColumnIndex >= viewColumns.Count)
+				return;
+			GridEXColumn column = viewColumns[e.ColumnIndex];
+			if (column.ActAsSelector && rows.Count > 0)
+			{
+				bool check = !rows.TrueForAll(r => r.IsChecked);
+				if (check)
+					CheckAllRecords();
+				else
+					UnCheckAllRecords();
+				RowCheckStateChanged?.Invoke(this, new RowCheckStateChangeEventArgs(null, check ? RowCheckState.Checked : RowCheckState.Unchecked));
+			}
+			ColumnHeaderClick?.Invoke(this, new ColumnActionEventArgs(column));
+		}
+
+		private void View_DataError(object sender, DataGridViewDataErrorEventArgs e)
+		{
+			// A value missing from a drop-down list is shown blank instead of raising an error.
+			e.ThrowException = false;
+		}
+
+		#endregion
+
+		#region Printing
+
+		/// <summary>Prints the grid on the default printer.</summary>
+		public void PrintGrid()
+		{
+			using (GridEXPrintDocument document = new GridEXPrintDocument())
+			{
+				document.GridEX = this;
+				document.DocumentName = ReportTitle;
+				document.Print();
+			}
+		}
+
+		public void PrintGrid(PageSettings pageSettings, PrinterSettings printerSettings)
+		{
+			using (GridEXPrintDocument document = new GridEXPrintDocument())
+			{
+				document.GridEX = this;
+				document.DocumentName = ReportTitle;
+				document.PrinterSettings = printerSettings;
+				document.DefaultPageSettings = pageSettings;
+				document.Print();
+			}
+		}
+
+		#endregion
+
+		#region ISupportInitialize
+
+		public void BeginInit()
+		{
+			initializing = true;
+		}
+
+		public void EndInit()
+		{
+			initializing = false;
+			if (layoutPending)
+				OnLayoutChanged();
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,86 @@
+// Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX.GridEXPrintDocument, commercial, not
+// available here). Prints the grid plainly: the report title, the captions of the visible columns and the
+// text of every row, page after page, with the grid's PageText at the foot of each page.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEXPrintDocument : PrintDocument
+	{
+		private int nextRow;
+		private int pageNumber;
+
+		public GridEX GridEX { get; set; }
+
+		protected override void OnBeginPrint(PrintEventArgs e)
+		{
+			nextRow = 0;
+			pageNumber = 0;
+			base.OnBeginPrint(e);
+		}
+
+		protected override void OnPrintPage(PrintPageEventArgs e)
+		{
+			base.OnPrintPage(e);
+			if (e.Cancel || GridEX == null)
+				return;
+
+			Graphics graphics = e.Graphics;
+			Rectangle bounds = e.MarginBounds;
+			pageNumber++;
+
+			List<GridEXColumn> columns = new List<GridEXColumn>();
+			if (GridEX.RootTable != null)
+				foreach (GridEXColumn column in GridEX.RootTable.Columns)
+					if (column.Visible)
+						columns.Add(column);
+
+			using (Font font = new Font(FontFamily.GenericSansSerif, 8f))
+			using (Font bold = new Font(FontFamily.GenericSansSerif, 8f, FontStyle.Bold))
+			using (Font titleFont = new Font(FontFamily.GenericSansSerif, 12f, FontStyle.Bold))
+			using (StringFormat cellFormat = new StringFormat(StringFormatFlags.NoWrap))
+			{
+				cellFormat.Trimming = StringTrimming.EllipsisCharacter;
+				float lineHeight = font.GetHeight(graphics) + 2;
+				float y = bounds.Top;
+
+				if (!string.IsNullOrEmpty(GridEX.ReportTitle))
+				{
+					graphics.DrawString(GridEX.ReportTitle, titleFont, Brushes.Black, bounds.Left, y);
+					y += titleFont.GetHeight(graphics) + lineHeight;
+				}
+
+				float columnWidth = columns.Count == 0 ? bounds.Width : (float)bounds.Width / columns.Count;
+				for (int i = 0; i < columns.Count; i++)
+				{
+					RectangleF cell = new RectangleF(bounds.Left + i * columnWidth, y, columnWidth - 4, lineHeight);
+					graphics.DrawString(columns[i].Caption, bold, Brushes.Black, cell, cellFormat);
+				}
+				y += lineHeight;
+				graphics.DrawLine(Pens.Black, bounds.Left, y, bounds.Right, y);
+				y += 2;
+
+				float footerTop = bounds.Bottom - lineHeight;
+				while (nextRow < GridEX.RowCount && y + lineHeight <= footerTop)
+				{
+					GridEXRow row = GridEX.GetRow(nextRow);
+					for (int i = 0; i < columns.Count; i++)
+					{
+						RectangleF cell = new RectangleF(bounds.Left + i * columnWidth, y, columnWidth - 4, lineHeight);
+						graphics.DrawString(row.Cells[columns[i].Index].Text, font, Brushes.Black, cell, cellFormat);
+					}
+					y += lineHeight;
+					nextRow++;
+				}
+
+				string footer = string.IsNullOrEmpty(GridEX.PageText) ? pageNumber.ToString() : GridEX.PageText + " " + pageNumber;
+				graphics.DrawString(footer, font, Brushes.Black, bounds.Left, footerTop);
+			}
+
+			e.HasMorePages = nextRow < GridEX.RowCount;
+		}
+	}
+}
