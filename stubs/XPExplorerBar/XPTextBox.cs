@@ -1,0 +1,8 @@
+// Stand-in for the XPExplorerBar control library (not served here): only XPTextBox, which Absences uses as a
+// plain text box. Compiled into Pelmevia.exe (002_Pelmevia/Pelmevia.csproj).
+namespace XPExplorerBar
+{
+	public class XPTextBox : System.Windows.Forms.TextBox
+	{
+	}
+}
