@@ -15,7 +15,7 @@ namespace Pelmevia.DataAccess
 		static string m_sConnectionString;
 		static string m_sDatabaseName;
 		static int m_nCommandTimeout = 30;
-		static Action<WtLogLevel, string> m_Logger;
+		static WaspLoggerDelegate m_Logger;
 
 		public static string ConnectionString
 		{
@@ -52,7 +52,7 @@ namespace Pelmevia.DataAccess
 			get { return false; }
 		}
 
-		public static void SetLogger(Action<WtLogLevel, string> logger)
+		public static void SetLogger(WaspLoggerDelegate logger)
 		{
 			m_Logger = logger;
 		}
@@ -170,7 +170,7 @@ namespace Pelmevia.DataAccess
 
 		internal static void Log(WtLogLevel level, string msg)
 		{
-			Action<WtLogLevel, string> logger = m_Logger;
+			WaspLoggerDelegate logger = m_Logger;
 			if (logger != null)
 			{
 				logger(level, msg);
