@@ -8,7 +8,6 @@ using Janus.Windows.TimeLine;
 
 using Pelmevia.Utility;
 using Pelmevia.Resources;
-using Pelmevia.PelmeviaWizard;
 using Pelmevia.NorlaNor;
 using Pelmevia.QuickBooksConnect;
 

@@ -10,7 +10,6 @@ using Pelmevia.Database;
 using Pelmevia.Database.BE;
 using Pelmevia.Data;
 using Pelmevia.Data.Mapping;
-using PelmeviaWizard;
 using Pelmevia.NorlaNor;
 namespace Pelmevia.Wizard.ImportExport
 {
