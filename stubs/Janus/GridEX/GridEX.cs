@@ -29,6 +29,7 @@ namespace Janus.Windows.GridEX
 		private bool initializing;
 		private bool layoutPending;
 		private bool layoutPosted;
+		private bool selectionPosted;
 		private InheritableBoolean allowEdit = InheritableBoolean.Default;
 		private InheritableBoolean rowHeaders = InheritableBoolean.Default;
 		private SelectionMode selectionMode = SelectionMode.SingleSelection;
@@ -37,7 +38,7 @@ namespace Janus.Windows.GridEX
 
 		public GridEX()
 		{
-			view = new DataGridView();
+			view = new GridEXView(this);
 			view.Dock = DockStyle.Fill;
 			view.VirtualMode = true;
 			view.AutoGenerateColumns = false;
@@ -49,6 +50,9 @@ namespace Janus.Windows.GridEX
 			view.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
 			view.BackgroundColor = SystemColors.Window;
 			view.RowHeadersWidth = 24;
+			// The view keeps its own binding context: on Mono a form makes its context on first use, and the view
+			// would then rebind and leave the cell being edited.
+			view.BindingContext = new BindingContext();
 
 			view.CellValueNeeded += View_CellValueNeeded;
 			view.CellValuePushed += View_CellValuePushed;
@@ -65,7 +69,6 @@ namespace Janus.Windows.GridEX
 			view.DoubleClick += delegate(object sender, EventArgs e) { OnDoubleClick(e); };
 			view.Click += delegate(object sender, EventArgs e) { OnClick(e); };
 			view.KeyDown += delegate(object sender, KeyEventArgs e) { OnKeyDown(e); };
-			view.HandleCreated += delegate(object sender, EventArgs e) { ApplySelectionToView(); };
 			Controls.Add(view);
 
 			BuiltInTexts = new GridEXBuiltInTexts();
@@ -505,6 +508,22 @@ namespace Janus.Windows.GridEX
 				SelectionChanged?.Invoke(this, EventArgs.Empty);
 		}
 
+		/// <summary>Runs a change the view makes on its own without taking it as the user's, then shows the grid's selection again.</summary>
+		internal void RunSynced(Action action)
+		{
+			bool wasSyncing = syncing;
+			syncing = true;
+			try
+			{
+				action();
+			}
+			finally
+			{
+				syncing = wasSyncing;
+			}
+			ApplySelectionToView();
+		}
+
 		/// <summary>Shows the current row and the selection in the view.</summary>
 		private void ApplySelectionToView()
 		{
@@ -534,9 +553,22 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		/// <summary>
+		/// The view changes its selection in steps (cleared, then the new row), so a change the user makes is read
+		/// once, after the view has finished. Changes while the view has no window are not the user's.
+		/// </summary>
 		private void View_SelectionChanged(object sender, EventArgs e)
 		{
-			if (syncing || view.RowCount != rows.Count)
+			if (syncing || selectionPosted || !view.IsHandleCreated || Disposing || IsDisposed)
+				return;
+			selectionPosted = true;
+			BeginInvoke(new MethodInvoker(ReadViewSelection));
+		}
+
+		private void ReadViewSelection()
+		{
+			selectionPosted = false;
+			if (syncing || !view.IsHandleCreated || view.RowCount != rows.Count)
 				return;
 			List<GridEXRow> selection = new List<GridEXRow>();
 			foreach (DataGridViewRow viewRow in view.SelectedRows)
@@ -549,7 +581,7 @@ namespace Janus.Windows.GridEX
 
 		private void View_CurrentCellChanged(object sender, EventArgs e)
 		{
-			if (syncing || view.RowCount != rows.Count)
+			if (syncing || !view.IsHandleCreated || Disposing || IsDisposed || view.RowCount != rows.Count)
 				return;
 			GridEXRow current = view.CurrentCell == null ? null : rows[view.CurrentCell.RowIndex];
 			bool changed = current != currentRow;
@@ -619,10 +651,10 @@ namespace Janus.Windows.GridEX
 			}
 			else if (column.HasValueList && column.EditType == EditType.DropDownList)
 			{
+				// The list shows the items' texts; a chosen text is turned back into its item's value when it is written.
 				DataGridViewComboBoxColumn combo = new DataGridViewComboBoxColumn();
-				combo.DataSource = column.ValueList.ToList();
-				combo.ValueMember = "Value";
-				combo.DisplayMember = "Text";
+				foreach (GridEXValueListItem item in column.ValueList)
+					combo.Items.Add(item.Text ?? "");
 				combo.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
 				viewColumn = combo;
 			}
@@ -725,8 +757,6 @@ namespace Janus.Windows.GridEX
 			object value = row.GetValue(column);
 			if (view.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
 				e.Value = value is bool ? value : false;
-			else if (view.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn)
-				e.Value = value;
 			else
 				e.Value = column.FormatValue(value);
 		}
@@ -756,8 +786,15 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXRow row = rows[e.RowIndex];
 			GridEXColumn column = viewColumns[e.ColumnIndex];
-			object value;
-			if (!TryConvert(column, e.Value, out value))
+			object value = e.Value;
+			if (view.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn)
+			{
+				GridEXValueListItem item = column.ValueList.FindByText(Convert.ToString(e.Value));
+				if (item == null)
+					return;
+				value = item.Value;
+			}
+			if (!TryConvert(column, value, out value))
 				return;
 			UpdatingCellEventArgs args = new UpdatingCellEventArgs(column, value);
 			UpdatingCell?.Invoke(this, args);
@@ -915,5 +952,26 @@ namespace Janus.Windows.GridEX
 		}
 
 		#endregion
+	}
+
+	/// <summary>The grid's view. On Mono the view resets its current cell when its window is made; the grid's own selection is shown again after it.</summary>
+	internal class GridEXView : DataGridView
+	{
+		private readonly GridEX owner;
+
+		internal GridEXView(GridEX owner)
+		{
+			this.owner = owner;
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			owner.RunSynced(() => base.OnHandleCreated(e));
+		}
+
+		protected override void OnBindingContextChanged(EventArgs e)
+		{
+			owner.RunSynced(() => base.OnBindingContextChanged(e));
+		}
 	}
 }

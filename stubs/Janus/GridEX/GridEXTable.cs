@@ -396,9 +396,12 @@ namespace Janus.Windows.GridEX
 			return null;
 		}
 
-		internal List<GridEXValueListItem> ToList()
+		internal GridEXValueListItem FindByText(string text)
 		{
-			return new List<GridEXValueListItem>(items);
+			foreach (GridEXValueListItem item in items)
+				if ((item.Text ?? "") == text)
+					return item;
+			return null;
 		}
 
 		public IEnumerator<GridEXValueListItem> GetEnumerator()
