@@ -98,4 +98,40 @@ namespace CyvaVik
 		AType_Paid = 1,
 		AType_PaidOvertime = 2
 	}
+
+	/// <summary>record_status of absences and similar rows (2 = taken out of use).</summary>
+	public enum EnumObjectStatus
+	{
+		Active = 1,
+		Closed = 2
+	}
+
+	/// <summary>Yes/no flag columns (timecards.tc_changed).</summary>
+	public enum EnumYesNo
+	{
+		No = 0
+	}
+
+	/// <summary>
+	/// timecards.tc_other_code values that are no absent code: a day holding absences of more
+	/// than one code (PelriNex.GetAbsenceType answers -4 for it).
+	/// </summary>
+	public enum EnumBadgeAbsenceCodes
+	{
+		Other = -4
+	}
+
+	/// <summary>
+	/// punch_data.wasptime_status of a deleted punch (after Unprocessed 0, Ready 1, Processed 2).
+	/// </summary>
+	public enum PunchStatus
+	{
+		Deleted = 3
+	}
+
+	/// <summary>punch_data.wasptime_status, as UnprocessedPunches writes it.</summary>
+	public enum WaspTimePunchStatus
+	{
+		Deleted = 3
+	}
 }
