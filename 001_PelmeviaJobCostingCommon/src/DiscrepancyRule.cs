@@ -22,6 +22,13 @@ namespace Pelmevia.JobCostingCommon {
             Err_PunchPairAddsOver24Hours = 7
         }
 
+        // The discrepancy codes under the names the punch-data rules write them to punch_data.error_code
+        public enum Errors {
+            BadgeNotInEmployee = DiscrepanciesErrors.Err_Employee_BadgeNotInUse,
+            PunchDuplication = DiscrepanciesErrors.Err_PunchReceivedInPunchInterval,
+            GreaterThan24Hours = DiscrepanciesErrors.Err_PunchPairAddsOver24Hours
+        }
+
         /// <summary>
         /// Holds only the first failing check, because each check runs only while this is still
         /// None.

@@ -8,6 +8,7 @@ using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 
 using CyvaVik;
+using PelmeviaLoggerDelegate = Pelmevia.Utility.WaspLoggerDelegate;
 
 namespace Pelmevia.JobCostingCommon
 {
@@ -364,7 +365,7 @@ namespace Pelmevia.JobCostingCommon
                 emp.AddKeyField(WtEmployee.KeyNames.SCHEMA_BADGENO);
                 emp.BadgeNo = sBadge;
                 emp.AddKeyField(WtEmployee.KeyNames.SCHEMA_RECORDSTATUS);
-                emp.RecordStatus = (int)WtEmployee.RecordStatus.Active;
+                emp.RecordStatus = (int)RecordStatus.Active;
                 emp.Retrieve();
                 nKey = emp.EmpKey;
             }
@@ -411,7 +412,7 @@ namespace Pelmevia.JobCostingCommon
                     {
                         wtCardOverlapping.Delete(sqlConn, sqlTran);
                     }
-                    wtCard.RecordStatus = (int)WtJobPunchCard.RecordStatus.Active;
+                    wtCard.RecordStatus = (int)RecordStatus.Active;
                     wtCard.DateUpdated = DateTime.Now;
                     wtCard.Insert(sqlConn, sqlTran);
                 }
@@ -974,7 +975,7 @@ namespace Pelmevia.JobCostingCommon
                         m_CurrentEmployee.AddKeyField(WtEmployee.KeyNames.SCHEMA_BADGENO);
                         m_CurrentEmployee.BadgeNo = sBadge;
                         m_CurrentEmployee.AddKeyField(WtEmployee.KeyNames.SCHEMA_RECORDSTATUS);
-                        m_CurrentEmployee.RecordStatus = (int)WtEmployee.RecordStatus.Active;
+                        m_CurrentEmployee.RecordStatus = (int)RecordStatus.Active;
                         if (!m_CurrentEmployee.Retrieve())
                         {
                             bRet = false;
@@ -1406,7 +1407,7 @@ namespace Pelmevia.JobCostingCommon
         {
             try
             {
-                PelmeviaTimeRules wt = new PelmeviaTimeRules();
+                WaspTimeRules wt = new WaspTimeRules();
                 // The rules object is created either way, but processing runs only when
                 // reprocessing is allowed.
                 if (CanReProcessPelmeviaTime) // only run when we say so
