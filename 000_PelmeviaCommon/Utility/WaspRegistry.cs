@@ -86,8 +86,8 @@ namespace Pelmevia.Utility
 			WriteValue(Registry.CurrentUser, FullKeyName(subKey), name, value, RegistryValueKind.DWord);
 		}
 
-		/// <summary>Stored as a string (used by WaspServiceLocator).</summary>
-		internal static void SetCurrentUserRegistryValue(string subKey, string name, string value)
+		/// <summary>Stored as a string.</summary>
+		public static void SetCurrentUserRegistryValue(string subKey, string name, string value)
 		{
 			WriteValue(Registry.CurrentUser, FullKeyName(subKey), name, value ?? string.Empty, RegistryValueKind.String);
 		}
