@@ -4,11 +4,9 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Wasp.Data.WtSqlLoader;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
-using Pelmevia.NorlaNor.Configuration;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.Utility;
 using static Pelmevia.Utility.WaspMembers;

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
-using Pelmevia.GridEXImports;
 using Pelmevia.Resources;
-using WtGridEXHelper;
 using CyvaVik;
 using NorlaNor.Attachments;
 using PelmeviaClockUtility;

@@ -7,7 +7,6 @@ using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
 using WaspClockUtility;
-using Wasp.WaspDB;
 using CyvaVik;
 
 namespace Pelmevia.NorlaNor

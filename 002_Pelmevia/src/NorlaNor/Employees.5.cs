@@ -9,12 +9,10 @@ namespace Pelmevia.NorlaNor
     using Janus.Windows.UI.Tab;
     using Janus.Windows.GridEX;
     using Janus.Windows.GridEX.EditControls;
-    using Wasp;
     using Pelmevia.Utility;
     using WaspClockUtility;
     using Pelmevia.DataAccess;
     using Pelmevia.Generated;
-	using WaspTimeRemoteInterface;
 
     public partial class Employees : Form
     {

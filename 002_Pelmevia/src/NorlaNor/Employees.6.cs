@@ -6,10 +6,8 @@ using System.Collections.Generic;
 
 using Pelmevia.Generated;
 using Pelmevia.Resources;
-using Wasp.UIControls;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;
-using Wasp.Notes;
 
 using Janus.Windows.UI.Tab;
 using Janus.Windows.EditControls;

@@ -5,14 +5,11 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Runtime.Remoting.Messaging;
 
-using WaspTimeDB;
 using Pelmevia.Generated;
 using Pelmevia.DataAccess;
-using Wasp.TcpIp;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
 using Pelmevia.Utility.Email;
-using Wasp.Licensing;
 
 
 namespace Pelmevia.NorlaNor

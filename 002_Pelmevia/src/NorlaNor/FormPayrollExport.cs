@@ -12,17 +12,14 @@ using Janus.Windows.GridEX;
 using Pelmevia.Utility;
 using static Pelmevia.Utility.WaspMembers;
 using Pelmevia.DataAccess;
-using Pelmevia.NorlaNor.Globals;
 using Pelmevia.NorlaNor.Rules;
 
 using Pelmevia.Generated;
 using Pelmevia.Resources;
 using Pelmevia.WtListGridHelper;
-using Wasp.Reports;
 using Pelmevia.QuickBooks;
-using Wasp.WaspWebUpdate;
 
-using Wasp.QBConnect;
+using Pelmevia.QBConnect;
 
 namespace Pelmevia.NorlaNor
 {

@@ -6,12 +6,8 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 
-using Wasp;
 using Pelmevia.DataAccess;
-using Wasp.Exceptions;
 using Pelmevia.Utility;
-using Pelmevia.NorlaNor.Utility;
-using Wasp.Windows;
 
 namespace Pelmevia.NorlaNor 
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
 using WaspClockUtility;
-using Wasp.Database.BusinessObjectsLayer;
-using WaspWizard;
 using Pelmevia.Generated;
 
 namespace Pelmevia.NorlaNor

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
-using WaspTimeDB;
 using Pelmevia.Utility;
-using Wasp.Database;
 using Pelmevia.DataAccess;
-using Pelmevia.Utility.Lib;
 using Pelmevia.NorlaNor.Rules;
 using WaspClock.Setup;
 

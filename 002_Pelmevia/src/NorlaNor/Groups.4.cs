@@ -3,11 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Pelmevia.PelmeviaShared;
-using Pelmevia.PelmeviaMembership;
 using Janus.Windows.GridEX;
-using Pelmevia.PelmeviaSqlLib;
-using PelmeviaSecurity;
 
 
 namespace Pelmevia.NorlaNor

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Pelmevia.DataAccess;
-using Wasp.Database.WaspTimeDB;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
 using Pelmevia.Utility;

@@ -15,16 +15,14 @@ using System.Threading;
 
 using WtListGrid;
 
-using Wasp;
 using Pelmevia.Resources;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
-using Wasp.Updates;
 using Pelmevia.Wizard.ImportExport;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
-using Wasp.QBConnect;
+using Pelmevia.QBConnect;
 
 using ClockSetup;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Pelmevia.NorlaNor.Rules;
 using Pelmevia.DataAccess;
-using Wasp.QBConnect;
+using Pelmevia.QBConnect;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;

@@ -5,19 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using H1.CommonDLL;
-using CyvaVikDB;
-using Pelmevia.NorlaNor.Controls.CyvaVik;
-using Pelmevia.NorlaNor.Definition;
-using Pelmevia.NorlaNor.Email;
-using WT.Common;
-using PelmeviaServiceLocator.Abstractions;
-using PelmeviaServiceLocator.ServiceLocator;
-using PelmeviaDb;
-using WtSecurity;
-using WtSecurity.DAL;
-using WtSecurity.ExtensionMethods;
-using WtTimeDB;
 using System.Linq;
 
 namespace Pelmevia.NorlaNor

@@ -3,14 +3,12 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
-using Wasp.Controller;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
 using static Pelmevia.Utility.WaspMembers;
 using WtListGrid;
-using WtListGridControl;
 using Pelmevia.WtListGridHelper;
 using Janus.Windows.GridEX;
 

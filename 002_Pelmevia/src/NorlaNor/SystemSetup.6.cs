@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
-using Wasp;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Pelmevia.Resources;

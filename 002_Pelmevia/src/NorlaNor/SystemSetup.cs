@@ -1,12 +1,7 @@
 using System.Windows.Forms;
 using Pelmevia.DataAccess;
-using Pelmevia.CyvaVik;
-using Pelmevia.CyvaVikClock;
-using Pelmevia.CyvaVikResources;
 using Janus.Data;
 using Janus.Windows.GridEX;
-using Pelmevia.PelmeviaServiceLocatorUIClient;
-using Pelmevia.CyvaVikClockUtility;
 
 namespace Pelmevia.NorlaNor
 {

@@ -2,15 +2,9 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
-using GridEXExporter;
 
 using CyvaVik;
-using CyvaVik.WtListGrid;
-using CyvaVik.DataAccess;
-using CyvaVik.WtToolkit;
-using ListGridHelper;
-using Wasp;
-using Wasp.Data;
+using Pelmevia.DataAccess;
 
 namespace Pelmevia.NorlaNor
 {

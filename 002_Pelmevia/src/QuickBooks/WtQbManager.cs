@@ -6,7 +6,7 @@ using Pelmevia.NorlaNor;
 using Pelmevia.DataAccess;
 using Pelmevia.Utility;
 using Pelmevia.Generated;
-using Wasp.QBConnect;
+using Pelmevia.QBConnect;
 
 
 

@@ -1,4 +1,3 @@
-using Wasp.Exceptions;
 using NorlaNor.Attachments;
 using Pelmevia.Resources;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Wasp;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;

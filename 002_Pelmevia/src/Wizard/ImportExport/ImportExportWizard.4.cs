@@ -6,10 +6,6 @@ using Microsoft.Win32;
 using Pelmevia.Utility;
 using WtListGrid;
 using Janus.Windows.GridEX;
-using Pelmevia.Database;
-using Pelmevia.Database.BE;
-using Pelmevia.Data;
-using Pelmevia.Data.Mapping;
 using Pelmevia.NorlaNor;
 namespace Pelmevia.Wizard.ImportExport
 {

@@ -5,13 +5,10 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using Pelmevia.Database;
 using Pelmevia.Utility;
-using Pelmevia.LicenseInformation;
 using System.Xml.Serialization;
 using Wtqbconnect;
 using Pelmevia.Generated;
-using Pelmevia.HeadlessFunctions;
 using QBSDKILib;
 using Janus.Windows.UI.Dock;
 
