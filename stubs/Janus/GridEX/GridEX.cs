@@ -667,7 +667,10 @@ namespace Janus.Windows.GridEX
 			viewColumn.ReadOnly = !CanEdit(column);
 			viewColumn.ToolTipText = column.CellToolTipText;
 			if (column.WidthSet)
+			{
+				viewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 				viewColumn.Width = column.Width;
+			}
 			if (column.TextAlignment == TextAlignment.Far)
 				viewColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
 			return viewColumn;
@@ -865,6 +868,10 @@ namespace Janus.Windows.GridEX
 			GridEXColumn column = viewColumns[e.ColumnIndex];
 			if (!column.ActAsSelector)
 				return;
+			EditingCellEventArgs args = new EditingCellEventArgs(column);
+			EditingCell?.Invoke(this, args);
+			if (args.Cancel)
+				return;
 			GridEXRow row = rows[e.RowIndex];
 			row.IsChecked = !row.IsChecked;
 			RowCheckStateChanged?.Invoke(this, new RowCheckStateChangeEventArgs(row, row.CheckState));
@@ -884,7 +891,10 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		/// <summary>A click on the selector column's header ticks every row, or unticks them all when all are ticked.</summary>
+		/// <summary>
+		/// A click on the selector column's header ticks every row, or unticks them all when all are ticked. A click on
+		/// another sortable column's header sorts by that column, or reverses the order when it already sorts by it alone.
+		/// </summary>
 		private void View_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
 			if (e.ColumnIndex < 0 || e.ColumnIndex >= viewColumns.Count)
@@ -898,6 +908,15 @@ namespace Janus.Windows.GridEX
 				else
 					UnCheckAllRecords();
 				RowCheckStateChanged?.Invoke(this, new RowCheckStateChangeEventArgs(null, check ? RowCheckState.Checked : RowCheckState.Unchecked));
+			}
+			else if (column.AllowSort && RootTable != null)
+			{
+				SortOrder order = SortOrder.Ascending;
+				if (RootTable.SortKeys.Count == 1 && RootTable.SortKeys[0].Column == column && RootTable.SortKeys[0].SortOrder == SortOrder.Ascending)
+					order = SortOrder.Descending;
+				RootTable.SortKeys.Clear();
+				RootTable.SortKeys.Add(new GridEXSortKey(column, order));
+				SortKeysChanged?.Invoke(this, EventArgs.Empty);
 			}
 			ColumnHeaderClick?.Invoke(this, new ColumnActionEventArgs(column));
 		}
