@@ -956,6 +956,16 @@ namespace Janus.Windows.GridEX
 
 		#endregion
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && dataView != null)
+			{
+				dataView.ListChanged -= DataView_ListChanged;
+				dataView = null;
+			}
+			base.Dispose(disposing);
+		}
+
 		#region ISupportInitialize
 
 		public void BeginInit()
