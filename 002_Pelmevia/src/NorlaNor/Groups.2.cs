@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Pelmevia.Resources;
 using Pelmevia.Utility;
-using WaspClockUtility;
 using Pelmevia.Generated;
 
 namespace Pelmevia.NorlaNor

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Pelmevia.Utility;
 using Pelmevia.DataAccess;
 using Pelmevia.NorlaNor.Rules;
-using WaspClock.Setup;
 
 namespace Pelmevia.NorlaNor
 {

@@ -6,7 +6,6 @@ namespace Pelmevia.NorlaNor
 	using System.ComponentModel ;
 	using System.Windows.Forms ;
 	using WtListGridHelper;
-	using WtListGrid;
 	using Utility;
 	using Janus.Windows.GridEX;
 	using DataAccess;

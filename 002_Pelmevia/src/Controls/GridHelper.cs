@@ -1,0 +1,237 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Pelmevia.DataAccess;
+using Pelmevia.Utility;
+
+namespace Pelmevia.WtListGridHelper
+{
+	/// <summary>
+	/// Loads the list grids from query results, labels their columns, exports them to CSV and keeps each
+	/// user's column layout per form in ui_settings.
+	/// </summary>
+	public static class GridHelper
+	{
+		/// <summary>
+		/// One column per result column (keyed by its SQL name) and one row per result row.
+		/// </summary>
+		public static void LoadGridWithWtSqlResults(WtListGrid.WtListGrid grid, WtSqlResults results)
+		{
+			DataTable table = new DataTable();
+			for (int c = 0; c < results.ColumnCount; c++)
+			{
+				Type type = typeof(string);
+				for (int r = 0; r < results.RowCount; r++)
+				{
+					object value = results.GetValueAsObject(results.GetColumnName(c), r);
+					if (value != null && value != DBNull.Value)
+					{
+						type = value.GetType();
+						break;
+					}
+				}
+				table.Columns.Add(results.GetColumnName(c), type);
+			}
+			for (int r = 0; r < results.RowCount; r++)
+			{
+				DataRow row = table.NewRow();
+				for (int c = 0; c < results.ColumnCount; c++)
+					row[c] = results.GetValueAsObject(results.GetColumnName(c), r) ?? DBNull.Value;
+				table.Rows.Add(row);
+			}
+			grid.SetDataBinding(table, "");
+			grid.RetrieveStructure();
+		}
+
+		/// <summary>
+		/// Captions each column with its label of the group (WtLabels: key group id + column name); returns
+		/// the number of columns labelled.
+		/// </summary>
+		public static int LoadColumnHeaderFromGroupLabels(WtListGrid.WtListGrid grid, Hashtable labels, int nLabelGroupId, WtSqlResults results)
+		{
+			int nLabelled = 0;
+			if (labels == null || grid.RootTable == null)
+				return 0;
+			for (int c = 0; c < results.ColumnCount; c++)
+			{
+				string sColumn = results.GetColumnName(c);
+				object label = labels[nLabelGroupId.ToString() + sColumn];
+				if (label != null && grid.RootTable.Columns.Contains(sColumn))
+				{
+					grid.RootTable.Columns[sColumn].Caption = label.ToString();
+					nLabelled++;
+				}
+			}
+			return nLabelled;
+		}
+
+		public static void SetDefaultGridSettings(WtListGrid.WtListGrid grid)
+		{
+			grid.AllowEdit = InheritableBoolean.False;
+			grid.GroupByBoxVisible = false;
+			grid.ColumnAutoResize = true;
+		}
+
+		/// <summary>
+		/// Selects the first row, so the form's selection logic runs for it.
+		/// </summary>
+		public static void SelectFirstDataRow(WtListGrid.WtListGrid grid)
+		{
+			if (grid.RowCount > 0)
+				grid.Row = 0;
+		}
+
+		public static void SetColumnFormatDate(WtListGrid.WtListGrid grid, string sColumn)
+		{
+			if (grid.RootTable != null && grid.RootTable.Columns.Contains(sColumn))
+				grid.RootTable.Columns[sColumn].FormatString = "d";
+		}
+
+		/// <summary>
+		/// Shows a column of minutes as hours and minutes.
+		/// </summary>
+		public static void SetColumnFormatHours(WtListGrid.WtListGrid grid, string sColumn)
+		{
+			if (grid.RootTable == null || !grid.RootTable.Columns.Contains(sColumn))
+				return;
+			for (int i = 0; i < grid.RowCount; i++)
+			{
+				GridEXCell cell = grid.GetRow(i).Cells[sColumn];
+				if (cell.Value != null && cell.Value != DBNull.Value)
+				{
+					int nMinutes = Convert.ToInt32(cell.Value);
+					cell.Text = (nMinutes / 60).ToString() + ":" + Math.Abs(nMinutes % 60).ToString("00");
+				}
+			}
+		}
+
+		public static void ExportGridToCSV(WtListGrid.WtListGrid grid)
+		{
+			ExportGridToCSV(grid, new List<string>());
+		}
+
+		/// <summary>
+		/// Writes the visible columns (less the excluded captions) and every row to a CSV file the user picks.
+		/// </summary>
+		public static void ExportGridToCSV(WtListGrid.WtListGrid grid, List<string> excludedHeaders)
+		{
+			SaveFileDialog dlg = new SaveFileDialog();
+			dlg.Filter = "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
+			if (dlg.ShowDialog() != DialogResult.OK)
+				return;
+			File.WriteAllText(dlg.FileName, GridToCSV(grid, excludedHeaders));
+		}
+
+		/// <summary>
+		/// The CSV text of the grid: a header line of captions, then a line per row.
+		/// </summary>
+		public static string GridToCSV(WtListGrid.WtListGrid grid, List<string> excludedHeaders)
+		{
+			List<GridEXColumn> columns = new List<GridEXColumn>();
+			foreach (GridEXColumn column in grid.RootTable.Columns)
+			{
+				if (column.Visible && !excludedHeaders.Contains(column.Caption))
+					columns.Add(column);
+			}
+			StringBuilder csv = new StringBuilder();
+			List<string> fields = new List<string>();
+			foreach (GridEXColumn column in columns)
+				fields.Add(CsvField(column.Caption));
+			csv.AppendLine(string.Join(",", fields.ToArray()));
+			for (int i = 0; i < grid.RowCount; i++)
+			{
+				GridEXRow row = grid.GetRow(i);
+				fields.Clear();
+				foreach (GridEXColumn column in columns)
+					fields.Add(CsvField(row.Cells[column.Index].Text));
+				csv.AppendLine(string.Join(",", fields.ToArray()));
+			}
+			return csv.ToString();
+		}
+
+		private static string CsvField(string sValue)
+		{
+			if (sValue == null)
+				return "";
+			if (sValue.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0)
+				return "\"" + sValue.Replace("\"", "\"\"") + "\"";
+			return sValue;
+		}
+
+		/// <summary>
+		/// Keeps the user's column widths and visibility for the form's grid in ui_settings.
+		/// </summary>
+		public static void SaveGridSettings(int nEmpKey, string sFormName, WtListGrid.WtListGrid grid)
+		{
+			if (grid.RootTable == null)
+				return;
+			StringBuilder layout = new StringBuilder();
+			foreach (GridEXColumn column in grid.RootTable.Columns)
+				layout.Append(column.Key).Append('|').Append(column.Width).Append('|').Append(column.Visible ? 1 : 0).Append(';');
+			try
+			{
+				using (SqlConnection conn = WtDbConnectionMgr.GetSqlConnection())
+				{
+					SqlCommand cmd = new SqlCommand("delete from ui_settings where user_id=@user and form_name=@form; " +
+						"insert into ui_settings (user_id, form_name, settings) values (@user, @form, @settings)", conn);
+					cmd.Parameters.AddWithValue("@user", nEmpKey);
+					cmd.Parameters.AddWithValue("@form", sFormName);
+					cmd.Parameters.AddWithValue("@settings", layout.ToString());
+					cmd.ExecuteNonQuery();
+				}
+			}
+			catch (Exception ex)
+			{
+				WaspLogger.Log(WtLogLevel.err, "Exception saving grid settings of " + sFormName + ": " + ex.Message);
+			}
+		}
+
+		/// <summary>
+		/// Gives the grid the column widths and visibility the user last saved for the form.
+		/// </summary>
+		public static void RestoreGridSettings(int nEmpKey, string sFormName, WtListGrid.WtListGrid grid)
+		{
+			if (grid.RootTable == null)
+				return;
+			string sLayout = null;
+			try
+			{
+				using (SqlConnection conn = WtDbConnectionMgr.GetSqlConnection())
+				{
+					SqlCommand cmd = new SqlCommand("select settings from ui_settings where user_id=@user and form_name=@form", conn);
+					cmd.Parameters.AddWithValue("@user", nEmpKey);
+					cmd.Parameters.AddWithValue("@form", sFormName);
+					sLayout = cmd.ExecuteScalar() as string;
+				}
+			}
+			catch (Exception ex)
+			{
+				WaspLogger.Log(WtLogLevel.err, "Exception restoring grid settings of " + sFormName + ": " + ex.Message);
+			}
+			if (sLayout == null)
+				return;
+			foreach (string sColumn in sLayout.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] parts = sColumn.Split('|');
+				if (parts.Length == 3 && grid.RootTable.Columns.Contains(parts[0]))
+				{
+					grid.RootTable.Columns[parts[0]].Width = int.Parse(parts[1]);
+					grid.RootTable.Columns[parts[0]].Visible = parts[2] == "1";
+				}
+			}
+		}
+
+		/// <summary>
+		/// The forms keep no settings of their own beside their grids' layout.
+		/// </summary>
+		public static void RestoreFormSettings(int nEmpKey, Form form)
+		{
+		}
+	}
+}
