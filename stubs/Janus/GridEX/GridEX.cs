@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
 				ReloadRows();
 		}
 
-		/// <summary>Makes one column per field of the bound table, keyed and captioned by the field's name.</summary>
+		/// <summary>Makes one column per field of the bound table, keyed by the field's name and captioned by its caption.</summary>
 		public void RetrieveStructure()
 		{
 			GridEXTable table = new GridEXTable(this);
@@ -225,6 +225,7 @@ namespace Janus.Windows.GridEX
 				foreach (DataColumn dataColumn in dataView.Table.Columns)
 				{
 					GridEXColumn column = new GridEXColumn(table, dataColumn.ColumnName, dataColumn.DataType);
+					column.Caption = dataColumn.Caption;
 					table.Columns.Add(column);
 				}
 			}
