@@ -84,7 +84,8 @@ namespace CyvaVik
 		public static CyvaVikDataInterface m_RemoteDatabaseObject = null;
 		public static StartupPacket m_StartupPacket = null;
 
-		public static WtEmployee m_LoggedInEmployee = null;
+		// EmpKey 0 until someone logs in (ListEmployees, WtEmployeeReportList test EmpKey != 0)
+		public static WtEmployee m_LoggedInEmployee = new WtEmployee();
 		public static string m_LoggedInEmployeeName = "";
 		public static int LoggedInEmployee = 0;
 
