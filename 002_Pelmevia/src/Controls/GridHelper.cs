@@ -94,21 +94,28 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Shows a column of minutes as hours and minutes.
+		/// Shows a column of minutes as hours and minutes (h:mm): the bound table's column becomes text.
 		/// </summary>
 		public static void SetColumnFormatHours(WtListGrid.WtListGrid grid, string sColumn)
 		{
-			if (grid.RootTable == null || !grid.RootTable.Columns.Contains(sColumn))
+			DataTable table = grid.DataSource as DataTable;
+			if (table == null || !table.Columns.Contains(sColumn))
 				return;
-			for (int i = 0; i < grid.RowCount; i++)
+			DataColumn minutes = table.Columns[sColumn];
+			int nOrdinal = minutes.Ordinal;
+			DataColumn hours = table.Columns.Add(sColumn + "_hours", typeof(string));
+			foreach (DataRow row in table.Rows)
 			{
-				GridEXCell cell = grid.GetRow(i).Cells[sColumn];
-				if (cell.Value != null && cell.Value != DBNull.Value)
+				if (row[minutes] != DBNull.Value)
 				{
-					int nMinutes = Convert.ToInt32(cell.Value);
-					cell.Text = (nMinutes / 60).ToString() + ":" + Math.Abs(nMinutes % 60).ToString("00");
+					int nMinutes = Convert.ToInt32(row[minutes]);
+					row[hours] = (nMinutes < 0 ? "-" : "") + (Math.Abs(nMinutes) / 60).ToString() + ":" + (Math.Abs(nMinutes) % 60).ToString("00");
 				}
 			}
+			table.Columns.Remove(minutes);
+			hours.ColumnName = sColumn;
+			hours.SetOrdinal(nOrdinal);
+			grid.Refetch();
 		}
 
 		public static void ExportGridToCSV(WtListGrid.WtListGrid grid)

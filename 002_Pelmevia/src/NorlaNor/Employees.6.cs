@@ -17,6 +17,7 @@ using NorlaNor;
 using NorlaNor.Attachments;
 
 using WtDualObject = Pelmevia.Utility.WaspMembers.WtDualObject;
+using SortOrder = System.Windows.Forms.SortOrder;
 
 namespace Pelmevia.NorlaNor
 {

@@ -2001,7 +2001,7 @@ namespace Pelmevia.NorlaNor
 					bool bAuthenticate = false;
 					bool bSSL = false;
 					CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(ref sHost, ref
-																 sUserName, ref nPort, ref sPassword, ref bAuthenticate, ref bSSL);
+																 sPassword, ref nPort, ref sUserName, ref bAuthenticate, ref bSSL);
 					WtSMTPMail sm = new WtSMTPMail();
 					sm.SetServerSettings(sHost, nPort, bSSL);
 					if (bAuthenticate == true)

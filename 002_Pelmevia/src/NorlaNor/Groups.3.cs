@@ -866,7 +866,7 @@ namespace Pelmevia.NorlaNor
             {
                 // This uses numPrior even when cbPrior is unchecked, so the schedule update range
                 // can be wider than the timecard recalculation range below.
-                GroupRules.UpdateTimecardSchedule(m_CurrentGroup.GrpId, (int)(numPrior.Value + 1));
+                GroupRules.UpdateTimecardSchedule(m_CurrentGroup.GrpId, (int)(numPrior.Value + 1), null, null);
             }
             // Prior periods are recalculated only when the box is checked and the count is above
             // zero. Otherwise only 1 is passed.

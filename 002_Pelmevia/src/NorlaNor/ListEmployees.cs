@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
+using SortOrder = Janus.Windows.GridEX.SortOrder;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
@@ -634,7 +635,7 @@ namespace Pelmevia.NorlaNor
                             getAdmins.AddFromTable("employee");
                             getAdmins.AddSelectColumn("count(emp_key) as 'admincount'");
                             getAdmins.AddWhereCriteria("emp_securitylevel", "=", (int)CyvaVik.SecurityLevel.Admin);
-                            getAdmins.AddWhereCriteria("record_status", "=", (int)CyvaVik.RecordStatus.Normal);
+                            getAdmins.AddWhereCriteria("record_status", "=", (int)RecordStatus.Normal);
                             WtSqlResults getAdminsResults = getAdmins.ExecuteSql();
                             if (getAdminsResults.RowCount > 0)
                             {
@@ -694,7 +695,7 @@ namespace Pelmevia.NorlaNor
 
                     // Only normal records count as duplicates, so other archived employees with
                     // the same badge do not block the restore.
-                    checkBadgeNumber.AddWhereCriteria("record_status=" + ((int)CyvaVik.RecordStatus.Normal).ToString());
+                    checkBadgeNumber.AddWhereCriteria("record_status=" + ((int)RecordStatus.Normal).ToString());
                     WtSqlResults badgeCheckResult = checkBadgeNumber.ExecuteSql();
                     if (badgeCheckResult.RowCount > 0)
                     {

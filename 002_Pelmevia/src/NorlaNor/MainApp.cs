@@ -22,6 +22,7 @@ using Pelmevia.Utility;
 using Pelmevia.Wizard.ImportExport;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
+using CyvaVik;
 using Pelmevia.QBConnect;
 
 using ClockSetup;
@@ -268,7 +269,7 @@ namespace Pelmevia.NorlaNor
             bool bLocalhostAssumption = false;
 
             menuItemSetupEmailAlerts.Enabled = false;
-            CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(out sUserName, out sPassWord, out nPort, out sSecureConnectionType, out bIsHTML, out bLocalhostAssumption);
+            CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(ref sUserName, ref sPassWord, ref nPort, ref sSecureConnectionType, ref bIsHTML, ref bLocalhostAssumption);
             if ((sUserName.Length > 0) &&
                 (CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel == 1) &&
                 (CyvaVik.Members.m_StartupPacket.nKeyLevel != 1))
@@ -1785,7 +1786,7 @@ namespace Pelmevia.NorlaNor
             bool bLocalhostAssumption = false;
 
             menuItemSetupEmailAlerts.Enabled = false;
-            CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(out sUserName, out sPassWord, out nPort, out sSecureConnectionType, out bIsHTML, out bLocalhostAssumption);
+            CyvaVik.Members.m_RemoteObject.GetSMTPConfiguration(ref sUserName, ref sPassWord, ref nPort, ref sSecureConnectionType, ref bIsHTML, ref bLocalhostAssumption);
             if ((sUserName.Length > 0) &&
                 (CyvaVik.Members.m_LoggedInEmployee.EmpSecuritylevel == 1) &&
                 (CyvaVik.Members.m_StartupPacket.nKeyLevel != 1))

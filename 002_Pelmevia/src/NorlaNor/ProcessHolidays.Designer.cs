@@ -11,6 +11,7 @@ using Pelmevia.DataAccess;
 using Pelmevia.WtListGridHelper;
 using Pelmevia.NorlaNor;
 using Pelmevia.NorlaNor.Rules;
+using CyvaVik;
 using static Pelmevia.Utility.WaspMembers;
 
 using Janus.Windows.GridEX;

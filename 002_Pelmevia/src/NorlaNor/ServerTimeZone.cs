@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Pelmevia.Utility;
+using TimeZoneInfo = Pelmevia.Utility.TimeZoneInfo;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using System.Data.SqlClient;
