@@ -334,7 +334,7 @@ namespace PelSqlServer
 			c.CreateFunction<object>("tsql_user", (object[] a) => "dbo", true);
 			c.CreateFunction<object>("tsql_host_name", (object[] a) => s.HostName ?? "", false);
 			c.CreateFunction<object>("tsql_db_name", (object[] a) => a.Length == 0 || a[0] is DBNull ? s.Database : (object)s.Server.DbName(Convert.ToInt32(a[0])) ?? DBNull.Value, false);
-			c.CreateFunction<object>("tsql_db_id", (object[] a) => (long)s.Server.DbId(a.Length == 0 ? s.Database : ToStr(a[0])), false);
+			c.CreateFunction<object>("tsql_db_id", (object[] a) => { string n = a.Length == 0 ? s.Database : ToStr(a[0]); return n != null && s.Server.DbExists(n) ? (object)(long)s.Server.DbId(n) : DBNull.Value; }, false);
 			c.CreateFunction<object>("tsql_object_id", (object[] a) => s.ObjectId(ToStr(a[0])), false);
 			c.CreateFunction<object>("tsql_objectproperty", (object[] a) => s.ObjectProperty(a[0], ToStr(a[1])), false);
 		}
