@@ -773,7 +773,9 @@ GO
 
 -- WtUISettings
 CREATE TABLE [ui_settings] (
-  [user_id] int NULL
+  [user_id] int NULL,
+  [form_name] nvarchar(100) NULL,
+  [settings] nvarchar(max) NULL
 )
 GO
 
