@@ -21,6 +21,7 @@ namespace PelSqlServer
 	partial class Session
 	{
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+		static readonly bool Trace = Environment.GetEnvironmentVariable("PELSQL_TRACE") == "1";
 
 		void RunText(string sql, Ctx ctx)
 		{
@@ -86,6 +87,7 @@ namespace PelSqlServer
 				foreach (var b in n.Block) { RunNode(b, ctx); if (ctx.Returned || ctx.Break) return; }
 				return;
 			}
+			CurrentCtx = ctx;
 			if (n.IsIf)
 			{
 				ctx.Line = n.S[0].Line;
@@ -107,6 +109,7 @@ namespace PelSqlServer
 				return;
 			}
 			ctx.Line = n.S[0].Line;
+			CurrentCtx = ctx;
 			RunStatement(n.S, ctx);
 		}
 
@@ -181,6 +184,8 @@ namespace PelSqlServer
 
 		SqliteCommand Command(string sql, List<Tok> toks, Ctx ctx)
 		{
+			CurrentCtx = ctx;
+			if (Trace) Console.Error.WriteLine("[" + Spid + "] " + sql);
 			var c = Conn(Database);
 			var cmd = c.CreateCommand();
 			cmd.CommandText = sql;
@@ -214,7 +219,10 @@ namespace PelSqlServer
 			}
 		}
 
-		string Tr(List<Tok> st, out List<int> decimalCols) { return Translator.Translate(st, this, out decimalCols); }
+		string Tr(List<Tok> st, out List<int> decimalCols)
+		{
+			return Translator.Translate(st, this, out decimalCols);
+		}
 
 		void Select(List<Tok> st, Ctx ctx)
 		{
@@ -284,6 +292,18 @@ namespace PelSqlServer
 			using (var cmd = Command(sql, st, ctx))
 			{
 				int n = cmd.ExecuteNonQuery();
+				if (curCmd == 0xC3 && n > 0)
+				{
+					// SCOPE_IDENTITY / @@IDENTITY: the last identity value inserted (a table without one leaves them as they were)
+					int at = st.Count > 1 && st[1].Is("INTO") ? 2 : 1;
+					var cols = st.Count > at ? TableColumns(NameAt(st, at)) : null;
+					if (cols != null && cols.Any(c => c.Identity))
+					{
+						long id = SQLitePCL.raw.sqlite3_last_insert_rowid(cmd.Connection.Handle);
+						ctx.ScopeIdentity = id;
+						SessionIdentity = id;
+					}
+				}
 				EmitDone(ctx, curCmd, n);
 			}
 		}

@@ -27,6 +27,8 @@ namespace PelSqlServer
 		static long s_nextDesc = 0x100;
 		public bool NoCount;
 		public long LastRowCount;
+		public object SessionIdentity = DBNull.Value;
+		public Ctx CurrentCtx;
 
 		TdsWriter W;
 		bool m_hasPending;
@@ -484,5 +486,6 @@ namespace PelSqlServer
 		public int Line = 1;
 		public string Text;
 		public int Depth;
+		public object ScopeIdentity = DBNull.Value;
 	}
 }

@@ -319,7 +319,7 @@ namespace PelSqlServer
 					string rep;
 					switch (v)
 					{
-						case "identity": rep = "last_insert_rowid()"; break;
+						case "identity": rep = Lit(s.SessionIdentity); break;
 						case "rowcount": rep = s.LastRowCount.ToString(); break;
 						case "trancount": rep = s.TranCount.ToString(); break;
 						case "error": rep = "0"; break;
@@ -375,6 +375,8 @@ namespace PelSqlServer
 			}
 			return res;
 		}
+
+		static string Lit(object v) { return v is long l ? l.ToString(CultureInfo.InvariantCulture) : "NULL"; }
 
 		static void StripQualifiers(List<Tok> t)
 		{
@@ -434,7 +436,10 @@ namespace PelSqlServer
 				case "getutcdate":
 				case "sysdatetime":
 					t[i] = new Tok(TK.Word, name == "getutcdate" ? "tsql_getutcdate" : "tsql_getdate", sp); break;
-				case "scope_identity": t[i] = new Tok(TK.Word, "last_insert_rowid", sp); break;
+				case "scope_identity":
+					t[i] = new Tok(TK.Word, Lit(s.CurrentCtx != null ? s.CurrentCtx.ScopeIdentity : DBNull.Value), sp);
+					t.RemoveRange(open, close - open + 1);
+					break;
 				case "user_name":
 				case "suser_sname":
 				case "suser_name":
@@ -470,6 +475,7 @@ namespace PelSqlServer
 					t.Insert(asAt, new Tok(TK.Op, ",", false));
 					t.Insert(asAt + 1, new Tok(TK.Str, type));
 					t[i] = new Tok(TK.Word, "tsql_cast", sp);
+					WrapAffinity(t, i, type);
 					break;
 				}
 				case "convert":
@@ -486,9 +492,37 @@ namespace PelSqlServer
 					t.RemoveRange(open + 1, comma - open - 1);
 					t.Insert(open + 1, new Tok(TK.Str, type, false));
 					t[i] = new Tok(TK.Word, "tsql_convert", sp);
+					WrapAffinity(t, i, type);
 					break;
 				}
 			}
+		}
+
+		/// <summary>CAST(tsql_cast(..) AS INTEGER|NUMERIC|REAL|TEXT): the result gets the type's affinity, so comparing it
+		/// with a literal converts the literal as SQL Server's implicit conversion does.</summary>
+		static void WrapAffinity(List<Tok> t, int i, string type)
+		{
+			string l = type.Trim().ToLowerInvariant();
+			int p = l.IndexOf('(');
+			if (p >= 0) l = l.Substring(0, p).Trim();
+			string aff;
+			switch (l)
+			{
+				case "int": case "integer": case "bigint": case "smallint": case "tinyint": case "bit": aff = "INTEGER"; break;
+				case "decimal": case "numeric": case "money": case "smallmoney": aff = "NUMERIC"; break;
+				case "float": case "real": aff = "REAL"; break;
+				case "char": case "varchar": case "nchar": case "nvarchar": case "text": case "ntext": case "sysname":
+				case "datetime": case "smalldatetime": case "date": case "datetime2": case "time": case "uniqueidentifier": aff = "TEXT"; break;
+				default: return;
+			}
+			int close = FindClose(t, i + 1);
+			t.Insert(close + 1, new Tok(TK.Op, ")", false));
+			t.Insert(close + 1, new Tok(TK.Word, aff));
+			t.Insert(close + 1, new Tok(TK.Word, "AS"));
+			bool sp = t[i].Sp;
+			t[i].Sp = false;
+			t.Insert(i, new Tok(TK.Op, "(", false));
+			t.Insert(i, new Tok(TK.Word, "CAST", sp));
 		}
 
 		/// <summary>SELECT [DISTINCT] TOP n / TOP (n) ... -> ... LIMIT n at the end of that select.</summary>
@@ -602,6 +636,7 @@ namespace PelSqlServer
 					if (fn == "ifnull" || fn == "coalesce")
 						for (int x = e + 2; x < c; x++) if (t[x].K == TK.Str || (t[x].K == TK.Op && t[x].T == "||")) str = true;
 					if (fn == "tsql_cast" && c - 1 > e && t[c - 1].K == TK.Str && IsStringType(t[c - 1].T)) str = true;
+					if (fn == "cast" && c - 1 > e && t[c - 1].Is("TEXT")) str = true;
 					if (fn == "tsql_convert" && t[e + 2].K == TK.Str && IsStringType(t[e + 2].T)) str = true;
 					return c;
 				}
