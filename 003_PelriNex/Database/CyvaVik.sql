@@ -1072,21 +1072,21 @@ GO
 INSERT INTO web_globals (next_sessionlog_cleanup) VALUES ('1900-01-01')
 GO
 
--- punch types (attendance_punches.tc_type): PunchType ShiftIn..Meal2In; the Out types 3,5,7,9 match the group
--- template types (Break1, Meal1, Break2, Meal2)
+-- punch types (attendance_punches.tc_type), as WaspTimeRules.PunchType numbers them
 INSERT INTO Punch_Type (type_id, type_name) VALUES (1, 'Shift In')
 INSERT INTO Punch_Type (type_id, type_name) VALUES (2, 'Shift Out')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (3, 'Break 1 Out')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (4, 'Break 1 In')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (5, 'Meal 1 Out')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (6, 'Meal 1 In')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (7, 'Break 2 Out')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (8, 'Break 2 In')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (9, 'Meal 2 Out')
-INSERT INTO Punch_Type (type_id, type_name) VALUES (10, 'Meal 2 In')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (3, 'Meal 1 Out')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (4, 'Meal 1 In')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (5, 'Break 1 Out')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (6, 'Break 1 In')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (7, 'Meal 2 Out')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (8, 'Meal 2 In')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (9, 'Break 2 Out')
+INSERT INTO Punch_Type (type_id, type_name) VALUES (10, 'Break 2 In')
 GO
 
--- break and meal templates a group schedule is built from (group_template.template_type)
+-- break and meal templates a group schedule is built from (group_template.template_type; WaspTimeRules.TemplateType:
+-- 3 Meal1, 5 Break1, 7 Meal2, 9 Break2)
 INSERT INTO Templates (template_type) VALUES (3)
 INSERT INTO Templates (template_type) VALUES (5)
 INSERT INTO Templates (template_type) VALUES (7)
