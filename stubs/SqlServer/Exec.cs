@@ -82,6 +82,7 @@ namespace PelSqlServer
 
 		void RunNode(Node n, Ctx ctx)
 		{
+			CheckAttention();
 			if (n.Block != null)
 			{
 				foreach (var b in n.Block) { RunNode(b, ctx); if (ctx.Returned || ctx.Break) return; }

@@ -58,6 +58,7 @@ namespace PelSqlServer
 				m_hasPending = false;
 				if ((status & 0x18) != 0) ResetConnection((status & 0x10) == 0);
 				Status = "runnable";
+				bool attention = false;
 				try
 				{
 					switch (type)
@@ -80,13 +81,32 @@ namespace PelSqlServer
 						default: throw new TsqlException(4002, "The incoming tabular data stream (TDS) protocol stream is incorrect.", 20);
 					}
 				}
+				catch (AttentionException) { attention = true; }
 				finally { Status = "sleeping"; }
+				if (attention)
+				{
+					// the client gave up (cancel or timeout): consume its attention packet and acknowledge it
+					m_io.ReadMessage(out _, out _);
+					W = new TdsWriter();
+					m_hasPending = false;
+					W.Done(TdsConst.TokDone, TdsConst.DoneAttn, 0, 0);
+					m_io.WriteMessage(TdsConst.PktReply, W.ToArray());
+					continue;
+				}
 				if (m_hasPending) W.Done(m_pendTok, m_pendStatus, m_pendCmd, m_pendCount);
 				else if (type != TdsConst.PktPrelogin && type != TdsConst.PktAttention && W.Length == 0) W.Done(TdsConst.TokDone, 0, 0, 0);
 				m_hasPending = false;
 				m_io.WriteMessage(TdsConst.PktReply, W.ToArray());
 			}
 		}
+
+		/// <summary>An attention packet waiting on the socket ends the running request (checked between statements).</summary>
+		public void CheckAttention()
+		{
+			if (m_client.Available > 0) throw new AttentionException();
+		}
+
+		class AttentionException : Exception { }
 
 		void ResetConnection(bool resetTran)
 		{

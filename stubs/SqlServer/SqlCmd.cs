@@ -43,6 +43,7 @@ namespace PelSqlServer
 						break;
 				}
 			}
+			if (outFile != null && outFile.Contains('\\') && !Directory.Exists(Path.GetDirectoryName(outFile) ?? "")) outFile = outFile.Replace('\\', '/');
 			TextWriter output = outFile != null ? new StreamWriter(outFile, false, new UTF8Encoding(false)) : Console.Out;
 			try
 			{
@@ -59,12 +60,13 @@ namespace PelSqlServer
 				try { client.Connect(host, port, db, user, pwd); }
 				catch (Exception ex) { output.WriteLine("Sqlcmd: Error: " + ex.Message); return 1; }
 				if (client.HadError) return 1;
+				string Local(string f) { return File.Exists(f) || !f.Contains('\\') ? f : f.Replace('\\', '/'); }
 				var batches = new List<string>();
 				if (query != null) batches.Add(query);
 				foreach (var f in inputs)
 				{
 					string text;
-					try { text = File.ReadAllText(f); }
+					try { text = File.ReadAllText(Local(f)); }
 					catch (Exception) { output.WriteLine("Sqlcmd: '" + f + "': Invalid filename."); return 1; }
 					batches.AddRange(SplitGo(text));
 				}
