@@ -94,7 +94,7 @@ namespace PelSqlServer
 				if (s != null) outItems.Add(s);
 			}
 			string qt = Translator.Emit(new Tok(TK.QId, table));
-			ExecSql("CREATE TABLE " + qt + " (" + string.Join(", ", outItems) + ")", ctx);
+			ExecSql("CREATE " + (table.StartsWith("#") ? "TEMP " : "") + "TABLE " + qt + " (" + string.Join(", ", outItems) + ")", ctx);
 			foreach (var rv in rowVersions) RowVersionTriggers(table, rv, ctx);
 			EmitDone(ctx, 0, null);
 		}
