@@ -140,7 +140,6 @@ namespace Pelmevia.DataAccess
 		{
 			try
 			{
-				Log(WtLogLevel.Debug, cmd.CommandText);
 				return cmd.ExecuteNonQuery();
 			}
 			catch (SqlException ex)
@@ -155,7 +154,6 @@ namespace Pelmevia.DataAccess
 		{
 			try
 			{
-				Log(WtLogLevel.Debug, cmd.CommandText);
 				using (SqlDataReader reader = cmd.ExecuteReader())
 				{
 					return new WtSqlResults(reader);
