@@ -9,7 +9,6 @@ using Janus.Windows.TimeLine;
 using Pelmevia.Utility;
 using Pelmevia.Resources;
 using Pelmevia.NorlaNor;
-using Pelmevia.QuickBooksConnect;
 
 namespace Pelmevia.Wizard.ImportExport
 {

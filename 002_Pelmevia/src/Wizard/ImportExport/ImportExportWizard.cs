@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Pelmevia.Utility;
 using System.Xml.Serialization;
-using Wtqbconnect;
 using Pelmevia.Generated;
 using QBSDKILib;
 using Janus.Windows.UI.Dock;
