@@ -23,26 +23,30 @@ namespace Pelmevia.WtListGridHelper
 		/// </summary>
 		public static void LoadGridWithWtSqlResults(WtListGrid.WtListGrid grid, WtSqlResults results)
 		{
+			// A name that stands twice (select * over a join) gives one column
 			DataTable table = new DataTable();
 			for (int c = 0; c < results.ColumnCount; c++)
 			{
+				string sName = results.GetColumnName(c);
+				if (table.Columns.Contains(sName))
+					continue;
 				Type type = typeof(string);
 				for (int r = 0; r < results.RowCount; r++)
 				{
-					object value = results.GetValueAsObject(results.GetColumnName(c), r);
-					if (value != null && value != DBNull.Value)
+					object value = results.GetValueAsObject(sName, r);
+					if (value != null)
 					{
 						type = value.GetType();
 						break;
 					}
 				}
-				table.Columns.Add(results.GetColumnName(c), type);
+				table.Columns.Add(sName, type);
 			}
 			for (int r = 0; r < results.RowCount; r++)
 			{
 				DataRow row = table.NewRow();
-				for (int c = 0; c < results.ColumnCount; c++)
-					row[c] = results.GetValueAsObject(results.GetColumnName(c), r) ?? DBNull.Value;
+				foreach (DataColumn column in table.Columns)
+					row[column] = results.GetValueAsObject(column.ColumnName, r) ?? DBNull.Value;
 				table.Rows.Add(row);
 			}
 			grid.SetDataBinding(table, "");

@@ -338,11 +338,11 @@ namespace Pelmevia.NorlaNor.Rules
 			dbGroup.GrpMealRndUnit = 0;
 			dbGroup.GrpMealRndAfter = 0;
 			// Each of these is 08:00 on the minimum SQL date. Only the date part is a placeholder.
-			dbGroup.GrpReg2 = WtGlobalData.MinSqlDateTime.AddHours(8);
-			dbGroup.GrpReg3 = WtGlobalData.MinSqlDateTime.AddHours(8);
-			dbGroup.GrpReg4 = WtGlobalData.MinSqlDateTime.AddHours(8);
-			dbGroup.GrpReg5 = WtGlobalData.MinSqlDateTime.AddHours(8);
-			dbGroup.GrpReg6 = WtGlobalData.MinSqlDateTime.AddHours(8);
+			dbGroup.GrpReg2 = CyvaVik.Members.MinSqlDateTime.AddHours(8);
+			dbGroup.GrpReg3 = CyvaVik.Members.MinSqlDateTime.AddHours(8);
+			dbGroup.GrpReg4 = CyvaVik.Members.MinSqlDateTime.AddHours(8);
+			dbGroup.GrpReg5 = CyvaVik.Members.MinSqlDateTime.AddHours(8);
+			dbGroup.GrpReg6 = CyvaVik.Members.MinSqlDateTime.AddHours(8);
 			dbGroup.GrpOvtPayFactor = 0;
 			dbGroup.GrpWklyOvtHrs = 40;
 			dbGroup.GrpWklyDaysReqd = 0;
@@ -379,21 +379,21 @@ namespace Pelmevia.NorlaNor.Rules
         	dbGroup.RoundingInScheduleBased = false;
         	dbGroup.RoundingOutScheduleBased = false;
 
-        	dbGroup.GrpOv21 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv22 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv23 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv24 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv25 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv26 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpOv27 = WtGlobalData.MinSqlDateTime;
+        	dbGroup.GrpOv21 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv22 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv23 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv24 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv25 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv26 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpOv27 = CyvaVik.Members.MinSqlDateTime;
 			
-			dbGroup.GrpMlIn1 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn2 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn3 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn4 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn5 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn6 = WtGlobalData.MinSqlDateTime;
-			dbGroup.GrpMlIn7 = WtGlobalData.MinSqlDateTime;
+			dbGroup.GrpMlIn1 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn2 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn3 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn4 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn5 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn6 = CyvaVik.Members.MinSqlDateTime;
+			dbGroup.GrpMlIn7 = CyvaVik.Members.MinSqlDateTime;
 			
 			dbGroup.RecordStatus = 1;
 			
@@ -439,14 +439,14 @@ namespace Pelmevia.NorlaNor.Rules
 
                 if (dbGroup.Retrieve(sqlConn, sqlTran))
                 {
-                    DateTime dtPayEnd = WtGlobalData.MinSqlDateTime;
-                    DateTime dtPayStart = WtGlobalData.MinSqlDateTime;
-                    DateTime dtPrePayEnd = WtGlobalData.MinSqlDateTime;
-                    DateTime dtPrePayStart = WtGlobalData.MinSqlDateTime;
+                    DateTime dtPayEnd = CyvaVik.Members.MinSqlDateTime;
+                    DateTime dtPayStart = CyvaVik.Members.MinSqlDateTime;
+                    DateTime dtPrePayEnd = CyvaVik.Members.MinSqlDateTime;
+                    DateTime dtPrePayStart = CyvaVik.Members.MinSqlDateTime;
                     // Offset 0 gives the current period. Only its end is kept, as the upper date
                     // bound.
-                    WtGlobalData.GetPayPeriod(0, ref dtPayStart, ref dtPayEnd);
-                    WtGlobalData.GetPayPeriod(-1 * nPayPeriods, ref dtPrePayStart, ref dtPrePayEnd);
+                    CyvaVik.Members.GetPayPeriod(0, ref dtPayStart, ref dtPayEnd);
+                    CyvaVik.Members.GetPayPeriod(-1 * nPayPeriods, ref dtPrePayStart, ref dtPrePayEnd);
 
                     
                     
@@ -465,7 +465,7 @@ namespace Pelmevia.NorlaNor.Rules
                     //sunday(day 0 in the hashtable), day 7 will also referring to the sunday.  
                     //Only the working or not working is needed.  Since the working day needs marked in sunday and 
                     //sunday + 7 as well. 
-                    DateTime dtStartOfWeek = WtGlobalData.GetFirstDayOfThisWeek(dtPayStart);
+                    DateTime dtStartOfWeek = CyvaVik.Members.GetFirstDayOfThisWeek(dtPayStart);
 
                     // Schedule slot 1 belongs to the first day of the week, so slots are keyed by
                     // real DayOfWeek (0 to 6). The end time for a day is stored at that key + 7.
@@ -538,8 +538,8 @@ namespace Pelmevia.NorlaNor.Rules
                     // The false argument makes the value be treated as a column, which gives the
                     // employee-to-timecard join condition rather than a string literal.
                     sqlTcSelect.AddWhereCriteria("emp_key", "=", "tc_emp", false);
-                    sqlTcSelect.AddWhereCriteria("tc_date", ">=", WtGlobalData.DateTimeToTcDate(dtPayStart));
-                    sqlTcSelect.AddWhereCriteria("tc_date", "<=", WtGlobalData.DateTimeToTcDate(dtPayEnd));
+                    sqlTcSelect.AddWhereCriteria("tc_date", ">=", CyvaVik.Members.DateTimeToTcDate(dtPayStart));
+                    sqlTcSelect.AddWhereCriteria("tc_date", "<=", CyvaVik.Members.DateTimeToTcDate(dtPayEnd));
 
                     if (nEmpKeyList !=null && nEmpKeyList.Count > 0)
                     {
@@ -559,7 +559,7 @@ namespace Pelmevia.NorlaNor.Rules
                         // carries the full row.
                         if (dbOneTc.Retrieve(sqlConn, sqlTran))
                         {
-                            DateTime dtDate = WtGlobalData.TcDateToDateTime(dbOneTc.TcDate);
+                            DateTime dtDate = CyvaVik.Members.TcDateToDateTime(dbOneTc.TcDate);
 
                             // The timecard's own weekday picks the slot, so dates outside the
                             // first week still map correctly.
@@ -636,20 +636,20 @@ namespace Pelmevia.NorlaNor.Rules
             bool bRet = false;
             try
             {
-                if (dbOneGroup.GrpStart1 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart2 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart3 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart4 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart5 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart6 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpStart7 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd1 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd2 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd3 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd4 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd5 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd6 <= WtGlobalData.MinSqlDateTime &&
-                    dbOneGroup.GrpEnd7 <= WtGlobalData.MinSqlDateTime)
+                if (dbOneGroup.GrpStart1 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart2 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart3 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart4 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart5 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart6 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpStart7 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd1 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd2 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd3 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd4 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd5 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd6 <= CyvaVik.Members.MinSqlDateTime &&
+                    dbOneGroup.GrpEnd7 <= CyvaVik.Members.MinSqlDateTime)
                 {
                     bRet = true;
                 }
