@@ -520,6 +520,7 @@ namespace Pelmevia.Wizard.ImportExport
 
                 // The checkbox decides whether the first row supplies the column names.
                 csvda.HasHeaderRow = chkFirstRowHeaders.Checked;
+                csvda.Delimiter = ",\t;: |"[Math.Max(cboDelimiter.SelectedIndex, 0)];
 
                 try
                 {
