@@ -25,12 +25,12 @@ namespace Pelmevia.NorlaNor
 			InitializeComponent();
 		}
 
-		public int ProgressValue
+		public double ProgressValue
 		{
 			get { return progressBar.Value; }
 			set
 			{
-				progressBar.Value = Math.Max(progressBar.Minimum, Math.Min(progressBar.Maximum, value));
+				progressBar.Value = Math.Max(progressBar.Minimum, Math.Min(progressBar.Maximum, (int)value));
 				UpdateProgress();
 			}
 		}
