@@ -19,7 +19,7 @@ namespace Pelmevia.Utility
 		/// </summary>
 		public static void GetLanguageStrings(Control owner, string section)
 		{
-			owner.Text = GetText(section, owner.Name, owner.Text);
+			SetText(owner, section);
 			GetLanguageStrings(owner.Controls, section);
 		}
 
@@ -30,7 +30,7 @@ namespace Pelmevia.Utility
 		{
 			foreach (Control control in controls)
 			{
-				control.Text = GetText(section, control.Name, control.Text);
+				SetText(control, section);
 				GetLanguageStrings(control.Controls, section);
 
 				ToolStrip toolStrip = control as ToolStrip;
@@ -45,13 +45,27 @@ namespace Pelmevia.Utility
 		{
 			foreach (ToolStripItem item in items)
 			{
-				item.Text = GetText(section, item.Name, item.Text);
+				string text = GetText(section, item.Name, item.Text);
+				if (text != item.Text)
+				{
+					item.Text = text;
+				}
 
 				ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
 				if (dropDownItem != null)
 				{
 					GetLanguageStrings(dropDownItem.DropDownItems, section);
 				}
+			}
+		}
+
+		private static void SetText(Control control, string section)
+		{
+			// only a changed text is set, so controls that parse their text are left alone
+			string text = GetText(section, control.Name, control.Text);
+			if (text != control.Text)
+			{
+				control.Text = text;
 			}
 		}
 
