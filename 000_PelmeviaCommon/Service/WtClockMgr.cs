@@ -280,6 +280,43 @@ namespace Pelmevia.Clocks
 		}
 
 		/// <summary>
+		/// Replaces the users stored in the clock with these (one string a user, the user id
+		/// first, as GetUserList returns them). The desktop program's employee push writes this way.
+		/// </summary>
+		public void SetUserList(ClockInfo clock, ArrayList userList)
+		{
+			string sFolder = Connect(clock.IpAddress);
+			List<string> lines = new List<string>();
+			foreach (object user in userList)
+				lines.Add(user.ToString());
+			File.WriteAllLines(Path.Combine(sFolder, USER_FILE), lines);
+		}
+
+		/// <summary>
+		/// Turns the clock's keypad and reader off or back on (the desktop program turns them off
+		/// while it reads fingerprints).
+		/// </summary>
+		public bool EnableDevice(ClockInfo clock, bool bEnable)
+		{
+			WriteSetting(clock, "Enabled", bEnable.ToString());
+			return true;
+		}
+
+		/// <summary>
+		/// The fingerprint algorithm version the clock reports: the one last set by SetFpVersion,
+		/// empty when none was.
+		/// </summary>
+		public string GetFpVersion(ClockInfo clock)
+		{
+			string sFolder = Connect(clock.IpAddress);
+			string sVersion = "";
+			foreach (string sLine in ReadLines(sFolder, SETTINGS_FILE))
+				if (sLine.StartsWith("FPAlgorithm="))
+					sVersion = sLine.Substring("FPAlgorithm=".Length);
+			return sVersion;
+		}
+
+		/// <summary>
 		/// The clocks found on the network: the address of every clock folder under the data root.
 		/// </summary>
 		public ArrayList SearchForClocks()
