@@ -662,7 +662,7 @@ namespace PelSqlServer
 					try { chk.ExecuteScalar(); }
 					catch (SqliteException) { throw new TsqlException(3241, "The media family on device '" + path + "' is incorrectly formed. SQL Server cannot process this media family."); }
 				}
-				using (var dst = new SqliteConnection("Data Source=" + Server.DbFile(db) + ";Pooling=False;Default Timeout=60"))
+				using (var dst = new SqliteConnection("Data Source=" + Server.DbFile(db) + ";Pooling=False;Default Timeout=" + LockWaitSeconds + ""))
 				{
 					dst.Open();
 					src.BackupDatabase(dst);

@@ -190,7 +190,7 @@ namespace PelSqlServer
 			var c = Conn(Database);
 			var cmd = c.CreateCommand();
 			cmd.CommandText = sql;
-			cmd.CommandTimeout = 60;
+			cmd.CommandTimeout = LockWaitSeconds;
 			var seen = new HashSet<string>();
 			foreach (var t in toks)
 			{

@@ -14,6 +14,10 @@ namespace PelSqlServer
 {
 	partial class Session
 	{
+		/// <summary>How long a statement waits for another session's write transaction before error 1222
+		/// (SQLite locks a whole database for writing; below the client's 30 s command timeout).</summary>
+		public const int LockWaitSeconds = 25;
+
 		public readonly Server Server;
 		readonly TcpClient m_client;
 		readonly TdsStream m_io;
@@ -317,7 +321,7 @@ namespace PelSqlServer
 			if (TranCount == 0)
 			{
 				var c = Conn(Database);
-				using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = 60; cmd.ExecuteNonQuery(); }
+				using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = LockWaitSeconds; cmd.ExecuteNonQuery(); }
 				m_txConn = c;
 				m_txDesc = Interlocked.Increment(ref s_nextDesc);
 				FlushPending();
@@ -366,7 +370,7 @@ namespace PelSqlServer
 
 		public static SqliteConnection OpenFile(string file, Session s)
 		{
-			var c = new SqliteConnection("Data Source=" + file + ";Pooling=False;Default Timeout=60");
+			var c = new SqliteConnection("Data Source=" + file + ";Pooling=False;Default Timeout=" + LockWaitSeconds + "");
 			c.Open();
 			using (var cmd = c.CreateCommand())
 			{
