@@ -15,9 +15,9 @@ namespace Pelmevia.QBConnect
 	public static class WtQbConnection
 	{
 		/// <summary>A request was made with no connection open.</summary>
-		public const int ERR_NOT_OPEN = 1;
+		internal const int ERR_NOT_OPEN = 1;
 		/// <summary>QuickBooks does not answer the SDK version MinVersion asks for.</summary>
-		public const int ERR_VERSION = 2;
+		internal const int ERR_VERSION = 2;
 
 		private static WaspLoggerDelegate m_Logger = null;
 		private static QBSessionManager m_Session = null;

@@ -10,14 +10,14 @@ namespace Pelmevia.QBConnect
 	public class WtQbEmployee : WtQbRequest
 	{
 		// Columns of GetAllEmployees, as the callers read them. The other columns are empty.
-		public const int COL_FIRST_NAME = 15;
-		public const int COL_IS_ACTIVE = 17;
-		public const int COL_LAST_NAME = 18;
-		public const int COL_MIDDLE_NAME = 20;
-		public const int COL_LIST_ID = 33;
+		private const int COL_FIRST_NAME = 15;
+		private const int COL_IS_ACTIVE = 17;
+		private const int COL_LAST_NAME = 18;
+		private const int COL_MIDDLE_NAME = 20;
+		private const int COL_LIST_ID = 33;
 		/// <summary>"Y": QuickBooks makes this employee's paychecks from time data, "N": it does not,
 		/// "": QuickBooks gave no payroll data (the program may not see it).</summary>
-		public const int COL_USE_TIME_DATA = 34;
+		private const int COL_USE_TIME_DATA = 34;
 
 		private const string USE_TIME_DATA = "UseTimeDataToCreatePaychecks";
 

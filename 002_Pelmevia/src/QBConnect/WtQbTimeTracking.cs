@@ -12,13 +12,6 @@ namespace Pelmevia.QBConnect
 	/// </summary>
 	public class WtQbTimeTracking : WtQbRequest
 	{
-		// Columns of GetTime.
-		public const int COL_TXN_DATE = 0;
-		public const int COL_ENTITY_LIST_ID = 1;
-		public const int COL_PAYROLL_ITEM_LIST_ID = 2;
-		public const int COL_DURATION = 3;
-		public const int COL_NOTES = 4;
-
 		/// <summary>
 		/// Adds each entry of the list to QuickBooks, in order. A refused entry stops the rest; the
 		/// entries before it stay in QuickBooks.
@@ -57,7 +50,8 @@ namespace Pelmevia.QBConnect
 		}
 
 		/// <summary>
-		/// Every time entry in QuickBooks, one row each (columns COL_*).
+		/// Every time entry in QuickBooks, one row each: 0 TxnDate, 1 employee list id, 2 payroll item
+		/// list id, 3 Duration, 4 Notes.
 		/// </summary>
 		public WtQbResults GetTime()
 		{

@@ -7,13 +7,8 @@ namespace Pelmevia.QBConnect
 	/// </summary>
 	public class WtQbWagePayrollItem : WtQbRequest
 	{
-		// Columns of GetAllPayrollItems.
-		public const int COL_NAME = 0;
-		public const int COL_IS_ACTIVE = 1;
-		public const int COL_LIST_ID = 2;
-
 		/// <summary>
-		/// Every wage payroll item in QuickBooks, one row each (columns COL_*).
+		/// Every wage payroll item in QuickBooks, one row each: 0 Name, 1 IsActive, 2 ListID.
 		/// </summary>
 		public WtQbResults GetAllPayrollItems()
 		{
