@@ -135,5 +135,17 @@ namespace Pelmevia.Tests.SqlServer
 			Assert.Equal("kept", new SqlCommand("select note from notes", master).ExecuteScalar());
 			master.Close();
 		}
+
+		[Fact]
+		public void SchemaScriptLoadsThroughSqlcmdAndPassesTheStartupVersionCheck()
+		{
+			m_sql.LoadSchema();
+			var c = new SqlConnection(m_sql.ConnectionString);
+			c.Open();
+			c.ChangeDatabase("CyvaVik");
+			string version = (string)new SqlCommand("select sys_db_version from globals where sys_id = 1", c).ExecuteScalar();
+			Assert.Equal("7.0", version.Substring(0, 3));
+			c.Close();
+		}
 	}
 }

@@ -158,6 +158,12 @@ namespace Pelmevia.Tests.Support
 			return a.Length > 0 && a.IndexOfAny(new[] { ' ', '"', '\'', '\t' }) < 0 ? a : "\"" + a.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 		}
 
+		// where this file was compiled from: finds the repository when the tests were built elsewhere (PELBUILD)
+		static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string file = "")
+		{
+			return string.IsNullOrEmpty(file) ? "/" : Path.GetDirectoryName(file);
+		}
+
 		static int FreePort()
 		{
 			var l = new TcpListener(IPAddress.Loopback, 0);
@@ -170,8 +176,9 @@ namespace Pelmevia.Tests.Support
 		string FindDll()
 		{
 			string env = Environment.GetEnvironmentVariable("PELSQL_DLL");
-			foreach (var start in new[] { AppDomain.CurrentDomain.BaseDirectory, Directory.GetCurrentDirectory() })
+			foreach (var start in new[] { AppDomain.CurrentDomain.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
 			{
+				if (!Directory.Exists(start)) continue;
 				var d = new DirectoryInfo(start);
 				while (d != null)
 				{
