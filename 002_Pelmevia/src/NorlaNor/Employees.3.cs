@@ -6,7 +6,7 @@ using System.Linq;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Utility;
-using WaspClockUtility;
+using Pelmevia.ClockUtility;
 using CyvaVik;
 
 namespace Pelmevia.NorlaNor

@@ -1009,8 +1009,8 @@ namespace Pelmevia.NorlaNor
 							// Fingerprints are downloaded from the clocks in the background,
 							// inside the same transaction, before the commit. A failure or cancel
 							// rolls back the whole save.
-							bhelper = new WaspClockUtility.backgroundHelper(oTran, _sqlTran, culpritBadge, frozenTime, allActiveClocks, (cboxEnroll.SelectedItem as ComboBoxItem).Value);
-							bhelper.CurSqlWorker = new WaspClockUtility.backgroundHelper.launchCurrentSqlWorker(fptoDb);
+							bhelper = new Pelmevia.ClockUtility.backgroundHelper(oTran, _sqlTran, culpritBadge, frozenTime, allActiveClocks, (cboxEnroll.SelectedItem as ComboBoxItem).Value);
+							bhelper.CurSqlWorker = new Pelmevia.ClockUtility.backgroundHelper.launchCurrentSqlWorker(fptoDb);
 							bhelper.prepWaitup(
 								WtLanguageStrings.FORM_EMPLOYEE_PROGRESS_GETFPS,
 								WtLanguageStrings.FORM_EMPLOYEE_PROGRESS_GETFPS_TITLE,

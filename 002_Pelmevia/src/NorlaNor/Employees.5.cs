@@ -10,7 +10,7 @@ namespace Pelmevia.NorlaNor
     using Janus.Windows.GridEX;
     using Janus.Windows.GridEX.EditControls;
     using Pelmevia.Utility;
-    using WaspClockUtility;
+    using Pelmevia.ClockUtility;
     using Pelmevia.DataAccess;
     using Pelmevia.Generated;
 

@@ -226,7 +226,7 @@ namespace Pelmevia.NorlaNor
         /// This is static and starts as null. One helper instance is therefore shared by all
         /// Employees windows for the life of the process, and it is not released by Dispose below.
         /// </summary>
-        private static WaspClockUtility.backgroundHelper bhelper = null;
+        private static Pelmevia.ClockUtility.backgroundHelper bhelper = null;
         /// <summary>
         /// This starts false for each form instance.
         /// </summary>
