@@ -196,7 +196,10 @@ namespace PelSqlServer
 			{
 				if (t.K != TK.Var || t.T.StartsWith("@@") || !seen.Add(t.T)) continue;
 				if (!ctx.Vars.TryGetValue(t.T, out object v)) throw new TsqlException(137, "Must declare the scalar variable \"" + t.T + "\".");
-				cmd.Parameters.AddWithValue(t.T, ToDb(v));
+				object dv = ToDb(v);
+				// a date written as text compares with datetime columns once in the stored form (SQL Server converts it)
+				if (dv is string sv && sv.Length >= 8 && sv.Length <= 27 && char.IsDigit(sv[0])) dv = Translator.NormalizeDateLiteral(sv) ?? sv;
+				cmd.Parameters.AddWithValue(t.T, dv);
 			}
 			if (toks.Any(t => t.K == TK.Word && t.T.Equals("sysprocesses", StringComparison.OrdinalIgnoreCase))) RefreshSysProcesses(c);
 			if (toks.Any(t => t.K == TK.Word && (t.T.Equals("sysobjects", StringComparison.OrdinalIgnoreCase) || t.T.Equals("objects", StringComparison.OrdinalIgnoreCase)))) RefreshSysObjects(c);
