@@ -11,8 +11,8 @@ namespace ClockSetup
 {
 	/// <summary>
 	/// Lists and edits the time clocks (rows of clock): name, network address, type (clock_types),
-	/// time zone, active and automatic download. The port is the one of the
-	/// clock type (ClockUtils.GetDefaultClockPort); it is not stored. Test connects to the clock.
+	/// time zone, active and automatic download. The port is the one of the clock type
+	/// (ClockUtils.GetDefaultClockPort); it is not stored. Test connects to the clock.
 	/// </summary>
 	public class FormClockSetup : System.Windows.Forms.Form
 	{
