@@ -558,7 +558,9 @@ namespace PelSqlServer
 				else throw new TsqlException(201, "Procedure or function '" + name + "' expects parameter '" + d.Name + "', which was not supplied.");
 				Assign(ctx, d.Name, ToDb(v));
 			}
-			RunText(body, ctx);
+			bool noCount = NoCount;
+			try { RunText(body, ctx); }
+			finally { NoCount = noCount; }
 			return ctx.ReturnValue;
 		}
 

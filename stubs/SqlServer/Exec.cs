@@ -41,7 +41,7 @@ namespace PelSqlServer
 				foreach (var n in nodes)
 				{
 					RunNode(n, ctx);
-					if (ctx.Returned || ctx.Break) break;
+					if (ctx.Returned || ctx.Break || ctx.Continue) break;
 				}
 			}
 			finally { ctx.Text = saved; }
@@ -85,7 +85,7 @@ namespace PelSqlServer
 			CheckAttention();
 			if (n.Block != null)
 			{
-				foreach (var b in n.Block) { RunNode(b, ctx); if (ctx.Returned || ctx.Break) return; }
+				foreach (var b in n.Block) { RunNode(b, ctx); if (ctx.Returned || ctx.Break || ctx.Continue) return; }
 				return;
 			}
 			CurrentCtx = ctx;
@@ -104,6 +104,7 @@ namespace PelSqlServer
 				{
 					if (++guard > 1000000) throw new TsqlException(50000, "WHILE loop ran too long.");
 					if (n.Then != null) RunNode(n.Then, ctx);
+					ctx.Continue = false;
 					if (ctx.Returned) return;
 					if (ctx.Break) { ctx.Break = false; break; }
 				}
@@ -138,7 +139,7 @@ namespace PelSqlServer
 					if (st.Count > 1) ctx.ReturnValue = Convert.ToInt32(EvalExpr(st.GetRange(1, st.Count - 1), ctx));
 					ctx.Returned = true; return;
 				case "BREAK": ctx.Break = true; return;
-				case "CONTINUE": return;
+				case "CONTINUE": ctx.Continue = true; return;
 				case "GRANT": case "REVOKE": case "DENY": EmitDone(ctx, 0, null); return;
 				case "BEGIN":
 					if (st.Count > 1 && (st[1].Is("TRAN") || st[1].Is("TRANSACTION") || st[1].Is("DISTRIBUTED"))) { BeginTran(); EmitDone(ctx, 0, null); return; }

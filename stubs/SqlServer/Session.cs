@@ -473,7 +473,7 @@ namespace PelSqlServer
 			{
 				string cols = inner.Substring(inner.IndexOf(':') + 2);
 				string table = cols.Split('.')[0];
-				return new TsqlException(2627, "Violation of PRIMARY KEY constraint 'PK_" + table + "'. Cannot insert duplicate key in object 'dbo." + table + "'. The duplicate key value is in (" + cols + ").");
+				return new TsqlException(2627, "Violation of PRIMARY KEY constraint 'PK_" + table + "'. Cannot insert duplicate key in object 'dbo." + table + "'.");
 			}
 			if (inner.StartsWith("NOT NULL constraint failed: "))
 			{
@@ -505,6 +505,7 @@ namespace PelSqlServer
 		public bool InProc;
 		public bool Returned;
 		public bool Break;
+		public bool Continue;
 		public int ReturnValue;
 		public string ProcName;
 		public int Line = 1;
