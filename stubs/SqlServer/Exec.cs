@@ -232,7 +232,11 @@ namespace PelSqlServer
 		void Select(List<Tok> st, Ctx ctx)
 		{
 			// SELECT @v = expr, ... assigns variables
-			if (st.Count > 2 && st[1].K == TK.Var && st[2].K == TK.Op && st[2].T == "=")
+			int first = 1;
+			if (first < st.Count && (st[first].Is("DISTINCT") || st[first].Is("ALL"))) first++;
+			if (first + 1 < st.Count && st[first].Is("TOP"))
+				first = st[first + 1].T == "(" ? Translator.FindClose(st, first + 1) + 1 : first + 2;
+			if (st.Count > first + 1 && st[first].K == TK.Var && st[first + 1].K == TK.Op && st[first + 1].T == "=")
 			{
 				SelectAssign(st, ctx);
 				return;
