@@ -112,7 +112,21 @@ namespace PelSqlServer
 			}
 			ctx.Line = n.S[0].Line;
 			CurrentCtx = ctx;
-			RunStatement(n.S, ctx);
+			try { RunStatement(n.S, ctx); }
+			catch (SqliteException e) { StatementError(MapError(e), ctx); }
+			catch (TsqlException e) { StatementError(e, ctx); }
+		}
+
+		/// <summary>Constraint violations end only their statement, as in SQL Server; other errors end the batch.</summary>
+		void StatementError(TsqlException e, Ctx ctx)
+		{
+			switch (e.Number)
+			{
+				case 2627: case 2601: case 515: case 547: case 8152:
+					EmitError(e, ctx);
+					return;
+			}
+			throw e;
 		}
 
 		// ---------------- statements ----------------
