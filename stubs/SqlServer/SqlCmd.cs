@@ -43,7 +43,8 @@ namespace PelSqlServer
 						break;
 				}
 			}
-			if (outFile != null && outFile.Contains('\\') && !Directory.Exists(Path.GetDirectoryName(outFile) ?? "")) outFile = outFile.Replace('\\', '/');
+			// Windows paths from the program (BackupDlg: "<app>\Database\CyvaVik7.sql.log ") become local ones
+			if (outFile != null && outFile.Contains('\\') && Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(outFile.Replace('\\', '/'))) ?? "")) outFile = outFile.Replace('\\', '/');
 			TextWriter output = outFile != null ? new StreamWriter(outFile, false, new UTF8Encoding(false)) : Console.Out;
 			try
 			{
