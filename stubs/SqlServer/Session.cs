@@ -414,6 +414,18 @@ namespace PelSqlServer
 			return res.Count == 0 ? null : res;
 		}
 
+		/// <summary>Names in a statement that are tables or views of the current database.</summary>
+		public List<string> StatementTables(List<Tok> toks)
+		{
+			var all = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			using (var cmd = Conn(Database).CreateCommand())
+			{
+				cmd.CommandText = "SELECT name FROM sqlite_master WHERE type IN ('table','view')";
+				using (var rd = cmd.ExecuteReader()) while (rd.Read()) all.Add(rd.GetString(0));
+			}
+			return toks.Where(t => t.IsName && all.Contains(t.T)).Select(t => t.T).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+		}
+
 		public object ObjectId(string name)
 		{
 			if (name == null) return DBNull.Value;

@@ -353,6 +353,7 @@ namespace PelSqlServer
 			RewriteConcat(t);
 			if (t.Count > 0 && t[0].Is("SELECT")) decimalCols = IdentityColumns(input);
 			if (t.Count > 2 && t[0].Is("INSERT") && t[1].Is("INTO") && t.Count > 3) AddInsertColumns(t, s);
+			NumericParameterComparisons(t, s);
 			return Join(t);
 		}
 
@@ -649,6 +650,70 @@ namespace PelSqlServer
 		{
 			string l = type.ToLowerInvariant();
 			return l.Contains("char") || l.Contains("text");
+		}
+
+		static readonly HashSet<string> Comparisons = new HashSet<string> { "=", "<>", "!=", "<", ">", "<=", ">=" };
+
+		/// <summary>A character column compared with a numeric variable is compared as a number, as SQL Server converts
+		/// the column to the variable's type ("0042" matches 42).</summary>
+		static void NumericParameterComparisons(List<Tok> t, Session s)
+		{
+			var ctx = s.CurrentCtx;
+			if (ctx == null) return;
+			List<string> tables = null;
+			// UPDATE ... SET a = @x, ...: assignments, not comparisons
+			int setFrom = -1, setTo = -1;
+			if (t.Count > 0 && t[0].Is("UPDATE"))
+			{
+				int depth = 0;
+				for (int k = 1; k < t.Count; k++)
+				{
+					if (t[k].T == "(" && t[k].K == TK.Op) depth++;
+					else if (t[k].T == ")" && t[k].K == TK.Op) depth--;
+					else if (depth == 0 && setFrom < 0 && t[k].Is("SET")) setFrom = k;
+					else if (depth == 0 && setFrom >= 0 && (t[k].Is("WHERE") || t[k].Is("FROM"))) { setTo = k; break; }
+				}
+				if (setFrom >= 0 && setTo < 0) setTo = t.Count;
+			}
+			for (int i = 0; i < t.Count; i++)
+			{
+				if (t[i].K != TK.Var || t[i].T.StartsWith("@@")) continue;
+				if (i > setFrom && i < setTo) continue;
+				if (!ctx.Vars.TryGetValue(t[i].T, out object v) || !(v is long || v is double || v is int || v is decimal)) continue;
+				int nameEnd, nameStart;
+				if (i >= 2 && t[i - 1].K == TK.Op && Comparisons.Contains(t[i - 1].T) && t[i - 2].IsName)
+				{
+					nameEnd = i - 2; nameStart = nameEnd;
+					while (nameStart >= 2 && t[nameStart - 1].T == "." && t[nameStart - 2].IsName) nameStart -= 2;
+				}
+				else if (i + 2 < t.Count && t[i + 1].K == TK.Op && Comparisons.Contains(t[i + 1].T) && t[i + 2].IsName)
+				{
+					nameStart = i + 2; nameEnd = nameStart;
+					while (nameEnd + 2 < t.Count && t[nameEnd + 1].T == "." && t[nameEnd + 2].IsName) nameEnd += 2;
+					if (nameEnd + 1 < t.Count && t[nameEnd + 1].T == "(") continue;
+				}
+				else continue;
+				if (t[nameEnd].K == TK.Word && Reserved.Contains(t[nameEnd].T)) continue;
+				if (tables == null) tables = s.StatementTables(t);
+				string col = t[nameEnd].T;
+				bool isText = false;
+				foreach (var tb in tables)
+				{
+					var cols = s.TableColumns(tb);
+					var c = cols?.FirstOrDefault(x => x.Name.Equals(col, StringComparison.OrdinalIgnoreCase));
+					if (c != null) { string ty = c.Type.ToLowerInvariant(); isText = ty.Contains("char") || ty.Contains("text"); break; }
+				}
+				if (!isText) continue;
+				t.Insert(nameEnd + 1, new Tok(TK.Op, ")", false));
+				t.Insert(nameEnd + 1, new Tok(TK.Word, "NUMERIC"));
+				t.Insert(nameEnd + 1, new Tok(TK.Word, "AS"));
+				bool sp = t[nameStart].Sp;
+				t[nameStart].Sp = false;
+				t.Insert(nameStart, new Tok(TK.Op, "(", false));
+				t.Insert(nameStart, new Tok(TK.Word, "CAST", sp));
+				if (nameStart < i) i += 5;
+				if (setTo > nameStart) { setTo += 5; if (setFrom > nameStart) setFrom += 5; }
+			}
 		}
 
 		/// <summary>INSERT INTO t SELECT/VALUES without a column list skips identity and rowversion columns, as SQL Server does.</summary>
