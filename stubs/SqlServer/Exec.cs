@@ -461,8 +461,7 @@ namespace PelSqlServer
 			}
 			for (int i = 0; i < n; i++)
 			{
-				string cname = rd.GetName(i);
-				if (cname.StartsWith("@") || cname.Contains("(") || cname.StartsWith("'") || (cname.Length > 0 && char.IsDigit(cname[0]))) cname = "";
+				string cname = decimalCols.Contains(-(i + 1)) ? "" : rd.GetName(i);
 				var col = new Column { Name = cname };
 				if (decimalCols.Contains(i)) decl[i] = "numeric";
 				TypeColumn(col, decl[i], rs.Rows, i);

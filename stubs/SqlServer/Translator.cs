@@ -357,23 +357,39 @@ namespace PelSqlServer
 			return Join(t);
 		}
 
-		/// <summary>Select-list items that are just SCOPE_IDENTITY()/@@IDENTITY come back as numeric, as in SQL Server.</summary>
+		/// <summary>Select-list items that are just SCOPE_IDENTITY()/@@IDENTITY come back as numeric, as in SQL Server
+		/// (their ordinals); an expression without an alias has no column name (its ordinal as -(i+1)).</summary>
 		static List<int> IdentityColumns(List<Tok> t)
 		{
 			var res = new List<int>();
+			var unnamed = new List<int>();
+			bool star = false;
 			int depth = 0, item = 0, start = 1;
-			for (int i = 1; i <= t.Count; i++)
+			if (start < t.Count && (t[start].Is("DISTINCT") || t[start].Is("ALL"))) start++;
+			if (start + 1 < t.Count && t[start].Is("TOP")) start = t[start + 1].T == "(" ? FindClose(t, start + 1) + 1 : start + 2;
+			for (int i = start; i <= t.Count; i++)
 			{
-				bool end = i == t.Count || (depth == 0 && (t[i].Is("FROM") || (t[i].K == TK.Op && t[i].T == ",")));
+				bool end = i == t.Count || (depth == 0 && (t[i].Is("FROM") || t[i].Is("UNION") || t[i].Is("WHERE") || t[i].Is("ORDER") || t[i].Is("GROUP") || t[i].Is("INTO") || (t[i].K == TK.Op && t[i].T == ",")));
 				if (i < t.Count && t[i].K == TK.Op && t[i].T == "(") depth++;
 				if (i < t.Count && t[i].K == TK.Op && t[i].T == ")") depth--;
 				if (end)
 				{
-					if (i > start && ((t[start].Is("SCOPE_IDENTITY")) || (t[start].K == TK.Var && t[start].T == "@@identity"))) res.Add(item);
+					if (i > start)
+					{
+						if (t[start].Is("SCOPE_IDENTITY") || (t[start].K == TK.Var && t[start].T == "@@identity")) res.Add(item);
+						Tok last = t[i - 1];
+						if (last.T == "*") star = true;
+						bool plainName = true;
+						for (int k = start; k < i; k++) if (!(((k - start) % 2 == 0) ? t[k].IsName : t[k].T == ".")) plainName = false;
+						bool alias = i - start >= 2 && (last.IsName || last.K == TK.Str) && (t[i - 2].Is("AS") || t[i - 2].IsName || t[i - 2].T == ")" || t[i - 2].K == TK.Num || t[i - 2].K == TK.Str || t[i - 2].K == TK.Var);
+						if (i - start >= 2 && last.IsName && t[i - 2].T == ".") alias = false;
+						if (!plainName && !alias) unnamed.Add(-(item + 1));
+					}
 					item++; start = i + 1;
-					if (i < t.Count && t[i].Is("FROM")) break;
+					if (i < t.Count && !(t[i].K == TK.Op && t[i].T == ",")) break;
 				}
 			}
+			if (!star) res.AddRange(unnamed);
 			return res;
 		}
 
