@@ -297,9 +297,9 @@ namespace Pelmevia.NorlaNor
 
             // Cleared before the attachments are read. getEmployeeAttachmentsInfo sets it again
             // only when a default attachment exists.
-            this.curEmpDefaultFilename = string.Empty;
+            curEmpDefaultFilename = string.Empty;
             // This holds attachments removed during this edit. It starts empty for each employee.
-            this.curEmpDeleteAttachList = new WtAttachmentRulesCollection(); //empty delete list
+            curEmpDeleteAttachList = new WtAttachmentRulesCollection(); //empty delete list
 
             getEmployeeAttachmentsInfo(nEmpKey);
 
@@ -307,16 +307,16 @@ namespace Pelmevia.NorlaNor
        
             OnAttachmentsChanged(null, null);
 
-            this.curEmpIsActiveUnarchived = isEmpActiveUnarchived(nEmpKey);
+            curEmpIsActiveUnarchived = isEmpActiveUnarchived(nEmpKey);
 
             // The clocks tab is removed for inactive or archived employees. Nothing shown here
             // adds it back, so a later active employee in the same form will not see it.
-            if (!this.curEmpIsActiveUnarchived && this.tabControl.TabPages.Contains(tabClocks))
+            if (!curEmpIsActiveUnarchived && this.tabControl.TabPages.Contains(tabClocks))
                 this.tabControl.TabPages.Remove(tabClocks);
 
             // Clock settings load only when at least one active ZK clock exists and the employee
             // is active and unarchived.
-            if (this.hasAtLeastOneActiveZKclock == true && this.curEmpIsActiveUnarchived == true)
+            if (hasAtLeastOneActiveZKclock == true && curEmpIsActiveUnarchived == true)
             {
                 if (nEmpKey == -1)
                 {//new employee
@@ -444,12 +444,12 @@ namespace Pelmevia.NorlaNor
             string[] FileCategories = { WtLanguageStrings.ATTACH_TYPE_ITEM };
 
             // If loading failed, an empty collection is given to the pages instead of null.
-            if (this.curEmployeesAttachments == null)
+            if (curEmployeesAttachments == null)
             {
-                this.curEmployeesAttachments = new WtAttachmentRulesCollection();
+                curEmployeesAttachments = new WtAttachmentRulesCollection();
             }
 
-            WtAttachmentRulesCollection[] curAttachments = { this.curEmployeesAttachments };
+            WtAttachmentRulesCollection[] curAttachments = { curEmployeesAttachments };
 
             this.tpAttachments.SetUpPage(FileCategories, curAttachments);
 
@@ -464,7 +464,7 @@ namespace Pelmevia.NorlaNor
         {
             try
             {
-                this.curEmployeesAttachments = new WtAttachmentRulesCollection();
+                curEmployeesAttachments = new WtAttachmentRulesCollection();
 
                 WtAttachment[] attach = null;
 
@@ -482,11 +482,11 @@ namespace Pelmevia.NorlaNor
                 {
                     // If several rows are marked default, the last one read wins.
                     if (att.IsDefault == true)
-                        this.curEmpDefaultFilename = att.FileName;
+                        curEmpDefaultFilename = att.FileName;
 
                     // On failure the user is told and the collection keeps whatever was read
                     // before the error.
-                    this.curEmployeesAttachments.Add(makeWtAttachmentruleFromAttachmentDB(att));
+                    curEmployeesAttachments.Add(makeWtAttachmentruleFromAttachmentDB(att));
                 }
             }
             catch (Exception exc)

@@ -1011,19 +1011,19 @@ namespace Pelmevia.NorlaNor
 
 						// An employee falls into at most one of these three TO lists by security
 						// level. Other levels appear only in the return-address list.
-						if (e.EmpSecuritylevel == (int)Employee.Access.Employee &&
+						if (e.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_OPERATOR &&
 							!m_MultiPickCustomList.ListAvailable.ContainsKey(GetFullName(e)))
 						{
 							m_MultiPickCustomList.ListAvailable.Add(GetFullName(e), addressBook);
 						}
 
-						if (e.EmpSecuritylevel == (int)Employee.Access.SuperVisor &&
+						if (e.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_MANAGER &&
 							!m_MultiPickManagers.ListAvailable.ContainsKey(GetFullName(e)))
 						{
 							m_MultiPickManagers.ListAvailable.Add(GetFullName(e), addressBook);
 						}
 
-						if (e.EmpSecuritylevel == (int)Employee.Access.Administrator &&
+						if (e.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_ADMIN &&
 							!m_MultiPickAdmins.ListAvailable.ContainsKey(GetFullName(e)))
 						{
 							m_MultiPickAdmins.ListAvailable.Add(GetFullName(e), addressBook);
@@ -1103,19 +1103,19 @@ namespace Pelmevia.NorlaNor
 								case (int)WEmailAddress.AddressType.TO:
 								case (int)WEmailAddress.AddressType.CC:
 								case (int)WEmailAddress.AddressType.BCC:
-									if (emp.EmpSecuritylevel == (int)Employee.Access.Employee &&
+									if (emp.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_OPERATOR &&
 										!m_MultiPickCustomList.ListSelected.ContainsKey(GetFullName(emp)))
 									{
 										m_MultiPickCustomList.ListSelected.Add(GetFullName(emp), addr);
 									}
 
-									if (emp.EmpSecuritylevel == (int)Employee.Access.SuperVisor &&
+									if (emp.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_MANAGER &&
 										!m_MultiPickManagers.ListSelected.ContainsKey(GetFullName(emp)))
 									{
 										m_MultiPickManagers.ListSelected.Add(GetFullName(emp), addr);
 									}
 
-									if (emp.EmpSecuritylevel == (int)Employee.Access.Administrator &&
+									if (emp.EmpSecuritylevel == (int)CyvaVik.Members.SecurityLevel.WT_SECURITY_ADMIN &&
 										!m_MultiPickAdmins.ListSelected.ContainsKey(GetFullName(emp)))
 									{
 										m_MultiPickAdmins.ListSelected.Add(GetFullName(emp), addr);
@@ -1962,7 +1962,7 @@ namespace Pelmevia.NorlaNor
 			this.radioButtonOnce.Checked = true;
 		}
 
-		private void buttonTestEmail_Click(object sender, System.EventArgs e)
+		private void buttonTestEmail_Click(object sender, System.EventArgs args)
 		{
 			try
 			{

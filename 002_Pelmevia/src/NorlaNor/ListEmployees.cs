@@ -588,7 +588,7 @@ namespace Pelmevia.NorlaNor
         #endregion EditEmployee
 
         #region toolButtonNew_Click
-        private void toolButtonNew_Click(object sender, EventArgs e)
+        private void toolButtonNew_Click(object sender, EventArgs args)
         {
             int nEditIndex = -1;
             GridEXRow[] items = null;

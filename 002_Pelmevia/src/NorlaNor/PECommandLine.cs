@@ -111,7 +111,7 @@ namespace Pelmevia.NorlaNor
 						// bAbsenceAdjusted by reference, so either call can set the flag for the
 						// whole export.
 						PE_UtilFunc.PE_PaidAbsenceHoursPerPP( dtEmployee.EmpKey, dtStart, dtEnd, bIncludeAbsencePaidTime,
-							bUnduckySmallValues : true, bSalaryAdjust : bSalaryAdjustment, objEmployeeGroup : dtEmployeeGroup, htAbsences : ref hsAbsenceHours, bAbsenceAdjusted : ref bAbsenceAdjusted, nGroupId: (int) dtEmployee.GroupId );
+							 true,  bSalaryAdjustment,  dtEmployeeGroup,  ref hsAbsenceHours,  ref bAbsenceAdjusted,  (int) dtEmployee.GroupId );
 						if ( hsAbsenceHours.Count > 0 ) {
 							bEmpHasHours = true;
 						}
@@ -121,7 +121,7 @@ namespace Pelmevia.NorlaNor
 					if (peFile.Fields.HasField(PE_FieldList.PEFields.PaidAbsencesPerPayPeriod))
 					{
 						PE_UtilFunc.PE_PaidAbsenceHoursPerPP(dtEmployee.EmpKey, dtStart, dtEnd, bIncludeAbsencePaidTime,
-							bUnduckySmallValues : true, bSalaryAdjust : bSalaryAdjustment, objEmployeeGroup : dtEmployeeGroup, htAbsences : ref hsPaidAbsenceHours, bAbsenceAdjusted : ref bAbsenceAdjusted, nGroupId: (int) dtEmployee.GroupId );
+							 true,  bSalaryAdjustment,  dtEmployeeGroup,  ref hsPaidAbsenceHours,  ref bAbsenceAdjusted,  (int) dtEmployee.GroupId );
 						if (hsPaidAbsenceHours.Count > 0)
 						{
 							bEmpHasHours = true;
@@ -367,25 +367,25 @@ namespace Pelmevia.NorlaNor
 								// call is repeated for every such field on every line.
 								case PE_FieldList.PEFields.Reg_Hrs_PP:
 									PE_UtilFunc.PE_HoursPerPP( dtEmployee.EmpKey, dtStart, dtEnd, bIncludeAbsencePaidTime,
-										                                    bUnduckySmallValues : false, bSalaryAdjust : bSalaryAdjustment,
-										                                    nSecondsReg : ref nSecondsReg,
-										                                    nSecondsOT : ref nSecondsOT,
-										                                    nSecondsOT2 : ref nSecondsOT2,
-										                                    nSecondsAbs : ref nSecondsAbs, objEmployeeGroup : dtGroup, nGroupId: (int) dtEmployee.GroupId );
+										                                     false,  bSalaryAdjustment,
+										                                     ref nSecondsReg,
+										                                     ref nSecondsOT,
+										                                     ref nSecondsOT2,
+										                                     ref nSecondsAbs,  dtGroup,  (int) dtEmployee.GroupId );
 									sValue = nSecondsReg.ToString();
 									bEmpHasHours |= PE_UtilFunc.PE_ValueHasHours( peField, sValue );
 									break;
 
 								case PE_FieldList.PEFields.OT_Hrs_PP:
 									PE_UtilFunc.PE_HoursPerPP( dtEmployee.EmpKey, dtStart, dtEnd, bIncludeAbsencePaidTime,
-										bUnduckySmallValues : false, bSalaryAdjust : bSalaryAdjustment, nSecondsReg:ref nSecondsReg, nSecondsOT:ref nSecondsOT, nSecondsOT2:ref nSecondsOT2, nSecondsAbs : ref nSecondsAbs, objEmployeeGroup : dtGroup, nGroupId: (int) dtEmployee.GroupId );
+										 false,  bSalaryAdjustment,  ref nSecondsReg,  ref nSecondsOT,  ref nSecondsOT2,  ref nSecondsAbs,  dtGroup,  (int) dtEmployee.GroupId );
 									sValue = nSecondsOT.ToString();
 									bEmpHasHours |= PE_UtilFunc.PE_ValueHasHours( peField, sValue );
 									break;
 
 								case PE_FieldList.PEFields.OT2_Hrs_PP:
 									PE_UtilFunc.PE_HoursPerPP( dtEmployee.EmpKey, dtStart, dtEnd, bIncludeAbsencePaidTime,
-										bUnduckySmallValues : false, bSalaryAdjust : bSalaryAdjustment, nSecondsReg:ref nSecondsReg, nSecondsOT:ref nSecondsOT, nSecondsOT2:ref nSecondsOT2, nSecondsAbs : ref nSecondsAbs, objEmployeeGroup : dtGroup, nGroupId: (int) dtEmployee.GroupId );
+										 false,  bSalaryAdjustment,  ref nSecondsReg,  ref nSecondsOT,  ref nSecondsOT2,  ref nSecondsAbs,  dtGroup,  (int) dtEmployee.GroupId );
 									sValue = nSecondsOT2.ToString();
 									bEmpHasHours |= PE_UtilFunc.PE_ValueHasHours( peField, sValue );
 									break;
