@@ -634,12 +634,23 @@ namespace PelSqlServer
 			using (var dst = new SqliteConnection("Data Source=" + file + ";Pooling=False"))
 			{
 				dst.Open();
-				src.BackupDatabase(dst);
+				CopyDatabase(src, dst);
 			}
 			long pages = new FileInfo(file).Length / 8192 + 1;
 			EmitInfo("Processed " + pages + " pages for database '" + db + "', file '" + db + "' on file 1.", 4035, 0);
 			EmitInfo("BACKUP DATABASE successfully processed " + pages + " pages.", 3014, 0);
 			EmitDone(ctx, 0, null);
+		}
+
+		/// <summary>SQLite online backup; waits (as for a lock) while the database is busy.</summary>
+		static void CopyDatabase(SqliteConnection src, SqliteConnection dst)
+		{
+			var until = DateTime.UtcNow.AddSeconds(LockWaitSeconds);
+			while (true)
+			{
+				try { src.BackupDatabase(dst); return; }
+				catch (SqliteException e) when ((e.SqliteErrorCode == 5 || e.SqliteErrorCode == 6) && DateTime.UtcNow < until) { System.Threading.Thread.Sleep(100); }
+			}
 		}
 
 		void Restore(List<Tok> st, Ctx ctx)
@@ -667,7 +678,7 @@ namespace PelSqlServer
 				using (var dst = new SqliteConnection("Data Source=" + Server.DbFile(db) + ";Pooling=False;Default Timeout=" + LockWaitSeconds + ""))
 				{
 					dst.Open();
-					src.BackupDatabase(dst);
+					CopyDatabase(src, dst);
 				}
 			}
 			Server.CanonicalDbName(db);
