@@ -19,7 +19,8 @@
 // - ConnectionStringFor(db)  the same with initial catalog=db.
 // - RunSqlCmd(args...)  runs the stand-in's sqlcmd (-S is added) and returns its output; RunScript(file, db) and
 //   RunQuery(sql, db) throw when sqlcmd reports an error (-b).
-// - LoadSchema()    creates database CyvaVik from 003_PelriNex/Database/*.sql once (later calls do nothing).
+// - LoadSchema(db = "CyvaVik")  creates database db from 003_PelriNex/Database/*.sql once (later calls for the same
+//                   name do nothing); a test class that needs data of its own can load a database under its own name.
 using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -41,7 +42,7 @@ namespace Pelmevia.Tests.Support
 	public class SqlServerFixture : IDisposable
 	{
 		Process m_process;
-		bool m_schemaLoaded;
+		readonly System.Collections.Generic.HashSet<string> m_schemas = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		readonly object m_lock = new object();
 
 		public int Port { get; private set; }
@@ -130,18 +131,18 @@ namespace Pelmevia.Tests.Support
 			return output;
 		}
 
-		/// <summary>Creates database CyvaVik from the product's schema script(s) in 003_PelriNex/Database, once.</summary>
-		public void LoadSchema()
+		/// <summary>Creates the database from the product's schema script(s) in 003_PelriNex/Database, once per name.</summary>
+		public void LoadSchema(string database = "CyvaVik")
 		{
 			lock (m_lock)
 			{
-				if (m_schemaLoaded) return;
+				if (m_schemas.Contains(database)) return;
 				string dir = Path.Combine(RepositoryRoot, "003_PelriNex", "Database");
 				var files = Directory.GetFiles(dir, "*.sql").OrderBy(f => f, StringComparer.Ordinal).ToArray();
 				if (files.Length == 0) throw new FileNotFoundException("No schema script in " + dir);
-				CreateDatabase("CyvaVik");
-				foreach (var f in files) RunScript(f, "CyvaVik");
-				m_schemaLoaded = true;
+				CreateDatabase(database);
+				foreach (var f in files) RunScript(f, database);
+				m_schemas.Add(database);
 			}
 		}
 
