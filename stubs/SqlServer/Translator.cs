@@ -188,6 +188,7 @@ namespace PelSqlServer
 				if (first == "ALTER" && prev != null && prev.Is("AS")) return true;
 				if (first == "DECLARE" && prev != null && prev.Is("FOR")) return true;
 			}
+			if (first == "WITH" && (t.Is("SELECT") || t.Is("INSERT") || t.Is("UPDATE") || t.Is("DELETE")) && !HasTopLevel(cur, "SELECT", "INSERT", "UPDATE", "DELETE")) return true;
 			if ((t.Is("EXEC") || t.Is("EXECUTE")) && first == "INSERT" && !HasTopLevel(cur, "SELECT", "VALUES")) return true;
 			if (t.Is("SET") && first == "UPDATE" && !HasTopLevel(cur, "SET")) return true;
 			if ((t.Is("SET") || t.Is("UPDATE") || t.Is("DELETE")) && prev != null && (prev.Is("UPDATE") || prev.Is("DELETE")) && cur.Count > 1) return true;
