@@ -19,6 +19,7 @@
 // - ConnectionStringFor(db)  the same with initial catalog=db.
 // - RunSqlCmd(args...)  runs the stand-in's sqlcmd (-S is added) and returns its output; RunScript(file, db) and
 //   RunQuery(sql, db) throw when sqlcmd reports an error (-b).
+// - ServerLog       the stand-in's output; run the tests with PELSQL_TRACE=1 to see every statement it ran, as SQLite SQL.
 // - LoadSchema(db = "CyvaVik")  creates database db from 003_PelriNex/Database/*.sql once (later calls for the same
 //                   name do nothing); a test class that needs data of its own can load a database under its own name.
 using System;
@@ -51,6 +52,9 @@ namespace Pelmevia.Tests.Support
 		public string RepositoryRoot { get; private set; }
 		public string Server { get { return "127.0.0.1," + Port; } }
 		public string ConnectionString { get { return ConnectionStringFor("master"); } }
+		/// <summary>What the stand-in printed (with PELSQL_TRACE=1 in the environment: every translated statement).</summary>
+		public string ServerLog { get { lock (m_log) return m_log.ToString(); } }
+		readonly System.Text.StringBuilder m_log = new System.Text.StringBuilder();
 
 		public SqlServerFixture()
 		{
@@ -66,10 +70,10 @@ namespace Pelmevia.Tests.Support
 				CreateNoWindow = true
 			};
 			m_process = Process.Start(psi);
-			m_process.ErrorDataReceived += (s, e) => { };
+			m_process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (m_log) m_log.AppendLine(e.Data); };
 			m_process.BeginErrorReadLine();
 			var ready = new ManualResetEvent(false);
-			m_process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("listening")) ready.Set(); };
+			m_process.OutputDataReceived += (s, e) => { if (e.Data != null) { lock (m_log) m_log.AppendLine(e.Data); if (e.Data.Contains("listening")) ready.Set(); } };
 			m_process.BeginOutputReadLine();
 			if (!ready.WaitOne(60000))
 			{
