@@ -16,9 +16,9 @@
 // - Server          "127.0.0.1,<port>", what a data source / the "Server" registry value holds.
 // - ConnectionString  the program's own form (MainApp/PelriNex: initial catalog=master, SQL login); the program then
 //                   switches database itself (WtDbConnectionMgr.DatabaseName / ChangeDatabase).
-// - ConnectionStringFor(db)  the same with initial catalog=db.
-// - RunSqlCmd(args...)  runs the stand-in's sqlcmd (-S is added) and returns its output; RunScript(file, db) and
-//   RunQuery(sql, db) throw when sqlcmd reports an error (-b).
+// - ConnectionStringFor(db)  the same with initial catalog=db;  Open(db)  an open SqlConnection on db.
+// - RunSqlCmd(out output, args...)  runs the stand-in's sqlcmd (-S is added), returns its exit code; RunScript(file, db)
+//   and RunQuery(sql, db) return the output and throw when sqlcmd reports an error (-b).
 // - ServerLog       the stand-in's output; run the tests with PELSQL_TRACE=1 to see every statement it ran, as SQLite SQL.
 // - LoadSchema(db = "CyvaVik")  creates database db from 003_PelriNex/Database/*.sql once (later calls for the same
 //                   name do nothing); a test class that needs data of its own can load a database under its own name.
