@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CyvaVik;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Resources;
+using Pelmevia.Tests.Support;
+using Pelmevia.Wizard.ImportExport;
+using Xunit;
+
+namespace Pelmevia.Tests.ImportWizard
+{
+	/// <summary>
+	/// Job 43: Tools > Import from a delimited file (employees, departments), through the Import wizard's own steps
+	/// (source, origin and file, delimiter, preview with auto-mapping, import), with the database on the
+	/// SQL Server stand-in. The form runs on an STA thread under Xvfb; message boxes are closed (and
+	/// their texts kept) from a timer.
+	/// </summary>
+	[Collection(SqlServerCollection.Name)]
+	public class ImportWizardTests
+	{
+		public ImportWizardTests(SqlServerFixture sql)
+		{
+			sql.LoadSchema();
+			WtDbConnectionMgr.ConnectionString = sql.ConnectionString;
+			WtDbConnectionMgr.DatabaseName = "CyvaVik";
+		}
+
+		[Fact]
+		public void EmployeesFileImportAddsEachRowWithItsMappedFieldsAndDepartment()
+		{
+			string sRun = Unique();
+			// A department before the one named in the file, so the file's is not the default one.
+			AddDepartment("Receiving" + sRun);
+			int nDept = AddDepartment("Shipping" + sRun);
+			int nBadge = BadgeBase();
+			string sFile = CsvFile(
+				"emp_id,badge_no,emp_lname,emp_fname,birth_date,Department",
+				"9101," + nBadge + ",Adams" + sRun + ",Amy,1980-03-04,Shipping" + sRun,
+				"9102," + (nBadge + 1) + ",Baker" + sRun + ",Bob,,");
+
+			string sSubject = null, sStatus = null;
+			List<string> messages = RunImport(sFile, (subject, status) => { sSubject = subject; sStatus = status; });
+
+			Assert.Empty(messages);
+			Assert.True(sSubject == WtLanguageStrings.IMPEXP_OPERATIONCOMPLETEDSUCCESSFULLY, sSubject + ": " + sStatus);
+			WtEmployee amy = EmployeeByLastName("Adams" + sRun);
+			Assert.Equal("Amy", amy.EmpFname);
+			Assert.Equal(9101m, amy.EmpId);
+			Assert.Equal(nBadge.ToString(), amy.BadgeNo);
+			Assert.Equal(new DateTime(1980, 3, 4), amy.BirthDate);
+			Assert.Equal(nDept, amy.DeptId);
+			Assert.Equal("A", amy.Status);
+			Assert.Equal(1, amy.RecordStatus);
+			Assert.Equal(3, amy.EmpSecuritylevel);
+			WtEmployee bob = EmployeeByLastName("Baker" + sRun);
+			Assert.Equal((nBadge + 1).ToString(), bob.BadgeNo);
+			// No department in the file: the default one.
+			Assert.NotEqual(nDept, bob.DeptId);
+		}
+
+		[Fact]
+		public void AValueInTheWrongFormatLogsItsRowAndRollsBackTheWholeImport()
+		{
+			string sRun = Unique();
+			int nBadge = BadgeBase();
+			string sFile = CsvFile(
+				"emp_id,badge_no,emp_lname,emp_fname,birth_date",
+				"9201," + nBadge + ",Adams" + sRun + ",Amy,1980-03-04",
+				"9202," + (nBadge + 1) + ",Baker" + sRun + ",Bob,1975-11-30",
+				"9203," + (nBadge + 2) + ",Clark" + sRun + ",Cid,notadate");
+
+			// ValidateField writes the log beside the program (the folder of the executable's path up
+			// to its last backslash; a path without one leaves the log in the current folder).
+			int i = Application.ExecutablePath.LastIndexOf("\\");
+			string sLogFile = Application.ExecutablePath.Substring(0, i + 1) + "importerrors.log";
+			File.Delete(sLogFile);
+			try
+			{
+				string sSubject = null, sStatus = null;
+				List<string> messages = RunImport(sFile, (subject, status) => { sSubject = subject; sStatus = status; });
+
+				Assert.Empty(messages);
+				Assert.Equal(WtLanguageStrings.IMPEXP_ERRORDURINGIMPORT, sSubject);
+				Assert.Contains("importerrors.log", sStatus);
+				string sLog = File.ReadAllText(sLogFile);
+				Assert.Contains("Error formating field birth_date value [notadate] to type Date/Time", sLog);
+				Assert.Contains("9203," + (nBadge + 2) + ",Clark" + sRun + ",Cid,[[[notadate]]]", sLog);
+				// One transaction: the two valid rows before it are not kept either.
+				Assert.Empty(EmployeesByLastName("Adams" + sRun));
+				Assert.Empty(EmployeesByLastName("Baker" + sRun));
+				Assert.Empty(EmployeesByLastName("Clark" + sRun));
+			}
+			finally
+			{
+				File.Delete(sLogFile);
+			}
+		}
+
+		[Fact]
+		public void DepartmentsFileImportAddsEachDepartment()
+		{
+			string sRun = Unique();
+			string sFile = CsvFile(
+				"dept_ext_code,dept_name",
+				"E" + sRun + ",East" + sRun,
+				"W" + sRun + ",West" + sRun);
+
+			string sSubject = null, sStatus = null;
+			List<string> messages = RunImport(sFile, 0, (subject, status) => { sSubject = subject; sStatus = status; });
+
+			Assert.Empty(messages);
+			Assert.True(sSubject == WtLanguageStrings.IMPEXP_OPERATIONCOMPLETEDSUCCESSFULLY, sSubject + ": " + sStatus);
+			foreach (string sCode in new[] { "E", "W" })
+			{
+				WtDepartment dept = new WtDepartment();
+				dept.AddKeyField("dept_ext_code");
+				dept.DeptExtCode = sCode + sRun;
+				WtDepartment[] found = dept.RetrieveArray();
+				Assert.Single(found);
+				Assert.Equal((sCode == "E" ? "East" : "West") + sRun, found[0].DeptName);
+				Assert.Equal(1, found[0].RecordStatus);
+			}
+		}
+
+		/// <summary>
+		/// Goes through the wizard as a user does: import from a file, into Employees (index 2, or the
+		/// nTable given: 0 Departments) from sFile, comma as the delimiter, the preview page (file columns auto-mapped by name), Next to
+		/// import. Hands over the result page's heading and status text.
+		/// </summary>
+		static List<string> RunImport(string sFile, Action<string, string> result)
+		{
+			return RunImport(sFile, 2, result);
+		}
+
+		static List<string> RunImport(string sFile, int nTable, Action<string, string> result)
+		{
+			StartupPacket oldPacket = Members.m_StartupPacket;
+			// What a Time Server with a large licence sends (tests begin behind the licence check).
+			Members.m_StartupPacket = new StartupPacket { nAllowedUsers = 100000, nAllowedManagers = 100000 };
+			try
+			{
+				return RunOnUiThread(() =>
+				{
+					ImportExportWizard wizard = new ImportExportWizard();
+					wizard.Show();
+					Next(wizard, () => Field<RadioButton>(wizard, "radioButton1").Checked = true);
+					Assert.Equal(ImportExportWizard.ImportExportStates.SelectOriginAndDestination, wizard.ImportExportState);
+					Next(wizard, () =>
+					{
+						Field<ComboBox>(wizard, "cbFileToTable").SelectedIndex = nTable;
+						wizard.FromFilePath = sFile;
+					});
+					Assert.Equal(ImportExportWizard.ImportExportStates.SelectFieldDelimiter, wizard.ImportExportState);
+					Assert.Equal((ImportExportWizard.FromFileImports)nTable, wizard.FromFileImportTableType);
+					Next(wizard, () => Field<ComboBox>(wizard, "cboDelimiter").SelectedIndex = 0);
+					Assert.Equal(ImportExportWizard.ImportExportStates.AutoMapAndPreview, wizard.ImportExportState);
+					Next(wizard, null);
+					Assert.Equal(ImportExportWizard.ImportExportStates.Done, wizard.ImportExportState);
+					result(Field<Label>(wizard, "lblSubject5").Text, Field<Label>(wizard, "labelStatus").Text);
+					wizard.Close();
+				});
+			}
+			finally
+			{
+				Members.m_StartupPacket = oldPacket;
+			}
+		}
+
+		static void Next(ImportExportWizard wizard, Action fill)
+		{
+			if (fill != null)
+				fill();
+			typeof(ImportExportWizard).GetMethod("WtNextButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(wizard, new object[] { null, EventArgs.Empty });
+			Application.DoEvents();
+		}
+
+		/// <summary>Runs body on an STA thread; returns the texts of the message boxes it showed (each is closed).</summary>
+		static List<string> RunOnUiThread(Action body)
+		{
+			List<string> messages = new List<string>();
+			Exception error = null;
+			Thread ui = new Thread(() =>
+			{
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 100;
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+					{
+						if (!form.GetType().Name.Contains("MessageBox"))
+							continue;
+						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+						form.Close();
+					}
+				};
+				timer.Start();
+				try
+				{
+					body();
+				}
+				catch (Exception ex)
+				{
+					error = ex is TargetInvocationException ? ex.InnerException : ex;
+				}
+				timer.Dispose();
+			});
+			ui.IsBackground = true;
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			Assert.True(ui.Join(120000), "the import did not finish");
+			if (error != null)
+				throw new Exception("the import wizard failed", error);
+			return messages;
+		}
+
+		static T Field<T>(object o, string sName)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo field = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(o);
+			}
+			throw new MissingFieldException(o.GetType().Name, sName);
+		}
+
+		static string Unique()
+		{
+			return Guid.NewGuid().ToString("N").Substring(0, 8);
+		}
+
+		/// <summary>Badge numbers no other test uses (badges are compared as numbers).</summary>
+		static int BadgeBase()
+		{
+			return new Random().Next(100000, 900000) * 10;
+		}
+
+		static string CsvFile(params string[] lines)
+		{
+			string sFile = Path.Combine(Path.GetTempPath(), "import-" + Unique() + ".csv");
+			File.WriteAllLines(sFile, lines);
+			return sFile;
+		}
+
+		static int AddDepartment(string sName)
+		{
+			WtDepartment dept = new WtDepartment();
+			dept.NullColumn(WtDepartment.CD_DEPT_ID);
+			dept.DeptName = sName;
+			dept.DeptExtCode = sName;
+			dept.RecordStatus = 1;
+			return Convert.ToInt32(dept.Insert().GetValueAsDecimal("Identity", 0));
+		}
+
+		static WtEmployee[] EmployeesByLastName(string sLastName)
+		{
+			WtEmployee emp = new WtEmployee();
+			emp.AddKeyField(WtEmployee.CD_EMP_LNAME);
+			emp.EmpLname = sLastName;
+			return emp.RetrieveArray();
+		}
+
+		static WtEmployee EmployeeByLastName(string sLastName)
+		{
+			WtEmployee[] found = EmployeesByLastName(sLastName);
+			Assert.Single(found);
+			return found[0];
+		}
+	}
+}
