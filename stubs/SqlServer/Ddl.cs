@@ -73,6 +73,7 @@ namespace PelSqlServer
 
 		void ExecSql(string sql, Ctx ctx)
 		{
+			WriteTran();
 			using (var cmd = Conn(Database).CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
 		}
 
@@ -285,6 +286,7 @@ namespace PelSqlServer
 		/// <summary>ALTER TABLE .. ADD DEFAULT: SQLite can not alter a column default, so the table's stored definition is edited.</summary>
 		void SetColumnDefault(string table, string col, string def, Ctx ctx)
 		{
+			WriteTran();
 			var c = Conn(Database);
 			string sql;
 			using (var cmd = c.CreateCommand())
@@ -349,6 +351,7 @@ namespace PelSqlServer
 					case "PROCEDURE":
 					case "PROC":
 					{
+						WriteTran();
 						using (var cmd = Conn(Database).CreateCommand())
 						{
 							cmd.CommandText = "DELETE FROM __procs WHERE name = $n";
@@ -405,6 +408,7 @@ namespace PelSqlServer
 				lines.Add(p[0].T + "\t" + Translator.Raw(typeToks) + "\t" + def);
 			}
 			string body = ctx.Text.Substring(st[asAt].Pos + 2);
+			WriteTran();
 			using (var cmd = Conn(Database).CreateCommand())
 			{
 				cmd.CommandText = (replace ? "INSERT OR REPLACE" : "INSERT") + " INTO __procs(name, params, body) VALUES ($n, $p, $b)";
@@ -520,6 +524,7 @@ namespace PelSqlServer
 					return 0;
 			}
 			// user procedure of the current database
+			WriteTran();
 			string plist, body;
 			using (var cmd = Conn(Database).CreateCommand())
 			{

@@ -311,6 +311,7 @@ namespace PelSqlServer
 
 		void Dml(List<Tok> st, Ctx ctx, ushort curCmd)
 		{
+			WriteTran();
 			string sql = Tr(st, out _);
 			using (var cmd = Command(sql, st, ctx))
 			{

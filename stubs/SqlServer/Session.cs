@@ -27,6 +27,7 @@ namespace PelSqlServer
 		readonly Dictionary<string, SqliteConnection> m_conns = new Dictionary<string, SqliteConnection>(StringComparer.OrdinalIgnoreCase);
 		public int TranCount;
 		SqliteConnection m_txConn;
+		string m_txDb;
 		long m_txDesc;
 		static long s_nextDesc = 0x100;
 		public bool NoCount;
@@ -316,13 +317,15 @@ namespace PelSqlServer
 
 		// ---------------- transactions ----------------
 
+		/// <summary>A transaction takes SQLite's write lock at its first write (see WriteTran): until then its reads see
+		/// committed data only, like SQL Server's READ COMMITTED, and a transaction that only reads blocks nobody.</summary>
 		public void BeginTran()
 		{
 			if (TranCount == 0)
 			{
-				var c = Conn(Database);
-				using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = LockWaitSeconds; cmd.ExecuteNonQuery(); }
-				m_txConn = c;
+				Conn(Database);
+				m_txDb = Database;
+				m_txConn = null;
 				m_txDesc = Interlocked.Increment(ref s_nextDesc);
 				FlushPending();
 				W.EnvChangeBytes(8, BitConverter.GetBytes(m_txDesc), new byte[0]);
@@ -335,8 +338,9 @@ namespace PelSqlServer
 			if (TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
 			TranCount--;
 			if (TranCount > 0) return;
-			using (var cmd = m_txConn.CreateCommand()) { cmd.CommandText = "COMMIT"; cmd.ExecuteNonQuery(); }
+			var c = m_txConn;
 			m_txConn = null;
+			if (c != null) using (var cmd = c.CreateCommand()) { cmd.CommandText = "COMMIT"; cmd.ExecuteNonQuery(); }
 			FlushPending();
 			W.EnvChangeBytes(9, new byte[0], BitConverter.GetBytes(m_txDesc));
 		}
@@ -355,6 +359,15 @@ namespace PelSqlServer
 			var c = m_txConn;
 			m_txConn = null;
 			if (c != null) using (var cmd = c.CreateCommand()) { cmd.CommandText = "ROLLBACK"; cmd.ExecuteNonQuery(); }
+		}
+
+		/// <summary>Before a statement that writes: an open transaction on this database takes the write lock now.</summary>
+		public void WriteTran()
+		{
+			if (TranCount == 0 || m_txConn != null || !Database.Equals(m_txDb, StringComparison.OrdinalIgnoreCase)) return;
+			var c = Conn(Database);
+			using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = LockWaitSeconds; cmd.ExecuteNonQuery(); }
+			m_txConn = c;
 		}
 
 		// ---------------- SQLite connections ----------------
