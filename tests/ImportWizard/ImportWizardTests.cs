@@ -65,7 +65,7 @@ namespace Pelmevia.Tests.ImportWizard
 		}
 
 		[Fact]
-		public void AValueInTheWrongFormatLogsItsRowAndRollsBackTheWholeImport()
+		public void ARowWithAValueInTheWrongFormatIsLoggedAndLeftOut()
 		{
 			string sRun = Unique();
 			int nBadge = BadgeBase();
@@ -91,9 +91,9 @@ namespace Pelmevia.Tests.ImportWizard
 				string sLog = File.ReadAllText(sLogFile);
 				Assert.Contains("Error formating field birth_date value [notadate] to type Date/Time", sLog);
 				Assert.Contains("9203," + (nBadge + 2) + ",Clark" + sRun + ",Cid,[[[notadate]]]", sLog);
-				// One transaction: the two valid rows before it are not kept either.
-				Assert.Empty(EmployeesByLastName("Adams" + sRun));
-				Assert.Empty(EmployeesByLastName("Baker" + sRun));
+				// The two valid rows are imported, the third is left out.
+				Assert.Single(EmployeesByLastName("Adams" + sRun));
+				Assert.Single(EmployeesByLastName("Baker" + sRun));
 				Assert.Empty(EmployeesByLastName("Clark" + sRun));
 			}
 			finally

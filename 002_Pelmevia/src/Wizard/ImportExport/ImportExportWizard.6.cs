@@ -19,8 +19,9 @@ namespace Pelmevia.Wizard.ImportExport
 		/// Imports the rows of the file (as the preview grid holds them) into the table chosen on the
 		/// origin page: department, groups or employee. Each database field takes the file column it
 		/// is mapped to in Database2FileFieldMapping; every value is checked by ValidateField against
-		/// the type of its database column before it is set. All rows share one transaction: a value
-		/// in the wrong format (ValidateField writes importerrors.log and throws), a badge number
+		/// the type of its database column before it is set. A row with a value in the wrong format
+		/// is left out (ValidateField writes it to importerrors.log) and the other rows are imported;
+		/// the error page then points to the log. All rows share one transaction: a badge number
 		/// already in use, the licence limits or a database error roll back the whole import and
 		/// show the error page.
 		/// </summary>
@@ -67,10 +68,16 @@ namespace Pelmevia.Wizard.ImportExport
 				int nAllowedMagers = CyvaVik.Members.m_StartupPacket.nAllowedManagers;
 
 				bool oneOrMoreBiorowSkipped = false;
+				string sRowError = null;
 
 				foreach (GridEXRow row in rows)
 				{
-					if (row.RowType == RowType.Record)
+					string sError = (row.RowType == RowType.Record) ? ValidateRow(row, htFieldTypes) : null;
+					if (sError != null)
+					{
+						sRowError = sError;
+					}
+					else if (row.RowType == RowType.Record)
 					{
 						switch (FromFileImportTableType)
 						{
@@ -215,6 +222,10 @@ namespace Pelmevia.Wizard.ImportExport
 				{
 					PelmeviaLogger.Log(WtLogLevel.error, "One or more badge numbers did not get inserted to bioscan_fingerprints during the import.");
 				}
+				if (sRowError != null)
+				{
+					OnWizardError(sRowError);
+				}
 			}
 			catch (SqlException ex)
 			{
@@ -242,6 +253,32 @@ namespace Pelmevia.Wizard.ImportExport
 					importFromFileProgress.Hide();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Checks every mapped value of the row with ValidateField; returns its message for the first
+		/// value in the wrong format (written to importerrors.log), or null when all are valid.
+		/// </summary>
+		private string ValidateRow(GridEXRow row, Hashtable htFieldTypes)
+		{
+			foreach (string sDbField in DatabaseTableFields)
+			{
+				string sFileField = (string)Database2FileFieldMapping[sDbField];
+				if (sFileField == null || sFileField == "")
+				{
+					continue;
+				}
+				Type type = htFieldTypes.ContainsKey(sDbField) ? (Type)htFieldTypes[sDbField] : typeof(string);
+				try
+				{
+					ValidateField(row, sFileField, type, GetMappedValue(row, sDbField));
+				}
+				catch (Exception ex)
+				{
+					return ex.Message;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
