@@ -134,6 +134,9 @@ namespace Pelmevia.Tests.QuickBooks
 			int nAnn = AddEmployee("Ann", "Carter", nGroup, "E1-" + sRun);
 			int nDan = AddEmployee("Dan", "Fisher", nGroup, "E2-" + sRun);
 
+			// The pay period as the program works it out from the globals row (read again: other tests
+			// change the pay period type).
+			Members.PopulateGlobals();
 			DateTime dtFrom = DateTime.MinValue, dtTo = DateTime.MinValue;
 			Members.GetPayPeriod(0, ref dtFrom, ref dtTo);
 			// Ann: 8 h regular on the first day, 7 h 30 regular + 1 h 15 overtime on the last day.
@@ -192,6 +195,9 @@ namespace Pelmevia.Tests.QuickBooks
 			int nGroup = AddGroup(sGroup, nRegular, nOvertime);
 			int nAnn = AddEmployee("Ann", "Carter", nGroup, "E1-" + sRun);
 			int nDan = AddEmployee("Dan", "Fisher", nGroup, "E2-" + sRun);
+			// The pay period as the program works it out from the globals row (read again: other tests
+			// change the pay period type).
+			Members.PopulateGlobals();
 			DateTime dtFrom = DateTime.MinValue, dtTo = DateTime.MinValue;
 			Members.GetPayPeriod(0, ref dtFrom, ref dtTo);
 			AddTimecard(nAnn, dtFrom, 480, 0);
