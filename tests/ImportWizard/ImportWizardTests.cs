@@ -75,9 +75,8 @@ namespace Pelmevia.Tests.ImportWizard
 				"9202," + (nBadge + 1) + ",Baker" + sRun + ",Bob,1975-11-30",
 				"9203," + (nBadge + 2) + ",Clark" + sRun + ",Cid,notadate");
 
-			// ValidateField writes the log beside the program (the folder of the executable's path up
-			// to its last backslash; a path without one leaves the log in the current folder).
-			int i = Application.ExecutablePath.LastIndexOf("\\");
+			// ValidateField writes the log beside the program.
+			int i = Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar);
 			string sLogFile = Application.ExecutablePath.Substring(0, i + 1) + "importerrors.log";
 			File.Delete(sLogFile);
 			try

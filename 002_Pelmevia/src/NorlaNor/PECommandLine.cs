@@ -1004,7 +1004,7 @@ namespace Pelmevia.NorlaNor
 
 			// we need to make sure that we the filepath
 			string sPath = Application.ExecutablePath;
-			int nLastPos = sPath.LastIndexOf( "\\" );
+			int nLastPos = sPath.LastIndexOf( System.IO.Path.DirectorySeparatorChar );
 			sPath = sPath.Substring( 0, nLastPos );
 			if ( !sPath.EndsWith( "\\" ) ) {
 				sPath += "\\";

@@ -20,7 +20,7 @@ namespace Pelmevia.NorlaNor
 				string path = Application.ExecutablePath;
 				// Cutting at the last backslash drops the executable name. For example,
 				// C:\App\prog.exe becomes C:\App, and then C:\App\.
-				int i = path.LastIndexOf("\\");
+				int i = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				path = path.Substring(0,i);
 				if (!path.EndsWith("\\"))
 				{
@@ -75,7 +75,7 @@ namespace Pelmevia.NorlaNor
 				if (sPath == "")
 				{
 					sPath = Application.ExecutablePath;
-					int i = sPath.LastIndexOf("\\");
+					int i = sPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 					sPath = sPath.Substring(0,i);
 					if (!sPath.EndsWith("\\"))
 					{
@@ -228,7 +228,7 @@ namespace Pelmevia.NorlaNor
 			try
 			{
 				string path = Application.ExecutablePath;
-				int i = path.LastIndexOf("\\");
+				int i = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				path = path.Substring(0,i);
 				if (!path.EndsWith("\\"))
 				{

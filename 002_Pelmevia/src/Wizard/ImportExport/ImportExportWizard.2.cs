@@ -558,7 +558,7 @@ namespace Pelmevia.Wizard.ImportExport
                 {
                     // This takes the folder of the running executable, including its trailing
                     // backslash. A program at X\App\run.exe writes X\App\importerrors.log.
-                    int i = Application.ExecutablePath.LastIndexOf("\\");
+                    int i = Application.ExecutablePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                     string sLogFile = Application.ExecutablePath.Substring(0, i + 1);
                     sLogFile += "importerrors.log";
                     // The second argument false opens the file for overwrite, so each failure
