@@ -52,6 +52,8 @@ namespace Pelmevia.Tests.Clocks
 			Assert.Equal(sFile + ".2", rows[0].FileName);
 			Assert.Equal(dtWhen, rows[0].ScheduleTime);
 			Assert.Equal(0, rows[0].Frequency);
+			rows[0].AddKeyField("schedule_id");
+			rows[0].Delete();
 		}
 	}
 }

@@ -84,6 +84,7 @@ namespace Pelmevia.Tests.Clocks
 			Assert.Equal(1, clock.ClockActiveInd);
 			Assert.Equal(1, clock.ClockAutoPoll);
 			Assert.Equal(Pelmevia.Utility.TimeZoneInfo.LocalTimeZoneKey, clock.ClockTimeZone);
+			clock.Delete();
 		}
 
 		[Fact]
@@ -118,6 +119,7 @@ namespace Pelmevia.Tests.Clocks
 			Assert.Equal(nReportId, schedule.ClockId);
 			Assert.Equal(3, schedule.Frequency);
 			Assert.Equal(1, schedule.Active);
+			schedule.Delete();
 		}
 	}
 }

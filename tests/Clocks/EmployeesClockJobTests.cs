@@ -111,6 +111,9 @@ namespace Pelmevia.Tests.Clocks
 			WtBioFingerPrints[] rows = all.RetrieveArray();
 			Assert.Equal(new int[] { -1, 0, 3 }, rows.Select(r => r.FingerIndex).OrderBy(i => i).ToArray());
 			Assert.Equal(new byte[] { 4, 5, 6 }, rows.Single(r => r.FingerIndex == 3).FingerPrint);
+			clock.AddKeyField("clock_id");
+			clock.ClockId = nClockId;
+			clock.Delete();
 		}
 	}
 }
