@@ -1001,6 +1001,14 @@ CREATE TABLE [clock_types] (
 )
 GO
 
+-- fingerprint changes of a badge for a clock (ClockHelper.InsertBioclockUpdate, Employees.3.cs)
+CREATE TABLE [bioclock_update] (
+  [badge_no] int NOT NULL,
+  [clock_id] int NOT NULL,
+  [update_time] datetime NULL
+)
+GO
+
 -- Views
 
 -- clocks with their type (Employees.*.cs: WtViewClocks, "vClocks")
@@ -1123,6 +1131,12 @@ GO
 INSERT INTO security_level (security_level_id, security_level_desc) VALUES (1, 'Admin')
 INSERT INTO security_level (security_level_id, security_level_desc) VALUES (2, 'Manager')
 INSERT INTO security_level (security_level_id, security_level_desc) VALUES (3, 'Employee')
+GO
+
+-- clock types (ClockUtils: 1 badge clock, 2 and 3 the fingerprint clocks of ClockUtils.FPCLOCKS)
+INSERT INTO clock_types (clock_type_id, clock_type_description) VALUES (1, 'Badge Clock')
+INSERT INTO clock_types (clock_type_id, clock_type_description) VALUES (2, 'B1000 Fingerprint Clock')
+INSERT INTO clock_types (clock_type_id, clock_type_description) VALUES (3, 'Fingerprint Clock')
 GO
 
 -- punch errors (punch_data.error_code = DiscrepancyRule.DiscrepanciesErrors); UnprocessedPunches.cs matches the
