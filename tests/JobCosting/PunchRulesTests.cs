@@ -27,6 +27,7 @@ namespace Pelmevia.Tests.JobCosting
 		readonly string m_sBadge;
 		readonly int m_nEmpKey;
 		readonly decimal m_dGroupId;
+		readonly List<decimal> m_groups = new List<decimal>();
 		readonly List<string> m_badges = new List<string>();
 		readonly List<int> m_projects = new List<int>();
 		readonly List<int> m_tasks = new List<int>();
@@ -38,22 +39,8 @@ namespace Pelmevia.Tests.JobCosting
 			WtDbConnectionMgr.DatabaseName = "CyvaVik";
 			m_sql = sql;
 
-			// Every day of the group 08:00 to 17:00, in the stored form (slot N on January N 2006).
-			WtGroups group = new WtGroups();
-			group.GrpName = "JC " + m_rnd.Next();
-			for (int nDay = 1; nDay <= 7; nDay++)
-			{
-				group.SetFieldValue("grp_start" + nDay, new DateTime(2006, 1, nDay, 8, 0, 0));
-				group.SetFieldValue("grp_end" + nDay, new DateTime(2006, 1, nDay, 17, 0, 0));
-			}
-			group.RecordStatus = 1;
-			m_dGroupId = group.Insert().GetValueAsDecimal("Identity", 0);
-			WtGroupTemplate template = new WtGroupTemplate();
-			template.GroupId = m_dGroupId;
-			template.TemplateOrder = 1;
-			template.TemplateType = 3;
-			template.Insert();
-
+			// Every day of the group 08:00 to 17:00, an unpaid meal ("N": the whole gap is deducted).
+			m_dGroupId = AddGroup(8, 17);
 			m_sBadge = NewBadge();
 			m_nEmpKey = AddEmployee(m_sBadge, "A");
 		}
@@ -77,8 +64,11 @@ namespace Pelmevia.Tests.JobCosting
 				Exec("DELETE FROM subprojects WHERE subproject_id = @p0", nTask);
 			foreach (int nProject in m_projects)
 				Exec("DELETE FROM projects WHERE project_id = @p0", nProject);
-			Exec("DELETE FROM group_template WHERE group_id = @p0", m_dGroupId);
-			Exec("DELETE FROM groups WHERE grp_id = @p0", m_dGroupId);
+			foreach (decimal dGroup in m_groups)
+			{
+				Exec("DELETE FROM group_template WHERE group_id = @p0", dGroup);
+				Exec("DELETE FROM groups WHERE grp_id = @p0", dGroup);
+			}
 			lock (PunchDataRules.QueTaskIDs)
 			{
 				foreach (int nTask in m_tasks)
@@ -108,12 +98,11 @@ namespace Pelmevia.Tests.JobCosting
 				Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT job_costing_status FROM punch_data WHERE punch_key = @p0", nKey)));
 
 			// the clock in and out (the punches without a job) are the day's attendance punches: shift in and shift out
-			Assert.Equal(new[] { "08:00 1", "17:00 2" }, Rows("SELECT tc_time, tc_type FROM attendance_punches WHERE tc_emp = @p0 AND tc_date = @p1 ORDER BY tc_time",
-				r => ((DateTime)r[0]).ToString("HH:mm") + " " + r[1], m_nEmpKey, DAY));
+			Assert.Equal(new[] { "08:00 1", "17:00 2" }, AttendancePunches(DAY));
 			Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT wasptime_status FROM punch_data WHERE punch_key = @p0", nIn)));
 			Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT wasptime_status FROM punch_data WHERE punch_key = @p0", nOut)));
 			// 9 hours on the timecard, in minutes
-			Assert.Equal(540L, Convert.ToInt64(Scalar("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", m_nEmpKey, DAY.ToString("yyyyMMdd"))));
+			Assert.Equal(540L, TimecardMinutes(DAY));
 		}
 
 		[Fact]
@@ -213,6 +202,51 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal("1 " + (int)DiscrepancyRule.DiscrepanciesErrors.Err_Employee_BadgeInactive, Error(nInactiveEmp));
 		}
 
+		[Fact]
+		public void MealOutAndInBetweenTheShiftPunchesAreDeductedByTheGroupsMealRule()
+		{
+			AddPunch(m_sBadge, DAY.AddHours(8), "");
+			AddPunch(m_sBadge, DAY.AddHours(12), "");
+			AddPunch(m_sBadge, DAY.AddHours(12).AddMinutes(30), "");
+			AddPunch(m_sBadge, DAY.AddHours(17), "");
+			RunRulesForPunch(m_sBadge, DAY.AddHours(17));
+
+			// in, meal out, meal in, out; the unpaid 30 minute meal comes off the 9 hours
+			Assert.Equal(new[] { "08:00 1", "12:00 3", "12:30 4", "17:00 2" }, AttendancePunches(DAY));
+			Assert.Equal(510L, TimecardMinutes(DAY));
+
+			// "L": paid up to the meal period (30 minutes); a 40 minute meal loses 10
+			Exec("UPDATE groups SET grp_meal_paid = 'L', grp_meal_period = @p1 WHERE grp_id = @p0", m_dGroupId, new DateTime(2006, 1, 1, 0, 30, 0));
+			DateTime day = DAY.AddDays(7);
+			AddPunch(m_sBadge, day.AddHours(8), "");
+			AddPunch(m_sBadge, day.AddHours(12), "");
+			AddPunch(m_sBadge, day.AddHours(12).AddMinutes(40), "");
+			AddPunch(m_sBadge, day.AddHours(17), "");
+			RunRulesForPunch(m_sBadge, day.AddHours(17));
+			Assert.Equal(530L, TimecardMinutes(day));
+		}
+
+		[Fact]
+		public void NightShiftJobIsSplitAtMidnightAndTheDayKeepsItsOutPunch()
+		{
+			string sBadge = NewBadge();
+			int nEmpKey = AddEmployee(sBadge, "A", AddGroup(22, 6));
+			string sJob = AddTask(1, 1);
+			AddPunch(sBadge, DAY.AddHours(22), "");
+			AddPunch(sBadge, DAY.AddHours(23), sJob);
+			AddPunch(sBadge, DAY.AddDays(1).AddHours(5), "");
+
+			RunRulesForPunch(sBadge, DAY.AddDays(1).AddHours(5));
+
+			// 23:00 to 05:00 on the job: one hour on the 18th, five on the 19th
+			Assert.Equal(new[] { "18 23:00 1.00", "19 00:00 5.00" }, Rows("SELECT punch_date, job_start, total_hours FROM job_punches WHERE emp_key = @p0 ORDER BY job_start",
+				r => ((DateTime)r[0]).ToString("dd") + " " + ((DateTime)r[1]).ToString("HH:mm") + " " + Convert.ToDecimal(r[2]).ToString("0.00"), nEmpKey).ToArray());
+			// the attendance day is the 18th: in 22:00, out 05:00 the next morning, 7 hours
+			Assert.Equal(new[] { "18 22:00 1", "19 05:00 2" }, Rows("SELECT tc_time, tc_type FROM attendance_punches WHERE tc_emp = @p0 AND tc_date = @p1 ORDER BY tc_time",
+				r => ((DateTime)r[0]).ToString("dd HH:mm") + " " + r[1], nEmpKey, DAY).ToArray());
+			Assert.Equal(420L, Convert.ToInt64(Scalar("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey, DAY.ToString("yyyyMMdd"))));
+		}
+
 		#endregion
 
 		#region helpers
@@ -249,13 +283,41 @@ namespace Pelmevia.Tests.JobCosting
 			return sBadge;
 		}
 
+		// A group working nStart:00 to nEnd:00 every day (the out on the next day when nEnd <= nStart), in the
+		// stored form (slot N on January N 2006), with one meal in its break template.
+		decimal AddGroup(int nStart, int nEnd)
+		{
+			WtGroups group = new WtGroups();
+			group.GrpName = "JC " + m_rnd.Next();
+			for (int nDay = 1; nDay <= 7; nDay++)
+			{
+				group.SetFieldValue("grp_start" + nDay, new DateTime(2006, 1, nDay, nStart, 0, 0));
+				group.SetFieldValue("grp_end" + nDay, new DateTime(2006, 1, nDay, nEnd, 0, 0).AddDays(nEnd <= nStart ? 1 : 0));
+			}
+			group.SetFieldValue("grp_meal_paid", "N");
+			group.RecordStatus = 1;
+			decimal dGroupId = group.Insert().GetValueAsDecimal("Identity", 0);
+			m_groups.Add(dGroupId);
+			WtGroupTemplate template = new WtGroupTemplate();
+			template.GroupId = dGroupId;
+			template.TemplateOrder = 1;
+			template.TemplateType = 3;
+			template.Insert();
+			return dGroupId;
+		}
+
 		int AddEmployee(string sBadge, string sStatus)
+		{
+			return AddEmployee(sBadge, sStatus, m_dGroupId);
+		}
+
+		int AddEmployee(string sBadge, string sStatus, decimal dGroupId)
 		{
 			WtEmployee emp = new WtEmployee();
 			emp.BadgeNo = sBadge;
 			emp.EmpLname = "Lee";
 			emp.EmpFname = "Ann";
-			emp.GroupId = m_dGroupId;
+			emp.GroupId = dGroupId;
 			emp.Status = sStatus;
 			emp.RecordStatus = 1;
 			emp.BaseTimeZone = ZONE;
@@ -325,6 +387,17 @@ namespace Pelmevia.Tests.JobCosting
 		{
 			string s = Convert.ToDecimal(job).ToString("0");
 			return s == sJobA ? "A" : s == sJobB ? "B" : s;
+		}
+
+		string[] AttendancePunches(DateTime day)
+		{
+			return Rows("SELECT tc_time, tc_type FROM attendance_punches WHERE tc_emp = @p0 AND tc_date = @p1 ORDER BY tc_time",
+				r => ((DateTime)r[0]).ToString("HH:mm") + " " + r[1], m_nEmpKey, day).ToArray();
+		}
+
+		long TimecardMinutes(DateTime day)
+		{
+			return Convert.ToInt64(Scalar("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", m_nEmpKey, day.ToString("yyyyMMdd")));
 		}
 
 		string Error(int nPunchKey)
