@@ -141,6 +141,25 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal(7.75m, Total("projects", "project_id", nProject));
 		}
 
+		[Fact]
+		public void PolledRunProcessesTheNewPunchesOfEveryBadge()
+		{
+			// PelriNex.5.cs RunTheRules after a clock download: all badges with unprocessed punches of the look-back days
+			string sBadge2 = NewBadge();
+			int nEmpKey2 = AddEmployee(sBadge2, "A");
+			DateTime day = DateTime.Today.AddDays(-3);
+			AddPunch(m_sBadge, day.AddHours(8), "");
+			AddPunch(m_sBadge, day.AddHours(17), "");
+			AddPunch(sBadge2, day.AddHours(9), "");
+			AddPunch(sBadge2, day.AddHours(13).AddMinutes(30), "");
+
+			new PunchDataRules().ProcessNewPunches();
+			new WaspTimeRules().ProcessNewPunches();
+
+			Assert.Equal(540L, TimecardMinutes(day));
+			Assert.Equal(270L, Convert.ToInt64(Scalar("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey2, day.ToString("yyyyMMdd"))));
+		}
+
 		#endregion
 
 		#region rules
@@ -245,6 +264,33 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal(new[] { "18 22:00 1", "19 05:00 2" }, Rows("SELECT tc_time, tc_type FROM attendance_punches WHERE tc_emp = @p0 AND tc_date = @p1 ORDER BY tc_time",
 				r => ((DateTime)r[0]).ToString("dd HH:mm") + " " + r[1], nEmpKey, DAY).ToArray());
 			Assert.Equal(420L, Convert.ToInt64(Scalar("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey, DAY.ToString("yyyyMMdd"))));
+		}
+
+		[Fact]
+		public void PunchesWithinThePunchIntervalAreDuplicatesAndOnlyTheLastOfTheRunCounts()
+		{
+			object oldInterval = Scalar("SELECT sys_punch_interval FROM globals WHERE sys_id = 1");
+			Exec("UPDATE globals SET sys_punch_interval = 5 WHERE sys_id = 1");
+			try
+			{
+				// three swipes within 5 minutes of the first, then the out
+				int n1 = AddPunch(m_sBadge, DAY.AddHours(8), "");
+				int n2 = AddPunch(m_sBadge, DAY.AddHours(8).AddMinutes(1), "");
+				int n3 = AddPunch(m_sBadge, DAY.AddHours(8).AddMinutes(3), "");
+				int n4 = AddPunch(m_sBadge, DAY.AddHours(17), "");
+
+				RunRulesForPunch(m_sBadge, DAY.AddHours(17));
+
+				string sDuplicate = "1 " + (int)DiscrepancyRule.DiscrepanciesErrors.Err_PunchReceivedInPunchInterval;
+				Assert.Equal(new[] { sDuplicate, sDuplicate, "0 0", "0 0" }, new[] { Error(n1), Error(n2), Error(n3), Error(n4) });
+				Assert.Equal(new[] { "08:03 1", "17:00 2" }, AttendancePunches(DAY));
+				Assert.Equal(537L, TimecardMinutes(DAY));
+			}
+			finally
+			{
+				Exec("UPDATE globals SET sys_punch_interval = @p0 WHERE sys_id = 1", oldInterval ?? (object)DBNull.Value);
+				DiscrepancyRule.db_GetPunchInterval();
+			}
 		}
 
 		#endregion
