@@ -922,8 +922,6 @@ namespace Pelmevia.NorlaNor
                     }
                 }
 
-                InitializeClock();
-
                 DoLogin(0);
 
 
@@ -995,6 +993,8 @@ namespace Pelmevia.NorlaNor
                 }
 
                 UpdateTimeZones();
+
+                InitializeClock();
 
                 FirstTimeTotals();
 
