@@ -35,6 +35,7 @@ namespace Pelmevia.Tests.Service
 		public string MailFolder { get; private set; }
 		public string ClocksFolder { get; private set; }
 		public CyvaVikRemoteInterface Remote { get; private set; }
+		public string Url { get { return "tcp://127.0.0.1:" + ServicePort + "/CyvaVikRemote"; } }
 
 		/// <summary>
 		/// Starts it on first use; later calls return at once.
@@ -116,8 +117,7 @@ namespace Pelmevia.Tests.Service
 				if (ChannelServices.GetChannel("tcp") == null)
 					ChannelServices.RegisterChannel(new TcpClientChannel(), false);
 			}
-			Remote = (CyvaVikRemoteInterface)Activator.GetObject(typeof(CyvaVikRemoteInterface),
-				"tcp://127.0.0.1:" + ServicePort + "/CyvaVikRemote");
+			Remote = (CyvaVikRemoteInterface)Activator.GetObject(typeof(CyvaVikRemoteInterface), Url);
 
 			// OnStart has returned; the remoting channel is opened by the service's Run thread.
 			DateTime dtUntil = DateTime.Now.AddSeconds(60);
