@@ -94,5 +94,17 @@ namespace Pelmevia.Tests.Service
 			}
 			Assert.Equal("", File.ReadAllText(sPunches).Trim());
 		}
+	
+		[Fact]
+		public void WithTheTrialKeyLevelOneUserAtATimeIsLoggedIn()
+		{
+			Assert.Equal(0, m_server.Remote.UserLoggedIn(901, "10.0.0.1"));
+			// key level 1 (no licence key, trial): a second user is refused while the first is logged in
+			Assert.Equal(3, m_server.Remote.UserLoggedIn(902, "10.0.0.2"));
+
+			m_server.Remote.UserLoggingOut(901, "10.0.0.1");
+			Assert.Equal(0, m_server.Remote.UserLoggedIn(902, "10.0.0.2"));
+			m_server.Remote.UserLoggingOut(902, "10.0.0.2");
+		}
 	}
 }
