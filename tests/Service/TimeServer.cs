@@ -19,11 +19,14 @@ namespace Pelmevia.Tests.Service
 	/// (bin/Smtp/Smtp.dll, built with `dotnet build stubs/Smtp`) running. The service reads its
 	/// settings from the registry (HKLM Software\Wasp Technologies\WaspTime5\Options), which this
 	/// writes first. Remote is what the desktop program gets: tcp://127.0.0.1:port/CyvaVikRemote.
-	/// A class fixture: stopped (host and SMTP stand-in ended) when the test class is done.
+	/// Tests share one (Get); as a class fixture (EnsureStarted) it is stopped when the class is done.
 	/// </summary>
 	public sealed class TimeServer : IDisposable
 	{
 		public const string OPTIONS_KEY = "Software\\Wasp Technologies\\WaspTime5\\Options\\";
+
+		static TimeServer s_shared;
+		static readonly object s_lock = new object();
 
 		readonly object m_lock = new object();
 		bool m_bStarted;
@@ -36,6 +39,26 @@ namespace Pelmevia.Tests.Service
 		public string ClocksFolder { get; private set; }
 		public CyvaVikRemoteInterface Remote { get; private set; }
 		public string Url { get { return "tcp://127.0.0.1:" + ServicePort + "/CyvaVikRemote"; } }
+
+		/// <summary>
+		/// The one Time Server of the test run, started on first use and stopped when the test run's
+		/// application domain goes away.
+		/// </summary>
+		public static TimeServer Get(SqlServerFixture sql)
+		{
+			lock (s_lock)
+			{
+				if (s_shared == null)
+				{
+					TimeServer server = new TimeServer();
+					server.EnsureStarted(sql);
+					AppDomain.CurrentDomain.DomainUnload += (s, e) => server.Stop();
+					AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Stop();
+					s_shared = server;
+				}
+				return s_shared;
+			}
+		}
 
 		/// <summary>
 		/// Starts it on first use; later calls return at once.

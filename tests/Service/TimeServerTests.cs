@@ -12,15 +12,14 @@ using Xunit;
 namespace Pelmevia.Tests.Service
 {
 	[Collection(SqlServerCollection.Name)]
-	public class TimeServerTests : IClassFixture<TimeServer>
+	public class TimeServerTests
 	{
 		readonly TimeServer m_server;
 		readonly SqlServerFixture m_sql;
 
-		public TimeServerTests(SqlServerFixture sql, TimeServer server)
+		public TimeServerTests(SqlServerFixture sql)
 		{
-			server.EnsureStarted(sql);
-			m_server = server;
+			m_server = TimeServer.Get(sql);
 			m_sql = sql;
 		}
 
