@@ -58,6 +58,8 @@ namespace Pelmevia.Tests.JobCosting
 					Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nKey);
 				Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nKey);
 				Exec("DELETE FROM timecards WHERE tc_emp = @p0", nKey);
+				Exec("DELETE FROM timecard_edits WHERE tc_edit_emp = @p0", nKey);
+				Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nKey);
 				Exec("DELETE FROM employee WHERE emp_key = @p0", nKey);
 			}
 			foreach (int nTask in m_tasks)
@@ -309,16 +311,9 @@ namespace Pelmevia.Tests.JobCosting
 			Exec("UPDATE attendance_punches SET tc_time = @p2 WHERE tc_emp = @p0 AND tc_date = @p1 AND tc_type = 2", m_nEmpKey, DAY, DAY.AddHours(12).AddMinutes(30));
 			Exec("INSERT INTO timecard_edits (tc_edit_emp, tc_edit_date, tc_edit_code, tc_prev_time, tc_edit_time) VALUES (@p0, @p1, 'E', @p2, @p3)",
 				m_nEmpKey, DAY, DAY.AddHours(12), DAY.AddHours(12).AddMinutes(30));
-			try
-			{
-				AddPunch(m_sBadge, DAY.AddHours(13), "");
-				AddPunch(m_sBadge, DAY.AddHours(17), "");
-				RunRulesForPunch(m_sBadge, DAY.AddHours(17));
-			}
-			finally
-			{
-				Exec("DELETE FROM timecard_edits WHERE tc_edit_emp = @p0", m_nEmpKey);
-			}
+			AddPunch(m_sBadge, DAY.AddHours(13), "");
+			AddPunch(m_sBadge, DAY.AddHours(17), "");
+			RunRulesForPunch(m_sBadge, DAY.AddHours(17));
 
 			// the edited 12:30 stays (the day is not rebuilt from punch_data); 08:00-17:00 less the unpaid 12:30-13:00 meal
 			Assert.Equal(new[] { "08:00 1", "12:30 3", "13:00 4", "17:00 2" }, AttendancePunches(DAY));
