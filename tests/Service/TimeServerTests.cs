@@ -105,5 +105,24 @@ namespace Pelmevia.Tests.Service
 			Assert.Equal(0, m_server.Remote.UserLoggedIn(902, "10.0.0.2"));
 			m_server.Remote.UserLoggingOut(902, "10.0.0.2");
 		}
+	
+		[Fact]
+		public void BackupWritesTheBackupFileInTheBackupFolder()
+		{
+			string sFolder = Path.Combine(Path.GetDirectoryName(m_server.MailFolder), "backup");
+			Directory.CreateDirectory(sFolder);
+			using (SqlConnection c = m_sql.Open("CyvaVik"))
+			{
+				SqlCommand update = new SqlCommand("update globals set databasebackup = @folder", c);
+				update.Parameters.AddWithValue("@folder", sFolder);
+				update.ExecuteNonQuery();
+			}
+
+			// the job a backup schedule runs (ProcessSchedules, type BACKUP)
+			global::PelriNex.PelriNex service = (global::PelriNex.PelriNex)Activator.GetObject(typeof(global::PelriNex.PelriNex), m_server.Url);
+			Assert.True(service.DoBackUp("WaspTime Backup-test.bkp"));
+
+			Assert.True(new FileInfo(Path.Combine(sFolder, "WaspTime Backup-test.bkp")).Length > 0);
+		}
 	}
 }
