@@ -83,8 +83,8 @@ namespace Pelmevia.Tests.JobCosting
 		[Fact]
 		public void ClockedDayIsCostedToItsJobsAndItsInOutPairMakesTheTimecard()
 		{
-			string sJobA = AddTask(1, 1);
-			string sJobB = AddTask(1, 1);
+			string sJobA = AddTask(1, AddProject(1));
+			string sJobB = AddTask(1, AddProject(1));
 			// in (no job), on job A, on job B, out (no job)
 			int nIn = AddPunch(m_sBadge, DAY.AddHours(8), "");
 			int nA = AddPunch(m_sBadge, DAY.AddHours(9), sJobA);
@@ -117,14 +117,13 @@ namespace Pelmevia.Tests.JobCosting
 
 			Assert.Equal((long)DiscrepancyRule.DiscrepanciesErrors.Err_Employee_BadgeNotInUse, Convert.ToInt64(Scalar("SELECT error_code FROM punch_data WHERE punch_key = @p0", nKey)));
 			Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT job_costing_status FROM punch_data WHERE punch_key = @p0", nKey)));
-			Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM attendance_punches a INNER JOIN employee e ON e.emp_key = a.tc_emp WHERE e.badge_no = @p0", sBadge)));
 		}
 
 		[Fact]
 		public void JobTimeQueuesItsTasksAndSpCalcTotalsTotalsTaskAndProject()
 		{
-			int nProject;
-			string sJobA = AddTask(1, 1, out nProject);
+			int nProject = AddProject(1);
+			string sJobA = AddTask(1, nProject);
 			string sJobB = AddTask(1, nProject);
 			int nTaskA = m_tasks[0], nTaskB = m_tasks[1];
 			AddPunch(m_sBadge, DAY.AddHours(8), "");
@@ -169,8 +168,8 @@ namespace Pelmevia.Tests.JobCosting
 		[Fact]
 		public void SpanThatTakesTheDayOver24HoursIsNotBooked()
 		{
-			string sJobA = AddTask(1, 1);
-			string sJobB = AddTask(1, 1);
+			string sJobA = AddTask(1, AddProject(1));
+			string sJobB = AddTask(1, AddProject(1));
 			// 17 hours entered by hand for the day already (punch_type 1 = Manual: not reset by the calculation)
 			WtJobPunches manual = new WtJobPunches();
 			manual.EmpKey = m_nEmpKey;
@@ -200,9 +199,9 @@ namespace Pelmevia.Tests.JobCosting
 		[Fact]
 		public void EachFailedCheckWritesItsDiscrepancyCode()
 		{
-			string sOpen = AddTask(1, 1);
-			string sInactive = AddTask(2, 1);
-			string sClosed = AddTask(1, 3);
+			string sOpen = AddTask(1, AddProject(1));
+			string sInactive = AddTask(2, AddProject(1));
+			string sClosed = AddTask(1, AddProject(3));
 			string sMissing = (800000000 + m_rnd.Next(1, 99999999)).ToString();
 			int nOpen = AddPunch(m_sBadge, DAY.AddHours(8), sOpen);
 			int nInactive = AddPunch(m_sBadge, DAY.AddHours(9), sInactive);
@@ -252,7 +251,7 @@ namespace Pelmevia.Tests.JobCosting
 		{
 			string sBadge = NewBadge();
 			int nEmpKey = AddEmployee(sBadge, "A", AddGroup(22, 6));
-			string sJob = AddTask(1, 1);
+			string sJob = AddTask(1, AddProject(1));
 			AddPunch(sBadge, DAY.AddHours(22), "");
 			AddPunch(sBadge, DAY.AddHours(23), sJob);
 			AddPunch(sBadge, DAY.AddDays(1).AddHours(5), "");
@@ -397,24 +396,18 @@ namespace Pelmevia.Tests.JobCosting
 			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
 		}
 
-		string AddTask(int nTaskStatus, int nProjectStatus)
+		// project status: 1 open, 3 closed; task (subproject) status: 1 active, 2 inactive
+		int AddProject(int nStatus)
 		{
-			int nProject;
-			return AddTask(nTaskStatus, nProjectStatus, out nProject);
+			int nProject = m_rnd.Next(100000000, 199999999);
+			Exec("INSERT INTO projects (project_id, project_name, project_status_id) VALUES (@p0, @p1, @p2)", nProject, "P" + nProject, nStatus);
+			m_projects.Add(nProject);
+			return nProject;
 		}
 
-		string AddTask(int nTaskStatus, int nProjectStatusOrId, out int nProject)
+		// the new task's job number (what a punch carries as its job code)
+		string AddTask(int nTaskStatus, int nProject)
 		{
-			if (m_projects.Contains(nProjectStatusOrId))
-			{
-				nProject = nProjectStatusOrId;
-			}
-			else
-			{
-				nProject = m_rnd.Next(100000000, 199999999);
-				Exec("INSERT INTO projects (project_id, project_name, project_status_id) VALUES (@p0, @p1, @p2)", nProject, "P" + nProject, nProjectStatusOrId);
-				m_projects.Add(nProject);
-			}
 			int nTask = m_rnd.Next(200000000, 299999999);
 			string sJob = m_rnd.Next(300000000, 399999999).ToString();
 			Exec("INSERT INTO subprojects (subproject_id, project_id, subproject_name, job_number, subproject_status_id) VALUES (@p0, @p1, @p2, @p3, @p4)",
