@@ -32,6 +32,7 @@ namespace Pelmevia.Tests.Service
 		bool m_bStarted;
 		Process m_host;
 		Process m_smtp;
+		string m_sWorkFolder;
 
 		public int ServicePort { get; private set; }
 		public int SmtpPort { get; private set; }
@@ -91,9 +92,9 @@ namespace Pelmevia.Tests.Service
 		{
 			sql.LoadSchema();
 
-			string sWork = Path.Combine(Path.GetTempPath(), "peltimeserver-" + Guid.NewGuid().ToString("N"));
-			MailFolder = Path.Combine(sWork, "mail");
-			ClocksFolder = Path.Combine(sWork, "clocks");
+			m_sWorkFolder = Path.Combine(Path.GetTempPath(), "peltimeserver-" + Guid.NewGuid().ToString("N"));
+			MailFolder = Path.Combine(m_sWorkFolder, "mail");
+			ClocksFolder = Path.Combine(m_sWorkFolder, "clocks");
 			Directory.CreateDirectory(MailFolder);
 			Directory.CreateDirectory(ClocksFolder);
 
@@ -177,6 +178,12 @@ namespace Pelmevia.Tests.Service
 					if (!m_host.WaitForExit(5000))
 						m_host.Kill();
 				}
+			}
+			catch (Exception) { }
+			try
+			{
+				if (m_sWorkFolder != null && Directory.Exists(m_sWorkFolder))
+					Directory.Delete(m_sWorkFolder, true);
 			}
 			catch (Exception) { }
 		}
