@@ -109,7 +109,7 @@ namespace Pelmevia.Tests.Desktop
 				Assert.True(bListed);
 
 				string sMail = null;
-				for (int i = 0; i < 50 && sMail == null; i++)
+				for (int i = 0; i < 150 && sMail == null; i++)
 				{
 					sMail = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).FirstOrDefault(m => m.Contains("Test " + sId));
 					if (sMail == null)
