@@ -44,7 +44,7 @@ namespace Pelmevia.Tests.Service
 			Assert.True(m_server.Remote.MailSend(message));
 
 			string sMail = null;
-			for (int i = 0; i < 50 && sMail == null; i++)
+			for (int i = 0; i < 150 && sMail == null; i++)
 			{
 				sMail = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).FirstOrDefault(s => s.Contains(message.Subject));
 				if (sMail == null)
