@@ -70,11 +70,13 @@ namespace Pelmevia.Tests.Desktop
 				Assert.Contains("127.0.0.1," + m_sql.Port, WtDbConnectionMgr.ConnectionString);
 				Assert.Equal(s.EmpKey, Members.LoggedInEmployee);
 				Assert.Equal(1, Members.m_LoggedInEmployee.EmpSecuritylevel);
-			});
+			}, true);
 
 			Assert.True(session.Errors.Count == 0, string.Join("\n", session.Errors));
 			// the trial: activation form with days left, then the log-in form; no message box
-			Assert.Equal(new[] { "form:FormActivateLicense", "form:WtLogin" }, session.Events.ToArray());
+			// the support log-in "su" is refused (no password of the day is made); the test's user logs in
+			Assert.Equal(new[] { "form:FormActivateLicense", "form:WtLogin", "message:Login Failed: Invalid User Name or Password.", "form:WtLogin" },
+				session.Events.ToArray());
 			Assert.True(session.DaysLeft > 0 && session.DaysLeft <= 30, "days left shown: " + session.DaysLeft);
 			Assert.True(bVisible);
 			Assert.True(bLoggedIn);
@@ -200,9 +202,10 @@ namespace Pelmevia.Tests.Desktop
 		/// points the HKCU settings at the test Time Server and runs the main window on an STA thread:
 		/// shown (its Load runs start-up), whileShown, closed. Everything changed is put back.
 		/// </summary>
-		Session RunMainWindow(Action<MainApp, Session> whileShown, Action<Session> afterClose)
+		Session RunMainWindow(Action<MainApp, Session> whileShown, Action<Session> afterClose, bool bTrySuFirst = false)
 		{
 			Session session = new Session();
+			session.TrySuFirst = bTrySuFirst;
 			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
 			session.Login = "st" + sId;
 			session.Password = "pw" + sId;
@@ -366,6 +369,7 @@ namespace Pelmevia.Tests.Desktop
 			public int EmpKey;
 			public string Login, Password;
 			public int DaysLeft = -1;
+			public bool TrySuFirst;
 			public readonly List<string> Errors = new List<string>();
 			public readonly List<string> Events = new List<string>();
 			public readonly Dictionary<string, List<string>> ByItem = new Dictionary<string, List<string>>();
@@ -443,10 +447,14 @@ namespace Pelmevia.Tests.Desktop
 							return;
 						}
 					}
-					else if (form is WtLogin && m_nLogins++ < 3)
+					else if (form is WtLogin && m_nLogins < 3)
 					{
-						((WtLogin)form).tbLogin.Text = Login;
-						((WtLogin)form).tbPassword.Text = Password;
+						// the same form is shown again after a refused log-in: recorded again
+						m_nLogins++;
+						m_tries.Remove(form);
+						bool bSu = TrySuFirst && m_nLogins == 1;
+						((WtLogin)form).tbLogin.Text = bSu ? "su" : Login;
+						((WtLogin)form).tbPassword.Text = bSu ? "support" : Password;
 						form.AcceptButton.PerformClick();
 						return;
 					}
