@@ -73,10 +73,10 @@ namespace Pelmevia.Tests.Desktop
 			}, true);
 
 			Assert.True(session.Errors.Count == 0, string.Join("\n", session.Errors));
-			// the trial: activation form with days left, then the log-in form; no message box
-			// the support log-in "su" is refused (no password of the day is made); the test's user logs in
-			// then, when the database holds timecards but no totals yet (left by other tests), the
-			// first-run preparation of the totals: its note and its progress window
+			// the trial's activation form with days left; the log-in form, where the support log-in "su"
+			// is refused (no password of the day is made) and the test's user logs in; then only, when
+			// the database holds timecards but no totals yet (left by other tests), the first-run
+			// preparation of the totals: its note and its progress window
 			string[] expected = { "form:FormActivateLicense", "form:WtLogin", "message:Login Failed: Invalid User Name or Password.", "form:WtLogin" };
 			Assert.Equal(expected, session.Events.Take(4).ToArray());
 			Assert.True(session.Events.Skip(4).All(e => e.StartsWith("message:Version 6 First Run:") || e == "form:Progress"), session.Describe());
@@ -111,7 +111,8 @@ namespace Pelmevia.Tests.Desktop
 			{
 				session = RunMainWindow((main, s) =>
 				{
-					WaspRegistry.SetCurrentUserRegistryValue("Options", "PayrollExportCode", "Q");
+					using (RegistryKey key = Registry.CurrentUser.CreateSubKey(USER_OPTIONS))
+						key.SetValue("PayrollExportCode", "Q");
 					ClickEach(main, s, items);
 				}, null);
 			}
