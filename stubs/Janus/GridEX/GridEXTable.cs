@@ -231,46 +231,55 @@ namespace Janus.Windows.GridEX
 		public SortOrder SortOrder { get; private set; }
 	}
 
-	public class GridEXSortKeyCollection : IEnumerable<GridEXSortKey>
+	/// <summary>The sort keys or groups of a table: a change reorders the grid's rows.</summary>
+	public class GridEXOrderCollection<T> : IEnumerable<T>
 	{
 		private readonly GridEXTable table;
-		private readonly List<GridEXSortKey> keys = new List<GridEXSortKey>();
+		private readonly List<T> items = new List<T>();
 
-		internal GridEXSortKeyCollection(GridEXTable table)
+		internal GridEXOrderCollection(GridEXTable table)
 		{
 			this.table = table;
 		}
 
 		public int Count
 		{
-			get { return keys.Count; }
+			get { return items.Count; }
 		}
 
-		public GridEXSortKey this[int index]
+		public T this[int index]
 		{
-			get { return keys[index]; }
+			get { return items[index]; }
 		}
 
-		public void Add(GridEXSortKey sortKey)
+		public void Add(T item)
 		{
-			keys.Add(sortKey);
+			items.Add(item);
 			table.OnOrderChanged();
 		}
 
 		public void Clear()
 		{
-			keys.Clear();
+			items.Clear();
 			table.OnOrderChanged();
 		}
 
-		public IEnumerator<GridEXSortKey> GetEnumerator()
+		public IEnumerator<T> GetEnumerator()
 		{
-			return keys.GetEnumerator();
+			return items.GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return keys.GetEnumerator();
+			return items.GetEnumerator();
+		}
+	}
+
+	public class GridEXSortKeyCollection : GridEXOrderCollection<GridEXSortKey>
+	{
+		internal GridEXSortKeyCollection(GridEXTable table)
+			: base(table)
+		{
 		}
 	}
 
@@ -287,46 +296,11 @@ namespace Janus.Windows.GridEX
 		public SortOrder SortOrder { get; private set; }
 	}
 
-	public class GridEXGroupCollection : IEnumerable<GridEXGroup>
+	public class GridEXGroupCollection : GridEXOrderCollection<GridEXGroup>
 	{
-		private readonly GridEXTable table;
-		private readonly List<GridEXGroup> groups = new List<GridEXGroup>();
-
 		internal GridEXGroupCollection(GridEXTable table)
+			: base(table)
 		{
-			this.table = table;
-		}
-
-		public int Count
-		{
-			get { return groups.Count; }
-		}
-
-		public GridEXGroup this[int index]
-		{
-			get { return groups[index]; }
-		}
-
-		public void Add(GridEXGroup group)
-		{
-			groups.Add(group);
-			table.OnOrderChanged();
-		}
-
-		public void Clear()
-		{
-			groups.Clear();
-			table.OnOrderChanged();
-		}
-
-		public IEnumerator<GridEXGroup> GetEnumerator()
-		{
-			return groups.GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return groups.GetEnumerator();
 		}
 	}
 
