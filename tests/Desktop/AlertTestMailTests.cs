@@ -12,6 +12,7 @@ using Pelmevia.NorlaNor;
 using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.Desktop
 {
@@ -127,11 +128,6 @@ namespace Pelmevia.Tests.Desktop
 				added.EmpKey = nEmpKey;
 				added.Delete();
 			}
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 	}
 }

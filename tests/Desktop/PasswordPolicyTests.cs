@@ -10,6 +10,7 @@ using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Pelmevia.Utility;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.Desktop
 {
@@ -99,11 +100,6 @@ namespace Pelmevia.Tests.Desktop
 				restore.strValidSymbols = old.strValidSymbols;
 				m_server.Remote.UpdatePasswordPolicy(restore);
 			}
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 	}
 }

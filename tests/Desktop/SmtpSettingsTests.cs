@@ -10,6 +10,7 @@ using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Pelmevia.Utility;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.Desktop
 {
@@ -107,11 +108,6 @@ namespace Pelmevia.Tests.Desktop
 				Members.m_RemoteObject = oldRemote;
 				m_server.Remote.SetSMTPConfiguration(sServer, sPassword, nPort, sUser, bCredentials, bSSL);
 			}
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 	}
 }

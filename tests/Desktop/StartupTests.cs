@@ -14,6 +14,7 @@ using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Pelmevia.Utility;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.Desktop
 {
@@ -366,17 +367,6 @@ namespace Pelmevia.Tests.Desktop
 				cmd.CommandText = sSql;
 				return cmd.ExecuteScalar();
 			}
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (f != null)
-					return (T)f.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, sName);
 		}
 
 		/// <summary>

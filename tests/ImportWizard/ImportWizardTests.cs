@@ -12,6 +12,7 @@ using Pelmevia.Resources;
 using Pelmevia.Tests.Support;
 using Pelmevia.Wizard.ImportExport;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.ImportWizard
 {
@@ -144,7 +145,8 @@ namespace Pelmevia.Tests.ImportWizard
 			Members.m_StartupPacket = new StartupPacket { nAllowedUsers = 100000, nAllowedManagers = 100000 };
 			try
 			{
-				return RunOnUiThread(() =>
+				List<string> messages = new List<string>();
+				RunOnUiThread(messages, () =>
 				{
 					ImportExportWizard wizard = new ImportExportWizard();
 					wizard.Show();
@@ -163,7 +165,8 @@ namespace Pelmevia.Tests.ImportWizard
 					Assert.Equal(ImportExportWizard.ImportExportStates.Done, wizard.ImportExportState);
 					result(Field<Label>(wizard, "lblSubject5").Text, Field<Label>(wizard, "labelStatus").Text);
 					wizard.Close();
-				});
+				}, "the import");
+				return messages;
 			}
 			finally
 			{
@@ -178,57 +181,6 @@ namespace Pelmevia.Tests.ImportWizard
 			typeof(ImportExportWizard).GetMethod("WtNextButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(wizard, new object[] { null, EventArgs.Empty });
 			Application.DoEvents();
-		}
-
-		/// <summary>Runs body on an STA thread; returns the texts of the message boxes it showed (each is closed).</summary>
-		static List<string> RunOnUiThread(Action body)
-		{
-			List<string> messages = new List<string>();
-			Exception error = null;
-			Thread ui = new Thread(() =>
-			{
-				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-				timer.Interval = 100;
-				timer.Tick += (s, e) =>
-				{
-					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-					{
-						if (!form.GetType().Name.Contains("MessageBox"))
-							continue;
-						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-						form.Close();
-					}
-				};
-				timer.Start();
-				try
-				{
-					body();
-				}
-				catch (Exception ex)
-				{
-					error = ex is TargetInvocationException ? ex.InnerException : ex;
-				}
-				timer.Dispose();
-			});
-			ui.IsBackground = true;
-			ui.SetApartmentState(ApartmentState.STA);
-			ui.Start();
-			Assert.True(ui.Join(120000), "the import did not finish");
-			if (error != null)
-				throw new Exception("the import wizard failed", error);
-			return messages;
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo field = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, sName);
 		}
 
 		static string Unique()

@@ -15,6 +15,7 @@ using Pelmevia.Tests.Support;
 using Pelmevia.Utility;
 using Pelmevia.Wizard.ImportExport;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.QuickBooks
 {
@@ -53,7 +54,7 @@ namespace Pelmevia.Tests.QuickBooks
 			{
 				List<string> messages = new List<string>();
 				string sResult = null;
-				RunOnUiThread(messages, () => sResult = RunQuickBooksImport(0));
+				RunOnUiThread(messages, () => sResult = RunQuickBooksImport(0), "the QuickBooks job");
 				Assert.Empty(messages);
 				Assert.Equal(WtLanguageStrings.IMPEXP_OPERATIONCOMPLETEDSUCCESSFULLY, sResult);
 
@@ -66,7 +67,7 @@ namespace Pelmevia.Tests.QuickBooks
 				Assert.Equal("Fisher" + sRun, dan.EmpLname);
 				Assert.NotEqual(ann.BadgeNo, dan.BadgeNo);
 
-				RunOnUiThread(messages, () => sResult = RunQuickBooksImport(1));
+				RunOnUiThread(messages, () => sResult = RunQuickBooksImport(1), "the QuickBooks job");
 				Assert.Empty(messages);
 				Assert.Equal(WtLanguageStrings.IMPEXP_OPERATIONCOMPLETEDSUCCESSFULLY, sResult);
 
@@ -105,7 +106,7 @@ namespace Pelmevia.Tests.QuickBooks
 					Assert.Equal(WtLanguageStrings.IMPEXP_ERRORDURINGIMPORT, Field<Label>(wizard, "lblSubject5").Text);
 					sStatus = Field<Label>(wizard, "labelStatus").Text;
 					wizard.Close();
-				});
+				}, "the QuickBooks job");
 				Assert.Empty(messages);
 				Assert.Contains("The QuickBooks company file must be open", sStatus);
 			}
@@ -152,7 +153,7 @@ namespace Pelmevia.Tests.QuickBooks
 				List<string> messages = new List<string>();
 				RunOnUiThread(messages, () =>
 					typeof(PECommandLine).GetMethod("PerformExportQB", BindingFlags.NonPublic | BindingFlags.Static)
-						.Invoke(null, new object[] { sGroup, "", 0, false }));
+						.Invoke(null, new object[] { sGroup, "", 0, false }), "the QuickBooks job");
 				Assert.Equal(new[] { "Payroll export completed successfully." }, messages.ToArray());
 			}
 			finally
@@ -226,11 +227,8 @@ namespace Pelmevia.Tests.QuickBooks
 					typeof(FormPayrollExport).GetMethod("btnExport_Click", BindingFlags.NonPublic | BindingFlags.Instance)
 						.Invoke(form, new object[] { null, EventArgs.Empty });
 					form.Close();
-				});
-				// (Under Mono the form also reports that it cannot list the PE*.XML files: it looks for a
-				// backslash in Application.ExecutablePath.)
-				Assert.Equal(new[] { "Payroll export completed successfully." },
-					messages.Where(m => !m.StartsWith("One or more Payroll Export XML configuration files")).ToArray());
+				}, "the QuickBooks job");
+				Assert.Equal(new[] { "Payroll export completed successfully." }, messages.ToArray());
 			}
 			finally
 			{
@@ -296,47 +294,6 @@ namespace Pelmevia.Tests.QuickBooks
 			typeof(ImportExportWizard).GetMethod("WtNextButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(wizard, new object[] { null, EventArgs.Empty });
 			Application.DoEvents();
-		}
-
-		/// <summary>
-		/// Runs body on an STA thread; every message box shown meanwhile is closed and its text added
-		/// to messages.
-		/// </summary>
-		static void RunOnUiThread(List<string> messages, Action body)
-		{
-			Exception error = null;
-			Thread ui = new Thread(() =>
-			{
-				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-				timer.Interval = 100;
-				timer.Tick += (s, e) =>
-				{
-					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-					{
-						if (!form.GetType().Name.Contains("MessageBox"))
-							continue;
-						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-						form.Close();
-					}
-				};
-				timer.Start();
-				try
-				{
-					body();
-				}
-				catch (Exception ex)
-				{
-					error = ex is TargetInvocationException ? ex.InnerException : ex;
-				}
-				timer.Dispose();
-			});
-			ui.IsBackground = true;
-			ui.SetApartmentState(ApartmentState.STA);
-			ui.Start();
-			Assert.True(ui.Join(120000), "the QuickBooks job did not finish");
-			if (error != null)
-				throw new Exception("QuickBooks job failed", error);
 		}
 
 		static string Unique()
@@ -428,17 +385,6 @@ namespace Pelmevia.Tests.QuickBooks
 			tc.TcOvt2Hrs = 0;
 			tc.TcOthHrs = 0;
 			tc.Insert();
-		}
-
-		static T Field<T>(object o, string sName)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo field = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(o);
-			}
-			throw new MissingFieldException(o.GetType().Name, sName);
 		}
 
 		static void ChooseQuickBooks(ImportExportWizard wizard)

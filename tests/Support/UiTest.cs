@@ -1,0 +1,67 @@
+// Helpers of the tests that drive the desktop program's forms.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Pelmevia.Tests.Support
+{
+	public static class UiTest
+	{
+		/// <summary>A private (or public) field of the form or of one of its base classes.</summary>
+		public static T Field<T>(object o, string sName)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo field = t.GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(o);
+			}
+			throw new MissingFieldException(o.GetType().Name, sName);
+		}
+
+		/// <summary>
+		/// Runs body on an STA thread; every message box shown meanwhile is closed and its text added to
+		/// messages. sWhat names the job in the failure messages.
+		/// </summary>
+		public static void RunOnUiThread(List<string> messages, Action body, string sWhat)
+		{
+			Exception error = null;
+			Thread ui = new Thread(() =>
+			{
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 100;
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+					{
+						if (!form.GetType().Name.Contains("MessageBox"))
+							continue;
+						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+						form.Close();
+					}
+				};
+				timer.Start();
+				try
+				{
+					body();
+				}
+				catch (Exception ex)
+				{
+					error = ex is TargetInvocationException ? ex.InnerException : ex;
+				}
+				timer.Dispose();
+			});
+			ui.IsBackground = true;
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			Assert.True(ui.Join(120000), sWhat + " did not finish");
+			if (error != null)
+				throw new Exception(sWhat + " failed", error);
+		}
+	}
+}
