@@ -122,6 +122,8 @@ namespace Pelmevia.Tests.Service
 			WaspRegistry.SetRegistryValue(OPTIONS_KEY, "SMTPPassword", WaspCrypt.Encrypt(""));
 			WaspRegistry.SetRegistryValue(OPTIONS_KEY, "SMTPUseCredentials", "False");
 			WaspRegistry.SetRegistryValue(OPTIONS_KEY, "SMTPUseSSL", "False");
+			// the serial number the trial is counted for (an installation writes it; no key)
+			WaspRegistry.SetRegistryValue(OPTIONS_KEY, "License7", "SERIAL-NOT-ACTIVATED");
 
 			ProcessStartInfo host = new ProcessStartInfo("mono", "\"" + FindFile("PelriNexHost.exe") + "\"");
 			host.UseShellExecute = false;
