@@ -89,7 +89,7 @@ namespace Pelmevia.Tests.Desktop
 		}
 
 		// Items left out: File > Exit (Application.Exit ends the program), File > Check For Updates
-		// (a background job; the update stand-in answers "no newer version" and nothing opens),
+		// (a background job whose answer is shown from its own thread; tests/Desktop/UpdateCheckTests),
 		// File > Print Setup (the printer's page setup, a job on the printers of the machine) and
 		// File > Clear Grid Settings (deletes the saved grid layouts; opens nothing).
 		static readonly string[] s_leftOut = { "menuExit", "menuCheckForUpdates", "menuPrintSetup", "miClearGridSettings" };
