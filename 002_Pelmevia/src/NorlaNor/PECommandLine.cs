@@ -1009,10 +1009,10 @@ namespace Pelmevia.NorlaNor
 			if ( !sPath.EndsWith( "\\" ) ) {
 				sPath += "\\";
 			}
-			// A name with no backslash is placed in the folder of the executable, and the
+			// A name with no directory separator is placed in the folder of the executable, and the
 			// separator is added first. For example, "out.csv" becomes the executable's folder
 			// followed by "\out.csv".
-			if ( sFile.IndexOf( "\\" ) < 0 ) {
+			if ( sFile.IndexOf( System.IO.Path.DirectorySeparatorChar ) < 0 ) {
 				sFile = sPath + sFile;
 			}
 

@@ -235,9 +235,9 @@ namespace Pelmevia.NorlaNor
 					path = path + "\\";
 				}
 				// The pattern matches any file in the program folder whose name starts with PE and
-				// ends in .XML. The Windows file system does not compare case, so the pe_*.xml
-				// files written by the CreateTemplate methods are found.
-				string[] fileEntries = Directory.GetFiles(path,"PE*.XML");
+				// ends in .XML, in any case, so the PE_*.xml files written by the CreateTemplate
+				// methods are found on a file system that compares case too.
+				string[] fileEntries = Array.FindAll(Directory.GetFiles(path), f => Path.GetFileName(f).ToUpperInvariant().StartsWith("PE") && f.ToUpperInvariant().EndsWith(".XML"));
 				//load the xml template files.
 				for (int j = 0; j < fileEntries.Length; j++)
 				{
@@ -1239,7 +1239,7 @@ namespace Pelmevia.NorlaNor
 			pef.Fields[PE_FieldList.PEFields.IteratorElem_PayCodeDesc].Properties[PE_PropList.PEProperties.FieldCaption] = "Payroll Item";
 			pef.Fields[PE_FieldList.PEFields.IteratorElem_PayCodeDesc].Properties[PE_PropList.PEProperties.FieldPosInSequence] = "3";
           
-			SavePEXmlFile(pef,"PE_PZ.xml");
+			SavePEXmlFile(pef,"PE_QBI.xml");
 		}
 		
 		public static void CreateTemplate_QB()
