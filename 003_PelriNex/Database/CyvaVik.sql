@@ -8,7 +8,7 @@
 CREATE TABLE [employee] (
   [emp_key] int IDENTITY(1,1) NOT NULL,
   [emp_id] numeric(18,0) NULL,
-  [badge_no] nvarchar(9) NULL,
+  [badge_no] nvarchar(20) NULL,
   [emp_lname] nvarchar(50) NULL,
   [emp_fname] nvarchar(50) NULL,
   [emp_mname] nvarchar(50) NULL,
@@ -221,7 +221,7 @@ GO
 -- WtPunchData
 CREATE TABLE [punch_data] (
   [punch_key] int IDENTITY(1,1) NOT NULL,
-  [badge_no] nvarchar(9) NULL,
+  [badge_no] nvarchar(20) NULL,
   [error_code] int NULL,
   [has_error] int NULL,
   [in_out] int NULL,
