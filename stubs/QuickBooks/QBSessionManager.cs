@@ -172,7 +172,7 @@ namespace QBSDKILib
 			foreach (XmlNode node in doc.DocumentElement.ChildNodes)
 			{
 				XmlElement element = node as XmlElement;
-				if (element != null && element.GetAttribute("ListID") == sListId)
+				if (element != null && element.HasAttribute("ListID") && element.GetAttribute("ListID") == sListId)
 					return element;
 			}
 			return null;
