@@ -91,10 +91,14 @@ namespace Pelmevia.Wizard.ImportExport
 							}
 							case FromFileImports.Groups:
 							{
-								var objGroup = new WtGroups();
+								// A new group as the Groups screen starts it (GroupRules.New), with
+								// the group_template rows its Save writes; the Time Server computes
+								// no time for a group without them.
+								var objGroup = Pelmevia.NorlaNor.Rules.GroupRules.New();
 								objGroup.RecordStatus = 1;
 								SetMappedFields(objGroup, row, htFieldTypes);
-								objGroup.Insert(sqlConn, sqlTran);
+								Pelmevia.NorlaNor.Rules.GroupRules.m_dLastUpdated = objGroup.Insert(sqlConn, sqlTran).GetValueAsDecimal("Identity", 0);
+								Pelmevia.NorlaNor.Rules.GroupRules.UpdateGroupTemplates(objGroup, sqlConn, sqlTran);
 								break;
 							}
 							case FromFileImports.Employee:
