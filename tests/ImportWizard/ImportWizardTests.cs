@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using CyvaVik;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.Resources;
+using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Pelmevia.Wizard.ImportExport;
 using Xunit;
@@ -17,7 +19,7 @@ using static Pelmevia.Tests.Support.UiTest;
 namespace Pelmevia.Tests.ImportWizard
 {
 	/// <summary>
-	/// Job 43: Tools > Import from a delimited file (employees, departments), through the Import wizard's own steps
+	/// Job 43: Tools > Import from a delimited file (employees, departments, groups), through the Import wizard's own steps
 	/// (source, origin and file, delimiter, preview with auto-mapping, import), with the database on the
 	/// SQL Server stand-in. The form runs on an STA thread under Xvfb; message boxes are closed (and
 	/// their texts kept) from a timer.
@@ -25,8 +27,11 @@ namespace Pelmevia.Tests.ImportWizard
 	[Collection(SqlServerCollection.Name)]
 	public class ImportWizardTests
 	{
+		readonly SqlServerFixture m_sql;
+
 		public ImportWizardTests(SqlServerFixture sql)
 		{
+			m_sql = sql;
 			sql.LoadSchema();
 			WtDbConnectionMgr.ConnectionString = sql.ConnectionString;
 			WtDbConnectionMgr.DatabaseName = "CyvaVik";
@@ -128,9 +133,62 @@ namespace Pelmevia.Tests.ImportWizard
 			}
 		}
 
+		[Fact]
+		public void AGroupImportedFromAFileHasItsEmployeesTimeComputedByTheTimeServer()
+		{
+			string sRun = Unique();
+			string sFile = CsvFile("grp_name,grp_comments", "Imported" + sRun + ",from a file");
+			string sSubject = null, sStatus = null;
+			List<string> messages = RunImport(sFile, 1, (subject, status) => { sSubject = subject; sStatus = status; });
+			Assert.Empty(messages);
+			Assert.True(sSubject == WtLanguageStrings.IMPEXP_OPERATIONCOMPLETEDSUCCESSFULLY, sSubject + ": " + sStatus);
+
+			WtGroups group = new WtGroups();
+			group.AddKeyField("grp_name");
+			group.GrpName = "Imported" + sRun;
+			Assert.True(group.Retrieve());
+			WtEmployee emp = new WtEmployee();
+			emp.NullColumn(WtEmployee.CD_EMP_KEY);
+			emp.BadgeNo = BadgeBase().ToString();
+			emp.EmpLname = "Imported" + sRun;
+			emp.GroupId = group.GrpId;
+			emp.Status = "A";
+			emp.RecordStatus = 1;
+			emp.BaseTimeZone = "Eastern Standard Time";
+			int nEmp = Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
+			// a Monday, 08:00 to 17:00
+			DateTime day = new DateTime(2026, 11, 2);
+			try
+			{
+				Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(8));
+				Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(17));
+
+				Assert.True(TimeServer.Get(m_sql).Remote.UpdateTimecards(nEmp, day, day, nEmp));
+
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+				using (SqlCommand cmd = new SqlCommand("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", c))
+				{
+					cmd.Parameters.AddWithValue("@p0", nEmp);
+					cmd.Parameters.AddWithValue("@p1", day.ToString("yyyyMMdd"));
+					Assert.Equal(540L, Convert.ToInt64(cmd.ExecuteScalar() ?? -1L));
+				}
+			}
+			finally
+			{
+				foreach (string sTable in new[] { "Adjustments", "totals", "totalsweek" })
+					Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nEmp);
+				Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nEmp);
+				Exec("DELETE FROM timecards WHERE tc_emp = @p0", nEmp);
+				Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nEmp);
+				Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
+				Exec("DELETE FROM group_template WHERE group_id = @p0", group.GrpId);
+				Exec("DELETE FROM groups WHERE grp_id = @p0", group.GrpId);
+			}
+		}
+
 		/// <summary>
 		/// Goes through the wizard as a user does: import from a file, into Employees (index 2, or the
-		/// nTable given: 0 Departments) from sFile, comma as the delimiter, the preview page (file columns auto-mapped by name), Next to
+		/// nTable given: 0 Departments, 1 Groups) from sFile, comma as the delimiter, the preview page (file columns auto-mapped by name), Next to
 		/// import. Hands over the result page's heading and status text.
 		/// </summary>
 		static List<string> RunImport(string sFile, Action<string, string> result)
@@ -217,6 +275,17 @@ namespace Pelmevia.Tests.ImportWizard
 			emp.AddKeyField(WtEmployee.CD_EMP_LNAME);
 			emp.EmpLname = sLastName;
 			return emp.RetrieveArray();
+		}
+
+		void Exec(string sql, params object[] args)
+		{
+			using (SqlConnection c = m_sql.Open("CyvaVik"))
+			using (SqlCommand cmd = new SqlCommand(sql, c))
+			{
+				for (int i = 0; i < args.Length; i++)
+					cmd.Parameters.AddWithValue("@p" + i, args[i]);
+				cmd.ExecuteNonQuery();
+			}
 		}
 
 		static WtEmployee EmployeeByLastName(string sLastName)
