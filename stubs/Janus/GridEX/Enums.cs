@@ -1,5 +1,5 @@
 // Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX, commercial, not available here):
-// the GridEX enums, with the values the project uses.
+// the GridEX enums, with the values the project uses (and GroupHeader, the type of the grid's group rows).
 namespace Janus.Windows.GridEX
 {
 	public enum EditType
@@ -14,7 +14,8 @@ namespace Janus.Windows.GridEX
 	{
 		Record,
 		GroupFooter,
-		TotalRow
+		TotalRow,
+		GroupHeader
 	}
 
 	public enum SortOrder

@@ -1,14 +1,22 @@
 // Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX.GridEX, commercial, not available here).
 // A Control hosting a DataGridView in virtual mode: it shows the rows of the bound table (a DataTable, a DataView
 // or a table of a DataSet), keeps the row check boxes, selection and current row, orders rows by the groups and
-// sort keys set in code, writes edited cells back to the bound rows and raises the grid's events.
-// Group rows, the group-by box, the filter row and the record navigator are not drawn; their settings are kept.
+// sort keys (a header click sorts), writes edited cells back to the bound rows and raises the grid's events.
+// Grouped rows are kept together under a group row naming their value. The group-by box (GroupByBoxVisible, off
+// until the code turns it on) takes a column header dragged onto it as a new group; a click on a group there
+// removes it. The filter row (EnableFilter, unless FilterMode is None) takes a value per column and shows only the
+// rows whose text holds it (the value list's item, for a column with one); Automatic applies it as it is typed,
+// Manual on Enter or on leaving the box. The width the view shows a column at is its Width (kept when the user
+// resizes it). The record navigator is not drawn.
+// Printing: with a printer installed the grid prints on it; with none, its pages are written as PNG images to the
+// folder named by PELMEVIA_PRINT_DIR (default: pelmevia-print under the temp folder) and a message says where.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
@@ -17,7 +25,11 @@ namespace Janus.Windows.GridEX
 	{
 		private readonly DataGridView view;
 		private readonly List<GridEXColumn> viewColumns = new List<GridEXColumn>();
+		private readonly Panel groupByBox;
+		private readonly Panel filterBar;
+		private readonly List<GridEXRow> records = new List<GridEXRow>();
 		private readonly List<GridEXRow> rows = new List<GridEXRow>();
+		private GridEXColumn draggedColumn;
 		private Dictionary<GridEXRow, int> positions = new Dictionary<GridEXRow, int>();
 		private Dictionary<DataRow, GridEXRow> rowsByDataRow = new Dictionary<DataRow, GridEXRow>();
 		private List<GridEXRow> selectedRows = new List<GridEXRow>();
@@ -35,6 +47,9 @@ namespace Janus.Windows.GridEX
 		private SelectionMode selectionMode = SelectionMode.SingleSelection;
 		private bool columnAutoResize;
 		private bool alternatingColors;
+		private bool enableFilter;
+		private bool groupByBoxVisible;
+		private FilterMode filterMode;
 
 		public GridEX()
 		{
@@ -66,10 +81,28 @@ namespace Janus.Windows.GridEX
 			view.SelectionChanged += View_SelectionChanged;
 			view.CurrentCellChanged += View_CurrentCellChanged;
 			view.DataError += View_DataError;
+			view.RowPostPaint += View_RowPostPaint;
+			view.ColumnWidthChanged += View_ColumnWidthChanged;
+			view.Scroll += delegate(object sender, ScrollEventArgs e) { PlaceFilterBoxes(); };
+			view.MouseDown += View_MouseDown;
+			view.MouseUp += View_MouseUp;
 			view.DoubleClick += delegate(object sender, EventArgs e) { OnDoubleClick(e); };
 			view.Click += delegate(object sender, EventArgs e) { OnClick(e); };
 			view.KeyDown += delegate(object sender, KeyEventArgs e) { OnKeyDown(e); };
 			Controls.Add(view);
+
+			filterBar = new Panel();
+			filterBar.Dock = DockStyle.Top;
+			filterBar.Height = 24;
+			filterBar.BackColor = SystemColors.Control;
+			filterBar.Visible = false;
+			Controls.Add(filterBar);
+			groupByBox = new Panel();
+			groupByBox.Dock = DockStyle.Top;
+			groupByBox.Height = 32;
+			groupByBox.BackColor = SystemColors.ControlDark;
+			groupByBox.Visible = false;
+			Controls.Add(groupByBox);
 
 			BuiltInTexts = new GridEXBuiltInTexts();
 			SelectedItems = new GridEXSelectedItemCollection(this);
@@ -99,11 +132,8 @@ namespace Janus.Windows.GridEX
 		public InheritableBoolean AllowRemoveColumns { get; set; }
 		public bool AllowShowHide { get; set; } = true;
 		public bool CurrentCellDroppedDown { get; set; }
-		public bool EnableFilter { get; set; }
 		public bool EnableGrouping { get; set; } = true;
-		public FilterMode FilterMode { get; set; }
 		public string FilterRowInfoText { get; set; } = "";
-		public bool GroupByBoxVisible { get; set; } = true;
 		public HideSelection HideSelection { get; set; }
 		public bool KeepRowSettings { get; set; }
 		public string PageText { get; set; } = "";
@@ -116,6 +146,26 @@ namespace Janus.Windows.GridEX
 		#endregion
 
 		#region Settings that change the view
+
+		/// <summary>Shows the filter row (unless FilterMode is None).</summary>
+		public bool EnableFilter
+		{
+			get { return enableFilter; }
+			set { enableFilter = value; OnFilterChanged(); }
+		}
+
+		public FilterMode FilterMode
+		{
+			get { return filterMode; }
+			set { filterMode = value; OnFilterChanged(); }
+		}
+
+		/// <summary>Shows the group-by box.</summary>
+		public bool GroupByBoxVisible
+		{
+			get { return groupByBoxVisible; }
+			set { groupByBoxVisible = value; groupByBox.Visible = value; }
+		}
 
 		/// <summary>False makes every cell read-only (the row check boxes still work).</summary>
 		public InheritableBoolean AllowEdit
@@ -278,10 +328,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>Rebuilds the row list from the bound table, keeping each row's check box, the selection and the current row.</summary>
 		private void ReloadRows()
 		{
-			GridEXRow oldCurrent = currentRow;
-			int oldSelectedCount = selectedRows.Count;
-
-			rows.Clear();
+			records.Clear();
 			Dictionary<DataRow, GridEXRow> byDataRow = new Dictionary<DataRow, GridEXRow>();
 			if (dataView != null && RootTable != null)
 			{
@@ -291,20 +338,28 @@ namespace Janus.Windows.GridEX
 					if (!rowsByDataRow.TryGetValue(rowView.Row, out row))
 						row = new GridEXRow(this, rowView.Row);
 					byDataRow[rowView.Row] = row;
-					rows.Add(row);
+					records.Add(row);
 				}
 			}
 			rowsByDataRow = byDataRow;
-			SortRows();
+			ShowRows();
+		}
+
+		/// <summary>Arranges the rows shown again, keeping the selection and the current row where they are still shown.</summary>
+		private void ShowRows()
+		{
+			GridEXRow oldCurrent = currentRow;
+			int oldSelectedCount = selectedRows.Count;
+			ArrangeRows();
 
 			selectedRows = selectedRows.FindAll(r => positions.ContainsKey(r));
 			if (currentRow != null && !positions.ContainsKey(currentRow))
 				currentRow = null;
-			// A bound grid starts on its first row.
+			// A bound grid starts on its first record.
 			if (currentRow == null && rows.Count > 0)
 			{
-				currentRow = rows[0];
-				if (selectedRows.Count == 0)
+				currentRow = rows.Find(r => r.RowType == RowType.Record);
+				if (selectedRows.Count == 0 && currentRow != null)
 					selectedRows.Add(currentRow);
 			}
 			UpdateViewRowCount();
@@ -322,26 +377,38 @@ namespace Janus.Windows.GridEX
 
 		#endregion
 
-		#region Order (groups, then sort keys)
+		#region Order (filter, groups, then sort keys)
 
 		internal void OnRowOrderChanged()
 		{
-			SortRows();
-			if (!layoutPending && view.RowCount == rows.Count)
-			{
-				view.Invalidate();
-				ApplySelectionToView();
-			}
+			ShowRows();
+			ShowGroupsInBox();
+			ShowSortGlyphs();
 		}
 
-		private void SortRows()
+		internal void OnFilterChanged()
 		{
+			ShowRows();
+			ShowFilterBar();
+		}
+
+		/// <summary>
+		/// The records that pass the filter row, ordered by the groups and then the sort keys (ties keep the bound
+		/// table's order); each group's records follow a group row naming the value (one row per level).
+		/// </summary>
+		private void ArrangeRows()
+		{
+			List<GridEXRow> shown = records.FindAll(PassesFilter);
+			List<GridEXGroup> groups = new List<GridEXGroup>();
 			List<KeyValuePair<GridEXColumn, SortOrder>> keys = new List<KeyValuePair<GridEXColumn, SortOrder>>();
 			if (RootTable != null)
 			{
 				foreach (GridEXGroup group in RootTable.Groups)
 					if (group.Column != null)
+					{
+						groups.Add(group);
 						keys.Add(new KeyValuePair<GridEXColumn, SortOrder>(group.Column, group.SortOrder));
+					}
 				foreach (GridEXSortKey key in RootTable.SortKeys)
 					if (key.Column != null)
 						keys.Add(new KeyValuePair<GridEXColumn, SortOrder>(key.Column, key.SortOrder));
@@ -349,9 +416,9 @@ namespace Janus.Windows.GridEX
 			if (keys.Count > 0)
 			{
 				Dictionary<GridEXRow, int> before = new Dictionary<GridEXRow, int>();
-				for (int i = 0; i < rows.Count; i++)
-					before[rows[i]] = i;
-				rows.Sort(delegate(GridEXRow a, GridEXRow b)
+				for (int i = 0; i < records.Count; i++)
+					before[records[i]] = i;
+				shown.Sort(delegate(GridEXRow a, GridEXRow b)
 				{
 					foreach (KeyValuePair<GridEXColumn, SortOrder> key in keys)
 					{
@@ -362,9 +429,48 @@ namespace Janus.Windows.GridEX
 					return before[a].CompareTo(before[b]);
 				});
 			}
+
+			rows.Clear();
+			GridEXRow[] open = new GridEXRow[groups.Count];
+			foreach (GridEXRow record in shown)
+			{
+				int level = 0;
+				while (level < groups.Count && open[level] != null && CompareValues(open[level].GroupValue, record.GetValue(groups[level].Column)) == 0)
+					level++;
+				for (; level < groups.Count; level++)
+				{
+					open[level] = new GridEXRow(this, groups[level], record.GetValue(groups[level].Column));
+					AddRow(open[level], level == 0 ? null : open[level - 1]);
+				}
+				AddRow(record, groups.Count == 0 ? null : open[groups.Count - 1]);
+			}
 			positions = new Dictionary<GridEXRow, int>();
 			for (int i = 0; i < rows.Count; i++)
 				positions[rows[i]] = i;
+		}
+
+		private void AddRow(GridEXRow row, GridEXRow parent)
+		{
+			row.Parent = parent;
+			row.ChildRows.Clear();
+			if (parent != null)
+				parent.ChildRows.Add(row);
+			rows.Add(row);
+		}
+
+		/// <summary>True when the record's text holds every value of the shown filter row (equals it, for a value list's item).</summary>
+		private bool PassesFilter(GridEXRow record)
+		{
+			if (RootTable == null || !enableFilter || filterMode == FilterMode.None)
+				return true;
+			foreach (KeyValuePair<GridEXColumn, string> filter in RootTable.FilterValues)
+			{
+				string text = filter.Key.FormatValue(record.GetValue(filter.Key));
+				if (filter.Key.HasValueList ? !string.Equals(text, filter.Value, StringComparison.CurrentCultureIgnoreCase)
+					: text.IndexOf(filter.Value, StringComparison.CurrentCultureIgnoreCase) < 0)
+					return false;
+			}
+			return true;
 		}
 
 		private static int CompareValues(object a, object b)
@@ -403,31 +509,37 @@ namespace Janus.Windows.GridEX
 			return currentRow;
 		}
 
+		/// <summary>The top-level rows: the first level's group rows when grouped, else the records.</summary>
 		public GridEXRow[] GetRows()
 		{
-			return rows.ToArray();
+			return rows.FindAll(r => r.Parent == null).ToArray();
 		}
 
 		public GridEXRow[] GetAllRecordTypeRows()
 		{
-			return rows.ToArray();
+			return ShownRecords().ToArray();
 		}
 
 		public GridEXRow[] GetCheckedRows()
 		{
-			return rows.FindAll(r => r.IsChecked).ToArray();
+			return ShownRecords().FindAll(r => r.IsChecked).ToArray();
 		}
 
 		public void CheckAllRecords()
 		{
-			foreach (GridEXRow row in rows)
+			foreach (GridEXRow row in ShownRecords())
 				row.IsChecked = true;
 		}
 
 		public void UnCheckAllRecords()
 		{
-			foreach (GridEXRow row in rows)
+			foreach (GridEXRow row in ShownRecords())
 				row.IsChecked = false;
+		}
+
+		private List<GridEXRow> ShownRecords()
+		{
+			return rows.FindAll(r => r.RowType == RowType.Record);
 		}
 
 		internal int PositionOf(GridEXRow row)
@@ -641,6 +753,9 @@ namespace Janus.Windows.GridEX
 				syncing = false;
 			}
 			UpdateViewRowCount();
+			ShowFilterBar();
+			ShowGroupsInBox();
+			ShowSortGlyphs();
 		}
 
 		private DataGridViewColumn CreateViewColumn(GridEXColumn column)
@@ -664,8 +779,10 @@ namespace Janus.Windows.GridEX
 				viewColumn = new DataGridViewTextBoxColumn();
 			}
 			viewColumn.HeaderText = column.Caption;
-			viewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+			viewColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
 			viewColumn.ReadOnly = !CanEdit(column);
+			if (!column.AllowSize)
+				viewColumn.Resizable = DataGridViewTriState.False;
 			viewColumn.ToolTipText = column.CellToolTipText;
 			if (column.WidthSet)
 			{
@@ -703,6 +820,49 @@ namespace Janus.Windows.GridEX
 				syncing = false;
 			}
 			ApplySelectionToView();
+		}
+
+		/// <summary>The header of each sort key's column shows its order.</summary>
+		private void ShowSortGlyphs()
+		{
+			if (layoutPending || RootTable == null)
+				return;
+			for (int i = 0; i < viewColumns.Count; i++)
+			{
+				System.Windows.Forms.SortOrder glyph = System.Windows.Forms.SortOrder.None;
+				foreach (GridEXSortKey key in RootTable.SortKeys)
+					if (key.Column == viewColumns[i])
+					{
+						glyph = key.SortOrder == SortOrder.Descending ? System.Windows.Forms.SortOrder.Descending : System.Windows.Forms.SortOrder.Ascending;
+						break;
+					}
+				view.Columns[i].HeaderCell.SortGlyphDirection = glyph;
+			}
+		}
+
+		/// <summary>A width the view did not give a column itself is the user's.</summary>
+		private void View_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
+		{
+			int index = e.Column.Index;
+			if (!syncing && index >= 0 && index < viewColumns.Count && view.Columns[index] == e.Column)
+			{
+				viewColumns[index].TakeUserWidth(e.Column.Width);
+				// Filling the grid's width would take the user's width back.
+				if (e.Column.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
+				{
+					int width = e.Column.Width;
+					e.Column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+					e.Column.Width = width;
+				}
+			}
+			PlaceFilterBoxes();
+		}
+
+		/// <summary>The width the view shows the column at, or -1 when it does not show it.</summary>
+		internal int ShownWidth(GridEXColumn column)
+		{
+			int index = layoutPending ? -1 : viewColumns.IndexOf(column);
+			return index >= 0 && index < view.Columns.Count ? view.Columns[index].Width : -1;
 		}
 
 		/// <summary>Sizes the columns to their contents.</summary>
@@ -750,6 +910,168 @@ namespace Janus.Windows.GridEX
 
 		#endregion
 
+		#region Group-by box and filter row
+
+		/// <summary>A group row shows its text across the row.</summary>
+		private void View_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+		{
+			if (e.RowIndex >= rows.Count || rows[e.RowIndex].RowType == RowType.Record)
+				return;
+			GridEXRow row = rows[e.RowIndex];
+			int left = view.RowHeadersVisible ? view.RowHeadersWidth : 0;
+			Rectangle area = new Rectangle(e.RowBounds.Left + left, e.RowBounds.Top, e.RowBounds.Width - left, e.RowBounds.Height - 1);
+			bool selected = selectedRows.Contains(row);
+			e.Graphics.FillRectangle(selected ? SystemBrushes.Highlight : SystemBrushes.Control, area);
+			area.X += 4 + 16 * Depth(row);
+			TextRenderer.DrawText(e.Graphics, row.GroupText, view.Font, area, selected ? SystemColors.HighlightText : SystemColors.ControlText,
+				TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+		}
+
+		private static int Depth(GridEXRow row)
+		{
+			int depth = 0;
+			for (GridEXRow parent = row.Parent; parent != null; parent = parent.Parent)
+				depth++;
+			return depth;
+		}
+
+		/// <summary>The groups as buttons (a click removes one), after a hint.</summary>
+		private void ShowGroupsInBox()
+		{
+			foreach (Control control in new List<Control>(groupByBox.Controls.Cast<Control>()))
+				control.Dispose();
+			int x = 4;
+			if (RootTable != null)
+			{
+				foreach (GridEXGroup group in RootTable.Groups)
+				{
+					if (group.Column == null)
+						continue;
+					Button button = new Button();
+					button.Text = group.Column.Caption;
+					button.AutoSize = true;
+					button.Location = new Point(x, 4);
+					GridEXGroup removed = group;
+					button.Click += delegate(object sender, EventArgs e) { BeginInvoke(new MethodInvoker(() => RemoveGroup(removed))); };
+					groupByBox.Controls.Add(button);
+					x = button.Right + 4;
+				}
+			}
+			Label hint = new Label();
+			hint.AutoSize = true;
+			hint.ForeColor = SystemColors.ControlLightLight;
+			hint.Text = x == 4 ? "Drag a column header here to group by that column." : "Click a group to remove it.";
+			hint.Location = new Point(x, 9);
+			groupByBox.Controls.Add(hint);
+		}
+
+		private void RemoveGroup(GridEXGroup group)
+		{
+			if (RootTable == null || !RootTable.Groups.Contains(group))
+				return;
+			RootTable.Groups.Remove(group);
+			GroupsChanged?.Invoke(this, new GroupsChangedEventArgs());
+		}
+
+		/// <summary>A press on a column header starts a drag to the group-by box.</summary>
+		private void View_MouseDown(object sender, MouseEventArgs e)
+		{
+			DataGridView.HitTestInfo hit = view.HitTest(e.X, e.Y);
+			draggedColumn = e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.ColumnHeader && hit.ColumnIndex >= 0
+				&& hit.ColumnIndex < viewColumns.Count ? viewColumns[hit.ColumnIndex] : null;
+		}
+
+		/// <summary>A column header released over the group-by box becomes the last group.</summary>
+		private void View_MouseUp(object sender, MouseEventArgs e)
+		{
+			GridEXColumn column = draggedColumn;
+			draggedColumn = null;
+			if (column == null || !groupByBox.Visible || RootTable == null || !column.AllowGroup)
+				return;
+			if (!groupByBox.ClientRectangle.Contains(groupByBox.PointToClient(view.PointToScreen(e.Location))))
+				return;
+			foreach (GridEXGroup group in RootTable.Groups)
+				if (group.Column == column)
+					return;
+			RootTable.Groups.Add(new GridEXGroup(column, SortOrder.Ascending));
+			GroupsChanged?.Invoke(this, new GroupsChangedEventArgs());
+		}
+
+		/// <summary>Shows the filter row when it is on: a box per shown column (a list for a column with a value list).</summary>
+		private void ShowFilterBar()
+		{
+			foreach (Control control in new List<Control>(filterBar.Controls.Cast<Control>()))
+				control.Dispose();
+			bool shown = enableFilter && filterMode != FilterMode.None && RootTable != null;
+			filterBar.Visible = shown;
+			if (!shown || layoutPending)
+				return;
+			foreach (GridEXColumn column in viewColumns)
+			{
+				if (column.ShowsCheckBox)
+					continue;
+				string value;
+				RootTable.FilterValues.TryGetValue(column, out value);
+				Control box;
+				if (column.HasValueList)
+				{
+					ComboBox list = new ComboBox();
+					list.DropDownStyle = ComboBoxStyle.DropDownList;
+					list.Items.Add("");
+					foreach (GridEXValueListItem item in column.ValueList)
+						if (!list.Items.Contains(item.Text ?? ""))
+							list.Items.Add(item.Text ?? "");
+					list.SelectedItem = value ?? "";
+					list.SelectedIndexChanged += delegate(object sender, EventArgs e) { ApplyFilter(list); };
+					box = list;
+				}
+				else
+				{
+					TextBox text = new TextBox();
+					text.Text = value ?? "";
+					text.TextChanged += delegate(object sender, EventArgs e) { if (filterMode == FilterMode.Automatic) ApplyFilter(text); };
+					text.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ApplyFilter(text); };
+					text.Leave += delegate(object sender, EventArgs e) { ApplyFilter(text); };
+					box = text;
+				}
+				box.Tag = column;
+				filterBar.Controls.Add(box);
+			}
+			PlaceFilterBoxes();
+		}
+
+		/// <summary>Puts each filter box over its column.</summary>
+		private void PlaceFilterBoxes()
+		{
+			foreach (Control box in filterBar.Controls)
+			{
+				int index = viewColumns.IndexOf((GridEXColumn)box.Tag);
+				Rectangle bounds = index < 0 || index >= view.Columns.Count ? Rectangle.Empty : view.GetColumnDisplayRectangle(index, false);
+				box.Visible = bounds.Width > 0;
+				box.SetBounds(bounds.X, 1, bounds.Width, filterBar.Height - 2);
+			}
+		}
+
+		/// <summary>Takes the box's value as its column's filter and shows the rows that pass.</summary>
+		private void ApplyFilter(Control box)
+		{
+			if (RootTable == null || box.IsDisposed)
+				return;
+			GridEXColumn column = (GridEXColumn)box.Tag;
+			string value = box.Text.Trim();
+			string old;
+			RootTable.FilterValues.TryGetValue(column, out old);
+			if ((old ?? "") == value)
+				return;
+			if (value.Length == 0)
+				RootTable.FilterValues.Remove(column);
+			else
+				RootTable.FilterValues[column] = value;
+			ShowRows();
+		}
+
+		#endregion
+
 		#region View events: values, editing, check boxes
 
 		private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
@@ -780,6 +1102,11 @@ namespace Janus.Windows.GridEX
 
 		private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
 		{
+			if (rows[e.RowIndex].RowType != RowType.Record)
+			{
+				e.Cancel = true;
+				return;
+			}
 			EditingCellEventArgs args = new EditingCellEventArgs(viewColumns[e.ColumnIndex]);
 			EditingCell?.Invoke(this, args);
 			e.Cancel = args.Cancel;
@@ -867,7 +1194,7 @@ namespace Janus.Windows.GridEX
 			if (e.Button != MouseButtons.Left || e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= rows.Count)
 				return;
 			GridEXColumn column = viewColumns[e.ColumnIndex];
-			if (!column.ActAsSelector)
+			if (!column.ActAsSelector || rows[e.RowIndex].RowType != RowType.Record)
 				return;
 			EditingCellEventArgs args = new EditingCellEventArgs(column);
 			EditingCell?.Invoke(this, args);
@@ -903,7 +1230,7 @@ namespace Janus.Windows.GridEX
 			GridEXColumn column = viewColumns[e.ColumnIndex];
 			if (column.ActAsSelector && rows.Count > 0)
 			{
-				bool check = !rows.TrueForAll(r => r.IsChecked);
+				bool check = !ShownRecords().TrueForAll(r => r.IsChecked);
 				if (check)
 					CheckAllRecords();
 				else
@@ -932,14 +1259,14 @@ namespace Janus.Windows.GridEX
 
 		#region Printing
 
-		/// <summary>Prints the grid on the default printer.</summary>
+		/// <summary>Prints the grid on the default printer (to page images when no printer is installed).</summary>
 		public void PrintGrid()
 		{
 			using (GridEXPrintDocument document = new GridEXPrintDocument())
 			{
 				document.GridEX = this;
 				document.DocumentName = ReportTitle;
-				document.Print();
+				Print(document);
 			}
 		}
 
@@ -951,8 +1278,19 @@ namespace Janus.Windows.GridEX
 				document.DocumentName = ReportTitle;
 				document.PrinterSettings = printerSettings;
 				document.DefaultPageSettings = pageSettings;
-				document.Print();
+				Print(document);
 			}
+		}
+
+		private void Print(GridEXPrintDocument document)
+		{
+			if (PrinterSettings.InstalledPrinters.Count > 0)
+			{
+				document.Print();
+				return;
+			}
+			string folder = document.PrintToFolder();
+			MessageBox.Show("No printer is installed: the pages were written to " + folder, ReportTitle.Length > 0 ? ReportTitle : "Print");
 		}
 
 		#endregion

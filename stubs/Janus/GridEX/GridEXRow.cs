@@ -1,5 +1,6 @@
 // Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX, commercial, not available here):
-// rows, cells and selected items of the grid. A row wraps one DataRow of the bound table.
+// rows, cells and selected items of the grid. A record row wraps one DataRow of the bound table; a group row
+// names the value its rows share in a grouped column.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,8 +19,26 @@ namespace Janus.Windows.GridEX
 			Cells = new GridEXCellCollection(this);
 		}
 
+		internal GridEXRow(GridEX grid, GridEXGroup group, object groupValue)
+			: this(grid, (DataRow)null)
+		{
+			Group = group;
+			GroupValue = groupValue;
+		}
+
 		internal GridEX Grid { get; private set; }
 		internal DataRow DataRow { get; private set; }
+		internal GridEXGroup Group { get; private set; }
+		internal object GroupValue { get; private set; }
+		/// <summary>The group row this row is shown under (null at the top level).</summary>
+		internal GridEXRow Parent { get; set; }
+		internal readonly List<GridEXRow> ChildRows = new List<GridEXRow>();
+
+		/// <summary>A group row's text: the grouped column's caption and the value.</summary>
+		internal string GroupText
+		{
+			get { return Group.Column.Caption + ": " + Group.Column.FormatValue(GroupValue); }
+		}
 
 		/// <summary>The row's index in the grid's row list (what GetRow takes).</summary>
 		public int Position
@@ -35,10 +54,9 @@ namespace Janus.Windows.GridEX
 
 		public GridEXCellCollection Cells { get; private set; }
 
-		/// <summary>Every row the grid shows is a record: groups keep their rows together but add no rows.</summary>
 		public RowType RowType
 		{
-			get { return RowType.Record; }
+			get { return DataRow == null ? RowType.GroupHeader : RowType.Record; }
 		}
 
 		public bool IsVisible
@@ -64,10 +82,10 @@ namespace Janus.Windows.GridEX
 
 		public GridEXFormatStyle RowStyle { get; set; }
 
-		/// <summary>Record rows have no child rows.</summary>
+		/// <summary>The rows under a group row (record rows have none).</summary>
 		public GridEXRow[] GetChildRows()
 		{
-			return new GridEXRow[0];
+			return ChildRows.ToArray();
 		}
 
 		public void BeginEdit()
@@ -82,6 +100,8 @@ namespace Janus.Windows.GridEX
 
 		internal object GetValue(GridEXColumn column)
 		{
+			if (DataRow == null)
+				return DBNull.Value;
 			if (column.ActAsSelector)
 				return isChecked;
 			if (DataRow.RowState == DataRowState.Deleted || DataRow.RowState == DataRowState.Detached)

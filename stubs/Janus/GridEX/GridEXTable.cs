@@ -1,5 +1,5 @@
 // Stand-in for the Janus Windows Forms controls (Janus.Windows.GridEX, commercial, not available here):
-// the grid's table layout: columns, sort keys, groups, value lists and format styles.
+// the grid's table layout: columns, sort keys, groups, the filter row's values, value lists and format styles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,8 +24,28 @@ namespace Janus.Windows.GridEX
 		public GridEXSortKeyCollection SortKeys { get; private set; }
 		public GridEXGroupCollection Groups { get; private set; }
 
-		/// <summary>The grid has no filter row, so no condition is ever set by the user.</summary>
-		public object FilterCondition { get; set; }
+		/// <summary>The values typed in the filter row, by column.</summary>
+		internal readonly Dictionary<GridEXColumn, string> FilterValues = new Dictionary<GridEXColumn, string>();
+
+		/// <summary>The filter row's condition as text (null when no value is typed); setting null clears the filter row.</summary>
+		public object FilterCondition
+		{
+			get
+			{
+				List<string> conditions = new List<string>();
+				foreach (KeyValuePair<GridEXColumn, string> filter in FilterValues)
+					conditions.Add(filter.Key.Caption + ": " + filter.Value);
+				return conditions.Count == 0 ? null : string.Join("; ", conditions.ToArray());
+			}
+			set
+			{
+				if (value == null && FilterValues.Count > 0)
+				{
+					FilterValues.Clear();
+					Grid.OnFilterChanged();
+				}
+			}
+		}
 
 		internal void OnOrderChanged()
 		{
@@ -84,10 +104,22 @@ namespace Janus.Windows.GridEX
 			set { visible = value; Table.OnLayoutChanged(); }
 		}
 
+		/// <summary>The width the grid shows the column at (the width last set while it is not shown).</summary>
 		public int Width
 		{
-			get { return width; }
+			get
+			{
+				int shown = Table.Grid.ShownWidth(this);
+				return shown >= 0 ? shown : width;
+			}
 			set { width = value; WidthSet = true; Table.OnLayoutChanged(); }
+		}
+
+		/// <summary>A width the user gave the column in the view: kept when the view is rebuilt.</summary>
+		internal void TakeUserWidth(int userWidth)
+		{
+			width = userWidth;
+			WidthSet = true;
 		}
 
 		public EditType EditType
@@ -264,6 +296,12 @@ namespace Janus.Windows.GridEX
 			table.OnOrderChanged();
 		}
 
+		internal void Remove(T item)
+		{
+			items.Remove(item);
+			table.OnOrderChanged();
+		}
+
 		public IEnumerator<T> GetEnumerator()
 		{
 			return items.GetEnumerator();
@@ -283,7 +321,7 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	/// <summary>A grouping on a column. The grid shows no group rows: grouped rows are kept together, in group order.</summary>
+	/// <summary>A grouping on a column: the grid keeps each value's rows together, in group order, under a group row.</summary>
 	public class GridEXGroup
 	{
 		public GridEXGroup(GridEXColumn column, SortOrder sortOrder)
