@@ -158,6 +158,8 @@ namespace Pelmevia.WtListGridHelper
 			for (int i = 0; i < grid.RowCount; i++)
 			{
 				GridEXRow row = grid.GetRow(i);
+				if (row.RowType != RowType.Record)
+					continue;
 				fields.Clear();
 				foreach (GridEXColumn column in columns)
 					fields.Add(CsvField(row.Cells[column.Index].Text));
@@ -176,15 +178,30 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Keeps the user's column widths and visibility for the form's grid in ui_settings.
+		/// Keeps the user's column widths, visibility, sort keys and groups for the form's grid in ui_settings:
+		/// "key|width|visible|sort|group;" per column, sort and group as A or D and the key's place (e.g. A0).
 		/// </summary>
 		public static void SaveGridSettings(int nEmpKey, string sFormName, WtListGrid.WtListGrid grid)
 		{
 			if (grid.RootTable == null)
 				return;
+			Dictionary<GridEXColumn, string> sorts = new Dictionary<GridEXColumn, string>();
+			foreach (GridEXSortKey key in grid.RootTable.SortKeys)
+				if (key.Column != null && !sorts.ContainsKey(key.Column))
+					sorts.Add(key.Column, (key.SortOrder == Janus.Windows.GridEX.SortOrder.Descending ? "D" : "A") + sorts.Count);
+			Dictionary<GridEXColumn, string> groups = new Dictionary<GridEXColumn, string>();
+			foreach (GridEXGroup group in grid.RootTable.Groups)
+				if (group.Column != null && !groups.ContainsKey(group.Column))
+					groups.Add(group.Column, (group.SortOrder == Janus.Windows.GridEX.SortOrder.Descending ? "D" : "A") + groups.Count);
 			StringBuilder layout = new StringBuilder();
 			foreach (GridEXColumn column in grid.RootTable.Columns)
-				layout.Append(column.Key).Append('|').Append(column.Width).Append('|').Append(column.Visible ? 1 : 0).Append(';');
+			{
+				string sSort, sGroup;
+				sorts.TryGetValue(column, out sSort);
+				groups.TryGetValue(column, out sGroup);
+				layout.Append(column.Key).Append('|').Append(column.Width).Append('|').Append(column.Visible ? 1 : 0)
+					.Append('|').Append(sSort).Append('|').Append(sGroup).Append(';');
+			}
 			try
 			{
 				using (SqlConnection conn = WtDbConnectionMgr.GetSqlConnection())
@@ -204,7 +221,7 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Gives the grid the column widths and visibility the user last saved for the form.
+		/// Gives the grid the column widths, visibility, sort keys and groups the user last saved for the form.
 		/// </summary>
 		public static void RestoreGridSettings(int nEmpKey, string sFormName, WtListGrid.WtListGrid grid)
 		{
@@ -227,15 +244,37 @@ namespace Pelmevia.WtListGridHelper
 			}
 			if (sLayout == null)
 				return;
+			SortedList<int, GridEXSortKey> sorts = new SortedList<int, GridEXSortKey>();
+			SortedList<int, GridEXGroup> groups = new SortedList<int, GridEXGroup>();
+			bool bRestored = false;
 			foreach (string sColumn in sLayout.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] parts = sColumn.Split('|');
-				if (parts.Length == 3 && grid.RootTable.Columns.Contains(parts[0]))
+				if (parts.Length == 5 && grid.RootTable.Columns.Contains(parts[0]))
 				{
-					grid.RootTable.Columns[parts[0]].Width = int.Parse(parts[1]);
-					grid.RootTable.Columns[parts[0]].Visible = parts[2] == "1";
+					GridEXColumn column = grid.RootTable.Columns[parts[0]];
+					bRestored = true;
+					column.Width = int.Parse(parts[1]);
+					column.Visible = parts[2] == "1";
+					if (parts[3].Length > 1)
+						sorts[int.Parse(parts[3].Substring(1))] = new GridEXSortKey(column, LayoutOrder(parts[3]));
+					if (parts[4].Length > 1)
+						groups[int.Parse(parts[4].Substring(1))] = new GridEXGroup(column, LayoutOrder(parts[4]));
 				}
 			}
+			if (!bRestored)
+				return;
+			grid.RootTable.SortKeys.Clear();
+			foreach (GridEXSortKey key in sorts.Values)
+				grid.RootTable.SortKeys.Add(key);
+			grid.RootTable.Groups.Clear();
+			foreach (GridEXGroup group in groups.Values)
+				grid.RootTable.Groups.Add(group);
+		}
+
+		private static Janus.Windows.GridEX.SortOrder LayoutOrder(string sOrder)
+		{
+			return sOrder[0] == 'D' ? Janus.Windows.GridEX.SortOrder.Descending : Janus.Windows.GridEX.SortOrder.Ascending;
 		}
 
 		/// <summary>
