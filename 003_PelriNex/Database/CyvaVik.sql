@@ -866,6 +866,42 @@ CREATE TABLE [Labels] (
 )
 GO
 
+-- English (language 1) column captions of the grids, by label group (WtLabels.WtEnumLabelGroups): 1 employee lists,
+-- 2 groups, 4 unprocessed punches, 5 adjustments, 7 timecard change history, 8 departments, 9 absences, 10 payroll
+-- codes, 11 holidays. emp_key, record_status and grp_id keep their names: the lists' CSV export leaves them out by it.
+INSERT INTO [Labels] (label_Id, language_id, label) VALUES
+  (1, 1, 'Last Name'), (2, 1, 'First Name'), (3, 1, 'Middle Name'), (4, 1, 'Employee ID'), (5, 1, 'Badge'),
+  (6, 1, 'Group Name'), (7, 1, 'Department'), (8, 1, 'Supervisor'), (9, 1, 'Status'), (10, 1, 'Security Level'),
+  (11, 1, 'Start Date'), (12, 1, 'Termination Date'), (13, 1, 'Next Review'), (14, 1, 'Office Phone'),
+  (15, 1, 'Job Description'), (16, 1, 'Hourly'), (17, 1, 'Full Time'), (18, 1, 'E-mail'), (19, 1, 'Login'),
+  (20, 1, 'Salary'), (21, 1, 'Street'), (22, 1, 'Street 2'), (23, 1, 'City'), (24, 1, 'State'), (25, 1, 'Zip Code'),
+  (26, 1, 'SSN'), (27, 1, 'Race'), (28, 1, 'Phone'), (29, 1, 'Birth Date'), (30, 1, 'Review Month'),
+  (31, 1, 'Anniversary Month'), (32, 1, 'Select'), (33, 1, 'Punch Time'), (34, 1, 'Source'), (35, 1, 'Error'),
+  (36, 1, 'Adjustment'), (37, 1, 'Shift'), (38, 1, 'Date'), (39, 1, 'Time'), (40, 1, 'Changed On'),
+  (41, 1, 'Changed At'), (42, 1, 'Changed By'), (43, 1, 'Change'), (44, 1, 'Previous Time'), (45, 1, 'New Time'),
+  (46, 1, 'Code'), (47, 1, 'Reason'), (48, 1, 'Payroll Code'), (49, 1, 'Paid'), (50, 1, 'Overtime'), (51, 1, 'Name'),
+  (52, 1, 'Type'), (53, 1, 'Holiday'), (54, 1, 'Key')
+GO
+INSERT INTO [LabelGroup] (Label_Id, Label_Group_Id, column_name) VALUES
+  (1, 1, 'emp_lname'), (2, 1, 'emp_fname'), (3, 1, 'emp_mname'), (4, 1, 'emp_id'), (5, 1, 'badge_no'), (6, 1, 'grp_name'),
+  (7, 1, 'dept_name'), (8, 1, 'supervisor_name'), (9, 1, 'status'), (10, 1, 'emp_securitylevel'), (11, 1, 'start_date'),
+  (12, 1, 'termination_date'), (13, 1, 'next_review'), (14, 1, 'office_phone'), (15, 1, 'emp_job_description'),
+  (16, 1, 'hourly_emp'), (17, 1, 'full_time_emp'), (18, 1, 'email'), (19, 1, 'emp_login'), (20, 1, 'salary'),
+  (21, 1, 'street'), (22, 1, 'street_2'), (23, 1, 'city'), (24, 1, 'state'), (25, 1, 'zip_code'), (26, 1, 'ss_number'),
+  (27, 1, 'race'), (28, 1, 'phone'), (29, 1, 'birth_date'), (30, 1, 'next_review_month'), (31, 1, 'anniversary_month'),
+  (32, 1, 'emp_job'),
+  (6, 2, 'grp_name'),
+  (54, 4, 'punch_key'), (32, 4, 'selected'), (5, 4, 'badge_no'), (33, 4, 'punch_timestamp'), (34, 4, 'source'),
+  (35, 4, 'punch_err_desc'),
+  (54, 5, 'emp_key'), (36, 5, 'adjust_name'), (37, 5, 'adjust_shift'), (38, 5, 'adj_date'), (39, 5, 'adjust_time'),
+  (54, 7, 'tc_edit_idx'), (40, 7, 'tc_edit_change_date'), (41, 7, 'tc_edit_change_time'), (42, 7, 'tc_edit_name'),
+  (43, 7, 'tc_edit_code'), (44, 7, 'tc_prev_time'), (45, 7, 'tc_edit_time'), (38, 7, 'tc_edit_date'),
+  (54, 8, 'dept_id'), (46, 8, 'dept_ext_code'), (7, 8, 'dept_name'),
+  (46, 9, 'abs_code'), (47, 9, 'abs_reason'), (48, 9, 'paycd_payroll_cd'), (49, 9, 'abs_paid'), (50, 9, 'abs_overtime'),
+  (54, 10, 'paycd_id'), (48, 10, 'paycd_payroll_cd'), (51, 10, 'paycd_name'), (52, 10, 'paycd_type'),
+  (54, 11, 'stat_id'), (53, 11, 'stat_holiday'), (38, 11, 'stat_date')
+GO
+
 -- archive copy of attendance_punches (same columns/order); identity tc_PunchId kept as plain int
 CREATE TABLE [attendance_punches_archive] (
   [tc_PunchId] int NOT NULL,
