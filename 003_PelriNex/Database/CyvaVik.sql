@@ -441,9 +441,9 @@ CREATE TABLE [schedules_alerts_address_book] (
   [schedule_type] int NOT NULL,
   [schedule_code] int NOT NULL,
   [emp_key] int NOT NULL,
-  [address_type] int NULL,
+  [address_type] int NOT NULL,
   [record_status] int NULL DEFAULT (1),
-  CONSTRAINT [PK_schedules_alerts_address_book] PRIMARY KEY ([schedule_type], [schedule_code], [emp_key])
+  CONSTRAINT [PK_schedules_alerts_address_book] PRIMARY KEY ([schedule_type], [schedule_code], [emp_key], [address_type])
 )
 GO
 
@@ -468,7 +468,7 @@ CREATE TABLE [absent_codes] (
   [abs_reason] nvarchar(100) NULL,
   [default_time] int NULL,
   [record_status] int NULL DEFAULT (1),
-  [sort] int NULL,
+  [sort] int NULL DEFAULT (0),
   CONSTRAINT [PK_absent_codes] PRIMARY KEY ([abs_code])
 )
 GO
@@ -632,6 +632,25 @@ CREATE TABLE [report_parameters] (
   [parameter_database] int NULL,
   CONSTRAINT [PK_report_parameters] PRIMARY KEY ([report_id], [parameter_name])
 )
+GO
+
+-- the built-in reports the program opens by id (Timecard.cs Print: 1 the week, 299 the pay period, 4 the summary);
+-- their files are in the Reports folder beside the program; ids from 300 up are the reports added by users.
+-- report_parameters.parameter_database as ReportHelper.ReportParameters: 1 department, 2 time span, 4 employee, 5 from, 6 to
+SET IDENTITY_INSERT reports ON
+INSERT INTO reports (report_id, report_name, report_filename, report_active_ind, report_security_level, report_wasp_ind) VALUES (1, 'Timecard', 'Timecard.rpt', 'Y', 3, 'Y')
+INSERT INTO reports (report_id, report_name, report_filename, report_active_ind, report_security_level, report_wasp_ind) VALUES (4, 'Timecard Summary', 'TimecardSummary.rpt', 'Y', 3, 'Y')
+INSERT INTO reports (report_id, report_name, report_filename, report_active_ind, report_security_level, report_wasp_ind) VALUES (299, 'Timecard (pay period)', 'Timecard.rpt', 'Y', 3, 'Y')
+SET IDENTITY_INSERT reports OFF
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (1, 'pEmpKey', 4)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (1, 'pStartDate', 5)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (1, 'pDays', 2)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (4, 'pDeptId', 1)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (4, 'pStartDate', 5)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (4, 'pEndDate', 6)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (299, 'pEmpKey', 4)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (299, 'pStartDate', 5)
+INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (299, 'pDays', 2)
 GO
 
 -- table name inferred; WtReportScheduleParameters
