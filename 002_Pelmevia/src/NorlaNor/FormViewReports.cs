@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -74,10 +75,113 @@ namespace Pelmevia.NorlaNor
 			showRpt.Database = CyvaVik.Members.m_StartupPacket.sDatabaseName;
 			showRpt.User = CyvaVik.Members.m_StartupPacket.sDatabaseUser;
 			showRpt.Password = CyvaVik.Members.m_StartupPacket.sDatbasePassword;
+			if (!AskParameters(report, showRpt.ReportParameters))
+				return;
 			string sFile = report.ReportFilename;
 			if (!Path.IsPathRooted(sFile))
 				sFile = GetReportsDirectoryPath() + sFile;
 			showRpt.ShowReportViewer(sFile);
+		}
+
+		/// <summary>
+		/// Asks for the values of the report's parameters (its report_parameters rows, of the kinds
+		/// FormEditReports saves) and puts each under its name: a department's dept_id, an
+		/// employee's emp_key, the date of the date kinds, the text typed for the others. False when
+		/// cancelled.
+		/// </summary>
+		private bool AskParameters(WtReports report, IDictionary parameters)
+		{
+			WtReportParameters find = new WtReportParameters();
+			find.AddKeyField("report_id");
+			find.ReportId = report.ReportId;
+			WtReportParameters[] arParams = find.RetrieveArray();
+			if (arParams.Length == 0)
+				return true;
+
+			Form dlg = new Form();
+			dlg.Text = report.ReportName;
+			dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+			dlg.MaximizeBox = false;
+			dlg.MinimizeBox = false;
+			dlg.StartPosition = FormStartPosition.CenterParent;
+			dlg.ClientSize = new System.Drawing.Size(362, 28 * arParams.Length + 52);
+			Control[] inputs = new Control[arParams.Length];
+			for (int i = 0; i < arParams.Length; i++)
+			{
+				Label lbl = new Label();
+				lbl.Text = arParams[i].ParameterName + ":";
+				lbl.Location = new System.Drawing.Point(12, 15 + 28 * i);
+				lbl.Size = new System.Drawing.Size(130, 16);
+				inputs[i] = ParameterInput(arParams[i].ParameterDatabase);
+				inputs[i].Location = new System.Drawing.Point(148, 12 + 28 * i);
+				inputs[i].Width = 200;
+				dlg.Controls.Add(lbl);
+				dlg.Controls.Add(inputs[i]);
+			}
+			Button btnOk = new Button();
+			btnOk.Text = "OK";
+			btnOk.DialogResult = DialogResult.OK;
+			btnOk.Location = new System.Drawing.Point(192, 28 * arParams.Length + 20);
+			Button btnCancel = new Button();
+			btnCancel.Text = "Cancel";
+			btnCancel.DialogResult = DialogResult.Cancel;
+			btnCancel.Location = new System.Drawing.Point(273, 28 * arParams.Length + 20);
+			dlg.Controls.Add(btnOk);
+			dlg.Controls.Add(btnCancel);
+			dlg.AcceptButton = btnOk;
+			dlg.CancelButton = btnCancel;
+			if (dlg.ShowDialog(this) != DialogResult.OK)
+				return false;
+
+			for (int i = 0; i < arParams.Length; i++)
+				parameters[arParams[i].ParameterName] = ParameterValue(inputs[i]);
+			return true;
+		}
+
+		private static Control ParameterInput(int nKind)
+		{
+			switch (nKind)
+			{
+				case (int)CyvaVik.ReportHelper.ReportParameters.DEPT:
+					ComboBox departments = new ComboBox();
+					departments.DropDownStyle = ComboBoxStyle.DropDownList;
+					departments.DisplayMember = "DeptName";
+					departments.Items.AddRange(new WtDepartment().RetrieveArray());
+					if (departments.Items.Count > 0)
+						departments.SelectedIndex = 0;
+					return departments;
+				case (int)CyvaVik.ReportHelper.ReportParameters.EMPLOYEE:
+					ComboBox employees = new ComboBox();
+					employees.DropDownStyle = ComboBoxStyle.DropDownList;
+					employees.FormattingEnabled = true;
+					employees.Format += (s, e) => e.Value = ((WtEmployee)e.ListItem).EmpLname + ", " + ((WtEmployee)e.ListItem).EmpFname;
+					employees.Items.AddRange(new WtEmployee().RetrieveArray());
+					if (employees.Items.Count > 0)
+						employees.SelectedIndex = 0;
+					return employees;
+				case (int)CyvaVik.ReportHelper.ReportParameters.FROM:
+				case (int)CyvaVik.ReportHelper.ReportParameters.TO:
+				case (int)CyvaVik.ReportHelper.ReportParameters.WEEKENDING:
+				case (int)CyvaVik.ReportHelper.ReportParameters.WEEKSTART:
+				case (int)CyvaVik.ReportHelper.ReportParameters.WEEKEND:
+					DateTimePicker date = new DateTimePicker();
+					date.Format = DateTimePickerFormat.Short;
+					return date;
+				default:
+					return new TextBox();
+			}
+		}
+
+		private static object ParameterValue(Control input)
+		{
+			if (input is DateTimePicker)
+				return ((DateTimePicker)input).Value.Date;
+			ComboBox combo = input as ComboBox;
+			if (combo != null && combo.SelectedItem is WtDepartment)
+				return ((WtDepartment)combo.SelectedItem).DeptId;
+			if (combo != null && combo.SelectedItem is WtEmployee)
+				return ((WtEmployee)combo.SelectedItem).EmpKey;
+			return input.Text;
 		}
 
 		private void btnNew_Click(object sender, System.EventArgs e)
