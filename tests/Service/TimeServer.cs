@@ -23,6 +23,7 @@ namespace Pelmevia.Tests.Service
 	/// </summary>
 	public sealed class TimeServer : IDisposable
 	{
+		public const string PRODUCT_KEY = "Software\\Wasp Technologies\\WaspTime5\\";
 		public const string OPTIONS_KEY = "Software\\Wasp Technologies\\WaspTime5\\Options\\";
 
 		static TimeServer s_shared;
@@ -33,6 +34,8 @@ namespace Pelmevia.Tests.Service
 		Process m_host;
 		Process m_smtp;
 		string m_sWorkFolder;
+		readonly AutoResetEvent m_keyLevelSet = new AutoResetEvent(false);
+		int m_nReplacedKeyLevel;
 
 		public int ServicePort { get; private set; }
 		public int SmtpPort { get; private set; }
@@ -134,7 +137,18 @@ namespace Pelmevia.Tests.Service
 			m_host = Process.Start(host);
 			WaitForLine(m_host, "PelriNexHost started", "the Time Server host");
 			Process hostProcess = m_host;
-			Thread drain = new Thread(() => hostProcess.StandardOutput.ReadToEnd());
+			Thread drain = new Thread(() =>
+			{
+				string sLine;
+				while ((sLine = hostProcess.StandardOutput.ReadLine()) != null)
+				{
+					if (sLine.StartsWith("keylevel was "))
+					{
+						m_nReplacedKeyLevel = int.Parse(sLine.Substring("keylevel was ".Length));
+						m_keyLevelSet.Set();
+					}
+				}
+			});
 			drain.IsBackground = true;
 			drain.Start();
 
@@ -160,6 +174,23 @@ namespace Pelmevia.Tests.Service
 						throw new InvalidOperationException("The Time Server did not open port " + ServicePort + ".");
 				}
 				Thread.Sleep(500);
+			}
+		}
+
+		/// <summary>
+		/// Sets the key level of the Time Server's process (the host's "keylevel" line), as a licence of that
+		/// level would; returns the level it replaced, to be put back.
+		/// </summary>
+		public int SetKeyLevel(int nKeyLevel)
+		{
+			lock (m_lock)
+			{
+				m_keyLevelSet.Reset();
+				m_host.StandardInput.WriteLine("keylevel " + nKeyLevel);
+				m_host.StandardInput.Flush();
+				if (!m_keyLevelSet.WaitOne(10000))
+					throw new InvalidOperationException("The Time Server host did not set the key level.");
+				return m_nReplacedKeyLevel;
 			}
 		}
 

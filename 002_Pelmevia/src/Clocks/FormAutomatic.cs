@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
+using CyvaVik;
+using Pelmevia.DataAccess;
 using Pelmevia.Generated;
+using Pelmevia.Utility.Email;
 
 namespace ClockSetup
 {
@@ -11,6 +14,10 @@ namespace ClockSetup
 	/// backups (type 3, file name in file_name; empty gives the default name) or scheduled reports
 	/// (type 6, the report's report_id in clock_id). A schedule runs at its time once, daily,
 	/// monthly, weekly or every pay period (frequency 0 to 4) while it is active.
+	/// A report schedule also keeps what the Time Server's run reads (ReportHelper.GetReportScheduleParameters):
+	/// its report_schedule_parameters rows (export type, e-mail or print, printer and copies, the trigger, and a
+	/// value or a dynamic date for each of the report's parameters) and, for e-mail, its type 6
+	/// schedules_email_settings row with the recipients and return address in schedules_alerts_address_book.
 	/// </summary>
 	public class FormAutomatic : System.Windows.Forms.Form
 	{
@@ -25,6 +32,7 @@ namespace ClockSetup
 
 		private List<WtSchedules> m_Schedules = new List<WtSchedules>();
 		private List<WtReports> m_Reports = new List<WtReports>();
+		private List<WtEmployee> m_MailEmployees = new List<WtEmployee>();
 		private WtSchedules m_Current = null;
 
 		private System.Windows.Forms.ListView lvSchedules;
@@ -42,6 +50,20 @@ namespace ClockSetup
 		private System.Windows.Forms.Button btnSave;
 		private System.Windows.Forms.Button btnDelete;
 		private System.Windows.Forms.Button btnClose;
+		private System.Windows.Forms.Panel pnlReport;
+		private System.Windows.Forms.Label lblExportType;
+		private System.Windows.Forms.ComboBox cbExportType;
+		private System.Windows.Forms.CheckBox ckEmail;
+		private System.Windows.Forms.CheckedListBox clbMailTo;
+		private System.Windows.Forms.Label lblMailFrom;
+		private System.Windows.Forms.ComboBox cbMailFrom;
+		private System.Windows.Forms.CheckBox ckPrint;
+		private System.Windows.Forms.ComboBox cbPrinter;
+		private System.Windows.Forms.Label lblCopies;
+		private System.Windows.Forms.NumericUpDown nudCopies;
+		private System.Windows.Forms.Label lblTrigger;
+		private System.Windows.Forms.TextBox tbTrigger;
+		private System.Windows.Forms.DataGridView dgParameters;
 
 		public FormAutomatic()
 		{
@@ -55,11 +77,32 @@ namespace ClockSetup
 			lblTarget.Text = bBackup ? "Backup file:" : "Report:";
 			tbFileName.Visible = bBackup;
 			cbReport.Visible = !bBackup;
+			pnlReport.Visible = !bBackup;
 			if (!bBackup)
 			{
+				ClientSize = new System.Drawing.Size(pnlReport.Right + 12, ClientSize.Height);
 				m_Reports = new WtReports().RetrieveArray();
 				foreach (WtReports report in m_Reports)
 					cbReport.Items.Add(report.ReportName);
+				// the recipients and return addresses FormAlertSetup offers: active employees with an e-mail address
+				foreach (WtEmployee emp in new WtEmployee().RetrieveArray())
+				{
+					if (!String.IsNullOrEmpty(emp.Email) && emp.Status == "A" && emp.RecordStatus == (int)RecordStatus.Active)
+					{
+						m_MailEmployees.Add(emp);
+						clbMailTo.Items.Add(emp.EmpLname + ", " + emp.EmpFname);
+						cbMailFrom.Items.Add(emp.EmpLname + ", " + emp.EmpFname);
+					}
+				}
+				try
+				{
+					foreach (string sPrinter in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
+						cbPrinter.Items.Add(sPrinter);
+				}
+				catch (Exception)
+				{
+					// no printing system: the printer name is typed
+				}
 			}
 			LoadSchedules();
 			NewSchedule();
@@ -103,6 +146,65 @@ namespace ClockSetup
 			cbReport.SelectedIndex = cbReport.Items.Count > 0 ? 0 : -1;
 			ckActive.Checked = true;
 			btnDelete.Enabled = false;
+			LoadReportSettings();
+		}
+
+		/// <summary>
+		/// Shows the report settings of the current schedule (a new schedule: none) for the selected report: one
+		/// parameter row per report_parameters row of the report, with the schedule's value, or its dynamic date
+		/// and the days added to it.
+		/// </summary>
+		private void LoadReportSettings()
+		{
+			if (AutomaticScheduleType != AutomaticScheduleTypes.ReportSchedule)
+				return;
+			int nScheduleId = m_Current == null ? 0 : m_Current.ScheduleId;
+			int nReportId = cbReport.SelectedIndex < 0 ? 0 : m_Reports[cbReport.SelectedIndex].ReportId;
+			List<WtReportScheduleParameters> dynamicParams = new List<WtReportScheduleParameters>();
+			ScheduledReport settings = ReportHelper.GetReportScheduleParameters(nScheduleId, nReportId, ref dynamicParams);
+
+			cbExportType.Text = settings.ExportType;
+			ckEmail.Checked = settings.EmailReport;
+			ckPrint.Checked = settings.PrintReport;
+			cbPrinter.Text = settings.PrinterName;
+			nudCopies.Value = Math.Max(nudCopies.Minimum, Math.Min(nudCopies.Maximum, settings.PrintCopies));
+			tbTrigger.Text = settings.Trigger == ReportHelper.TRIGGER_ALWAYS ? "" : settings.Trigger;
+
+			dgParameters.Rows.Clear();
+			WtReportParameters find = new WtReportParameters();
+			find.AddKeyField("report_id");
+			find.ReportId = nReportId;
+			foreach (WtReportParameters param in find.RetrieveArray())
+			{
+				string sValue = settings.ReportParams.ContainsKey(param.ParameterName) ? settings.ReportParams[param.ParameterName].ToString() : "";
+				string sDynamic = Pelmevia.ReportEngine.ReportParameters.None.ToString();
+				WtReportScheduleParameters dynamicParam = dynamicParams.Find(d => d.ReportParamName == param.ParameterName);
+				if (dynamicParam != null)
+				{
+					sValue = dynamicParam.ReportParamValue;
+					sDynamic = ((Pelmevia.ReportEngine.ReportParameters)dynamicParam.ReportParamDynamicValue).ToString();
+				}
+				dgParameters.Rows.Add(param.ParameterName, sValue, sDynamic);
+			}
+
+			WtSchedulesAlertsAddressBook addresses = new WtSchedulesAlertsAddressBook();
+			addresses.AddKeyField("schedule_type");
+			addresses.AddKeyField("schedule_code");
+			addresses.ScheduleType = (int)AutomaticScheduleTypes.ReportSchedule;
+			addresses.ScheduleCode = nScheduleId;
+			WtSchedulesAlertsAddressBook[] arAddresses = nScheduleId == 0 ? new WtSchedulesAlertsAddressBook[0] : (WtSchedulesAlertsAddressBook[])addresses.RetrieveArray();
+			cbMailFrom.SelectedIndex = -1;
+			for (int i = 0; i < m_MailEmployees.Count; i++)
+			{
+				clbMailTo.SetItemChecked(i, Array.Exists(arAddresses, a => a.EmpKey == m_MailEmployees[i].EmpKey && a.AddressType == (int)WEmailAddress.AddressType.TO));
+				if (Array.Exists(arAddresses, a => a.EmpKey == m_MailEmployees[i].EmpKey && a.AddressType == (int)WEmailAddress.AddressType.FROM))
+					cbMailFrom.SelectedIndex = i;
+			}
+		}
+
+		private void cbReport_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			LoadReportSettings();
 		}
 
 		private void lvSchedules_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -118,6 +220,7 @@ namespace ClockSetup
 			cbReport.SelectedIndex = m_Reports.FindIndex(r => r.ReportId == m_Current.ClockId);
 			ckActive.Checked = m_Current.Active != 0;
 			btnDelete.Enabled = true;
+			LoadReportSettings();
 		}
 
 		private void btnNew_Click(object sender, System.EventArgs e)
@@ -131,6 +234,12 @@ namespace ClockSetup
 			if (AutomaticScheduleType == AutomaticScheduleTypes.ReportSchedule && cbReport.SelectedIndex < 0)
 			{
 				MessageBox.Show("Select the report to run.", Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
+			if (AutomaticScheduleType == AutomaticScheduleTypes.ReportSchedule && ckEmail.Checked &&
+				(clbMailTo.CheckedIndices.Count == 0 || cbMailFrom.SelectedIndex < 0))
+			{
+				MessageBox.Show("Select the recipients and the return address of the e-mail.", Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
 
@@ -157,13 +266,75 @@ namespace ClockSetup
 				schedule.ClockId = m_Reports[cbReport.SelectedIndex].ReportId;
 			}
 
-			if (!AutomaticRules.Update(schedule))
+			bool bSaved;
+			if (AutomaticScheduleType == AutomaticScheduleTypes.Backup)
+				bSaved = AutomaticRules.Update(schedule);
+			else
+				bSaved = AutomaticRules.UpdateReportSchedule(schedule, ReportScheduleParameters(), ReportEmailAddresses());
+			if (!bSaved)
 			{
 				MessageBox.Show("The schedule could not be saved. Check the log file for details.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			LoadSchedules();
 			NewSchedule();
+		}
+
+		/// <summary>
+		/// The report_schedule_parameters rows of the form's report settings, as GetReportScheduleParameters reads
+		/// them: the named settings, then each report parameter with its value, or with its dynamic date and the
+		/// days added to it as the value.
+		/// </summary>
+		private List<WtReportScheduleParameters> ReportScheduleParameters()
+		{
+			List<WtReportScheduleParameters> rows = new List<WtReportScheduleParameters>();
+			rows.Add(ReportScheduleParameter("ExportType", cbExportType.Text.Trim(), 0));
+			rows.Add(ReportScheduleParameter("EmailReport", ckEmail.Checked.ToString(), 0));
+			rows.Add(ReportScheduleParameter("PrintReport", ckPrint.Checked.ToString(), 0));
+			rows.Add(ReportScheduleParameter("PrinterName", cbPrinter.Text, 0));
+			rows.Add(ReportScheduleParameter("PrintCopies", nudCopies.Value.ToString("0"), 0));
+			rows.Add(ReportScheduleParameter("Trigger", tbTrigger.Text, 0));
+			foreach (DataGridViewRow row in dgParameters.Rows)
+			{
+				Pelmevia.ReportEngine.ReportParameters dynamic = (Pelmevia.ReportEngine.ReportParameters)Enum.Parse(
+					typeof(Pelmevia.ReportEngine.ReportParameters), Convert.ToString(row.Cells[2].Value));
+				rows.Add(ReportScheduleParameter(Convert.ToString(row.Cells[0].Value), Convert.ToString(row.Cells[1].Value), (int)dynamic));
+			}
+			return rows;
+		}
+
+		private static WtReportScheduleParameters ReportScheduleParameter(string sName, string sValue, int nDynamic)
+		{
+			WtReportScheduleParameters row = new WtReportScheduleParameters();
+			row.ReportParamName = sName;
+			row.ReportParamValue = sValue;
+			row.ReportParamDynamicValue = nDynamic;
+			row.ReportSortId = 0;
+			return row;
+		}
+
+		/// <summary>
+		/// The address book rows of the e-mail (none when the report is not e-mailed): a TO row per recipient and
+		/// the FROM row of the return address.
+		/// </summary>
+		private List<WtSchedulesAlertsAddressBook> ReportEmailAddresses()
+		{
+			List<WtSchedulesAlertsAddressBook> rows = new List<WtSchedulesAlertsAddressBook>();
+			if (!ckEmail.Checked)
+				return rows;
+			foreach (int i in clbMailTo.CheckedIndices)
+				rows.Add(EmailAddress(m_MailEmployees[i].EmpKey, WEmailAddress.AddressType.TO));
+			rows.Add(EmailAddress(m_MailEmployees[cbMailFrom.SelectedIndex].EmpKey, WEmailAddress.AddressType.FROM));
+			return rows;
+		}
+
+		private static WtSchedulesAlertsAddressBook EmailAddress(int nEmpKey, WEmailAddress.AddressType type)
+		{
+			WtSchedulesAlertsAddressBook row = new WtSchedulesAlertsAddressBook();
+			row.EmpKey = nEmpKey;
+			row.AddressType = (int)type;
+			row.RecordStatus = (int)RecordStatus.Active;
+			return row;
 		}
 
 		private void btnDelete_Click(object sender, System.EventArgs e)
@@ -195,6 +366,20 @@ namespace ClockSetup
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnDelete = new System.Windows.Forms.Button();
 			this.btnClose = new System.Windows.Forms.Button();
+			this.pnlReport = new System.Windows.Forms.Panel();
+			this.lblExportType = new System.Windows.Forms.Label();
+			this.cbExportType = new System.Windows.Forms.ComboBox();
+			this.ckEmail = new System.Windows.Forms.CheckBox();
+			this.clbMailTo = new System.Windows.Forms.CheckedListBox();
+			this.lblMailFrom = new System.Windows.Forms.Label();
+			this.cbMailFrom = new System.Windows.Forms.ComboBox();
+			this.ckPrint = new System.Windows.Forms.CheckBox();
+			this.cbPrinter = new System.Windows.Forms.ComboBox();
+			this.lblCopies = new System.Windows.Forms.Label();
+			this.nudCopies = new System.Windows.Forms.NumericUpDown();
+			this.lblTrigger = new System.Windows.Forms.Label();
+			this.tbTrigger = new System.Windows.Forms.TextBox();
+			this.dgParameters = new System.Windows.Forms.DataGridView();
 			this.SuspendLayout();
 			this.lvSchedules.Columns.Add("Description", 140);
 			this.lvSchedules.Columns.Add("Time", 120);
@@ -234,6 +419,62 @@ namespace ClockSetup
 			this.cbReport.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbReport.Location = new System.Drawing.Point(118, 256);
 			this.cbReport.Size = new System.Drawing.Size(250, 21);
+			this.cbReport.SelectedIndexChanged += new System.EventHandler(this.cbReport_SelectedIndexChanged);
+			this.lblExportType.Location = new System.Drawing.Point(0, 3);
+			this.lblExportType.Size = new System.Drawing.Size(90, 16);
+			this.lblExportType.Text = "Export type:";
+			this.cbExportType.Items.AddRange(new object[] { "pdf", "xls", "doc", "rtf", "csv", "txt" });
+			this.cbExportType.Location = new System.Drawing.Point(96, 0);
+			this.cbExportType.Size = new System.Drawing.Size(100, 21);
+			this.ckEmail.Location = new System.Drawing.Point(0, 27);
+			this.ckEmail.Size = new System.Drawing.Size(300, 20);
+			this.ckEmail.Text = "E-mail the report to:";
+			this.clbMailTo.CheckOnClick = true;
+			this.clbMailTo.Location = new System.Drawing.Point(0, 50);
+			this.clbMailTo.Size = new System.Drawing.Size(380, 64);
+			this.lblMailFrom.Location = new System.Drawing.Point(0, 123);
+			this.lblMailFrom.Size = new System.Drawing.Size(90, 16);
+			this.lblMailFrom.Text = "Return address:";
+			this.cbMailFrom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbMailFrom.Location = new System.Drawing.Point(96, 120);
+			this.cbMailFrom.Size = new System.Drawing.Size(284, 21);
+			this.ckPrint.Location = new System.Drawing.Point(0, 149);
+			this.ckPrint.Size = new System.Drawing.Size(90, 20);
+			this.ckPrint.Text = "Print on:";
+			this.cbPrinter.Location = new System.Drawing.Point(96, 148);
+			this.cbPrinter.Size = new System.Drawing.Size(180, 21);
+			this.lblCopies.Location = new System.Drawing.Point(284, 151);
+			this.lblCopies.Size = new System.Drawing.Size(46, 16);
+			this.lblCopies.Text = "Copies:";
+			this.nudCopies.Location = new System.Drawing.Point(332, 148);
+			this.nudCopies.Size = new System.Drawing.Size(48, 20);
+			this.nudCopies.Minimum = 1;
+			this.nudCopies.Maximum = 99;
+			this.lblTrigger.Location = new System.Drawing.Point(0, 179);
+			this.lblTrigger.Size = new System.Drawing.Size(90, 16);
+			this.lblTrigger.Text = "Run when (SQL):";
+			this.tbTrigger.Location = new System.Drawing.Point(96, 176);
+			this.tbTrigger.Size = new System.Drawing.Size(284, 20);
+			this.dgParameters.AllowUserToAddRows = false;
+			this.dgParameters.AllowUserToDeleteRows = false;
+			this.dgParameters.RowHeadersVisible = false;
+			this.dgParameters.Location = new System.Drawing.Point(0, 204);
+			this.dgParameters.Size = new System.Drawing.Size(380, 159);
+			this.dgParameters.Columns.Add("Parameter", "Parameter");
+			this.dgParameters.Columns.Add("Value", "Value / days added");
+			System.Windows.Forms.DataGridViewComboBoxColumn dynamicColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+			dynamicColumn.HeaderText = "Dynamic date";
+			dynamicColumn.Items.AddRange(Enum.GetNames(typeof(Pelmevia.ReportEngine.ReportParameters)));
+			this.dgParameters.Columns.Add(dynamicColumn);
+			this.dgParameters.Columns[0].ReadOnly = true;
+			this.dgParameters.Columns[0].Width = 100;
+			this.dgParameters.Columns[1].Width = 100;
+			this.dgParameters.Columns[2].Width = 160;
+			this.pnlReport.Location = new System.Drawing.Point(544, 12);
+			this.pnlReport.Size = new System.Drawing.Size(380, 363);
+			this.pnlReport.Visible = false;
+			this.pnlReport.Controls.AddRange(new System.Windows.Forms.Control[] { this.lblExportType, this.cbExportType, this.ckEmail, this.clbMailTo,
+				this.lblMailFrom, this.cbMailFrom, this.ckPrint, this.cbPrinter, this.lblCopies, this.nudCopies, this.lblTrigger, this.tbTrigger, this.dgParameters });
 			this.ckActive.Location = new System.Drawing.Point(118, 284);
 			this.ckActive.Size = new System.Drawing.Size(150, 20);
 			this.ckActive.Text = "Active";
@@ -256,7 +497,7 @@ namespace ClockSetup
 			this.CancelButton = this.btnClose;
 			this.ClientSize = new System.Drawing.Size(544, 387);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.lvSchedules, this.lblDescription, this.tbDescription, this.lblTime, this.dtTime,
-				this.lblFrequency, this.cbFrequency, this.lblTarget, this.tbFileName, this.cbReport, this.ckActive, this.btnNew, this.btnSave, this.btnDelete, this.btnClose });
+				this.lblFrequency, this.cbFrequency, this.lblTarget, this.tbFileName, this.cbReport, this.ckActive, this.btnNew, this.btnSave, this.btnDelete, this.btnClose, this.pnlReport });
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;

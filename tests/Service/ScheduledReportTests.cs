@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+
+using ClockSetup;
+using Pelmevia.DataAccess;
+using Pelmevia.Generated;
+using Pelmevia.Tests.Support;
+using Pelmevia.Utility;
+using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
+
+namespace Pelmevia.Tests.Service
+{
+	/// <summary>
+	/// A report schedule saved in Tools > Scheduled Reports (FormAutomatic) is run by the Time Server's schedule
+	/// loop at a key level that runs reports: the built-in Timecard Summary (report 4, under the "Path" folder's
+	/// Reports) is rendered by WaspReportCreator for the department picked, exported and mailed to the SMTP
+	/// stand-in. Runs under Xvfb; the loop looks at the schedules once a minute.
+	/// </summary>
+	[Collection(SqlServerCollection.Name)]
+	public class ScheduledReportTests
+	{
+		readonly TimeServer m_server;
+		readonly SqlServerFixture m_sql;
+
+		public ScheduledReportTests(SqlServerFixture sql)
+		{
+			m_server = TimeServer.Get(sql);
+			m_sql = sql;
+			WtDbConnectionMgr.ConnectionString = sql.ConnectionString;
+			WtDbConnectionMgr.DatabaseName = "CyvaVik";
+		}
+
+		[Fact]
+		public void ReportScheduleSavedInTheFormIsExportedAndMailedForItsDepartment()
+		{
+			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
+			string sDescription = "Summary " + sId;
+			int nShop = Department("Shop " + sId);
+			int nOffice = Department("Office " + sId);
+			int nAnn = Employee("Ann" + sId, nShop, "ann" + sId + "@example.com");
+			int nBob = Employee("Bob" + sId, nOffice, "");
+			m_sql.RunQuery("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (" + nAnn + ", '20310304', 480)", "CyvaVik");
+			m_sql.RunQuery("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (" + nBob + ", '20310304', 450)", "CyvaVik");
+
+			string sOldPath = WaspRegistry.GetRegistryValueAsString(TimeServer.PRODUCT_KEY, "Path", "");
+			WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+			int nOldKeyLevel = m_server.SetKeyLevel(2);
+			try
+			{
+				RunOnUiThread(new System.Collections.Generic.List<string>(), () =>
+				{
+					FormAutomatic form = new FormAutomatic();
+					form.AutomaticScheduleType = FormAutomatic.AutomaticScheduleTypes.ReportSchedule;
+					form.Show();
+					Application.DoEvents();
+					Field<TextBox>(form, "tbDescription").Text = sDescription;
+					Field<DateTimePicker>(form, "dtTime").Value = DateTime.Now.AddMinutes(-1);
+					Field<ComboBox>(form, "cbFrequency").SelectedIndex = 0;
+					ComboBox cbReport = Field<ComboBox>(form, "cbReport");
+					cbReport.SelectedIndex = cbReport.Items.IndexOf("Timecard Summary");
+					Field<ComboBox>(form, "cbExportType").Text = "csv";
+					Field<CheckBox>(form, "ckEmail").Checked = true;
+					CheckedListBox clbMailTo = Field<CheckedListBox>(form, "clbMailTo");
+					clbMailTo.SetItemChecked(clbMailTo.Items.IndexOf("Ann" + sId + ", Pat"), true);
+					ComboBox cbMailFrom = Field<ComboBox>(form, "cbMailFrom");
+					cbMailFrom.SelectedIndex = cbMailFrom.Items.IndexOf("Ann" + sId + ", Pat");
+					foreach (DataGridViewRow row in Field<DataGridView>(form, "dgParameters").Rows)
+					{
+						string sName = (string)row.Cells[0].Value;
+						row.Cells[1].Value = sName == "pDeptId" ? nShop.ToString() : sName == "pStartDate" ? "2031-03-03" : "2031-03-09";
+					}
+					Field<Button>(form, "btnSave").PerformClick();
+					form.Close();
+				}, "saving the report schedule");
+
+				string sMail = null;
+				for (int i = 0; i < 240 && sMail == null; i++)
+				{
+					sMail = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).FirstOrDefault(m => m.Contains("Subject: " + sDescription));
+					if (sMail == null)
+						Thread.Sleep(1000);
+				}
+				Assert.NotNull(sMail);
+				Assert.Contains("X-Envelope-To: ann" + sId + "@example.com", sMail);
+				Match attachment = Regex.Match(sMail, "filename=\"?TimecardSummary_[^\r\n]*\\.csv\"?\r?\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)");
+				Assert.True(attachment.Success, "no export attached");
+				string sExport = Encoding.UTF8.GetString(Convert.FromBase64String(attachment.Groups[1].Value.Replace("\r", "").Replace("\n", "")));
+				Assert.Contains("Ann" + sId + ", Pat\tShop " + sId + "\t480", sExport);
+				Assert.DoesNotContain("Bob" + sId, sExport);
+			}
+			finally
+			{
+				m_server.SetKeyLevel(nOldKeyLevel);
+				WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", sOldPath);
+				m_sql.RunQuery("DELETE FROM report_schedule_parameters WHERE schedule_id IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM schedules_email_settings WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM schedules_alerts_address_book WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM schedules WHERE description = '" + sDescription + "'", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM timecards WHERE tc_emp IN (" + nAnn + ", " + nBob + ")", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM employee WHERE emp_key IN (" + nAnn + ", " + nBob + ")", "CyvaVik");
+				m_sql.RunQuery("DELETE FROM department WHERE dept_id IN (" + nShop + ", " + nOffice + ")", "CyvaVik");
+			}
+		}
+
+		static int Department(string sName)
+		{
+			WtDepartment dept = new WtDepartment();
+			dept.DeptName = sName;
+			return Convert.ToInt32(dept.Insert().GetValueAsDecimal("Identity", 0));
+		}
+
+		static int Employee(string sLastName, int nDeptId, string sEmail)
+		{
+			WtEmployee emp = new WtEmployee();
+			emp.NullColumn("emp_key");
+			emp.EmpLname = sLastName;
+			emp.EmpFname = "Pat";
+			emp.BadgeNo = sLastName.Substring(3, 6);
+			emp.DeptId = nDeptId;
+			emp.Status = "A";
+			emp.RecordStatus = 1;
+			emp.Email = sEmail;
+			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
+		}
+	}
+}
