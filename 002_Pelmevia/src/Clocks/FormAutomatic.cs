@@ -146,15 +146,15 @@ namespace ClockSetup
 			cbReport.SelectedIndex = cbReport.Items.Count > 0 ? 0 : -1;
 			ckActive.Checked = true;
 			btnDelete.Enabled = false;
-			LoadReportSettings();
+			LoadReportSettings(false);
 		}
 
 		/// <summary>
 		/// Shows the report settings of the current schedule (a new schedule: none) for the selected report: one
 		/// parameter row per report_parameters row of the report, with the schedule's value, or its dynamic date
-		/// and the days added to it.
+		/// and the days added to it; with bParametersOnly (another report picked) only the parameter rows.
 		/// </summary>
-		private void LoadReportSettings()
+		private void LoadReportSettings(bool bParametersOnly)
 		{
 			if (AutomaticScheduleType != AutomaticScheduleTypes.ReportSchedule)
 				return;
@@ -162,13 +162,6 @@ namespace ClockSetup
 			int nReportId = cbReport.SelectedIndex < 0 ? 0 : m_Reports[cbReport.SelectedIndex].ReportId;
 			List<WtReportScheduleParameters> dynamicParams = new List<WtReportScheduleParameters>();
 			ScheduledReport settings = ReportHelper.GetReportScheduleParameters(nScheduleId, nReportId, ref dynamicParams);
-
-			cbExportType.Text = settings.ExportType;
-			ckEmail.Checked = settings.EmailReport;
-			ckPrint.Checked = settings.PrintReport;
-			cbPrinter.Text = settings.PrinterName;
-			nudCopies.Value = Math.Max(nudCopies.Minimum, Math.Min(nudCopies.Maximum, settings.PrintCopies));
-			tbTrigger.Text = settings.Trigger == ReportHelper.TRIGGER_ALWAYS ? "" : settings.Trigger;
 
 			dgParameters.Rows.Clear();
 			WtReportParameters find = new WtReportParameters();
@@ -186,6 +179,15 @@ namespace ClockSetup
 				}
 				dgParameters.Rows.Add(param.ParameterName, sValue, sDynamic);
 			}
+			if (bParametersOnly)
+				return;
+
+			cbExportType.Text = settings.ExportType;
+			ckEmail.Checked = settings.EmailReport;
+			ckPrint.Checked = settings.PrintReport;
+			cbPrinter.Text = settings.PrinterName;
+			nudCopies.Value = Math.Max(nudCopies.Minimum, Math.Min(nudCopies.Maximum, settings.PrintCopies));
+			tbTrigger.Text = settings.Trigger == ReportHelper.TRIGGER_ALWAYS ? "" : settings.Trigger;
 
 			WtSchedulesAlertsAddressBook addresses = new WtSchedulesAlertsAddressBook();
 			addresses.AddKeyField("schedule_type");
@@ -204,7 +206,7 @@ namespace ClockSetup
 
 		private void cbReport_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			LoadReportSettings();
+			LoadReportSettings(true);
 		}
 
 		private void lvSchedules_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -220,7 +222,7 @@ namespace ClockSetup
 			cbReport.SelectedIndex = m_Reports.FindIndex(r => r.ReportId == m_Current.ClockId);
 			ckActive.Checked = m_Current.Active != 0;
 			btnDelete.Enabled = true;
-			LoadReportSettings();
+			LoadReportSettings(false);
 		}
 
 		private void btnNew_Click(object sender, System.EventArgs e)
@@ -451,8 +453,8 @@ namespace ClockSetup
 			this.nudCopies.Minimum = 1;
 			this.nudCopies.Maximum = 99;
 			this.lblTrigger.Location = new System.Drawing.Point(0, 179);
-			this.lblTrigger.Size = new System.Drawing.Size(90, 16);
-			this.lblTrigger.Text = "Run when (SQL):";
+			this.lblTrigger.Size = new System.Drawing.Size(96, 16);
+			this.lblTrigger.Text = "Run if (SQL):";
 			this.tbTrigger.Location = new System.Drawing.Point(96, 176);
 			this.tbTrigger.Size = new System.Drawing.Size(284, 20);
 			this.dgParameters.AllowUserToAddRows = false;
