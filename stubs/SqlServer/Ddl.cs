@@ -73,7 +73,7 @@ namespace PelSqlServer
 
 		void ExecSql(string sql, Ctx ctx)
 		{
-			WriteTran();
+			WriteTran(null);
 			using (var cmd = Conn(Database).CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
 		}
 
@@ -286,7 +286,7 @@ namespace PelSqlServer
 		/// <summary>ALTER TABLE .. ADD DEFAULT: SQLite can not alter a column default, so the table's stored definition is edited.</summary>
 		void SetColumnDefault(string table, string col, string def, Ctx ctx)
 		{
-			WriteTran();
+			WriteTran(null);
 			var c = Conn(Database);
 			string sql;
 			using (var cmd = c.CreateCommand())
@@ -351,7 +351,7 @@ namespace PelSqlServer
 					case "PROCEDURE":
 					case "PROC":
 					{
-						WriteTran();
+						WriteTran(null);
 						using (var cmd = Conn(Database).CreateCommand())
 						{
 							cmd.CommandText = "DELETE FROM __procs WHERE name = $n";
@@ -408,7 +408,7 @@ namespace PelSqlServer
 				lines.Add(p[0].T + "\t" + Translator.Raw(typeToks) + "\t" + def);
 			}
 			string body = ctx.Text.Substring(st[asAt].Pos + 2);
-			WriteTran();
+			WriteTran(null);
 			using (var cmd = Conn(Database).CreateCommand())
 			{
 				cmd.CommandText = (replace ? "INSERT OR REPLACE" : "INSERT") + " INTO __procs(name, params, body) VALUES ($n, $p, $b)";
@@ -524,7 +524,7 @@ namespace PelSqlServer
 					return 0;
 			}
 			// user procedure of the current database
-			WriteTran();
+			WriteTran(new string[0]);
 			string plist, body;
 			using (var cmd = Conn(Database).CreateCommand())
 			{

@@ -202,6 +202,7 @@ namespace PelSqlServer
 		{
 			CurrentCtx = ctx;
 			if (Trace) Console.Error.WriteLine("[" + Spid + "] " + sql);
+			if (m_lent != null) TakeLock(m_txDb, new string[0], true);
 			var c = Conn(Database);
 			var cmd = c.CreateCommand();
 			cmd.CommandText = sql;
@@ -311,7 +312,7 @@ namespace PelSqlServer
 
 		void Dml(List<Tok> st, Ctx ctx, ushort curCmd)
 		{
-			WriteTran();
+			WriteTran(StatementTables(st));
 			string sql = Tr(st, out _);
 			using (var cmd = Command(sql, st, ctx))
 			{

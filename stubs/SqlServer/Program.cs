@@ -37,6 +37,8 @@ namespace PelSqlServer
 	{
 		public readonly string DataDir;
 		readonly List<Session> m_sessions = new List<Session>();
+		/// <summary>Held while a session checks or takes a database's write lock, lends it, or starts a request.</summary>
+		public readonly object Locks = new object();
 		readonly List<string> m_dbIds = new List<string> { null, "master", "tempdb", "model", "msdb" };
 		int m_nextSpid = 51;
 

@@ -29,6 +29,8 @@ namespace PelSqlServer
 		SqliteConnection m_txConn;
 		string m_txDb;
 		long m_txDesc;
+		HashSet<string> m_owned;
+		List<(string Table, List<object[]> Rows)> m_lent;
 		static long s_nextDesc = 0x100;
 		public bool NoCount;
 		public long LastRowCount;
@@ -49,6 +51,7 @@ namespace PelSqlServer
 
 		public void Close()
 		{
+			lock (Server.Locks) TranCount = 0;
 			foreach (var c in m_conns.Values) { try { c.Close(); c.Dispose(); } catch (Exception) { } }
 			m_conns.Clear();
 		}
@@ -61,8 +64,8 @@ namespace PelSqlServer
 				if (msg == null) return;
 				W = new TdsWriter();
 				m_hasPending = false;
+				lock (Server.Locks) Status = "runnable";
 				if ((status & 0x18) != 0) ResetConnection((status & 0x10) == 0);
-				Status = "runnable";
 				bool attention = false;
 				try
 				{
@@ -326,6 +329,7 @@ namespace PelSqlServer
 				Conn(Database);
 				m_txDb = Database;
 				m_txConn = null;
+				m_owned = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 				m_txDesc = Interlocked.Increment(ref s_nextDesc);
 				FlushPending();
 				W.EnvChangeBytes(8, BitConverter.GetBytes(m_txDesc), new byte[0]);
@@ -338,6 +342,7 @@ namespace PelSqlServer
 			if (TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
 			TranCount--;
 			if (TranCount > 0) return;
+			if (m_lent != null) TakeLock(m_txDb, new string[0], true);
 			var c = m_txConn;
 			m_txConn = null;
 			if (c != null) using (var cmd = c.CreateCommand()) { cmd.CommandText = "COMMIT"; cmd.ExecuteNonQuery(); }
@@ -356,18 +361,94 @@ namespace PelSqlServer
 		void RollbackRaw()
 		{
 			TranCount = 0;
+			m_lent = null;
 			var c = m_txConn;
 			m_txConn = null;
 			if (c != null) using (var cmd = c.CreateCommand()) { cmd.CommandText = "ROLLBACK"; cmd.ExecuteNonQuery(); }
 		}
 
-		/// <summary>Before a statement that writes: an open transaction on this database takes the write lock now.</summary>
-		public void WriteTran()
+		/// <summary>Before a statement that writes <paramref name="tables"/> (null: the schema) in the current database.</summary>
+		public void WriteTran(ICollection<string> tables)
 		{
-			if (TranCount == 0 || m_txConn != null || !Database.Equals(m_txDb, StringComparison.OrdinalIgnoreCase)) return;
-			var c = Conn(Database);
-			using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = LockWaitSeconds; cmd.ExecuteNonQuery(); }
-			m_txConn = c;
+			bool tran = TranCount > 0 && Database.Equals(m_txDb, StringComparison.OrdinalIgnoreCase);
+			if (tran || tables?.Count != 0) TakeLock(Database, tables, tran);
+		}
+
+		/// <summary>SQL Server locks rows, SQLite a whole database: a statement waits (error 1222 after 25 s) while another
+		/// open transaction of the database has written one of its tables (or the schema), or while the transaction holding
+		/// SQLite's write lock runs a request. A holder whose client is between requests lends the lock (Lend). An open
+		/// transaction (<paramref name="tran"/>) then takes SQLite's write lock, and holds these tables until it ends.</summary>
+		void TakeLock(string db, ICollection<string> tables, bool tran)
+		{
+			var giveUp = DateTime.UtcNow.AddSeconds(LockWaitSeconds);
+			while (true)
+			{
+				lock (Server.Locks)
+				{
+					var others = Server.Sessions.Where(s => s != this && s.TranCount > 0 && db.Equals(s.m_txDb, StringComparison.OrdinalIgnoreCase)).ToList();
+					if (!others.Any(s => s.m_owned == null || (tables == null ? s.m_owned.Count > 0 : s.m_owned.Overlaps(tables))))
+					{
+						var holder = others.FirstOrDefault(s => s.m_txConn != null);
+						if (holder != null && holder.Status == "sleeping") holder.Lend();
+						if (holder == null || holder.m_txConn == null)
+						{
+							if (tran && m_txConn == null)
+							{
+								var c = Conn(db);
+								using (var cmd = c.CreateCommand()) { cmd.CommandText = "BEGIN IMMEDIATE"; cmd.CommandTimeout = LockWaitSeconds; cmd.ExecuteNonQuery(); }
+								m_txConn = c;
+								if (m_lent != null) WriteBack();
+							}
+							if (tran) { if (tables == null) m_owned = null; else m_owned?.UnionWith(tables); }
+							return;
+						}
+					}
+				}
+				if (DateTime.UtcNow > giveUp) throw new TsqlException(1222, "Lock request time out period exceeded.");
+				Thread.Sleep(10);
+			}
+		}
+
+		/// <summary>Lends SQLite's write lock while this transaction's client is between requests: keeps the rows of the
+		/// tables it has written as it sees them and rolls its SQLite transaction back; WriteBack writes them back (TakeLock,
+		/// before its next statement: no other session can write those tables meanwhile, and none has seen these rows).</summary>
+		void Lend()
+		{
+			m_lent = new List<(string, List<object[]>)>();
+			using (var cmd = m_txConn.CreateCommand())
+			{
+				cmd.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
+				var tables = new List<string>();
+				using (var rd = cmd.ExecuteReader()) while (rd.Read()) if (m_owned.Contains(rd.GetString(0))) tables.Add(rd.GetString(0));
+				foreach (string t in tables)
+				{
+					cmd.CommandText = "SELECT * FROM " + Translator.Emit(new Tok(TK.QId, t));
+					var rows = new List<object[]>();
+					using (var rd = cmd.ExecuteReader()) while (rd.Read()) { var r = new object[rd.FieldCount]; rd.GetValues(r); rows.Add(r); }
+					m_lent.Add((t, rows));
+				}
+				cmd.CommandText = "ROLLBACK";
+				cmd.ExecuteNonQuery();
+			}
+			m_txConn = null;
+		}
+
+		void WriteBack()
+		{
+			foreach (var (t, rows) in m_lent)
+				using (var cmd = m_txConn.CreateCommand())
+				{
+					cmd.CommandText = "DELETE FROM " + Translator.Emit(new Tok(TK.QId, t));
+					cmd.ExecuteNonQuery();
+					foreach (var r in rows)
+					{
+						cmd.CommandText = "INSERT INTO " + Translator.Emit(new Tok(TK.QId, t)) + " VALUES (" + string.Join(",", r.Select((v, i) => "$" + i)) + ")";
+						cmd.Parameters.Clear();
+						for (int i = 0; i < r.Length; i++) cmd.Parameters.AddWithValue("$" + i, r[i]);
+						cmd.ExecuteNonQuery();
+					}
+				}
+			m_lent = null;
 		}
 
 		// ---------------- SQLite connections ----------------

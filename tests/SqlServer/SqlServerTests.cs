@@ -84,6 +84,33 @@ namespace Pelmevia.Tests.SqlServer
 			c.Close();
 		}
 
+		/// <summary>The employee save's case: a second connection's transaction writes another table while the first
+		/// transaction's rows are still uncommitted (SQL Server locks only rows).</summary>
+		[Fact]
+		public void TransactionsOnOtherTablesCommitWhileOneIsOpenAndEachRollsBackAlone()
+		{
+			m_sql.RunQuery("IF OBJECT_ID('pets') IS NULL CREATE TABLE pets ([name] [varchar](50) NOT NULL)", Db);
+			var c = Connect();
+			var other = Connect();
+			foreach (bool commit in new[] { true, false })
+			{
+				string name = commit ? "Lender" : "LenderUndone", pet = commit ? "Rex" + DateTime.Now.Ticks : "Kept" + DateTime.Now.Ticks;
+				var t = c.BeginTransaction();
+				Insert(c, t, name, DateTime.Today, 1m);
+				var t2 = other.BeginTransaction();
+				new SqlCommand("insert into pets (name) values ('" + pet + "')", other, t2).ExecuteNonQuery();
+				t2.Commit();
+				Assert.Equal(0, Count(other, name));
+				Assert.Equal(1, (int)new SqlCommand("select count(*) from people where name = '" + name + "'", c, t).ExecuteScalar());
+				if (commit) t.Commit(); else t.Rollback();
+				Assert.Equal(commit ? 1 : 0, Count(other, name));
+				Assert.Equal(1, (int)new SqlCommand("select count(*) from pets where name = '" + pet + "'", c).ExecuteScalar());
+				new SqlCommand("delete from people where name = '" + name + "'", c).ExecuteNonQuery();
+			}
+			other.Close();
+			c.Close();
+		}
+
 		[Fact]
 		public void DuplicateKeyReachesTheClientAsSqlException2627()
 		{
