@@ -150,9 +150,9 @@ namespace NorlaNor.Attachments
 						String fileType = file.FileName.Substring(at + 1);
 					}
 					String strOnlyFileName = "";
-					// Only the part after the last backslash is kept. A path with no backslash
+					// Only the part after the last separator is kept. A path with no separator
 					// leaves the name empty.
-					at = file.FileName.LastIndexOf('\\');
+					at = file.FileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 					if (at != -1)
 					{
 						strOnlyFileName = file.FileName.Substring(at + 1);
