@@ -400,7 +400,8 @@ namespace NorlaNor.Attachments
             IntPtr hImg;
             SHFILEINFO shinfo = new SHFILEINFO();
 
-            hImg = Win32.SHGetFileInfo(sTest, Win32.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON | Win32.SHGFI_USEFILEATTRIBUTES);
+            try { hImg = Win32.SHGetFileInfo(sTest, Win32.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON | Win32.SHGFI_USEFILEATTRIBUTES); }
+            catch (DllNotFoundException) { return -1; } // no shell32 (Mono on Linux): no icon, as when the shell has none
             if (hImg == System.IntPtr.Zero)
             {
                 return -1;
