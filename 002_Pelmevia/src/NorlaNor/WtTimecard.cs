@@ -37,6 +37,7 @@ namespace Pelmevia.NorlaNor
 		/// </summary>
 		public int			m_nCurrentRows;
 		public int			m_HScrollBarWidth; //0
+		private bool		m_bHScrollShown = true; // the designer shows hScroll
 		public bool			m_bDirty;
 		/// <summary>
 		/// While false, TimeLeave records and recalculates nothing.
@@ -1013,16 +1014,17 @@ namespace Pelmevia.NorlaNor
 				hScroll.LargeChange		= 1;
 			}
 			// The control's height changes by the bar's height only when visibility actually
-			// flips. Repeated calls from Resize therefore do not keep changing it.
-			if (nWidth > this.Width && hScroll.Visible == false)
+			// flips, as m_bHScrollShown records (hScroll.Visible reads false until the form is
+			// shown). Repeated calls from Resize therefore do not keep changing it.
+			if (nWidth > this.Width && m_bHScrollShown == false)
 			{
-				hScroll.Visible			= true;
+				hScroll.Visible			= m_bHScrollShown = true;
 				m_HScrollBarWidth		= hScroll.Width;
 				this.Height				+= hScroll.Height;
 			}
-			else if (nWidth <= this.Width && hScroll.Visible ==true)
+			else if (nWidth <= this.Width && m_bHScrollShown ==true)
 			{
-				hScroll.Visible			= false;
+				hScroll.Visible			= m_bHScrollShown = false;
 				m_HScrollBarWidth		= 0;
 				this.Height				-= hScroll.Height;
 			}
