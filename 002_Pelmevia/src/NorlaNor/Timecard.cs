@@ -3102,7 +3102,7 @@ namespace Pelmevia.NorlaNor
             // Timecard
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(847, 573);
             this.Controls.Add(this.wtTimecard);
             this.Controls.Add(this.lblPPTotal);
