@@ -98,28 +98,12 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Shows a column of minutes as hours and minutes (h:mm): the bound table's column becomes text.
+		/// Shows a column of times (punch, edit and adjustment times, kept as datetime) as the time of day.
 		/// </summary>
 		public static void SetColumnFormatHours(WtListGrid.WtListGrid grid, string sColumn)
 		{
-			DataTable table = grid.DataSource as DataTable;
-			if (table == null || !table.Columns.Contains(sColumn))
-				return;
-			DataColumn minutes = table.Columns[sColumn];
-			int nOrdinal = minutes.Ordinal;
-			DataColumn hours = table.Columns.Add(sColumn + "_hours", typeof(string));
-			foreach (DataRow row in table.Rows)
-			{
-				if (row[minutes] != DBNull.Value)
-				{
-					int nMinutes = Convert.ToInt32(row[minutes]);
-					row[hours] = (nMinutes < 0 ? "-" : "") + (Math.Abs(nMinutes) / 60).ToString() + ":" + (Math.Abs(nMinutes) % 60).ToString("00");
-				}
-			}
-			table.Columns.Remove(minutes);
-			hours.ColumnName = sColumn;
-			hours.SetOrdinal(nOrdinal);
-			grid.Refetch();
+			if (grid.RootTable != null && grid.RootTable.Columns.Contains(sColumn))
+				grid.RootTable.Columns[sColumn].FormatString = "t";
 		}
 
 		public static void ExportGridToCSV(WtListGrid.WtListGrid grid)
