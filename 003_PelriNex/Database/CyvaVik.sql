@@ -779,6 +779,12 @@ CREATE TABLE [email_text] (
 )
 GO
 
+-- the Request Approval mails (Approvals.cs): row 1 to the employee, row 2 to the manager; the program appends
+-- each week's first day and its minutes, e.g. " 12/13/2026 (2400)"
+INSERT INTO email_text (email_id, email_line_text, record_status) VALUES (1, 'Please review and approve your timecard for the week beginning (minutes worked in parentheses):', 1)
+INSERT INTO email_text (email_id, email_line_text, record_status) VALUES (2, 'Please review and approve the timecard of an employee you manage for the weeks beginning (minutes worked in parentheses):', 1)
+GO
+
 -- WtNotes
 CREATE TABLE [notes] (
   [date_updated] datetime NULL,
