@@ -79,7 +79,9 @@ namespace PelSqlServer
 			}
 		}
 
-		public List<Session> Sessions { get { lock (m_sessions) return m_sessions.ToList(); } }
+		/// <summary>The sessions; one whose client has closed its connection is left out at once, while its
+		/// thread may still be ending (sp_who, sysprocesses and RESTORE see no session of a client gone).</summary>
+		public List<Session> Sessions { get { lock (m_sessions) return m_sessions.Where(s => !s.ClientGone).ToList(); } }
 
 		public string DbFile(string name) { return Path.Combine(DataDir, name.ToLowerInvariant() + ".db"); }
 

@@ -49,6 +49,16 @@ namespace PelSqlServer
 			m_io = new TdsStream(client.GetStream()) { Spid = spid };
 		}
 
+		/// <summary>The client has closed its connection (its thread may not have read that yet).</summary>
+		public bool ClientGone
+		{
+			get
+			{
+				try { return m_client.Client.Poll(0, SelectMode.SelectRead) && m_client.Client.Available == 0; }
+				catch (ObjectDisposedException) { return true; }
+			}
+		}
+
 		public void Close()
 		{
 			lock (Server.Locks) TranCount = 0;
