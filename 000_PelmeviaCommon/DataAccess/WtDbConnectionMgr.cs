@@ -75,6 +75,16 @@ namespace Pelmevia.DataAccess
 			}
 		}
 
+		/// <summary>
+		/// Closes this program's idle pooled connections. The pool keeps each one in DatabaseName
+		/// (OpenConnection changes to it), where a restore would take it for a session open on the
+		/// database; the restore's caller and the Time Server let go of theirs before it checks.
+		/// </summary>
+		public static void ReleaseIdleConnections()
+		{
+			SqlConnection.ClearAllPools();
+		}
+
 		public static WtSqlResults ExecuteSql(WtSqlSelect sqlSelect)
 		{
 			return sqlSelect.ExecuteSql();

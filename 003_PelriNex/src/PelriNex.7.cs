@@ -615,6 +615,7 @@ namespace PelriNex
             sConnection += "Connect Timeout=" + Pelmevia.Utility.WaspMembers.DbTimeout.ToString();
             Log(LogLevel.DEBUG, "Restore : Path : " + strDir + strFileName);
             Log(LogLevel.DEBUG, "Restore : Initial Connect : " + HidePassword(sConnection));
+            WtDbConnectionMgr.ReleaseIdleConnections();
             myConnection1 = new SqlConnection(sConnection);
             myConnection1.Open();
             try

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 
 using CyvaVik;
+using Pelmevia.DataAccess;
 using Pelmevia.Tests.Support;
 using Pelmevia.Utility.Email;
 using Xunit;
@@ -125,6 +126,60 @@ namespace Pelmevia.Tests.Service
 			Assert.True(service.DoBackUp("WaspTime Backup-test.bkp"));
 
 			Assert.True(new FileInfo(Path.Combine(sFolder, "WaspTime Backup-test.bkp")).Length > 0);
+		}
+
+		[Fact]
+		public void RestoreOfABackupBringsBackTheDatabaseAsItWasBackedUp()
+		{
+			string sFolder = Path.Combine(Path.GetDirectoryName(m_server.MailFolder), "restore");
+			Directory.CreateDirectory(sFolder);
+			object oFolder, oCompany;
+			using (SqlConnection c = m_sql.Open("CyvaVik"))
+			{
+				using (SqlDataReader r = new SqlCommand("select databasebackup, sys_company_name from globals", c).ExecuteReader())
+				{
+					r.Read();
+					oFolder = r.GetValue(0);
+					oCompany = r.GetValue(1);
+				}
+				SqlCommand update = new SqlCommand("update globals set databasebackup = @folder", c);
+				update.Parameters.AddWithValue("@folder", sFolder);
+				update.ExecuteNonQuery();
+			}
+			global::PelriNex.PelriNex service = (global::PelriNex.PelriNex)Activator.GetObject(typeof(global::PelriNex.PelriNex), m_server.Url);
+			try
+			{
+				// the whole shared database is backed up and restored, so the other tests find it as it was
+				Assert.True(service.DoBackUp("WaspTime Restore-test.bkp"));
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+					new SqlCommand("update globals set sys_company_name = 'Changed after the backup'", c).ExecuteNonQuery();
+
+				// as Tools > Database Restore asks for it: this program's idle connections let go of the database
+				// first. The Time Server refuses while one of its own threads is busy there (as just after it
+				// starts); it is then asked again, as a user would.
+				bool bRestored = false;
+				for (int i = 0; i < 20 && !bRestored; i++)
+				{
+					if (i > 0)
+						Thread.Sleep(500);
+					WtDbConnectionMgr.ReleaseIdleConnections();
+					bRestored = service.Restore("WaspTime Restore-test.bkp");
+				}
+				Assert.True(bRestored);
+
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+					Assert.Equal(oCompany, new SqlCommand("select sys_company_name from globals", c).ExecuteScalar());
+			}
+			finally
+			{
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+				{
+					SqlCommand update = new SqlCommand("update globals set databasebackup = @folder, sys_company_name = @company", c);
+					update.Parameters.AddWithValue("@folder", oFolder);
+					update.Parameters.AddWithValue("@company", oCompany);
+					update.ExecuteNonQuery();
+				}
+			}
 		}
 	}
 }

@@ -365,6 +365,7 @@ namespace Pelmevia.NorlaNor
                             {
                                 // Call the server side restore
                                 WaspLogger.Log(WtLogLevel.debug, "Restore : Call Server Side Restore : " + tbLocation.Text);
+                                WtDbConnectionMgr.ReleaseIdleConnections();
                                 bool bResultOK = CyvaVik.Members.m_RemoteObject.Restore(tbLocation.Text);
                                 WaspLogger.Log(WtLogLevel.debug, "Restore : Server Side Restore Complete");
 
