@@ -57,6 +57,7 @@ CS
   echo "logs: bin/WaspTimeServer.log and bin/*.out. Next: bash start.sh desktop; bash start.sh stop"
   ;;
 desktop)
+  export PATH="$PWD/bin/SqlServer:$PATH"    # sqlcmd, which Database Restore runs the upgrade script with
   cd bin
   if [ -n "$DISPLAY" ]; then exec mono Pelmevia.exe; else exec xvfb-run -a mono Pelmevia.exe; fi
   ;;
