@@ -1,12 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Threading;
 using System.Windows.Forms;
 using CyvaVik;
 using Pelmevia.NorlaNor;
+using Pelmevia.Tests.Support;
 using Xunit;
 
 namespace Pelmevia.Tests.Desktop
@@ -34,40 +35,27 @@ namespace Pelmevia.Tests.Desktop
 			Members.m_sAppVersion = "7.0.6";
 			Members.IsESI = false;
 			string sTitle = null, sMessage = null, sLink = null;
-			Exception error = null;
 			try
 			{
-				Thread ui = new Thread(() =>
+				UiTest.RunOnUiThread(new List<string>(), () =>
 				{
-					try
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+					timer.Interval = 100;
+					timer.Tick += (s, e) =>
 					{
-						System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-						timer.Interval = 100;
-						timer.Tick += (s, e) =>
-						{
-							CheckVersionMsg dlg = Application.OpenForms.OfType<CheckVersionMsg>().FirstOrDefault(f => f.Visible);
-							if (dlg == null)
-								return;
-							sTitle = dlg.Text;
-							sMessage = dlg.MessageToDisplay;
-							sLink = dlg.DownloadLink;
-							dlg.Close();
-						};
-						timer.Start();
-						object main = FormatterServices.GetUninitializedObject(typeof(MainApp));
-						typeof(MainApp).GetMethod("AutoCheckUpdates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
-						timer.Dispose();
-					}
-					catch (Exception ex)
-					{
-						error = ex;
-					}
-				});
-				ui.IsBackground = true;
-				ui.SetApartmentState(ApartmentState.STA);
-				ui.Start();
-				Assert.True(ui.Join(60000), "the update dialog was not closed");
-				Assert.Null(error);
+						CheckVersionMsg dlg = Application.OpenForms.OfType<CheckVersionMsg>().FirstOrDefault(f => f.Visible);
+						if (dlg == null)
+							return;
+						sTitle = dlg.Text;
+						sMessage = dlg.MessageToDisplay;
+						sLink = dlg.DownloadLink;
+						dlg.Close();
+					};
+					timer.Start();
+					object main = FormatterServices.GetUninitializedObject(typeof(MainApp));
+					typeof(MainApp).GetMethod("AutoCheckUpdates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+					timer.Dispose();
+				}, "the update check");
 				Assert.Equal("New Version Available", sTitle);
 				Assert.Equal(Pelmevia.Resources.WtLanguageStrings.NEWER_VERSION_READY, sMessage);
 				Assert.Equal("http://127.0.0.1/7.0.7", sLink);
