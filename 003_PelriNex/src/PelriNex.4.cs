@@ -24,9 +24,9 @@ namespace PelriNex
     {
         /// <summary>
         /// Fills in the recipients, subject and body from the alert tables for this schedule.
-        /// Backup schedules are keyed by ClockId and email schedules by ScheduleId; other types are
-        /// matched on schedule_type alone. If no settings row exists, the subject, body and
-        /// ScheduleID stay unset. Errors are logged and leave msg partly filled.
+        /// Backup and email schedules are keyed by ClockId (an email schedule's notification code, as
+        /// FormAlertSetup saves it); other types are matched on schedule_type alone. If no settings
+        /// row exists, the subject, body and ScheduleID stay unset. Errors are logged and leave msg partly filled.
         /// </summary>
         private void PopulateEmailMessage(WtSchedules sch, ref WtEmailMessage msg) {
             try {
@@ -43,7 +43,7 @@ namespace PelriNex
                 }
                 else if (sch.Type == WtSchedules.EMAIL_SCHEDULE) {
                     sab.AddKeyField("schedule_code");
-                    sab.ScheduleCode = sch.ScheduleId;
+                    sab.ScheduleCode = sch.ClockId;
                 }
 
                 WtSchedulesAlertsAddressBook[] sabArray = sab.RetrieveArray();
@@ -65,7 +65,7 @@ namespace PelriNex
 
                     else if (sch.Type == WtSchedules.EMAIL_SCHEDULE) {
                         ses.AddKeyField("schedule_code");
-                        ses.ScheduleCode = sch.ScheduleId;
+                        ses.ScheduleCode = sch.ClockId;
                     }
                     if (ses.Retrieve()) {
                         // we have the subject and body
