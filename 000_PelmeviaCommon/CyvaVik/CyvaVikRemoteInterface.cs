@@ -18,6 +18,10 @@ namespace CyvaVik
 		void UpdateServerGlobals();
 		bool Restore(string strFileName);
 
+		// Clock polling (the clock setup screen)
+		ServerProperties GetServerProperties();
+		void EnableClockPolling(bool bPoll);
+
 		// Licence
 		bool ValidLicense(string sLicense);
 		void WriteLicense(string sLicense);

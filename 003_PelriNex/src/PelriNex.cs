@@ -298,6 +298,9 @@ namespace PelriNex
 
                 if ( InitializeDatabase() )
                 {
+                    // the "<All Clocks>" row that the clock setup's schedules for every clock name
+                    GetClock_0();
+
                     #region Setup Threads
 
                     m_ServiceThreadSupervisor = new WtThreadPool();

@@ -11,8 +11,9 @@ namespace ClockSetup
 {
 	/// <summary>
 	/// Lists and edits the schedules (rows of schedules) of one type that the Time Server runs:
-	/// backups (type 3, file name in file_name; empty gives the default name) or scheduled reports
-	/// (type 6, the report's report_id in clock_id). A schedule runs at its time once, daily,
+	/// clock downloads or clock time syncs (type 1 or 2, of the clock ClockId: one clock, or the Time Server's
+	/// "&lt;All Clocks&gt;" row for every clock), backups (type 3, file name in file_name; empty gives the
+	/// default name) or scheduled reports (type 6, the report's report_id in clock_id). A schedule runs at its time once, daily,
 	/// monthly, weekly or every pay period (frequency 0 to 4) while it is active.
 	/// A report schedule also keeps what the Time Server's run reads (ReportHelper.GetReportScheduleParameters):
 	/// its report_schedule_parameters rows (export type, e-mail or print, printer and copies, the trigger, and a
@@ -24,11 +25,16 @@ namespace ClockSetup
 		/// <summary>The schedule types this form edits; the value is schedules.type.</summary>
 		public enum AutomaticScheduleTypes
 		{
+			Download = 1,
+			Sync = 2,
 			Backup = 3,
 			ReportSchedule = 6
 		}
 
 		public AutomaticScheduleTypes AutomaticScheduleType = AutomaticScheduleTypes.Backup;
+		/// <summary>The clock (clock_id) whose download or time sync schedules are edited, and its name.</summary>
+		public int ClockId = 0;
+		public string ClockDescription = "";
 
 		private List<WtSchedules> m_Schedules = new List<WtSchedules>();
 		private List<WtReports> m_Reports = new List<WtReports>();
@@ -73,12 +79,14 @@ namespace ClockSetup
 		private void FormAutomatic_Load(object sender, System.EventArgs e)
 		{
 			bool bBackup = AutomaticScheduleType == AutomaticScheduleTypes.Backup;
-			Text = bBackup ? "Backup Schedules" : "Report Schedules";
-			lblTarget.Text = bBackup ? "Backup file:" : "Report:";
+			bool bReport = AutomaticScheduleType == AutomaticScheduleTypes.ReportSchedule;
+			Text = bBackup ? "Backup Schedules" : bReport ? "Report Schedules" :
+				(AutomaticScheduleType == AutomaticScheduleTypes.Download ? "Download Schedules: " : "Time Sync Schedules: ") + ClockDescription;
+			lblTarget.Text = bBackup ? "Backup file:" : bReport ? "Report:" : "";
 			tbFileName.Visible = bBackup;
-			cbReport.Visible = !bBackup;
-			pnlReport.Visible = !bBackup;
-			if (!bBackup)
+			cbReport.Visible = bReport;
+			pnlReport.Visible = bReport;
+			if (bReport)
 			{
 				ClientSize = new System.Drawing.Size(pnlReport.Right + 12, ClientSize.Height);
 				m_Reports = new WtReports().RetrieveArray();
@@ -113,6 +121,11 @@ namespace ClockSetup
 			WtSchedules sched = new WtSchedules();
 			sched.AddKeyField("type");
 			sched.Type = (int)AutomaticScheduleType;
+			if (AutomaticScheduleType == AutomaticScheduleTypes.Download || AutomaticScheduleType == AutomaticScheduleTypes.Sync)
+			{
+				sched.AddKeyField("clock_id");
+				sched.ClockId = ClockId;
+			}
 			m_Schedules = sched.RetrieveArray();
 
 			lvSchedules.Items.Clear();
@@ -122,7 +135,7 @@ namespace ClockSetup
 				item.SubItems.Add(schedule.ScheduleTime.ToString("g"));
 				item.SubItems.Add(cbFrequency.Items[Math.Max(0, Math.Min(schedule.Frequency, cbFrequency.Items.Count - 1))].ToString());
 				item.SubItems.Add(schedule.Active != 0 ? "Yes" : "No");
-				item.SubItems.Add(AutomaticScheduleType == AutomaticScheduleTypes.Backup ? schedule.FileName : ReportName(schedule.ClockId));
+				item.SubItems.Add(AutomaticScheduleType == AutomaticScheduleTypes.ReportSchedule ? ReportName(schedule.ClockId) : schedule.FileName);
 				lvSchedules.Items.Add(item);
 			}
 		}
@@ -258,10 +271,10 @@ namespace ClockSetup
 			schedule.ScheduleTime = dtTime.Value.AddSeconds(-dtTime.Value.Second);
 			schedule.Frequency = cbFrequency.SelectedIndex;
 			schedule.Active = ckActive.Checked ? 1 : 0;
-			if (AutomaticScheduleType == AutomaticScheduleTypes.Backup)
+			if (AutomaticScheduleType != AutomaticScheduleTypes.ReportSchedule)
 			{
 				schedule.FileName = tbFileName.Text;
-				schedule.ClockId = 0;
+				schedule.ClockId = ClockId;
 			}
 			else
 			{
@@ -269,7 +282,7 @@ namespace ClockSetup
 			}
 
 			bool bSaved;
-			if (AutomaticScheduleType == AutomaticScheduleTypes.Backup)
+			if (AutomaticScheduleType != AutomaticScheduleTypes.ReportSchedule)
 				bSaved = AutomaticRules.Update(schedule);
 			else
 				bSaved = AutomaticRules.UpdateReportSchedule(schedule, ReportScheduleParameters(), ReportEmailAddresses());

@@ -13,6 +13,9 @@ namespace ClockSetup
 	/// Lists and edits the time clocks (rows of clock): name, network address, type (clock_types),
 	/// time zone, active and automatic download. The port is the one of the clock type
 	/// (ClockUtils.GetDefaultClockPort); it is not stored. Test connects to the clock.
+	/// Opens the download and time sync schedules (FormAutomatic) of the selected clock, or of every clock (the
+	/// Time Server's "&lt;All Clocks&gt;" row, clock_type 0, not listed) when none is selected, and turns the
+	/// Time Server's clock polling, which runs those schedules, on and off.
 	/// </summary>
 	public class FormClockSetup : System.Windows.Forms.Form
 	{
@@ -24,6 +27,7 @@ namespace ClockSetup
 		private List<string> m_TypeNames = new List<string>();
 		private List<string> m_ZoneKeys = new List<string>();
 		private WtClock m_Current = null;
+		private WtClock m_AllClocks = null;
 
 		private System.Windows.Forms.ListView lvClocks;
 		private System.Windows.Forms.Label lblDescription;
@@ -43,6 +47,9 @@ namespace ClockSetup
 		private System.Windows.Forms.Button btnSave;
 		private System.Windows.Forms.Button btnDelete;
 		private System.Windows.Forms.Button btnClose;
+		private System.Windows.Forms.Button btnDownloadSchedules;
+		private System.Windows.Forms.Button btnSyncSchedules;
+		private System.Windows.Forms.CheckBox ckPolling;
 
 		public FormClockSetup()
 		{
@@ -61,6 +68,8 @@ namespace ClockSetup
 			}
 			LoadClocks();
 			NewClock();
+			ckPolling.Checked = Members.m_RemoteObject.GetServerProperties().bPollingClocks;
+			ckPolling.CheckedChanged += new System.EventHandler(this.ckPolling_CheckedChanged);
 		}
 
 		private void LoadClockTypes()
@@ -81,6 +90,8 @@ namespace ClockSetup
 		private void LoadClocks()
 		{
 			m_Clocks = new WtClock().RetrieveArray();
+			m_AllClocks = m_Clocks.Find(c => c.ClockType == 0);
+			m_Clocks.Remove(m_AllClocks);
 			lvClocks.Items.Clear();
 			foreach (WtClock clock in m_Clocks)
 			{
@@ -195,6 +206,31 @@ namespace ClockSetup
 			NewClock();
 		}
 
+		private void btnDownloadSchedules_Click(object sender, System.EventArgs e)
+		{
+			OpenSchedules(FormAutomatic.AutomaticScheduleTypes.Download);
+		}
+
+		private void btnSyncSchedules_Click(object sender, System.EventArgs e)
+		{
+			OpenSchedules(FormAutomatic.AutomaticScheduleTypes.Sync);
+		}
+
+		private void OpenSchedules(FormAutomatic.AutomaticScheduleTypes type)
+		{
+			WtClock clock = m_Current ?? m_AllClocks;
+			FormAutomatic dlg = new FormAutomatic();
+			dlg.AutomaticScheduleType = type;
+			dlg.ClockId = clock.ClockId;
+			dlg.ClockDescription = clock.ClockDescription;
+			dlg.ShowDialog();
+		}
+
+		private void ckPolling_CheckedChanged(object sender, System.EventArgs e)
+		{
+			Members.m_RemoteObject.EnableClockPolling(ckPolling.Checked);
+		}
+
 		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
 			if (m_Current == null)
@@ -227,6 +263,9 @@ namespace ClockSetup
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnDelete = new System.Windows.Forms.Button();
 			this.btnClose = new System.Windows.Forms.Button();
+			this.btnDownloadSchedules = new System.Windows.Forms.Button();
+			this.btnSyncSchedules = new System.Windows.Forms.Button();
+			this.ckPolling = new System.Windows.Forms.CheckBox();
 			this.SuspendLayout();
 			this.lvClocks.Columns.Add("Name", 140);
 			this.lvClocks.Columns.Add("Address", 110);
@@ -294,11 +333,23 @@ namespace ClockSetup
 			this.btnClose.Location = new System.Drawing.Point(477, 352);
 			this.btnClose.Size = new System.Drawing.Size(75, 23);
 			this.btnClose.Text = "Close";
+			this.btnDownloadSchedules.Location = new System.Drawing.Point(12, 352);
+			this.btnDownloadSchedules.Size = new System.Drawing.Size(140, 23);
+			this.btnDownloadSchedules.Text = "Download Schedules...";
+			this.btnDownloadSchedules.Click += new System.EventHandler(this.btnDownloadSchedules_Click);
+			this.btnSyncSchedules.Location = new System.Drawing.Point(158, 352);
+			this.btnSyncSchedules.Size = new System.Drawing.Size(140, 23);
+			this.btnSyncSchedules.Text = "Time Sync Schedules...";
+			this.btnSyncSchedules.Click += new System.EventHandler(this.btnSyncSchedules_Click);
+			this.ckPolling.Location = new System.Drawing.Point(12, 386);
+			this.ckPolling.Size = new System.Drawing.Size(460, 20);
+			this.ckPolling.Text = "The Time Server runs the clock schedules (polling)";
 			this.CancelButton = this.btnClose;
-			this.ClientSize = new System.Drawing.Size(564, 387);
+			this.ClientSize = new System.Drawing.Size(564, 418);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.lvClocks, this.lblDescription, this.tbDescription, this.lblIpAddress, this.tbIpAddress,
 				this.lblType, this.cbType, this.lblPort, this.lblPortValue, this.lblTimeZone, this.cbTimeZone,
-				this.ckActive, this.ckAutoPoll, this.btnTest, this.btnNew, this.btnSave, this.btnDelete, this.btnClose });
+				this.ckActive, this.ckAutoPoll, this.btnTest, this.btnNew, this.btnSave, this.btnDelete, this.btnClose,
+				this.btnDownloadSchedules, this.btnSyncSchedules, this.ckPolling });
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
