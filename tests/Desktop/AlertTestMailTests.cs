@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,19 +19,21 @@ using static Pelmevia.Tests.Support.UiTest;
 namespace Pelmevia.Tests.Desktop
 {
 	/// <summary>
-	/// E-mail alert setup's "Test e-mail" button (FormAlertSetup.buttonTestEmail_Click): the message is
+	/// E-mail alert setup (FormAlertSetup): its "Test e-mail" button (buttonTestEmail_Click): the message is
 	/// composed in WtFormSendmailMessage to an employee's address picked from the list, and sent through
-	/// the Time Server's SMTP settings to the SMTP stand-in. Runs under Xvfb: the dialogs are filled and
-	/// closed from a timer while they are shown.
+	/// the Time Server's SMTP settings to the SMTP stand-in; an alert saved there is mailed by the Time Server.
+	/// Runs under Xvfb: the dialogs are filled and closed from a timer while they are shown.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class AlertTestMailTests
 	{
 		readonly TimeServer m_server;
+		readonly SqlServerFixture m_sql;
 
 		public AlertTestMailTests(SqlServerFixture sql)
 		{
 			m_server = TimeServer.Get(sql);
+			m_sql = sql;
 			WtDbConnectionMgr.ConnectionString = sql.ConnectionString;
 			WtDbConnectionMgr.DatabaseName = "CyvaVik";
 		}
@@ -128,6 +132,117 @@ namespace Pelmevia.Tests.Desktop
 				added.EmpKey = nEmpKey;
 				added.Delete();
 			}
+		}
+	
+		/// <summary>
+		/// The incomplete timecards alert (notification 1001), saved once for now to the affected employee and his
+		/// manager with the manager as return address, is mailed on the Time Server's schedule pass (clock polling on)
+		/// for an employee with an odd number of punches yesterday: to him and to the manager, from the manager.
+		/// </summary>
+		[Fact]
+		public void IncompleteTimecardsAlertSavedInTheFormIsMailedFromItsReturnAddress()
+		{
+			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
+			WtDepartment dept = new WtDepartment();
+			dept.NullColumn(WtDepartment.CD_DEPT_ID);
+			dept.DeptName = "Alerts " + sId;
+			dept.RecordStatus = 1;
+			int nDeptId = Convert.ToInt32(dept.Insert().GetValueAsDecimal("Identity", 0));
+			WtGroups group = new WtGroups();
+			group.GrpName = "Alerts " + sId;
+			group.RecordStatus = 1;
+			decimal dGroupId = group.Insert().GetValueAsDecimal("Identity", 0);
+			int nManager = Employee("Boss" + sId, "boss" + sId + "@example.com", nDeptId, dGroupId, 0);
+			int nEmployee = Employee("Late" + sId, "late" + sId + "@example.com", nDeptId, dGroupId, nManager);
+			WtAttendancePunches punch = new WtAttendancePunches();
+			punch.TcEmp = nEmployee;
+			punch.TcDate = DateTime.Today.AddDays(-1);
+			punch.TcTime = DateTime.Today.AddDays(-1).AddHours(8);
+			punch.TcType = 1;
+			punch.Insert();
+
+			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
+			Members.m_RemoteObject = m_server.Remote;
+			bool bOldPolling = m_server.Remote.GetServerProperties().bPollingClocks;
+			try
+			{
+				RunOnUiThread(new List<string>(), () =>
+				{
+					FormAlertSetup form = new FormAlertSetup();
+					form.Show();
+					Application.DoEvents();
+					CheckedListBox events = Field<CheckedListBox>(form, "checkedListBoxEvents");
+					events.SelectedIndex = (int)FormAlertSetup.AlertItemsEnum.ScheduleEmailReportIncompleteTimecards;
+					events.SetItemChecked(events.SelectedIndex, true);
+					Field<CheckBox>(form, "checkBoxEffectedEmployee").Checked = true;
+					Field<CheckBox>(form, "checkBoxEmployeeManager").Checked = true;
+					Field<RadioButton>(form, "radioButtonOnce").Checked = true;
+					// the return address is picked from the employees ("...")
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+					timer.Interval = 100;
+					timer.Tick += (s, e) =>
+					{
+						WtMultiPick pick = Application.OpenForms.OfType<WtMultiPick>().FirstOrDefault(f => f.Visible);
+						if (pick == null)
+							return;
+						timer.Stop();
+						Field<ListBox>(pick, "lbAvailable").SelectedItem = "Boss" + sId + ",Pat";
+						Field<Button>(pick, "btnAdd").PerformClick();
+						Field<Button>(pick, "btnOK").PerformClick();
+					};
+					timer.Start();
+					Field<Button>(form, "buttonMoreFrom").PerformClick();
+					timer.Dispose();
+					Field<Button>(form, "buttonApplyChanges").PerformClick();
+					form.Close();
+				}, "saving the alert");
+				m_server.Remote.EnableClockPolling(true);
+
+				string[] mails = new string[0];
+				for (int i = 0; i < 180 && mails.Length < 2; i++)
+				{
+					Thread.Sleep(1000);
+					mails = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains("Late" + sId)).ToArray();
+				}
+				Assert.Equal(2, mails.Length);
+				Assert.All(mails, m => Assert.Contains("X-Envelope-From: boss" + sId + "@example.com", m));
+				Assert.Contains(mails, m => m.Contains("X-Envelope-To: late" + sId + "@example.com"));
+				Assert.Contains(mails, m => m.Contains("X-Envelope-To: boss" + sId + "@example.com"));
+			}
+			finally
+			{
+				m_server.Remote.EnableClockPolling(bOldPolling);
+				Members.m_RemoteObject = oldRemote;
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+				{
+					SqlCommand delete = new SqlCommand("delete from schedules where type = 5 and clock_id = 1001; " +
+						"delete from schedules_email_settings where schedule_type = 5 and schedule_code = 1001; " +
+						"delete from schedules_alerts_address_book where schedule_type = 5 and schedule_code = 1001; " +
+						"delete from attendance_punches where tc_emp = @employee; delete from employee where emp_key in (@employee, @manager); " +
+						"delete from department where dept_id = @dept; delete from groups where grp_id = @group", c);
+					delete.Parameters.AddWithValue("@employee", nEmployee);
+					delete.Parameters.AddWithValue("@manager", nManager);
+					delete.Parameters.AddWithValue("@dept", nDeptId);
+					delete.Parameters.AddWithValue("@group", dGroupId);
+					delete.ExecuteNonQuery();
+				}
+			}
+		}
+
+		static int Employee(string sLastName, string sEmail, int nDeptId, decimal dGroupId, int nManagerKey)
+		{
+			WtEmployee emp = new WtEmployee();
+			emp.NullColumn("emp_key");
+			emp.EmpLname = sLastName;
+			emp.EmpFname = "Pat";
+			emp.BadgeNo = sEmail.Substring(0, 10);
+			emp.DeptId = nDeptId;
+			emp.GroupId = dGroupId;
+			emp.ManagerKey = nManagerKey;
+			emp.Status = "A";
+			emp.RecordStatus = 1;
+			emp.Email = sEmail;
+			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
 		}
 	}
 }
