@@ -1,33 +1,36 @@
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using CyvaVik;
+using Microsoft.Win32;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
 using Pelmevia.NorlaNor;
+using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Xunit;
-using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.PayrollExport
 {
 	/// <summary>
-	/// Job 32: payroll export to a file from the command line (-x /c /l /(DEPT) /[file]), through
-	/// PECommandLine's export with the export formats shipped beside the program (PE_*.xml), each
-	/// loaded as LoadPayrollExportTypes loads the files of the program folder; the database on the
-	/// SQL Server stand-in. Message boxes are closed (and their texts kept) from a timer.
+	/// Job 32: payroll export to a file from the command line, as a user runs it: Pelmevia.exe -x /c /l /(DEPT) /[file]
+	/// (MainApp.Main: AppSetup connects to the Time Server named by the HKCU Options, then PECommandLine takes the
+	/// output name and loads the export formats shipped beside the program). It runs as a process of its own, because
+	/// LoadPayrollExportTypes reads the folder of Application.ExecutablePath, which in the test runner is the runner's.
+	/// It is given no display: its closing "completed" message box cannot open, PerformExport logs that and it ends.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class PayrollExportTests
 	{
+		const string USER_OPTIONS = "Software\\Wasp Technologies\\CyvaVik5\\Options";
 		readonly SqlServerFixture m_sql;
+		readonly TimeServer m_server;
 
 		public PayrollExportTests(SqlServerFixture sql)
 		{
 			m_sql = sql;
-			sql.LoadSchema();
+			m_server = TimeServer.Get(sql);
 			WtDbConnectionMgr.ConnectionString = sql.ConnectionString;
 			WtDbConnectionMgr.DatabaseName = "CyvaVik";
 		}
@@ -36,11 +39,6 @@ namespace Pelmevia.Tests.PayrollExport
 		public void CommandLineCsvExportWritesTheDepartmentsHoursOfLastPayPeriod()
 		{
 			string sRun = Guid.NewGuid().ToString("N").Substring(0, 8);
-			PayrollExportMgr pem = new PayrollExportMgr();
-			MethodInfo load = typeof(PayrollExportMgr).GetMethod("LoadPEXmlFile", BindingFlags.NonPublic | BindingFlags.Instance);
-			foreach (string sFormat in Directory.GetFiles(Path.GetDirectoryName(typeof(PayrollExportMgr).Assembly.Location), "PE_*.xml"))
-				Assert.True((bool)load.Invoke(pem, new object[] { sFormat }), sFormat);
-
 			// Last pay period as the program works it out from the globals row (read again: other
 			// tests change the pay period type); its totals are the hours exported.
 			Members.PopulateGlobals();
@@ -55,14 +53,28 @@ namespace Pelmevia.Tests.PayrollExport
 			int nEve = AddEmployee(9403, nDept, nGroup, dtFrom, 0, 0);
 			int nCid = AddEmployee(9404, nOther, nGroup, dtFrom, 240, 0);
 
+			// a name holding a directory separator is written where it says, not beside the program
 			string sFile = Path.Combine(Path.GetTempPath(), "payroll-" + sRun + ".csv");
+			object oldName, oldPort;
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(USER_OPTIONS))
+			{
+				oldName = key.GetValue("Time Server Name");
+				oldPort = key.GetValue("Time Server Port");
+				key.SetValue("Time Server Name", "127.0.0.1");
+				key.SetValue("Time Server Port", m_server.ServicePort);
+			}
 			try
 			{
-				List<string> messages = new List<string>();
-				RunOnUiThread(messages, () =>
-					typeof(PECommandLine).GetMethod("PerformExport", BindingFlags.NonPublic | BindingFlags.Static)
-						.Invoke(null, new object[] { pem, sFile, "C", -1, "PE" + sRun, "", false }), "the payroll export");
-				Assert.Equal(new[] { "Payroll export completed successfully." }, messages.ToArray());
+				ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(PayrollExportMgr).Assembly.Location + "\" -x /c /l \"/(PE" + sRun + ")\" \"/[" + sFile + "]\"");
+				psi.UseShellExecute = false;
+				psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+				psi.EnvironmentVariables.Remove("DISPLAY");
+				using (Process export = Process.Start(psi))
+				{
+					if (!export.WaitForExit(120000))
+						export.Kill();
+					Assert.Equal(0, export.ExitCode);
+				}
 
 				string[] lines = File.ReadAllLines(sFile).Where(s => s != "").ToArray();
 				Assert.Equal("CO Code,Emp Id,Reg Hours,Reg PayCode,O/T Hours,O/T PayCode,Other Code,Other Amount,Group,Dept", lines[0]);
@@ -72,6 +84,16 @@ namespace Pelmevia.Tests.PayrollExport
 			}
 			finally
 			{
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(USER_OPTIONS))
+				{
+					foreach (var value in new[] { Tuple.Create("Time Server Name", oldName), Tuple.Create("Time Server Port", oldPort) })
+					{
+						if (value.Item2 == null)
+							key.DeleteValue(value.Item1, false);
+						else
+							key.SetValue(value.Item1, value.Item2);
+					}
+				}
 				File.Delete(sFile);
 				foreach (int nEmp in new[] { nAnn, nDan, nEve, nCid })
 				{
