@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 
 using CyvaVik;
 using Pelmevia.DataAccess;
+using Pelmevia.NorlaNor;
+using Pelmevia.Resources;
 using Pelmevia.Tests.Support;
 using Pelmevia.Utility.Email;
 using Xunit;
@@ -147,6 +151,9 @@ namespace Pelmevia.Tests.Service
 				update.ExecuteNonQuery();
 			}
 			global::PelriNex.PelriNex service = (global::PelriNex.PelriNex)Activator.GetObject(typeof(global::PelriNex.PelriNex), m_server.Url);
+			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
+			StartupPacket oldPacket = Members.m_StartupPacket;
+			string sOldConnection = WtDbConnectionMgr.ConnectionString, sOldDatabase = WtDbConnectionMgr.DatabaseName;
 			try
 			{
 				// the whole shared database is backed up and restored, so the other tests find it as it was
@@ -154,24 +161,39 @@ namespace Pelmevia.Tests.Service
 				using (SqlConnection c = m_sql.Open("CyvaVik"))
 					new SqlCommand("update globals set sys_company_name = 'Changed after the backup'", c).ExecuteNonQuery();
 
-				// as Tools > Database Restore asks for it: this program's idle connections let go of the database
-				// first. The Time Server refuses while one of its own threads is busy there (as just after it
-				// starts); it is then asked again, as a user would.
-				bool bRestored = false;
-				for (int i = 0; i < 20 && !bRestored; i++)
+				// Tools > Database Restore: the file's name, Restore, Yes. The Time Server refuses while one of
+				// its own threads is busy in the database (as just after it starts); Restore is then pressed
+				// again, as a user would. The upgrade script it runs next is looked for beside the test runner.
+				Members.m_RemoteObject = m_server.Remote;
+				Members.m_StartupPacket = (StartupPacket)m_server.Remote.GetStartupPacket();
+				WtDbConnectionMgr.ConnectionString = m_sql.ConnectionString;
+				WtDbConnectionMgr.DatabaseName = "CyvaVik";
+				List<string> messages = new List<string>();
+				UiTest.RunOnUiThread(messages, () =>
 				{
-					if (i > 0)
-						Thread.Sleep(500);
-					WtDbConnectionMgr.ReleaseIdleConnections();
-					bRestored = service.Restore("WaspTime Restore-test.bkp");
-				}
-				Assert.True(bRestored);
+					using (BackupDlg dlg = new BackupDlg(BackupDlg.DialogType.Restore))
+					{
+						dlg.Show();
+						UiTest.Field<TextBox>(dlg, "tbLocation").Text = "WaspTime Restore-test.bkp";
+						for (int i = 0; i < 20 && !messages.Contains(WtLanguageStrings.RESTORE_SUCCESS_MSG); i++)
+						{
+							if (i > 0)
+								Thread.Sleep(500);
+							UiTest.Field<Button>(dlg, "WtOkButton").PerformClick();
+						}
+					}
+				}, "the restore", "Yes");
+				Assert.True(messages.Contains(WtLanguageStrings.RESTORE_SUCCESS_MSG), string.Join("\n", messages));
 
 				using (SqlConnection c = m_sql.Open("CyvaVik"))
 					Assert.Equal(oCompany, new SqlCommand("select sys_company_name from globals", c).ExecuteScalar());
 			}
 			finally
 			{
+				Members.m_RemoteObject = oldRemote;
+				Members.m_StartupPacket = oldPacket;
+				WtDbConnectionMgr.ConnectionString = sOldConnection;
+				WtDbConnectionMgr.DatabaseName = sOldDatabase;
 				using (SqlConnection c = m_sql.Open("CyvaVik"))
 				{
 					SqlCommand update = new SqlCommand("update globals set databasebackup = @folder, sys_company_name = @company", c);

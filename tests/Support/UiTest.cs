@@ -24,10 +24,11 @@ namespace Pelmevia.Tests.Support
 		}
 
 		/// <summary>
-		/// Runs body on an STA thread; every message box shown meanwhile is closed and its text added to
-		/// messages. sWhat names the job in the failure messages.
+		/// Runs body on an STA thread; every message box shown meanwhile is closed (or answered with its
+		/// button sAnswer, when it has one) and its text added to messages. sWhat names the job in the
+		/// failure messages.
 		/// </summary>
-		public static void RunOnUiThread(List<string> messages, Action body, string sWhat)
+		public static void RunOnUiThread(List<string> messages, Action body, string sWhat, string sAnswer = null)
 		{
 			Exception error = null;
 			Thread ui = new Thread(() =>
@@ -42,7 +43,11 @@ namespace Pelmevia.Tests.Support
 							continue;
 						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 						messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-						form.Close();
+						Button answer = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == sAnswer);
+						if (answer != null)
+							answer.PerformClick();
+						else
+							form.Close();
 					}
 				};
 				timer.Start();
