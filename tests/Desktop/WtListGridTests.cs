@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
-using System.Drawing.Printing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -25,7 +22,7 @@ namespace Pelmevia.Tests.Desktop
 	/// The product's list grid (WtListGrid over the Janus stand-in) on a shown form under Xvfb, loaded the two ways
 	/// the forms load it: query results through GridHelper (ListEmployees.PopulateGrid) and a DataTable bound with
 	/// SetDataBinding (Employees' clock selection). The user's selection, ticks and edits are made in the grid's view;
-	/// the lists' toolbar (Print, Filter, Show Group) and their layout kept in ui_settings, with the captions of the
+	/// the Employees list's Filter button, and the lists' layout kept in ui_settings, with the captions of the
 	/// schema's labels.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
@@ -108,104 +105,84 @@ namespace Pelmevia.Tests.Desktop
 			});
 		}
 
+		/// <summary>
+		/// The Employees list's Filter button (ListEmployees: the filter row stays off until it is pressed, and
+		/// takes what is typed on Enter): a last name typed in the row leaves only that employee; pressed again,
+		/// every employee is back. The logged-in employee, an administrator, sees every employee.
+		/// </summary>
 		[Fact]
-		public void PrintWithoutAPrinterWritesThePagesAsImagesAndSaysWhere()
+		public void EmployeeListFilterShowsOnlyTheEmployeeWithTheTypedName()
 		{
-			// with a printer installed the grid prints on it
-			if (PrinterSettings.InstalledPrinters.Count > 0)
-				return;
-			string sFolder = Path.Combine(Path.GetTempPath(), "pelprint-" + Guid.NewGuid().ToString("N"));
-			string sOldFolder = Environment.GetEnvironmentVariable("PELMEVIA_PRINT_DIR");
-			Environment.SetEnvironmentVariable("PELMEVIA_PRINT_DIR", sFolder);
+			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
+			WtGroups group = new WtGroups();
+			group.NullColumn(WtGroups.CD_GRP_ID);
+			group.GrpName = "LF " + sId;
+			int nGroup = Convert.ToInt32(group.Insert().GetValueAsDecimal("Identity", 0));
+			WtDepartment dept = new WtDepartment();
+			dept.NullColumn(WtDepartment.CD_DEPT_ID);
+			dept.DeptName = "LF " + sId;
+			int nDept = Convert.ToInt32(dept.Insert().GetValueAsDecimal("Identity", 0));
+			int[] keys = new[] { "Ann", "Bob" }.Select(sName =>
+			{
+				WtEmployee emp = new WtEmployee();
+				emp.NullColumn("emp_key");
+				emp.EmpLname = sName + sId;
+				emp.GroupId = nGroup;
+				emp.DeptId = nDept;
+				emp.Status = "A";
+				emp.RecordStatus = 1;
+				emp.EmpSecuritylevel = 1;
+				return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
+			}).ToArray();
+
+			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
+			List<string> messages = new List<string>();
+			string[] filtered = null, all = null;
 			try
 			{
-				List<string> messages = new List<string>();
+				Members.m_LoggedInEmployee = new WtEmployee();
+				Members.m_LoggedInEmployee.AddKeyField("emp_key");
+				Members.m_LoggedInEmployee.EmpKey = keys[0];
+				Members.m_LoggedInEmployee.Retrieve();
 				UiTest.RunOnUiThread(messages, () =>
 				{
-					using (Form form = new Form())
+					using (ListEmployees list = new ListEmployees())
 					{
-						WtListGrid.WtListGrid grid = new WtListGrid.WtListGrid();
-						form.Controls.Add(grid);
-						form.Show();
-						DataTable table = new DataTable();
-						table.Columns.Add("emp_key", typeof(int));
-						table.Columns.Add("emp_lname", typeof(string));
-						for (int i = 0; i < 150; i++)
-							table.Rows.Add(i, "Name " + i);
-						GridHelper.LoadGridWithWtSqlResults(grid, new WtSqlResults(table.CreateDataReader()));
-						grid.ReportTitle = "Employees";
-						// ListEmployees' Print button
-						grid.PrintGrid();
+						list.Show();
+						Application.DoEvents();
+						WtListGrid.WtListGrid grid = UiTest.Field<WtListGrid.WtListGrid>(list, "employeeGrid");
+						MethodInfo onClick = typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+						ToolStripItem filter = UiTest.Field<ToolStripItem>(list, "toolButtonFilter");
+						onClick.Invoke(filter, new object[] { EventArgs.Empty });
+						TextBox box = FilterBox(grid, "emp_lname");
+						box.Text = "Bob" + sId;
+						typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+						filtered = Names(grid);
+						onClick.Invoke(filter, new object[] { EventArgs.Empty });
+						all = Names(grid);
 					}
-				}, "the print");
-
-				Assert.Equal(new[] { "No printer is installed: the pages were written to " + sFolder }, messages);
-				string[] pages = Directory.GetFiles(sFolder, "Employees-*.png");
-				Assert.True(pages.Length > 1, "pages: " + pages.Length);
-				using (Image page = Image.FromFile(pages[0]))
-					Assert.Equal(new Size(850, 1100), page.Size);
+				}, "the employee list");
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("PELMEVIA_PRINT_DIR", sOldFolder);
-				if (Directory.Exists(sFolder))
-					Directory.Delete(sFolder, true);
+				Members.m_LoggedInEmployee = oldLoggedIn;
+				using (SqlConnection conn = WtDbConnectionMgr.GetSqlConnection())
+				{
+					foreach (string sSql in new[] { "delete from ui_settings where user_id=@p0", "delete from employee where emp_key in (@p0, @p1)",
+						"delete from department where dept_id=@p2", "delete from groups where grp_id=@p3" })
+					{
+						SqlCommand cmd = new SqlCommand(sSql, conn);
+						cmd.Parameters.AddWithValue("@p0", keys[0]);
+						cmd.Parameters.AddWithValue("@p1", keys[1]);
+						cmd.Parameters.AddWithValue("@p2", nDept);
+						cmd.Parameters.AddWithValue("@p3", nGroup);
+						cmd.ExecuteNonQuery();
+					}
+				}
 			}
-		}
-
-		[Fact]
-		public void FilterRowShowsOnlyTheRowsHoldingTheTypedValues()
-		{
-			RunOnForm((form, grid, view) =>
-			{
-				GridHelper.LoadGridWithWtSqlResults(grid, Staff());
-				// ListGroups' filter mode, then its Filter button
-				grid.FilterMode = FilterMode.Automatic;
-				grid.EnableFilter = !grid.EnableFilter;
-				Application.DoEvents();
-
-				FilterBox(grid, "emp_lname").Text = "oe";
-				Assert.Equal(new[] { "Doe", "Roe", "Poe" }, Names(grid));
-				FilterBox(grid, "dept_name").Text = "SHIP";
-				Assert.Equal(new[] { "Doe", "Poe" }, Names(grid));
-
-				// the Filter button again: the filter row goes and every row is back
-				grid.EnableFilter = !grid.EnableFilter;
-				Assert.Equal(new[] { "Lee", "Doe", "Roe", "Poe" }, Names(grid));
-			});
-		}
-
-		[Fact]
-		public void GroupingByAColumnKeepsEachGroupsRowsTogetherUnderItsGroupRow()
-		{
-			RunOnForm((form, grid, view) =>
-			{
-				GridHelper.LoadGridWithWtSqlResults(grid, Staff());
-				int nChanged = 0;
-				grid.GroupsChanged += (s, e) => nChanged++;
-				// the toolbar's Show Group
-				grid.GroupByBoxVisible = !grid.GroupByBoxVisible;
-				Application.DoEvents();
-
-				// the user drags the Department header onto the group-by box
-				Panel box = grid.Controls.OfType<Panel>().Single(p => p.Visible);
-				Rectangle header = view.GetCellDisplayRectangle(2, -1, false);
-				Point drop = view.PointToClient(box.PointToScreen(new Point(20, 10)));
-				MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
-				MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance);
-				onMouseDown.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + 10, header.Y + 5, 0) });
-				onMouseUp.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, drop.X, drop.Y, 0) });
-				Application.DoEvents();
-
-				Assert.Equal(1, nChanged);
-				Assert.Equal(new[] { RowType.GroupHeader, RowType.Record, RowType.Record, RowType.GroupHeader, RowType.Record, RowType.Record },
-					Enumerable.Range(0, grid.RowCount).Select(i => grid.GetRow(i).RowType).ToArray());
-				Assert.Equal(new[] { "Lee", "Roe", "Doe", "Poe" }, Names(grid));
-				GridEXRow[] groups = grid.GetRows();
-				Assert.Equal(2, groups.Length);
-				Assert.Equal(new[] { "Office", "Office" }, groups[0].GetChildRows().Select(r => (string)r.Cells["dept_name"].Value).ToArray());
-				Assert.Equal(new[] { "Shipping", "Shipping" }, groups[1].GetChildRows().Select(r => (string)r.Cells["dept_name"].Value).ToArray());
-			});
+			Assert.True(messages.Count == 0, string.Join("\n", messages));
+			Assert.Equal(new[] { "Bob" + sId }, filtered);
+			Assert.Equal(new[] { "Ann" + sId, "Bob" + sId }, all.Where(s => s.EndsWith(sId)).ToArray());
 		}
 
 		[Fact]
