@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -45,8 +46,8 @@ namespace Pelmevia.Tests.Service
 			int nOffice = Department("Office " + sId);
 			int nAnn = Employee("Ann" + sId, nShop, "ann" + sId + "@example.com");
 			int nBob = Employee("Bob" + sId, nOffice, "");
-			m_sql.RunQuery("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (" + nAnn + ", '20310304', 480)", "CyvaVik");
-			m_sql.RunQuery("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (" + nBob + ", '20310304', 450)", "CyvaVik");
+			Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nAnn, "20310304", 480);
+			Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nBob, "20310304", 450);
 
 			string sOldPath = WaspRegistry.GetRegistryValueAsString(TimeServer.PRODUCT_KEY, "Path", "");
 			WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
@@ -98,13 +99,24 @@ namespace Pelmevia.Tests.Service
 			{
 				m_server.SetKeyLevel(nOldKeyLevel);
 				WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", sOldPath);
-				m_sql.RunQuery("DELETE FROM report_schedule_parameters WHERE schedule_id IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM schedules_email_settings WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM schedules_alerts_address_book WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = '" + sDescription + "')", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM schedules WHERE description = '" + sDescription + "'", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM timecards WHERE tc_emp IN (" + nAnn + ", " + nBob + ")", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM employee WHERE emp_key IN (" + nAnn + ", " + nBob + ")", "CyvaVik");
-				m_sql.RunQuery("DELETE FROM department WHERE dept_id IN (" + nShop + ", " + nOffice + ")", "CyvaVik");
+				Exec("DELETE FROM report_schedule_parameters WHERE schedule_id IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				Exec("DELETE FROM schedules_email_settings WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				Exec("DELETE FROM schedules_alerts_address_book WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				Exec("DELETE FROM schedules WHERE description = @p0", sDescription);
+				Exec("DELETE FROM timecards WHERE tc_emp IN (@p0, @p1)", nAnn, nBob);
+				Exec("DELETE FROM employee WHERE emp_key IN (@p0, @p1)", nAnn, nBob);
+				Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nShop, nOffice);
+			}
+		}
+
+		void Exec(string sSql, params object[] args)
+		{
+			using (SqlConnection c = m_sql.Open("CyvaVik"))
+			using (SqlCommand cmd = new SqlCommand(sSql, c))
+			{
+				for (int i = 0; i < args.Length; i++)
+					cmd.Parameters.AddWithValue("@p" + i, args[i]);
+				cmd.ExecuteNonQuery();
 			}
 		}
 
