@@ -102,15 +102,8 @@ namespace ClockSetup
 						cbMailFrom.Items.Add(emp.EmpLname + ", " + emp.EmpFname);
 					}
 				}
-				try
-				{
-					foreach (string sPrinter in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
-						cbPrinter.Items.Add(sPrinter);
-				}
-				catch (Exception)
-				{
-					// no printing system: the printer name is typed
-				}
+				foreach (string sPrinter in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
+					cbPrinter.Items.Add(sPrinter);
 			}
 			LoadSchedules();
 			NewSchedule();
@@ -199,7 +192,7 @@ namespace ClockSetup
 			ckEmail.Checked = settings.EmailReport;
 			ckPrint.Checked = settings.PrintReport;
 			cbPrinter.Text = settings.PrinterName;
-			nudCopies.Value = Math.Max(nudCopies.Minimum, Math.Min(nudCopies.Maximum, settings.PrintCopies));
+			nudCopies.Value = settings.PrintCopies;
 			tbTrigger.Text = settings.Trigger == ReportHelper.TRIGGER_ALWAYS ? "" : settings.Trigger;
 
 			WtSchedulesAlertsAddressBook addresses = new WtSchedulesAlertsAddressBook();
