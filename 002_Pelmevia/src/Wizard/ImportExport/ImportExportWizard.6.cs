@@ -95,7 +95,6 @@ namespace Pelmevia.Wizard.ImportExport
 								// the group_template rows its Save writes; the Time Server computes
 								// no time for a group without them.
 								var objGroup = Pelmevia.NorlaNor.Rules.GroupRules.New();
-								objGroup.RecordStatus = 1;
 								SetMappedFields(objGroup, row, htFieldTypes);
 								Pelmevia.NorlaNor.Rules.GroupRules.m_dLastUpdated = objGroup.Insert(sqlConn, sqlTran).GetValueAsDecimal("Identity", 0);
 								Pelmevia.NorlaNor.Rules.GroupRules.UpdateGroupTemplates(objGroup, sqlConn, sqlTran);
