@@ -105,7 +105,8 @@ namespace Pelmevia.Tests.Service
 			// the key level is the startup packet's, which the desktop program asks for before it logs in
 			m_server.Remote.GetStartupPacket();
 			Assert.Equal(0, m_server.Remote.UserLoggedIn(901, "10.0.0.1"));
-			// key level 1 (no licence key, trial): a second user is refused while the first is logged in
+			// key level 1, from the License7 serial number the fixture writes (the trial's, no key): a second
+			// user is refused while the first is logged in
 			Assert.Equal(3, m_server.Remote.UserLoggedIn(902, "10.0.0.2"));
 
 			m_server.Remote.UserLoggingOut(901, "10.0.0.1");
