@@ -400,8 +400,15 @@ namespace NorlaNor.Attachments
             IntPtr hImg;
             SHFILEINFO shinfo = new SHFILEINFO();
 
-            try { hImg = Win32.SHGetFileInfo(sTest, Win32.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON | Win32.SHGFI_USEFILEATTRIBUTES); }
-            catch (DllNotFoundException) { return -1; } // no shell32 (Mono on Linux): no icon, as when the shell has none
+            try
+            {
+                hImg = Win32.SHGetFileInfo(sTest, Win32.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON | Win32.SHGFI_USEFILEATTRIBUTES);
+            }
+            catch (DllNotFoundException)
+            {
+                // no shell32 (Mono on Linux): no icon, as when the shell has none
+                return -1;
+            }
             if (hImg == System.IntPtr.Zero)
             {
                 return -1;
