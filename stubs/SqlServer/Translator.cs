@@ -672,7 +672,8 @@ namespace PelSqlServer
 		static readonly HashSet<string> Comparisons = new HashSet<string> { "=", "<>", "!=", "<", ">", "<=", ">=" };
 
 		/// <summary>A character column compared with a numeric variable is compared as a number, as SQL Server converts
-		/// the column to the variable's type ("0042" matches 42).</summary>
+		/// the column to the variable's type ("0042" matches 42); a datetime column compared with a variable holding an
+		/// unseparated date ('yyyyMMdd') is compared with that date in the stored form, as SQL Server converts the text.</summary>
 		static void NumericParameterComparisons(List<Tok> t, Session s)
 		{
 			var ctx = s.CurrentCtx;
@@ -696,7 +697,9 @@ namespace PelSqlServer
 			{
 				if (t[i].K != TK.Var || t[i].T.StartsWith("@@")) continue;
 				if (i > setFrom && i < setTo) continue;
-				if (!ctx.Vars.TryGetValue(t[i].T, out object v) || !(v is long || v is double || v is int || v is decimal)) continue;
+				if (!ctx.Vars.TryGetValue(t[i].T, out object v)) continue;
+				bool tcDate = v is string sv && sv.Length == 8 && sv.All(char.IsDigit);
+				if (!tcDate && !(v is long || v is double || v is int || v is decimal)) continue;
 				int nameEnd, nameStart;
 				if (i >= 2 && t[i - 1].K == TK.Op && Comparisons.Contains(t[i - 1].T) && t[i - 2].IsName)
 				{
@@ -713,12 +716,24 @@ namespace PelSqlServer
 				if (t[nameEnd].K == TK.Word && Reserved.Contains(t[nameEnd].T)) continue;
 				if (tables == null) tables = s.StatementTables(t);
 				string col = t[nameEnd].T;
-				bool isText = false;
+				bool isText = false, isDate = false;
 				foreach (var tb in tables)
 				{
 					var cols = s.TableColumns(tb);
 					var c = cols?.FirstOrDefault(x => x.Name.Equals(col, StringComparison.OrdinalIgnoreCase));
-					if (c != null) { string ty = c.Type.ToLowerInvariant(); isText = ty.Contains("char") || ty.Contains("text"); break; }
+					if (c != null) { string ty = c.Type.ToLowerInvariant(); isText = ty.Contains("char") || ty.Contains("text"); isDate = ty.Contains("date"); break; }
+				}
+				if (tcDate)
+				{
+					if (!isDate) continue;
+					// @v -> tsql_cast(@v, 'datetime')
+					t.InsertRange(i + 1, new[] { new Tok(TK.Op, ",", false), new Tok(TK.Str, "datetime"), new Tok(TK.Op, ")", false) });
+					bool vsp = t[i].Sp;
+					t[i].Sp = false;
+					t.InsertRange(i, new[] { new Tok(TK.Word, "tsql_cast", vsp), new Tok(TK.Op, "(", false) });
+					if (setTo > i) { setTo += 5; if (setFrom > i) setFrom += 5; }
+					i += 5;
+					continue;
 				}
 				if (!isText) continue;
 				t.Insert(nameEnd + 1, new Tok(TK.Op, ")", false));
