@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
 {
 	public class GridEX : Control, ISupportInitialize
 	{
-		private readonly DataGridView view;
+		private readonly GridEXView view;
 		private readonly List<GridEXColumn> viewColumns = new List<GridEXColumn>();
 		private readonly Panel groupByBox;
 		private readonly Panel filterBar;
@@ -840,19 +840,27 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		/// <summary>A width the view did not give a column itself is the user's.</summary>
+		/// <summary>A width the view did not give a column itself (nor its fill layout, on a resize) is the user's.</summary>
 		private void View_ColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
 		{
 			int index = e.Column.Index;
-			if (!syncing && index >= 0 && index < viewColumns.Count && view.Columns[index] == e.Column)
+			if (!syncing && !view.LayingOut && index >= 0 && index < viewColumns.Count && view.Columns[index] == e.Column)
 			{
 				viewColumns[index].TakeUserWidth(e.Column.Width);
-				// Filling the grid's width would take the user's width back.
+				// Filling the grid's width would take the user's width back; the other columns then fill the rest.
 				if (e.Column.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
 				{
 					int width = e.Column.Width;
-					e.Column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-					e.Column.Width = width;
+					syncing = true;
+					try
+					{
+						e.Column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+						e.Column.Width = width;
+					}
+					finally
+					{
+						syncing = false;
+					}
 				}
 			}
 			PlaceFilterBoxes();
@@ -1340,6 +1348,23 @@ namespace Janus.Windows.GridEX
 		protected override void OnBindingContextChanged(EventArgs e)
 		{
 			owner.RunSynced(() => base.OnBindingContextChanged(e));
+		}
+
+		/// <summary>True while the view lays itself out: the widths its fill gives the columns then are not the user's.</summary>
+		internal bool LayingOut { get; private set; }
+
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			bool wasLayingOut = LayingOut;
+			LayingOut = true;
+			try
+			{
+				base.OnLayout(e);
+			}
+			finally
+			{
+				LayingOut = wasLayingOut;
+			}
 		}
 	}
 }
