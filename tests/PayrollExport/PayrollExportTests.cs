@@ -105,6 +105,58 @@ namespace Pelmevia.Tests.PayrollExport
 			}
 		}
 
+		[Fact]
+		public void PayrollExportFormWritesTheChosenPeriodsEndDateInTheRowFormat()
+		{
+			string sRun = Guid.NewGuid().ToString("N").Substring(0, 8);
+			Members.PopulateGlobals();
+			DateTime dtFrom = DateTime.MinValue, dtTo = DateTime.MinValue;
+			Members.GetPayPeriod(-1, ref dtFrom, ref dtTo);
+			int nDept = Insert(new WtDepartment { DeptName = "PR" + sRun, DeptExtCode = "R" + sRun, RecordStatus = 1 }, WtDepartment.CD_DEPT_ID);
+			int nGroup = Insert(new WtGroups { GrpName = "PR" + sRun, RecordStatus = 1, GrpExpSchOrAct = 0 }, WtGroups.CD_GRP_ID);
+			int nEmp = AddEmployee(9411, nDept, nGroup, dtFrom, 480, 0);
+			string sFile = Path.Combine(Path.GetTempPath(), "payroll-" + sRun + ".csv");
+			// the ROW format chosen for this user (HKCU), as Settings saves it
+			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Wasp Technologies\CyvaVik5\Options");
+			object oldCode = key.GetValue("PayrollExportCode");
+			StartupPacket oldPacket = Members.m_StartupPacket;
+			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
+			try
+			{
+				key.SetValue("PayrollExportCode", "R");
+				Members.m_StartupPacket = new StartupPacket();
+				Members.m_LoggedInEmployee = new WtEmployee { EmpSecuritylevel = 1 };
+				List<string> messages = new List<string>();
+				RunOnUiThread(messages, () =>
+				{
+					FormPayrollExport form = new FormPayrollExport();
+					// the format file LoadPayrollExportTypes reads from the program folder
+					typeof(PayrollExportMgr).GetMethod("LoadPEXmlFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<PayrollExportMgr>(form, "m_PayrollExportManager"),
+						new object[] { Path.Combine(Path.GetDirectoryName(typeof(PayrollExportMgr).Assembly.Location), "PE_ROW.xml") });
+					// opens on Last Period; Export, the file named
+					form.Show();
+					System.Windows.Forms.Application.DoEvents();
+					typeof(FormPayrollExport).GetMethod("PerformExport", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { sFile, false });
+					form.Close();
+				}, "the payroll export form");
+				Assert.Equal(new[] { "Payroll export completed successfully." }, messages.ToArray());
+				// employee id, end date
+				Assert.Equal(dtTo.ToShortDateString(), File.ReadAllLines(sFile).Single(s => s.StartsWith("9411,")).Split(',')[1]);
+			}
+			finally
+			{
+				if (oldCode == null) key.DeleteValue("PayrollExportCode", false); else key.SetValue("PayrollExportCode", oldCode);
+				key.Close();
+				Members.m_StartupPacket = oldPacket;
+				Members.m_LoggedInEmployee = oldLoggedIn;
+				File.Delete(sFile);
+				Exec("DELETE FROM totals WHERE emp_key = @p0", nEmp);
+				Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
+				Exec("DELETE FROM department WHERE dept_id = @p0", nDept);
+				Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
+			}
+		}
+
 		/// <summary>An active employee with the pay period's totals (minutes) from its first day.</summary>
 		static int AddEmployee(int nEmpId, int nDept, int nGroup, DateTime dtFirstDay, int nRegular, int nOvertime)
 		{

@@ -1218,9 +1218,9 @@ namespace Pelmevia.NorlaNor
 				frmProg.ProgressMax		= rows.Length;
 				frmProg.ProgressInit();
 
-				// The selector index itself is used as nPeriodOffset and passed on to
-				// PE_PayrollPP.
-				int			nPeriodOffset = cbPeriod.SelectedIndex;
+				// The selector index is converted as cbPeriod_SelectedIndexChanged does (1 -> -1,
+				// 2 -> +1, otherwise 0) and passed on to PE_PayrollPP.
+				int			nPeriodOffset = cbPeriod.SelectedIndex == 1 ? -1 : (cbPeriod.SelectedIndex == 2 ? 1 : 0);
 
 				DateTime	dateFrom = DateTime.MinValue;
 				DateTime	dateTo = DateTime.MinValue;
@@ -1467,9 +1467,9 @@ namespace Pelmevia.NorlaNor
 											break;
 										case PE_FieldList.PEFields.PayPeriodStartDate:
 											// Start and end dates come from PE_PayrollPP with the
-											// period selector index, not from the pickers. A
+											// period selector's offset, not from the pickers. A
 											// custom range therefore still prints pay period
-											// dates.
+											// dates (the current period's).
 											PE_UtilFunc.PE_PayrollPP(nPeriodOffset, ref dateFirstDayOfPpPeriod, ref dateLastDayOfPpPeriod);
 											sWholeField = dateFirstDayOfPpPeriod.ToShortDateString() ;
 											break;
