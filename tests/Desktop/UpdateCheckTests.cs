@@ -28,13 +28,35 @@ namespace Pelmevia.Tests.Desktop
 				"3 7.0.5 yes http://127.0.0.1/7.0.5",
 				"3 7.0.7 no http://127.0.0.1/7.0.7",
 				"9 7.2.0 yes http://127.0.0.1/partner-7.2.0" });
+			try
+			{
+				Assert.Equal(new[] { "New Version Available", Pelmevia.Resources.WtLanguageStrings.NEWER_VERSION_READY, "http://127.0.0.1/7.0.7" },
+					CheckForUpdates(sList));
+			}
+			finally
+			{
+				File.Delete(sList);
+			}
+		}
+
+		[Fact]
+		public void AnUnreachableUpdateServerIsNotTitledNewVersionRequired()
+		{
+			// no update list: the update server cannot be reached
+			string[] shown = CheckForUpdates(Path.Combine(Path.GetTempPath(), "no-updates-" + Guid.NewGuid().ToString("N") + ".txt"));
+			Assert.Equal(new[] { "Check For New Version", Pelmevia.Resources.WtLanguageStrings.CANNOT_CONNECT_TO_XML }, shown.Take(2).ToArray());
+		}
+
+		/// <summary>Runs the update check of version 7.0.6 against the update list; the dialog's title, message and link.</summary>
+		static string[] CheckForUpdates(string sList)
+		{
 			string sOldList = Environment.GetEnvironmentVariable("PELMEVIA_UPDATE_LIST");
 			string sOldVersion = Members.m_sAppVersion;
 			bool bOldEsi = Members.IsESI, bOldDoNotMsg = Members.DoNotMsgIfAlreadyCurrentVersion;
 			Environment.SetEnvironmentVariable("PELMEVIA_UPDATE_LIST", sList);
 			Members.m_sAppVersion = "7.0.6";
 			Members.IsESI = false;
-			string sTitle = null, sMessage = null, sLink = null;
+			string[] shown = null;
 			try
 			{
 				UiTest.RunOnUiThread(new List<string>(), () =>
@@ -46,9 +68,7 @@ namespace Pelmevia.Tests.Desktop
 						CheckVersionMsg dlg = Application.OpenForms.OfType<CheckVersionMsg>().FirstOrDefault(f => f.Visible);
 						if (dlg == null)
 							return;
-						sTitle = dlg.Text;
-						sMessage = dlg.MessageToDisplay;
-						sLink = dlg.DownloadLink;
+						shown = new[] { dlg.Text, dlg.MessageToDisplay, dlg.DownloadLink };
 						dlg.Close();
 					};
 					timer.Start();
@@ -56,9 +76,7 @@ namespace Pelmevia.Tests.Desktop
 					typeof(MainApp).GetMethod("AutoCheckUpdates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
 					timer.Dispose();
 				}, "the update check");
-				Assert.Equal("New Version Available", sTitle);
-				Assert.Equal(Pelmevia.Resources.WtLanguageStrings.NEWER_VERSION_READY, sMessage);
-				Assert.Equal("http://127.0.0.1/7.0.7", sLink);
+				return shown;
 			}
 			finally
 			{
@@ -66,7 +84,6 @@ namespace Pelmevia.Tests.Desktop
 				Members.m_sAppVersion = sOldVersion;
 				Members.IsESI = bOldEsi;
 				Members.DoNotMsgIfAlreadyCurrentVersion = bOldDoNotMsg;
-				File.Delete(sList);
 			}
 		}
 	}

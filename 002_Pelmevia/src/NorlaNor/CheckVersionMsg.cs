@@ -24,9 +24,16 @@ namespace Pelmevia.NorlaNor
 			set { lblMessage.Text = value; }
 		}
 
+		/// <summary>Set after the message: a critical one that the update server could not be reached keeps the title "Check For New Version".</summary>
 		public MessageSeverityLevel MessageSeverity
 		{
-			set { this.Text = value == MessageSeverityLevel.CRITICAL ? "New Version Required" : "New Version Available"; }
+			set
+			{
+				if (value == MessageSeverityLevel.CRITICAL && lblMessage.Text == Pelmevia.Resources.WtLanguageStrings.CANNOT_CONNECT_TO_XML)
+					this.Text = "Check For New Version";
+				else
+					this.Text = value == MessageSeverityLevel.CRITICAL ? "New Version Required" : "New Version Available";
+			}
 		}
 
 		public string DownloadLink
