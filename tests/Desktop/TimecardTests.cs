@@ -112,7 +112,9 @@ namespace Pelmevia.Tests.Desktop
 							return;
 						timer.Stop();
 						bButtonsInside = new[] { "btnSave", "btnDone", "btnApprove", "tbPPTotalPunch" }
-							.All(sName => tc.ClientRectangle.Contains(Field<Control>(tc, sName).Bounds));
+							.All(sName => tc.ClientRectangle.Contains(Field<Control>(tc, sName).Bounds))
+							// Print's choices open from the tool strip, not from its overflow
+							&& Field<ToolStripItem>(tc, "toolPrint").Placement == ToolStripItemPlacement.Main;
 						// the second day of the first week shown
 						WtTimecard card = Field<WtTimecard>(tc, "wtTimecard");
 						Panel times = Field<Panel>(card, "tcTimes");
@@ -134,7 +136,7 @@ namespace Pelmevia.Tests.Desktop
 				}, "the timecard");
 
 				Assert.True(messages.Count == 0, string.Join("\n", messages));
-				Assert.True(bButtonsInside, "Save, Done, Approve or the totals lie outside the window");
+				Assert.True(bButtonsInside, "Save, Done, Approve, the totals or Print lie outside the window");
 				Assert.Equal(new[] { dtDay.AddHours(8), dtDay.AddHours(17) },
 					Values<DateTime>("SELECT tc_time FROM attendance_punches WHERE tc_emp = @p0 ORDER BY tc_time", nEmpKey));
 				// the Time Server's timecard of the day and totals of the week: 9 hours

@@ -2724,6 +2724,8 @@ namespace Pelmevia.NorlaNor
             this.toolPrint.Image = ((System.Drawing.Image)(resources.GetObject("toolPrint.Image")));
             this.toolPrint.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolPrint.Name = "toolPrint";
+            // Never in the overflow: under Mono a click on a drop-down there closes the overflow without showing its choices.
+            this.toolPrint.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
             this.toolPrint.Size = new System.Drawing.Size(58, 51);
             this.toolPrint.Text = "**Prin&t";
             this.toolPrint.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
