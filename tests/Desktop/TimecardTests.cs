@@ -164,6 +164,42 @@ namespace Pelmevia.Tests.Desktop
 			}
 		}
 
+		[Fact]
+		public void HistoryOpensOnTheDaysFirstChangeWithNoTimeBlank()
+		{
+			// the history rows of a scratch timecard (keyed on a negated key): a punch added, then changed
+			int nTempKey = -new Random().Next(1000000, 2000000);
+			DateTime dtDay = DateTime.Today;
+			foreach (object[] edit in new[] { new object[] { "Added", Members.MinSqlDateTime, dtDay.AddHours(8) }, new object[] { "Changed", dtDay.AddHours(8), dtDay.AddHours(7.5) } })
+				Values<object>("INSERT INTO timecard_edits (tc_edit_emp, tc_edit_code, tc_prev_time, tc_edit_change_date, tc_edit_change_time, tc_edit_date, tc_edit_time, tc_edit_name) " +
+					"VALUES (@p0, @p1, @p2, @p3, @p4, @p3, @p4, 'Admin')", nTempKey, edit[0], edit[1], dtDay, edit[2]);
+			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
+			string sSentence = null, sPreviousTime = null;
+			try
+			{
+				Members.m_LoggedInEmployee = new WtEmployee { EmpKey = nTempKey };
+				RunOnUiThread(new List<string>(), () =>
+				{
+					TimecardChangeHistory history = new TimecardChangeHistory(dtDay, dtDay, nTempKey, -nTempKey);
+					history.Show();
+					Application.DoEvents();
+					sSentence = Field<Label>(history, "lblReadMe").Text;
+					WtListGrid.WtListGrid grid = Field<WtListGrid.WtListGrid>(history, "gridEX");
+					sPreviousTime = grid.GetRows().SelectMany(r => r.GetChildRows()).First(r => (string)r.Cells["tc_edit_code"].Value == "Added").Cells["tc_prev_time"].Text;
+					history.Close();
+				}, "the timecard history");
+				Assert.StartsWith("On " + dtDay.ToShortDateString(), sSentence);
+				Assert.Contains(" Admin Added ", sSentence);
+				Assert.Equal("", sPreviousTime);
+			}
+			finally
+			{
+				Members.m_LoggedInEmployee = oldLoggedIn;
+				Values<object>("DELETE FROM timecard_edits WHERE tc_edit_emp = @p0", nTempKey);
+				Values<object>("DELETE FROM ui_settings WHERE user_id = @p0", nTempKey);
+			}
+		}
+
 		T[] Values<T>(string sSql, params object[] args)
 		{
 			List<T> values = new List<T>();

@@ -83,12 +83,18 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Selects the first row, so the form's selection logic runs for it.
+		/// Selects the first record (not a group row), so the form's selection logic runs for it.
 		/// </summary>
 		public static void SelectFirstDataRow(WtListGrid.WtListGrid grid)
 		{
-			if (grid.RowCount > 0)
-				grid.Row = 0;
+			for (int i = 0; i < grid.RowCount; i++)
+			{
+				if (grid.GetRow(i).RowType == RowType.Record)
+				{
+					grid.Row = i;
+					return;
+				}
+			}
 		}
 
 		public static void SetColumnFormatDate(WtListGrid.WtListGrid grid, string sColumn)
@@ -98,12 +104,19 @@ namespace Pelmevia.WtListGridHelper
 		}
 
 		/// <summary>
-		/// Shows a column of times (punch, edit and adjustment times, kept as datetime) as the time of day.
+		/// Shows a column of times (punch, edit and adjustment times, kept as datetime) as the time of day;
+		/// the "no time" value (MinSqlDateTime: the previous time of an added punch, the new one of a deleted
+		/// punch) blank.
 		/// </summary>
 		public static void SetColumnFormatHours(WtListGrid.WtListGrid grid, string sColumn)
 		{
 			if (grid.RootTable != null && grid.RootTable.Columns.Contains(sColumn))
 				grid.RootTable.Columns[sColumn].FormatString = "t";
+			DataTable table = grid.DataSource as DataTable;
+			if (table != null && table.Columns.Contains(sColumn))
+				foreach (DataRow row in table.Rows)
+					if (row[sColumn] is DateTime && (DateTime)row[sColumn] <= CyvaVik.Members.MinSqlDateTime)
+						row[sColumn] = DBNull.Value;
 		}
 
 		public static void ExportGridToCSV(WtListGrid.WtListGrid grid)
