@@ -49,8 +49,13 @@ namespace Pelmevia.WtListGridHelper
 					row[column] = results.GetValueAsObject(column.ColumnName, r) ?? DBNull.Value;
 				table.Rows.Add(row);
 			}
+			// A reload of the same columns keeps the grid's columns as the form set them (hidden, formats...)
+			bool bSameColumns = grid.RootTable != null && grid.RootTable.Columns.Count == table.Columns.Count;
+			foreach (DataColumn column in table.Columns)
+				bSameColumns = bSameColumns && grid.RootTable.Columns.Contains(column.ColumnName);
 			grid.SetDataBinding(table, "");
-			grid.RetrieveStructure();
+			if (!bSameColumns)
+				grid.RetrieveStructure();
 		}
 
 		/// <summary>
