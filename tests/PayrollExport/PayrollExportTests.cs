@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CyvaVik;
 using Microsoft.Win32;
 using Pelmevia.DataAccess;
@@ -10,6 +12,7 @@ using Pelmevia.NorlaNor;
 using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.PayrollExport
 {
