@@ -17,7 +17,7 @@ namespace CyvaVik
 		/// <summary>
 		/// One punch cell of the timecard grid; kept in the cell's Tag.
 		/// </summary>
-		public class PunchData
+		public struct PunchData
 		{
 			public int Row;
 			public int Col;

@@ -18,7 +18,8 @@ namespace Pelmevia.Tests.Desktop
 	/// <summary>
 	/// The Timecard form as Timecards > View Timecard opens it (ListEmployees.ShowTimeCard hands it the list's
 	/// record rows and the picked row's index): a pair of punches typed into a day of the current pay period and
-	/// saved reach attendance_punches, and the Time Server computes the day's timecard and the week's totals.
+	/// saved reach attendance_punches, and the Time Server computes the day's timecard and the week's totals; punches
+	/// cleared leave the day's others as they were.
 	/// Runs under Xvfb: a timer fills the shown form (focus moving from cell to cell, as typing does), saves
 	/// and closes it. The employee, an administrator in a group of his own, opens his own timecard.
 	/// </summary>
@@ -38,6 +39,40 @@ namespace Pelmevia.Tests.Desktop
 
 		[Fact]
 		public void PunchesTypedIntoTheTimecardOpenedFromTheListAreSavedAndTotalled()
+		{
+			bool bButtonsInside = false;
+			OnTimecard(new double[0], new[] { new[] { "C1R0", "8:00a" }, new[] { "C1R1", "5:00p" }, new[] { "C1R2", "" } }, tc =>
+				bButtonsInside = new[] { "btnSave", "btnDone", "btnApprove", "tbPPTotalPunch" }
+					.All(sName => tc.ClientRectangle.Contains(Field<Control>(tc, sName).Bounds))
+					// Print's choices open from the tool strip, not from its overflow
+					&& Field<ToolStripItem>(tc, "toolPrint").Placement == ToolStripItemPlacement.Main,
+				(nEmpKey, dtDay) =>
+				{
+					Assert.True(bButtonsInside, "Save, Done, Approve, the totals or Print lie outside the window");
+					Assert.Equal(new[] { dtDay.AddHours(8), dtDay.AddHours(17) },
+						Values<DateTime>("SELECT tc_time FROM attendance_punches WHERE tc_emp = @p0 ORDER BY tc_time", nEmpKey));
+					// the Time Server's timecard of the day and totals of the week: 9 hours
+					Assert.Equal(new[] { 540 }, Values<int>("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey, Members.DateTimeToTcDate(dtDay)));
+					Assert.Equal(new[] { 540 }, Values<int>("SELECT raw FROM totalsweek WHERE emp_key = @p0 AND first_day = @p1", nEmpKey, Members.GetFirstDayOfThisWeek(dtDay)));
+				});
+		}
+
+		[Fact]
+		public void PunchesClearedOnTheTimecardLeaveTheOthersAsTheyWereSaved()
+		{
+			// 9:00a, 1:00p, 1:30p, 3:00p; 1:00p cleared, then 1:30p, moved up into its row
+			OnTimecard(new[] { 9, 13, 13.5, 15 }, new[] { new[] { "C1R1", "" }, new[] { "C1R0", null }, new[] { "C1R1", "" }, new[] { "C1R0", null } }, null,
+				(nEmpKey, dtDay) =>
+				{
+					Assert.Equal(new[] { dtDay.AddHours(9), dtDay.AddHours(15) },
+						Values<DateTime>("SELECT tc_time FROM attendance_punches WHERE tc_emp = @p0 ORDER BY tc_time", nEmpKey));
+					Assert.Equal(new[] { 360 }, Values<int>("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey, Members.DateTimeToTcDate(dtDay)));
+				});
+		}
+
+		// An administrator in a group of his own, with these punches (hours) on the second day shown, opens his own
+		// timecard; the cells are typed into in turn (null: only entered), saved, and check reads what was saved.
+		void OnTimecard(double[] dHours, string[][] cells, Action<Timecard> shown, Action<int, DateTime> check)
 		{
 			// every day 08:00 to 17:00, an unpaid meal (as UpdateTimecardsTests)
 			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -80,8 +115,6 @@ namespace Pelmevia.Tests.Desktop
 			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
 			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
 			List<string> messages = new List<string>();
-			DateTime dtDay = DateTime.MinValue;
-			bool bButtonsInside = false;
 			try
 			{
 				Members.m_RemoteObject = m_server.Remote;
@@ -89,6 +122,11 @@ namespace Pelmevia.Tests.Desktop
 				Members.m_LoggedInEmployee.AddKeyField("emp_key");
 				Members.m_LoggedInEmployee.EmpKey = nEmpKey;
 				Members.m_LoggedInEmployee.Retrieve();
+				DateTime dtStart = DateTime.MinValue, dtEnd = DateTime.MinValue;
+				Members.GetPayPeriod(0, ref dtStart, ref dtEnd);
+				DateTime dtDay = Members.GetFirstDayOfThisWeek(dtStart).AddDays(1);
+				foreach (double dHour in dHours)
+					Values<object>("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmpKey, dtDay, dtDay.AddHours(dHour));
 
 				RunOnUiThread(messages, () =>
 				{
@@ -111,18 +149,13 @@ namespace Pelmevia.Tests.Desktop
 						if (tc == null)
 							return;
 						timer.Stop();
-						bButtonsInside = new[] { "btnSave", "btnDone", "btnApprove", "tbPPTotalPunch" }
-							.All(sName => tc.ClientRectangle.Contains(Field<Control>(tc, sName).Bounds))
-							// Print's choices open from the tool strip, not from its overflow
-							&& Field<ToolStripItem>(tc, "toolPrint").Placement == ToolStripItemPlacement.Main;
-						// the second day of the first week shown
-						WtTimecard card = Field<WtTimecard>(tc, "wtTimecard");
-						Panel times = Field<Panel>(card, "tcTimes");
-						dtDay = (DateTime)Field<Panel>(card, "tcHeader").Controls["datetextbox1"].Tag;
-						foreach (string[] cell in new[] { new[] { "C1R0", "8:00a" }, new[] { "C1R1", "5:00p" }, new[] { "C1R2", "" } })
+						shown?.Invoke(tc);
+						Panel times = Field<Panel>(Field<WtTimecard>(tc, "wtTimecard"), "tcTimes");
+						foreach (string[] cell in cells)
 						{
 							times.Controls[cell[0]].Focus();
-							times.Controls[cell[0]].Text = cell[1];
+							if (cell[1] != null)
+								times.Controls[cell[0]].Text = cell[1];
 						}
 						Field<Button>(tc, "btnSave").PerformClick();
 						Field<Button>(tc, "btnDone").PerformClick();
@@ -136,12 +169,7 @@ namespace Pelmevia.Tests.Desktop
 				}, "the timecard");
 
 				Assert.True(messages.Count == 0, string.Join("\n", messages));
-				Assert.True(bButtonsInside, "Save, Done, Approve, the totals or Print lie outside the window");
-				Assert.Equal(new[] { dtDay.AddHours(8), dtDay.AddHours(17) },
-					Values<DateTime>("SELECT tc_time FROM attendance_punches WHERE tc_emp = @p0 ORDER BY tc_time", nEmpKey));
-				// the Time Server's timecard of the day and totals of the week: 9 hours
-				Assert.Equal(new[] { 540 }, Values<int>("SELECT tc_hours FROM timecards WHERE tc_emp = @p0 AND tc_date = @p1", nEmpKey, Members.DateTimeToTcDate(dtDay)));
-				Assert.Equal(new[] { 540 }, Values<int>("SELECT raw FROM totalsweek WHERE emp_key = @p0 AND first_day = @p1", nEmpKey, Members.GetFirstDayOfThisWeek(dtDay)));
+				check(nEmpKey, dtDay);
 			}
 			finally
 			{
