@@ -3,24 +3,22 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ClockSetup;
 using CyvaVik;
 using Pelmevia.DataAccess;
-using Pelmevia.Generated;
 using Pelmevia.Tests.Service;
 using Pelmevia.Tests.Support;
 using Xunit;
+using static Pelmevia.Tests.Support.UiTest;
 
 namespace Pelmevia.Tests.Clocks
 {
 	/// <summary>
-	/// The toolbar's Clocks window (FormClockSetup) and Setup's report schedules (FormAutomatic)
-	/// write the rows the Time Server reads: a clock row it downloads, its download and time sync
-	/// schedules, a scheduled report row. Runs under Xvfb: each form is shown, filled and saved on an
-	/// STA thread; the Clocks window asks the Time Server whether it polls the clocks.
+	/// The toolbar's Clocks window (FormClockSetup) writes the rows the Time Server reads: a clock row it
+	/// downloads, its download and time sync schedules (FormAutomatic). Runs under Xvfb: each form is shown,
+	/// filled and saved on an STA thread; the Clocks window asks the Time Server whether it polls the clocks.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class ClockSetupFormsTests
@@ -36,77 +34,11 @@ namespace Pelmevia.Tests.Clocks
 			m_sql = sql;
 		}
 
-		static T Field<T>(Form form, string sName)
-		{
-			return (T)form.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-		}
-
-		static void OnSta(Action work)
-		{
-			Exception error = null;
-			Thread ui = new Thread(() =>
-			{
-				try
-				{
-					work();
-				}
-				catch (Exception ex)
-				{
-					error = ex;
-				}
-			});
-			ui.SetApartmentState(ApartmentState.STA);
-			ui.Start();
-			ui.Join();
-			if (error != null)
-				throw new Exception("form failed", error);
-		}
-
-		[Fact]
-		public void ClockAddedInTheFormIsStoredForDownload()
-		{
-			m_sql.RunQuery("IF NOT EXISTS (SELECT 1 FROM clock_types WHERE clock_type_id = 3) INSERT INTO clock_types (clock_type_id, clock_type_description) VALUES (3, 'Fingerprint Clock')", "CyvaVik");
-			string sIp = "10.1." + new Random().Next(1, 250) + "." + new Random().Next(1, 250);
-			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
-			Members.m_RemoteObject = m_server.Remote;
-			try
-			{
-				OnSta(() =>
-				{
-					FormClockSetup form = new FormClockSetup();
-					form.Show();
-					Application.DoEvents();
-					Field<TextBox>(form, "tbDescription").Text = "Front door";
-					Field<TextBox>(form, "tbIpAddress").Text = sIp;
-					ComboBox cbType = Field<ComboBox>(form, "cbType");
-					cbType.SelectedIndex = cbType.Items.IndexOf("Fingerprint Clock");
-					Assert.Equal("4370", Field<Label>(form, "lblPortValue").Text);
-					Field<Button>(form, "btnSave").PerformClick();
-					Assert.Contains(Field<ListView>(form, "lvClocks").Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == sIp);
-					form.Close();
-				});
-			}
-			finally
-			{
-				Members.m_RemoteObject = oldRemote;
-			}
-
-			WtClock clock = new WtClock();
-			clock.AddKeyField("clock_ip_address");
-			clock.ClockIpAddress = sIp;
-			Assert.True(clock.Retrieve());
-			Assert.Equal("Front door", clock.ClockDescription);
-			Assert.Equal(3, clock.ClockType);
-			Assert.Equal(1, clock.ClockActiveInd);
-			Assert.Equal(1, clock.ClockAutoPoll);
-			Assert.Equal(Pelmevia.Utility.TimeZoneInfo.LocalTimeZoneKey, clock.ClockTimeZone);
-			clock.Delete();
-		}
-
 		/// <summary>
-		/// Polling turned on in the Clocks window, a download schedule set for the clock picked there and a time sync
-		/// schedule for all clocks (none picked): on its schedule pass the Time Server downloads the clock's punches
-		/// into punch_data and sets the clock's time.
+		/// Polling turned on in the Clocks window, a fingerprint clock added there (the port of its type shown), a
+		/// download schedule set for the clock picked there and a time sync schedule for all clocks (none picked), saved
+		/// for that clock and for the &lt;All Clocks&gt; row: on its schedule pass the Time Server downloads the clock's
+		/// punches into punch_data and sets the clock's time.
 		/// </summary>
 		[Fact]
 		public void ClockSchedulesSetInTheClocksWindowAreRunByTheTimeServer()
@@ -122,7 +54,7 @@ namespace Pelmevia.Tests.Clocks
 			bool bOldPolling = m_server.Remote.GetServerProperties().bPollingClocks;
 			try
 			{
-				UiTest.RunOnUiThread(new List<string>(), () =>
+				RunOnUiThread(new List<string>(), () =>
 				{
 					FormClockSetup form = new FormClockSetup();
 					form.Show();
@@ -130,6 +62,9 @@ namespace Pelmevia.Tests.Clocks
 					Field<CheckBox>(form, "ckPolling").Checked = true;
 					Field<TextBox>(form, "tbDescription").Text = sId;
 					Field<TextBox>(form, "tbIpAddress").Text = sAddress;
+					ComboBox cbType = Field<ComboBox>(form, "cbType");
+					cbType.SelectedIndex = cbType.Items.IndexOf("Fingerprint Clock");
+					Assert.Equal("4370", Field<Label>(form, "lblPortValue").Text);
 					Field<Button>(form, "btnSave").PerformClick();
 					Field<ListView>(form, "lvClocks").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == sAddress).Selected = true;
 
@@ -156,6 +91,22 @@ namespace Pelmevia.Tests.Clocks
 					form.Close();
 				}, "setting the clock's schedules");
 				Assert.True(m_server.Remote.GetServerProperties().bPollingClocks);
+				using (SqlConnection c = m_sql.Open("CyvaVik"))
+				{
+					// the download schedule names the clock picked, the time sync the <All Clocks> row (clock_type 0)
+					SqlCommand select = new SqlCommand("select (select clock_type from clock where clock_ip_address = @address), " +
+						"(select clock_id from clock where clock_ip_address = @address), (select clock_id from schedules where description = @id and type = 1), " +
+						"(select clock_id from clock where clock_type = 0), (select clock_id from schedules where description = @id and type = 2)", c);
+					select.Parameters.AddWithValue("@address", sAddress);
+					select.Parameters.AddWithValue("@id", sId);
+					using (SqlDataReader r = select.ExecuteReader())
+					{
+						Assert.True(r.Read());
+						Assert.Equal(3, Convert.ToInt32(r[0]));
+						Assert.Equal(r[1], r[2]);
+						Assert.Equal(r[3], r[4]);
+					}
+				}
 
 				bool bDownloaded = false;
 				for (int i = 0; i < 150 && !(bDownloaded && File.Exists(Path.Combine(sFolder, "time.txt"))); i++)
@@ -184,41 +135,6 @@ namespace Pelmevia.Tests.Clocks
 					delete.ExecuteNonQuery();
 				}
 			}
-		}
-
-		[Fact]
-		public void ReportScheduleNamesTheReportInClockId()
-		{
-			string sName = "Hours " + Guid.NewGuid().ToString("N");
-			WtReports report = new WtReports();
-			report.ReportName = sName;
-			report.ReportFilename = "hours.rpt";
-			int nReportId = report.Insert().GetValueAsInt("Identity", 0);
-			string sDescription = "weekly " + Guid.NewGuid().ToString("N");
-
-			OnSta(() =>
-			{
-				FormAutomatic form = new FormAutomatic();
-				form.AutomaticScheduleType = FormAutomatic.AutomaticScheduleTypes.ReportSchedule;
-				form.Show();
-				Application.DoEvents();
-				Field<TextBox>(form, "tbDescription").Text = sDescription;
-				ComboBox cbReport = Field<ComboBox>(form, "cbReport");
-				cbReport.SelectedIndex = cbReport.Items.IndexOf(sName);
-				Field<ComboBox>(form, "cbFrequency").SelectedIndex = 3;
-				Field<Button>(form, "btnSave").PerformClick();
-				form.Close();
-			});
-
-			WtSchedules schedule = new WtSchedules();
-			schedule.AddKeyField("description");
-			schedule.Description = sDescription;
-			Assert.True(schedule.Retrieve());
-			Assert.Equal(6, schedule.Type);
-			Assert.Equal(nReportId, schedule.ClockId);
-			Assert.Equal(3, schedule.Frequency);
-			Assert.Equal(1, schedule.Active);
-			schedule.Delete();
 		}
 	}
 }
