@@ -155,33 +155,6 @@ namespace Pelmevia.Tests.DataAccess
 		}
 
 		[Fact]
-		public void StoredProcedureReturnsTheDayHours()
-		{
-			int empKey = 900000 + new Random().Next(99999);
-			DateTime day = new DateTime(2024, 5, 6);
-			foreach (decimal hours in new decimal[] { 1.5m, 2.25m })
-			{
-				WtSqlCmd cmd = new WtSqlCmd();
-				cmd.AddTable("job_punches");
-				cmd.AddColumnValue("emp_key", empKey);
-				cmd.AddColumnValue("job_number", hours == 1.5m ? 1m : 2m);
-				cmd.AddColumnValue("punch_date", day);
-				cmd.AddColumnValue("job_start", day.AddHours(8));
-				cmd.AddColumnValue("punch_type", 1);
-				cmd.AddColumnValue("total_hours", hours);
-				cmd.ExecuteInsert();
-			}
-
-			WtStoredProc proc = new WtStoredProc();
-			proc.ProcName = "SpGetEmpDayHours";
-			proc.AddParm("emp_key", empKey);
-			proc.AddParm("@day", day);
-			WtSqlResults results = proc.ExecuteSql();
-
-			Assert.Equal(3.75m, results.GetValueAsDecimal(0, 0));
-		}
-
-		[Fact]
 		public void ServerErrorInATransactionSurfacesAsWtDbExceptionWithTheServerMessage()
 		{
 			int empKey = 800000 + new Random().Next(99999);

@@ -74,7 +74,7 @@ namespace Pelmevia.Tests.Desktop
 		// timecard; the cells are typed into in turn (null: only entered), saved, and check reads what was saved.
 		void OnTimecard(double[] dHours, string[][] cells, Action<Timecard> shown, Action<int, DateTime> check)
 		{
-			// every day 08:00 to 17:00, an unpaid meal (as UpdateTimecardsTests)
+			// every day 08:00 to 17:00, an unpaid meal
 			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
 			WtGroups group = new WtGroups();
 			group.GrpName = "TC " + sId;

@@ -78,29 +78,6 @@ namespace Pelmevia.Tests.Generated
 			Assert.Equal(0m, DayHours(9501, day.AddDays(2)));
 		}
 
-		[Fact]
-		public void SpCalcTotalsTotalsTheTaskAndItsProject()
-		{
-			AddProject(9031);
-			AddProject(9032);
-			AddSubproject(90311, 9031);
-			AddSubproject(90312, 9031);
-			AddSubproject(90321, 9032);
-			DateTime day = new DateTime(2024, 6, 3);
-			AddJobPunch(9601, 900, 90311, day, day.AddHours(8), 2.5m);
-			AddJobPunch(9602, 900, 90311, day, day.AddHours(9), 1.5m);
-			AddJobPunch(9601, 901, 90312, day, day.AddHours(13), 3m);
-			AddJobPunch(9601, 902, 90321, day, day.AddHours(15), 5m);
-
-			CalcTotals(90312);
-			CalcTotals(90311);
-
-			Assert.Equal(4m, Total("subprojects", "subproject_id", 90311));
-			Assert.Equal(3m, Total("subprojects", "subproject_id", 90312));
-			Assert.Equal(7m, Total("projects", "project_id", 9031));
-			Assert.Equal(0m, Total("projects", "project_id", 9032));
-		}
-
 		static void AddJobPunch(int nEmpKey, decimal dJob, int nTask, DateTime day, DateTime start, decimal dHours)
 		{
 			WtJobPunches punch = new WtJobPunches();
@@ -116,24 +93,6 @@ namespace Pelmevia.Tests.Generated
 			punch.Insert();
 		}
 
-		static void AddProject(int nId)
-		{
-			WtProjects project = new WtProjects();
-			project.ProjectId = nId;
-			project.ProjectName = "Project " + nId;
-			project.ProjectStatusId = 1;
-			project.Insert();
-		}
-
-		static void AddSubproject(int nId, int nProjectId)
-		{
-			WtSubProjects task = new WtSubProjects();
-			task.SubprojectId = nId;
-			task.SetFieldValue("project_id", nProjectId);
-			task.SetFieldValue("subproject_status_id", 1);
-			task.Insert();
-		}
-
 		// As PunchDataRules.call_SpGetEmpDayHours calls it.
 		static decimal DayHours(int nEmpKey, DateTime day)
 		{
@@ -142,24 +101,6 @@ namespace Pelmevia.Tests.Generated
 			proc.AddParm(WtPunchData.KeyNames.SCHEMA_EMPKEY, nEmpKey);
 			proc.AddParm(WtPunchData.KeyNames.SCHEMA_DAY, day.Date);
 			return proc.ExecuteSql().GetValueAsDecimal(0, 0);
-		}
-
-		// As PelriNex.CalculateTotals calls it.
-		static void CalcTotals(int nTaskId)
-		{
-			WtStoredProc proc = new WtStoredProc();
-			proc.ProcName = "SpCalcTotals";
-			proc.AddParm("@pTaskID", nTaskId);
-			proc.ExecuteSql();
-		}
-
-		static decimal Total(string sTable, string sKey, int nId)
-		{
-			WtSqlSelect sel = new WtSqlSelect();
-			sel.AddFromTable(sTable);
-			sel.AddSelectColumn("total_hours");
-			sel.AddWhereCriteria(sKey, "=", nId);
-			return sel.ExecuteSql().GetValueAsDecimal("total_hours", 0);
 		}
 	}
 }

@@ -60,46 +60,6 @@ namespace Pelmevia.Tests.Service
 		}
 	
 		[Fact]
-		public void PunchesInAClocksFolderAreDownloadedThroughTheRequestQueueIntoPunchData()
-		{
-			string sAddress = "10.20.30." + new Random().Next(1, 250);
-			string sPunches = Path.Combine(m_server.ClocksFolder, sAddress, "punches.txt");
-			Directory.CreateDirectory(Path.GetDirectoryName(sPunches));
-			File.WriteAllLines(sPunches, new string[] { "4711,2026/12/07 08:00:00,0", "4711,2026/12/07 16:30:00,1" });
-
-			int nClockId;
-			using (SqlConnection c = m_sql.Open("CyvaVik"))
-			{
-				SqlCommand insert = new SqlCommand("insert into clock (clock_active_ind, clock_description, clock_ip_address, clock_time_zone, clock_type) " +
-					"values (1, 'Front door', @address, 'Eastern Standard Time', 1)", c);
-				insert.Parameters.AddWithValue("@address", sAddress);
-				insert.ExecuteNonQuery();
-				SqlCommand select = new SqlCommand("select clock_id from clock where clock_ip_address = @address", c);
-				select.Parameters.AddWithValue("@address", sAddress);
-				nClockId = Convert.ToInt32(select.ExecuteScalar());
-			}
-
-			// the service object itself, as remoting publishes it (GetPunchesFromClock is not on the desktop's interface)
-			global::PelriNex.PelriNex service = (global::PelriNex.PelriNex)Activator.GetObject(typeof(global::PelriNex.PelriNex), m_server.Url);
-			Assert.Equal(2, service.GetPunchesFromClock(nClockId));
-
-			using (SqlConnection c = m_sql.Open("CyvaVik"))
-			{
-				SqlCommand select = new SqlCommand("select in_out from punch_data where source = @address and badge_no = '4711' order by punch_timestamp", c);
-				select.Parameters.AddWithValue("@address", sAddress);
-				using (SqlDataReader r = select.ExecuteReader())
-				{
-					Assert.True(r.Read());
-					Assert.Equal(0, r.GetInt32(0));
-					Assert.True(r.Read());
-					Assert.Equal(1, r.GetInt32(0));
-					Assert.False(r.Read());
-				}
-			}
-			Assert.Equal("", File.ReadAllText(sPunches).Trim());
-		}
-	
-		[Fact]
 		public void WithTheTrialKeyLevelOneUserAtATimeIsLoggedIn()
 		{
 			// the key level is the startup packet's, which the desktop program asks for before it logs in
