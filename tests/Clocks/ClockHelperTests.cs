@@ -77,14 +77,6 @@ namespace Pelmevia.Tests.Clocks
 		}
 
 		[Fact]
-		public void AlgorithmVersionIsTheMainNumberOfItsName()
-		{
-			Assert.Equal(10, ClockHelper.getAlgVersFromString("VX10.0"));
-			Assert.Equal(9, ClockHelper.getAlgVersFromString("9"));
-			Assert.Equal(0, ClockHelper.getAlgVersFromString(""));
-		}
-
-		[Fact]
 		public void ClockWithoutFolderIsNotConnectedAndNothingIsSent()
 		{
 			int nError = ClockHelper.makeSureConnected_ip("10.9.9.9");

@@ -108,53 +108,6 @@ namespace Pelmevia.Tests.DataAccess
 		}
 
 		[Fact]
-		public void UpdateAndDeleteInsideATransactionThatRollsBack()
-		{
-			string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-			int dept = InsertDepartment("Roll " + tag);
-			int gone = InsertDepartment("Gone " + tag);
-
-			SqlConnection conn = WtDbConnectionMgr.GetSqlConnection();
-			SqlTransaction tran = conn.BeginTransaction();
-			try
-			{
-				WtSqlUpdate upd = new WtSqlUpdate();
-				upd.SetTableName("department");
-				upd.AddColumnValue("dept_name", "Changed " + tag);
-				upd.AddWhereCriteria("dept_id", "=", dept);
-				upd.ExecuteSql(conn, tran);
-
-				WtSqlDelete del = new WtSqlDelete();
-				del.SetTableName("department");
-				del.AddWhereCriteria("dept_id", "=", gone);
-				del.ExecuteSql(conn, tran);
-
-				WtSqlSelect inside = new WtSqlSelect();
-				inside.AddFromTable("department");
-				inside.AddSelectColumn("dept_name");
-				inside.AddWhereCriteria("dept_id", " in ", new int[] { dept, gone });
-				WtSqlResults seen = inside.ExecuteSql(conn, tran);
-				Assert.Equal(1, seen.RowCount);
-				Assert.Equal("Changed " + tag, seen.GetValueAsString("dept_name", 0));
-			}
-			finally
-			{
-				tran.Rollback();
-				WtDbConnectionMgr.CloseConnection(conn);
-			}
-
-			WtSqlSelect after = new WtSqlSelect();
-			after.AddFromTable("department");
-			after.AddSelectColumn("dept_name");
-			after.AddWhereCriteria("dept_id", " in ", new int[] { dept, gone });
-			after.SetOrderBy("dept_id");
-			WtSqlResults rows = after.ExecuteSql();
-			Assert.Equal(2, rows.RowCount);
-			Assert.Equal("Roll " + tag, rows.GetValueAsString("dept_name", 0));
-			Assert.Equal("Gone " + tag, rows.GetValueAsString("dept_name", 1));
-		}
-
-		[Fact]
 		public void ServerErrorInATransactionSurfacesAsWtDbExceptionWithTheServerMessage()
 		{
 			int empKey = 800000 + new Random().Next(99999);

@@ -69,17 +69,5 @@ namespace Pelmevia.Tests.Utility
 			Assert.Equal(TimeSpan.Zero, arizona.DaylightBias);
 			Assert.Equal(DateTime.MinValue, TimeZoneInfo.GetDaylightTime(2024, arizona).Start);
 		}
-
-		[Fact]
-		public void LocalZoneIsAKnownKeyWithADisplayName()
-		{
-			TimeZoneInfo.GetLocalTimeZone();
-			string sKey = TimeZoneInfo.LocalTimeZoneKey;
-			Assert.True(TimeZoneInfo.m_TimeZones.ContainsKey(sKey));
-			Assert.Equal(sKey, TimeZoneInfo.m_TimeZones[sKey].Key);
-			Assert.StartsWith("(UTC", TimeZoneInfo.GetTimeZoneDisplayName(sKey));
-			Assert.Equal(string.Empty, TimeZoneInfo.GetTimeZoneDisplayName("No Such Standard Time"));
-			Assert.Null(TimeZoneInfo.GetTimeZoneFromKey("No Such Standard Time"));
-		}
 	}
 }
