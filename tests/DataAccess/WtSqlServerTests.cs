@@ -116,10 +116,15 @@ namespace Pelmevia.Tests.DataAccess
 			SqlTransaction tran = conn.BeginTransaction();
 			try
 			{
-				string sql = "insert into job_punches (emp_key, job_number, punch_date, job_start, punch_type) values ("
-					+ empKey + ", 1, '2024-05-07', '2024-05-07 08:00:00.000', 1)";
-				WtDbConnectionMgr.ExecuteSql(conn, tran, sql);
-				WtDbException ex = Assert.Throws<WtDbException>(() => WtDbConnectionMgr.ExecuteSql(conn, tran, sql));
+				WtSqlCmd cmd = new WtSqlCmd();
+				cmd.AddTable("job_punches");
+				cmd.AddColumnValue("emp_key", empKey);
+				cmd.AddColumnValue("job_number", 1m);
+				cmd.AddColumnValue("punch_date", day);
+				cmd.AddColumnValue("job_start", day.AddHours(8));
+				cmd.AddColumnValue("punch_type", 1);
+				cmd.ExecuteInsert(conn, tran);
+				WtDbException ex = Assert.Throws<WtDbException>(() => cmd.ExecuteInsert(conn, tran));
 
 				Assert.Equal(1000, ex.GetErrorNumber());
 				Assert.IsType<SqlException>(ex.GetOriginalException());
