@@ -152,8 +152,8 @@ namespace Pelmevia.Tests.Desktop
 			group.GrpName = "Alerts " + sId;
 			group.RecordStatus = 1;
 			decimal dGroupId = group.Insert().GetValueAsDecimal("Identity", 0);
-			int nManager = Employee("Boss" + sId, "boss" + sId + "@example.com", nDeptId, dGroupId, 0);
-			int nEmployee = Employee("Late" + sId, "late" + sId + "@example.com", nDeptId, dGroupId, nManager);
+			int nManager = Employee("Boss" + sId, nDeptId, "boss" + sId + "@example.com", dGroupId);
+			int nEmployee = Employee("Late" + sId, nDeptId, "late" + sId + "@example.com", dGroupId, nManager);
 			WtAttendancePunches punch = new WtAttendancePunches();
 			punch.TcEmp = nEmployee;
 			punch.TcDate = DateTime.Today.AddDays(-1);
@@ -227,22 +227,6 @@ namespace Pelmevia.Tests.Desktop
 					delete.ExecuteNonQuery();
 				}
 			}
-		}
-
-		static int Employee(string sLastName, string sEmail, int nDeptId, decimal dGroupId, int nManagerKey)
-		{
-			WtEmployee emp = new WtEmployee();
-			emp.NullColumn("emp_key");
-			emp.EmpLname = sLastName;
-			emp.EmpFname = "Pat";
-			emp.BadgeNo = sEmail.Substring(0, 10);
-			emp.DeptId = nDeptId;
-			emp.GroupId = dGroupId;
-			emp.ManagerKey = nManagerKey;
-			emp.Status = "A";
-			emp.RecordStatus = 1;
-			emp.Email = sEmail;
-			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
 		}
 	}
 }

@@ -100,9 +100,9 @@ namespace Pelmevia.Tests.Desktop
 			// what the employee, holiday and payroll items need before they open their forms: a group
 			// and a department, a holiday, a payroll export method (QuickBooks needs no scheme file)
 			string sName = "Start " + Guid.NewGuid().ToString("N").Substring(0, 8);
-			Exec("INSERT INTO groups (grp_name, record_status) VALUES (@p0, 1)", sName);
-			Exec("INSERT INTO department (dept_name, record_status) VALUES (@p0, 1)", sName);
-			Exec("INSERT INTO stat_holidays (stat_date, stat_holiday, stat_processed) VALUES (@p0, @p1, 'N')", DateTime.Today.AddDays(7), sName);
+			m_sql.Exec("INSERT INTO groups (grp_name, record_status) VALUES (@p0, 1)", sName);
+			m_sql.Exec("INSERT INTO department (dept_name, record_status) VALUES (@p0, 1)", sName);
+			m_sql.Exec("INSERT INTO stat_holidays (stat_date, stat_holiday, stat_processed) VALUES (@p0, @p1, 'N')", DateTime.Today.AddDays(7), sName);
 			// employees without a base time zone (only direct inserts of other tests make them; the
 			// program's own employee form and import set one) put an empty zone in the DST form's list
 			int nNoZone = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM employee WHERE record_status = 1 AND (base_time_zone IS NULL OR base_time_zone = '')"));
@@ -119,9 +119,9 @@ namespace Pelmevia.Tests.Desktop
 			}
 			finally
 			{
-				Exec("DELETE FROM groups WHERE grp_name = @p0", sName);
-				Exec("DELETE FROM department WHERE dept_name = @p0", sName);
-				Exec("DELETE FROM stat_holidays WHERE stat_holiday = @p0", sName);
+				m_sql.Exec("DELETE FROM groups WHERE grp_name = @p0", sName);
+				m_sql.Exec("DELETE FROM department WHERE dept_name = @p0", sName);
+				m_sql.Exec("DELETE FROM stat_holidays WHERE stat_holiday = @p0", sName);
 			}
 
 			Assert.True(session.Errors.Count == 0, string.Join("\n", session.Errors));
@@ -343,18 +343,6 @@ namespace Pelmevia.Tests.Desktop
 				cmd.CommandText = "UPDATE globals SET sys_logon_req = @p0, sys_server_time_zone = @p1 WHERE sys_id = 1";
 				cmd.Parameters.AddWithValue("@p0", logonReq ?? DBNull.Value);
 				cmd.Parameters.AddWithValue("@p1", zone ?? DBNull.Value);
-				cmd.ExecuteNonQuery();
-			}
-		}
-
-		void Exec(string sSql, params object[] values)
-		{
-			using (var c = m_sql.Open("CyvaVik"))
-			using (var cmd = c.CreateCommand())
-			{
-				cmd.CommandText = sSql;
-				for (int i = 0; i < values.Length; i++)
-					cmd.Parameters.AddWithValue("@p" + i, values[i]);
 				cmd.ExecuteNonQuery();
 			}
 		}

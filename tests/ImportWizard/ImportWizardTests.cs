@@ -160,8 +160,8 @@ namespace Pelmevia.Tests.ImportWizard
 			DateTime day = new DateTime(2026, 11, 2);
 			try
 			{
-				Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(8));
-				Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(17));
+				m_sql.Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(8));
+				m_sql.Exec("INSERT INTO attendance_punches (tc_emp, tc_date, tc_time, tc_type) VALUES (@p0, @p1, @p2, 0)", nEmp, day, day.AddHours(17));
 
 				Assert.True(TimeServer.Get(m_sql).Remote.UpdateTimecards(nEmp, day, day, nEmp));
 
@@ -176,13 +176,13 @@ namespace Pelmevia.Tests.ImportWizard
 			finally
 			{
 				foreach (string sTable in new[] { "Adjustments", "totals", "totalsweek" })
-					Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nEmp);
-				Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nEmp);
-				Exec("DELETE FROM timecards WHERE tc_emp = @p0", nEmp);
-				Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nEmp);
-				Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
-				Exec("DELETE FROM group_template WHERE group_id = @p0", group.GrpId);
-				Exec("DELETE FROM groups WHERE grp_id = @p0", group.GrpId);
+					m_sql.Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nEmp);
+				m_sql.Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nEmp);
+				m_sql.Exec("DELETE FROM timecards WHERE tc_emp = @p0", nEmp);
+				m_sql.Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nEmp);
+				m_sql.Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
+				m_sql.Exec("DELETE FROM group_template WHERE group_id = @p0", group.GrpId);
+				m_sql.Exec("DELETE FROM groups WHERE grp_id = @p0", group.GrpId);
 			}
 		}
 
@@ -275,17 +275,6 @@ namespace Pelmevia.Tests.ImportWizard
 			emp.AddKeyField(WtEmployee.CD_EMP_LNAME);
 			emp.EmpLname = sLastName;
 			return emp.RetrieveArray();
-		}
-
-		void Exec(string sql, params object[] args)
-		{
-			using (SqlConnection c = m_sql.Open("CyvaVik"))
-			using (SqlCommand cmd = new SqlCommand(sql, c))
-			{
-				for (int i = 0; i < args.Length; i++)
-					cmd.Parameters.AddWithValue("@p" + i, args[i]);
-				cmd.ExecuteNonQuery();
-			}
 		}
 
 		static WtEmployee EmployeeByLastName(string sLastName)

@@ -49,27 +49,27 @@ namespace Pelmevia.Tests.JobCosting
 		{
 			foreach (string sBadge in m_badges)
 			{
-				Exec("DELETE FROM punch_data WHERE badge_no = @p0", sBadge);
+				m_sql.Exec("DELETE FROM punch_data WHERE badge_no = @p0", sBadge);
 				object key = Scalar("SELECT emp_key FROM employee WHERE badge_no = @p0", sBadge);
 				if (key == null)
 					continue;
 				int nKey = Convert.ToInt32(key);
 				foreach (string sTable in new[] { "job_punches", "job_punch_card", "Adjustments", "totals", "totalsweek", "approvals" })
-					Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nKey);
-				Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nKey);
-				Exec("DELETE FROM timecards WHERE tc_emp = @p0", nKey);
-				Exec("DELETE FROM timecard_edits WHERE tc_edit_emp = @p0", nKey);
-				Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nKey);
-				Exec("DELETE FROM employee WHERE emp_key = @p0", nKey);
+					m_sql.Exec("DELETE FROM " + sTable + " WHERE emp_key = @p0", nKey);
+				m_sql.Exec("DELETE FROM attendance_punches WHERE tc_emp = @p0", nKey);
+				m_sql.Exec("DELETE FROM timecards WHERE tc_emp = @p0", nKey);
+				m_sql.Exec("DELETE FROM timecard_edits WHERE tc_edit_emp = @p0", nKey);
+				m_sql.Exec("DELETE FROM daily_weekly_ovt_rpt WHERE dw_emp = @p0", nKey);
+				m_sql.Exec("DELETE FROM employee WHERE emp_key = @p0", nKey);
 			}
 			foreach (int nTask in m_tasks)
-				Exec("DELETE FROM subprojects WHERE subproject_id = @p0", nTask);
+				m_sql.Exec("DELETE FROM subprojects WHERE subproject_id = @p0", nTask);
 			foreach (int nProject in m_projects)
-				Exec("DELETE FROM projects WHERE project_id = @p0", nProject);
+				m_sql.Exec("DELETE FROM projects WHERE project_id = @p0", nProject);
 			foreach (decimal dGroup in m_groups)
 			{
-				Exec("DELETE FROM group_template WHERE group_id = @p0", dGroup);
-				Exec("DELETE FROM groups WHERE grp_id = @p0", dGroup);
+				m_sql.Exec("DELETE FROM group_template WHERE group_id = @p0", dGroup);
+				m_sql.Exec("DELETE FROM groups WHERE grp_id = @p0", dGroup);
 			}
 			lock (PunchDataRules.QueTaskIDs)
 			{
@@ -236,7 +236,7 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal(510L, TimecardMinutes(DAY));
 
 			// "L": paid up to the meal period (30 minutes); a 40 minute meal loses 10
-			Exec("UPDATE groups SET grp_meal_paid = 'L', grp_meal_period = @p1 WHERE grp_id = @p0", m_dGroupId, new DateTime(2006, 1, 1, 0, 30, 0));
+			m_sql.Exec("UPDATE groups SET grp_meal_paid = 'L', grp_meal_period = @p1 WHERE grp_id = @p0", m_dGroupId, new DateTime(2006, 1, 1, 0, 30, 0));
 			DateTime day = DAY.AddDays(7);
 			AddPunch(m_sBadge, day.AddHours(8), "");
 			AddPunch(m_sBadge, day.AddHours(12), "");
@@ -271,7 +271,7 @@ namespace Pelmevia.Tests.JobCosting
 		public void PunchesWithinThePunchIntervalAreDuplicatesAndOnlyTheLastOfTheRunCounts()
 		{
 			object oldInterval = Scalar("SELECT sys_punch_interval FROM globals WHERE sys_id = 1");
-			Exec("UPDATE globals SET sys_punch_interval = 5 WHERE sys_id = 1");
+			m_sql.Exec("UPDATE globals SET sys_punch_interval = 5 WHERE sys_id = 1");
 			try
 			{
 				// three swipes within 5 minutes of the first, then the out
@@ -289,7 +289,7 @@ namespace Pelmevia.Tests.JobCosting
 			}
 			finally
 			{
-				Exec("UPDATE globals SET sys_punch_interval = @p0 WHERE sys_id = 1", oldInterval ?? (object)DBNull.Value);
+				m_sql.Exec("UPDATE globals SET sys_punch_interval = @p0 WHERE sys_id = 1", oldInterval ?? (object)DBNull.Value);
 				DiscrepancyRule.db_GetPunchInterval();
 			}
 		}
@@ -307,8 +307,8 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal(0L, TimecardMinutes(DAY.AddDays(1)));
 
 			// the out edited on the timecard from 12:00 to 12:30
-			Exec("UPDATE attendance_punches SET tc_time = @p2 WHERE tc_emp = @p0 AND tc_date = @p1 AND tc_type = 2", m_nEmpKey, DAY, DAY.AddHours(12).AddMinutes(30));
-			Exec("INSERT INTO timecard_edits (tc_edit_emp, tc_edit_date, tc_edit_code, tc_prev_time, tc_edit_time) VALUES (@p0, @p1, 'E', @p2, @p3)",
+			m_sql.Exec("UPDATE attendance_punches SET tc_time = @p2 WHERE tc_emp = @p0 AND tc_date = @p1 AND tc_type = 2", m_nEmpKey, DAY, DAY.AddHours(12).AddMinutes(30));
+			m_sql.Exec("INSERT INTO timecard_edits (tc_edit_emp, tc_edit_date, tc_edit_code, tc_prev_time, tc_edit_time) VALUES (@p0, @p1, 'E', @p2, @p3)",
 				m_nEmpKey, DAY, DAY.AddHours(12), DAY.AddHours(12).AddMinutes(30));
 			AddPunch(m_sBadge, DAY.AddHours(13), "");
 			AddPunch(m_sBadge, DAY.AddHours(17), "");
@@ -400,7 +400,7 @@ namespace Pelmevia.Tests.JobCosting
 		int AddProject(int nStatus)
 		{
 			int nProject = m_rnd.Next(100000000, 199999999);
-			Exec("INSERT INTO projects (project_id, project_name, project_status_id) VALUES (@p0, @p1, @p2)", nProject, "P" + nProject, nStatus);
+			m_sql.Exec("INSERT INTO projects (project_id, project_name, project_status_id) VALUES (@p0, @p1, @p2)", nProject, "P" + nProject, nStatus);
 			m_projects.Add(nProject);
 			return nProject;
 		}
@@ -410,7 +410,7 @@ namespace Pelmevia.Tests.JobCosting
 		{
 			int nTask = m_rnd.Next(200000000, 299999999);
 			string sJob = m_rnd.Next(300000000, 399999999).ToString();
-			Exec("INSERT INTO subprojects (subproject_id, project_id, subproject_name, job_number, subproject_status_id) VALUES (@p0, @p1, @p2, @p3, @p4)",
+			m_sql.Exec("INSERT INTO subprojects (subproject_id, project_id, subproject_name, job_number, subproject_status_id) VALUES (@p0, @p1, @p2, @p3, @p4)",
 				nTask, nProject, "T" + nTask, sJob, nTaskStatus);
 			m_tasks.Add(nTask);
 			return sJob;
@@ -487,13 +487,6 @@ namespace Pelmevia.Tests.JobCosting
 			for (int i = 0; i < args.Length; i++)
 				cmd.Parameters.AddWithValue("@p" + i, args[i]);
 			return cmd;
-		}
-
-		void Exec(string sql, params object[] args)
-		{
-			using (SqlConnection conn = m_sql.Open("CyvaVik"))
-			using (SqlCommand cmd = Command(conn, sql, args))
-				cmd.ExecuteNonQuery();
 		}
 
 		object Scalar(string sql, params object[] args)

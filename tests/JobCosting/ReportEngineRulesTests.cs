@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using CyvaVik;
 using Pelmevia.DataAccess;
 using Pelmevia.Generated;
@@ -37,9 +36,9 @@ namespace Pelmevia.Tests.JobCosting
 
 		public void Dispose()
 		{
-			Exec("DELETE FROM report_schedule_parameters WHERE schedule_id = @p0", m_nScheduleId);
-			Exec("DELETE FROM report_parameters WHERE report_id = @p0", m_nReportId);
-			Exec("DELETE FROM employee WHERE badge_no = @p0", m_sBadge);
+			m_sql.Exec("DELETE FROM report_schedule_parameters WHERE schedule_id = @p0", m_nScheduleId);
+			m_sql.Exec("DELETE FROM report_parameters WHERE report_id = @p0", m_nReportId);
+			m_sql.Exec("DELETE FROM employee WHERE badge_no = @p0", m_sBadge);
 		}
 
 		[Fact]
@@ -105,24 +104,13 @@ namespace Pelmevia.Tests.JobCosting
 
 		void ReportParameter(string sName, PelmeviaReportParameterType type)
 		{
-			Exec("INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (@p0, @p1, @p2)", m_nReportId, sName, (int)type);
+			m_sql.Exec("INSERT INTO report_parameters (report_id, parameter_name, parameter_database) VALUES (@p0, @p1, @p2)", m_nReportId, sName, (int)type);
 		}
 
 		void ScheduleParameter(string sName, string sValue, int nDynamic, int nSort)
 		{
-			Exec("INSERT INTO report_schedule_parameters (schedule_id, report_id, report_param_name, report_param_value, report_param_dynamic_value, report_sort_id) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
+			m_sql.Exec("INSERT INTO report_schedule_parameters (schedule_id, report_id, report_param_name, report_param_value, report_param_dynamic_value, report_sort_id) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
 				m_nScheduleId, m_nReportId, sName, sValue, nDynamic, nSort);
-		}
-
-		void Exec(string sql, params object[] args)
-		{
-			using (SqlConnection conn = m_sql.Open("CyvaVik"))
-			using (SqlCommand cmd = new SqlCommand(sql, conn))
-			{
-				for (int i = 0; i < args.Length; i++)
-					cmd.Parameters.AddWithValue("@p" + i, args[i]);
-				cmd.ExecuteNonQuery();
-			}
 		}
 	}
 }

@@ -100,11 +100,11 @@ namespace Pelmevia.Tests.PayrollExport
 				File.Delete(sFile);
 				foreach (int nEmp in new[] { nAnn, nDan, nEve, nCid })
 				{
-					Exec("DELETE FROM totals WHERE emp_key = @p0", nEmp);
-					Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
+					m_sql.Exec("DELETE FROM totals WHERE emp_key = @p0", nEmp);
+					m_sql.Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
 				}
-				Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nDept, nOther);
-				Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
+				m_sql.Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nDept, nOther);
+				m_sql.Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
 			}
 		}
 
@@ -153,10 +153,10 @@ namespace Pelmevia.Tests.PayrollExport
 				Members.m_StartupPacket = oldPacket;
 				Members.m_LoggedInEmployee = oldLoggedIn;
 				File.Delete(sFile);
-				Exec("DELETE FROM totals WHERE emp_key = @p0", nEmp);
-				Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
-				Exec("DELETE FROM department WHERE dept_id = @p0", nDept);
-				Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
+				m_sql.Exec("DELETE FROM totals WHERE emp_key = @p0", nEmp);
+				m_sql.Exec("DELETE FROM employee WHERE emp_key = @p0", nEmp);
+				m_sql.Exec("DELETE FROM department WHERE dept_id = @p0", nDept);
+				m_sql.Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
 			}
 		}
 
@@ -173,18 +173,6 @@ namespace Pelmevia.Tests.PayrollExport
 		{
 			row.NullColumn(sIdentity);
 			return Convert.ToInt32(row.Insert().GetValueAsDecimal("Identity", 0));
-		}
-
-		void Exec(string sql, params object[] args)
-		{
-			using (var c = m_sql.Open("CyvaVik"))
-			using (var cmd = c.CreateCommand())
-			{
-				cmd.CommandText = sql;
-				for (int i = 0; i < args.Length; i++)
-					cmd.Parameters.AddWithValue("@p" + i, args[i]);
-				cmd.ExecuteNonQuery();
-			}
 		}
 	}
 }

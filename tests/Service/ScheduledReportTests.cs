@@ -46,8 +46,8 @@ namespace Pelmevia.Tests.Service
 			int nOffice = Department("Office " + sId);
 			int nAnn = Employee("Ann" + sId, nShop, "ann" + sId + "@example.com");
 			int nBob = Employee("Bob" + sId, nOffice, "");
-			Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nAnn, "20310304", 480);
-			Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nBob, "20310304", 450);
+			m_sql.Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nAnn, "20310304", 480);
+			m_sql.Exec("INSERT INTO timecards (tc_emp, tc_date, tc_hours) VALUES (@p0, @p1, @p2)", nBob, "20310304", 450);
 
 			string sOldPath = WaspRegistry.GetRegistryValueAsString(TimeServer.PRODUCT_KEY, "Path", "");
 			WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
@@ -99,24 +99,13 @@ namespace Pelmevia.Tests.Service
 			{
 				m_server.SetKeyLevel(nOldKeyLevel);
 				WaspRegistry.SetRegistryValue(TimeServer.PRODUCT_KEY, "Path", sOldPath);
-				Exec("DELETE FROM report_schedule_parameters WHERE schedule_id IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
-				Exec("DELETE FROM schedules_email_settings WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
-				Exec("DELETE FROM schedules_alerts_address_book WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
-				Exec("DELETE FROM schedules WHERE description = @p0", sDescription);
-				Exec("DELETE FROM timecards WHERE tc_emp IN (@p0, @p1)", nAnn, nBob);
-				Exec("DELETE FROM employee WHERE emp_key IN (@p0, @p1)", nAnn, nBob);
-				Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nShop, nOffice);
-			}
-		}
-
-		void Exec(string sSql, params object[] args)
-		{
-			using (SqlConnection c = m_sql.Open("CyvaVik"))
-			using (SqlCommand cmd = new SqlCommand(sSql, c))
-			{
-				for (int i = 0; i < args.Length; i++)
-					cmd.Parameters.AddWithValue("@p" + i, args[i]);
-				cmd.ExecuteNonQuery();
+				m_sql.Exec("DELETE FROM report_schedule_parameters WHERE schedule_id IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				m_sql.Exec("DELETE FROM schedules_email_settings WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				m_sql.Exec("DELETE FROM schedules_alerts_address_book WHERE schedule_type = 6 AND schedule_code IN (SELECT schedule_id FROM schedules WHERE description = @p0)", sDescription);
+				m_sql.Exec("DELETE FROM schedules WHERE description = @p0", sDescription);
+				m_sql.Exec("DELETE FROM timecards WHERE tc_emp IN (@p0, @p1)", nAnn, nBob);
+				m_sql.Exec("DELETE FROM employee WHERE emp_key IN (@p0, @p1)", nAnn, nBob);
+				m_sql.Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nShop, nOffice);
 			}
 		}
 
@@ -125,20 +114,6 @@ namespace Pelmevia.Tests.Service
 			WtDepartment dept = new WtDepartment();
 			dept.DeptName = sName;
 			return Convert.ToInt32(dept.Insert().GetValueAsDecimal("Identity", 0));
-		}
-
-		static int Employee(string sLastName, int nDeptId, string sEmail)
-		{
-			WtEmployee emp = new WtEmployee();
-			emp.NullColumn("emp_key");
-			emp.EmpLname = sLastName;
-			emp.EmpFname = "Pat";
-			emp.BadgeNo = sLastName.Substring(3, 6);
-			emp.DeptId = nDeptId;
-			emp.Status = "A";
-			emp.RecordStatus = 1;
-			emp.Email = sEmail;
-			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
 		}
 	}
 }

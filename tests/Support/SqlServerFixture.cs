@@ -19,6 +19,7 @@
 // - ConnectionStringFor(db)  the same with initial catalog=db;  Open(db)  an open SqlConnection on db.
 // - RunSqlCmd(out output, args...)  runs the stand-in's sqlcmd (-S is added), returns its exit code; RunScript(file, db)
 //   and RunQuery(sql, db) return the output and throw when sqlcmd reports an error (-b).
+// - Exec(sql, values...)  runs sql on CyvaVik with the values as parameters @p0, @p1, ...
 // - ServerLog       the stand-in's output; run the tests with PELSQL_TRACE=1 to see every statement it ran, as SQLite SQL.
 // - LoadSchema(db = "CyvaVik")  creates database db from 003_PelriNex/Database/*.sql once (later calls for the same
 //                   name do nothing); a test class that needs data of its own can load a database under its own name.
@@ -133,6 +134,18 @@ namespace Pelmevia.Tests.Support
 			if (RunSqlCmd(out string output, "-b", "-d", database, "-Q", sql) != 0)
 				throw new InvalidOperationException("sqlcmd failed on " + sql + ":\n" + output);
 			return output;
+		}
+
+		/// <summary>Runs sql on the CyvaVik database with the values as parameters @p0, @p1, ...</summary>
+		public void Exec(string sql, params object[] args)
+		{
+			using (SqlConnection c = Open("CyvaVik"))
+			using (SqlCommand cmd = new SqlCommand(sql, c))
+			{
+				for (int i = 0; i < args.Length; i++)
+					cmd.Parameters.AddWithValue("@p" + i, args[i]);
+				cmd.ExecuteNonQuery();
+			}
 		}
 
 		/// <summary>Creates the database from the product's schema script(s) in 003_PelriNex/Database, once per name.</summary>

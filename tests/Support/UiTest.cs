@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Pelmevia.Generated;
 using Xunit;
 
 namespace Pelmevia.Tests.Support
@@ -21,6 +22,23 @@ namespace Pelmevia.Tests.Support
 					return (T)field.GetValue(o);
 			}
 			throw new MissingFieldException(o.GetType().Name, sName);
+		}
+
+		/// <summary>An active employee, first name Pat, badge its last name, of the department, group and manager given.</summary>
+		public static int Employee(string sLastName, int nDeptId, string sEmail, decimal dGroupId = 0, int nManagerKey = 0)
+		{
+			WtEmployee emp = new WtEmployee();
+			emp.NullColumn("emp_key");
+			emp.EmpLname = sLastName;
+			emp.EmpFname = "Pat";
+			emp.BadgeNo = sLastName;
+			emp.DeptId = nDeptId;
+			emp.GroupId = dGroupId;
+			emp.ManagerKey = nManagerKey;
+			emp.Status = "A";
+			emp.RecordStatus = 1;
+			emp.Email = sEmail;
+			return Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
 		}
 
 		/// <summary>
