@@ -1,5 +1,6 @@
 // Stand-in for the Janus Windows Forms controls (Janus.Windows.TimeLine, commercial, not available here):
-// the project only shows a TimeLine as a scale of days starting at FirstDate; it keeps the other settings.
+// the project only shows a TimeLine as a scale of days starting at FirstDate, under the brackets of System Setup's
+// pay-period preview (19 px a day from x 11 of the tab the TimeLine is on); it keeps the other settings.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -109,25 +110,25 @@ namespace Janus.Windows.TimeLine
 			set { firstDate = value; Invalidate(); }
 		}
 
-		/// <summary>The width in pixels of one interval of the scale.</summary>
+		/// <summary>The width in pixels of one interval of the scale (kept; the days are drawn 19 px wide).</summary>
 		public int IntervalSize
 		{
 			get { return intervalSize; }
 			set { intervalSize = value; Invalidate(); }
 		}
 
-		/// <summary>Draws one cell a day from FirstDate, labelled with the day.</summary>
+		/// <summary>Draws one cell a day from FirstDate, 19 px wide from x 11 of the parent, labelled with the day.</summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			int width = Math.Max(intervalSize, 10);
+			int width = 19;
 			DateTime day = firstDate.Date;
-			for (int x = 0; x < ClientSize.Width; x += width)
+			for (int x = 11 - Left; x < ClientSize.Width; x += width)
 			{
 				Rectangle cell = new Rectangle(x, 0, width - 1, ClientSize.Height - 1);
 				e.Graphics.DrawRectangle(SystemPens.ControlDark, cell);
-				TextRenderer.DrawText(e.Graphics, day.ToString("ddd d"), Font, cell, ForeColor,
-					TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+				TextRenderer.DrawText(e.Graphics, day.ToString("ddd").Substring(0, 2) + "\n" + day.Day, Font, cell, ForeColor,
+					TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 				day = day.AddDays(1);
 			}
 		}
