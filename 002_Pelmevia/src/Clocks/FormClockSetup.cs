@@ -342,8 +342,8 @@ namespace ClockSetup
 			this.btnSyncSchedules.Text = "Time Sync Schedules...";
 			this.btnSyncSchedules.Click += new System.EventHandler(this.btnSyncSchedules_Click);
 			this.ckPolling.Location = new System.Drawing.Point(12, 386);
-			this.ckPolling.Size = new System.Drawing.Size(460, 20);
-			this.ckPolling.Text = "The Time Server runs the clock schedules (polling)";
+			this.ckPolling.Size = new System.Drawing.Size(540, 20);
+			this.ckPolling.Text = "The Time Server runs the clock schedules, e-mail alerts and notifications (polling)";
 			this.CancelButton = this.btnClose;
 			this.ClientSize = new System.Drawing.Size(564, 418);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.lvClocks, this.lblDescription, this.tbDescription, this.lblIpAddress, this.tbIpAddress,
