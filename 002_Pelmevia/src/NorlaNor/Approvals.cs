@@ -608,6 +608,7 @@ namespace Pelmevia.NorlaNor
                 strDateTemp = dtFirstDateOfWeek.ToLongDateString() + " to " + dtPayPeriodFirstDateOfWeek.ToLongDateString();
                 clbPayPeriod.Items.Add(new PayPeriodWeek(strDateTemp, dtFirstDateOfWeek), CheckState.Checked);
             }
+            clbPayPeriod.Invalidate();
         }
 
         private void btnPreviousPayPeriod_Click(object sender, System.EventArgs e)
