@@ -113,56 +113,74 @@ namespace Pelmevia.Tests.Desktop
 			Assert.Equal(new[] { "Ann" + sId, "Bob" + sId }, all.Where(s => s.EndsWith(sId)).ToArray());
 		}
 
+		/// <summary>
+		/// The Employees list closed and opened again, narrower, keeps the user's sort and group and the larger share
+		/// of the column dragged wider, and its columns fill the grid's width.
+		/// </summary>
 		[Fact]
-		public void ListReopenedKeepsTheWidthSortAndGroupTheUserSet()
+		public void EmployeeListReopenedKeepsTheUsersSortGroupAndColumnShareFillingItsWidth()
 		{
-			// an employee key no employee has, and a form name of the test's own
-			int nUser = -new Random().Next(1000, 1000000);
-			const string FORM = "WtListGridTests";
+			WtEmployee emp = new WtEmployee();
+			emp.NullColumn("emp_key");
+			emp.EmpLname = "LW" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			emp.Status = "A";
+			emp.RecordStatus = 1;
+			emp.EmpSecuritylevel = 1;
+			int nKey = Convert.ToInt32(emp.Insert().GetValueAsDecimal("Identity", 0));
+			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
+			List<string> messages = new List<string>();
+			List<int[]> widths = new List<int[]>();
+			int nFill = 0;
+			string sLayout = null;
 			try
 			{
-				RunOnForm((form, grid, view) =>
+				Members.m_LoggedInEmployee = new WtEmployee();
+				Members.m_LoggedInEmployee.AddKeyField("emp_key");
+				Members.m_LoggedInEmployee.EmpKey = nKey;
+				Members.m_LoggedInEmployee.Retrieve();
+				UiTest.RunOnUiThread(messages, () =>
 				{
-					GridHelper.LoadGridWithWtSqlResults(grid, Staff());
-					GridHelper.SetDefaultGridSettings(grid);
-					// what the lists do on sort and group changes
-					grid.SortKeysChanged += (s, e) => GridHelper.SaveGridSettings(nUser, FORM, grid);
-					grid.GroupsChanged += (s, e) => GridHelper.SaveGridSettings(nUser, FORM, grid);
-					grid.Refresh();
-					Application.DoEvents();
-
-					// the user widens Last Name and sorts by it, downwards (two header clicks)
-					view.Columns[1].Width = 160;
-					HeaderClick(view, 1);
-					HeaderClick(view, 1);
-					// the Groups list groups by a column and saves
-					grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["dept_name"], Janus.Windows.GridEX.SortOrder.Ascending));
-					GridHelper.SaveGridSettings(nUser, FORM, grid);
-				});
-
-				RunOnForm((form, grid, view) =>
-				{
-					GridHelper.LoadGridWithWtSqlResults(grid, Staff());
-					GridHelper.SetDefaultGridSettings(grid);
-					GridHelper.RestoreGridSettings(nUser, FORM, grid);
-					grid.Refresh();
-					Application.DoEvents();
-
-					Assert.Equal(160, grid.RootTable.Columns["emp_lname"].Width);
-					Assert.Equal(160, view.Columns[1].Width);
-					Assert.Equal(new[] { "Roe", "Lee", "Poe", "Doe" }, Names(grid));
-					Assert.Equal("dept_name", grid.RootTable.Groups.Single().Column.Key);
-				});
+					foreach (int nWidth in new[] { 1000, 700 })
+						using (ListEmployees list = new ListEmployees())
+						{
+							list.Width = nWidth;
+							list.Show();
+							Application.DoEvents();
+							WtListGrid.WtListGrid grid = UiTest.Field<WtListGrid.WtListGrid>(list, "employeeGrid");
+							DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+							if (nWidth == 1000)
+							{
+								// the user drags Last Name wider, sorts by it downwards (two header clicks) and groups by department
+								view.Columns[1].Width += 80;
+								HeaderClick(view, 1);
+								HeaderClick(view, 1);
+								grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["dept_name"], Janus.Windows.GridEX.SortOrder.Ascending));
+							}
+							widths.Add(view.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray());
+							nFill = view.ClientSize.Width - view.RowHeadersWidth;
+							sLayout = grid.RootTable.SortKeys.Cast<GridEXSortKey>().Single().Column.Key + " " + grid.RootTable.SortKeys[0].SortOrder
+								+ ", " + grid.RootTable.Groups.Cast<GridEXGroup>().Single().Column.Key;
+							list.Close();
+						}
+				}, "the employee list");
 			}
 			finally
 			{
+				Members.m_LoggedInEmployee = oldLoggedIn;
 				using (SqlConnection conn = WtDbConnectionMgr.GetSqlConnection())
 				{
-					SqlCommand cmd = new SqlCommand("delete from ui_settings where user_id=@user", conn);
-					cmd.Parameters.AddWithValue("@user", nUser);
+					SqlCommand cmd = new SqlCommand("delete from ui_settings where user_id=@p0; delete from employee where emp_key=@p0", conn);
+					cmd.Parameters.AddWithValue("@p0", nKey);
 					cmd.ExecuteNonQuery();
 				}
 			}
+			Assert.True(messages.Count == 0, string.Join("\n", messages));
+			Assert.Equal("emp_lname Descending, dept_name", sLayout);
+			// Last Name's share of the width is as it was left, the others share the rest evenly
+			Assert.InRange(widths[1][1] / (double)widths[1][0], widths[0][1] / (double)widths[0][0] - 0.1, widths[0][1] / (double)widths[0][0] + 0.1);
+			Assert.All(widths[1].Where((w, i) => i != 1), w => Assert.InRange(w, widths[1][0] - 1, widths[1][0] + 1));
+			// and together they fill the grid's width (the view rounds each width down)
+			Assert.InRange(widths[1].Sum(), nFill - widths[1].Length, nFill);
 		}
 
 		[Fact]
@@ -192,20 +210,6 @@ namespace Pelmevia.Tests.Desktop
 			{
 				Members.m_LoggedInEmployee = oldEmployee;
 			}
-		}
-
-		/// <summary>Four employees in two departments.</summary>
-		static WtSqlResults Staff()
-		{
-			DataTable table = new DataTable();
-			table.Columns.Add("emp_key", typeof(int));
-			table.Columns.Add("emp_lname", typeof(string));
-			table.Columns.Add("dept_name", typeof(string));
-			table.Rows.Add(1, "Lee", "Office");
-			table.Rows.Add(2, "Doe", "Shipping");
-			table.Rows.Add(3, "Roe", "Office");
-			table.Rows.Add(4, "Poe", "Shipping");
-			return new WtSqlResults(table.CreateDataReader());
 		}
 
 		/// <summary>The last names of the records the grid shows, in its order.</summary>

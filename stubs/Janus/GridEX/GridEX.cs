@@ -7,7 +7,8 @@
 // removes it. The filter row (EnableFilter, unless FilterMode is None) takes a value per column and shows only the
 // rows whose text holds it (the value list's item, for a column with one); Automatic applies it as it is typed,
 // Manual on Enter or on leaving the box. The width the view shows a column at is its Width (kept when the user
-// resizes it). The record navigator is not drawn.
+// resizes it); where the columns fill the grid's width (ColumnAutoResize), a Width set is the column's share of it.
+// The record navigator is not drawn.
 // Printing: with a printer installed the grid prints on it; with none, its pages are written as PNG images to the
 // folder named by PELMEVIA_PRINT_DIR (default: pelmevia-print under the temp folder) and a message says where.
 using System;
@@ -784,7 +785,9 @@ namespace Janus.Windows.GridEX
 			if (!column.AllowSize)
 				viewColumn.Resizable = DataGridViewTriState.False;
 			viewColumn.ToolTipText = column.CellToolTipText;
-			if (column.WidthSet)
+			if (column.WidthSet && columnAutoResize)
+				viewColumn.FillWeight = column.Width;
+			else if (column.WidthSet)
 			{
 				viewColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 				viewColumn.Width = column.Width;
