@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		/// <summary>Columns share the grid's width.</summary>
+		/// <summary>Columns share the grid's width, with no horizontal scroll bar (Mono's view rounds each share, and they may pass the width by a pixel or two).</summary>
 		public bool ColumnAutoResize
 		{
 			get { return columnAutoResize; }
@@ -193,6 +193,7 @@ namespace Janus.Windows.GridEX
 			{
 				columnAutoResize = value;
 				view.AutoSizeColumnsMode = value ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+				view.ScrollBars = value ? ScrollBars.Vertical : ScrollBars.Both;
 			}
 		}
 
