@@ -24,8 +24,9 @@ namespace PelriNex
     {
         /// <summary>
         /// Fills in the recipients, subject and body from the alert tables for this schedule.
-        /// Backup and email schedules are keyed by ClockId (an email schedule's notification code, as
-        /// FormAlertSetup saves it); other types are matched on schedule_type alone. If no settings
+        /// Report schedules are keyed by their ScheduleId, as FormAutomatic saves them, and email schedules
+        /// by ClockId (the notification code, as FormAlertSetup saves it); other types, the failure alerts
+        /// FormAlertSetup saves with schedule_code -1, are matched on schedule_type alone. If no settings
         /// row exists, the subject, body and ScheduleID stay unset. Errors are logged and leave msg partly filled.
         /// </summary>
         private void PopulateEmailMessage(WtSchedules sch, ref WtEmailMessage msg) {
@@ -36,10 +37,10 @@ namespace PelriNex
                 sab.AddKeyField("schedule_type");
                 sab.ScheduleType = sch.Type;
 
-                if (sch.Type == WtSchedules.BACKUP_SCHEDULE)
+                if (sch.Type == (int)WTSCHEDULETYPES.SCHEDULEDREPORT)
                 {
                     sab.AddKeyField("schedule_code");
-                    sab.ScheduleCode = sch.ClockId;
+                    sab.ScheduleCode = sch.ScheduleId;
                 }
                 else if (sch.Type == WtSchedules.EMAIL_SCHEDULE) {
                     sab.AddKeyField("schedule_code");
@@ -58,9 +59,9 @@ namespace PelriNex
                     ses.AddKeyField("schedule_type");
                     ses.ScheduleType = sch.Type;
 
-                    if (sch.Type == WtSchedules.BACKUP_SCHEDULE) {
+                    if (sch.Type == (int)WTSCHEDULETYPES.SCHEDULEDREPORT) {
                         ses.AddKeyField("schedule_code");
-                        ses.ScheduleCode = sch.ClockId;
+                        ses.ScheduleCode = sch.ScheduleId;
                     }
 
                     else if (sch.Type == WtSchedules.EMAIL_SCHEDULE) {
