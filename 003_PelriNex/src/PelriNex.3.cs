@@ -693,9 +693,11 @@ namespace PelriNex
             sqlAlerts.AddSelectColumn("count(*) as alerts");
             sqlAlerts.AddWhereCriteria(WtSchedules.FN.type, "=", (int)ScheduleType.Alert);
             sqlAlerts.AddWhereCriteria(WtSchedules.FN.clock_id, "=", sch.ScheduleId);
+            sqlAlerts.AddWhereCriteria("active", "=", (int)WTSCHEDULESTATUS.ACTIVE);
             WtSqlResults qAlerts = sqlAlerts.ExecuteSql(Conn, Trans);
-            // At most one alert schedule is inserted for each source schedule. If an Alert row
-            // with clock_id equal to this ScheduleId already exists, nothing is added.
+            // At most one alert schedule waits to run for each source schedule. If an active Alert
+            // row with clock_id equal to this ScheduleId exists, nothing is added; a run alert is
+            // made inactive, so a later failure gets an alert of its own.
             if (qAlerts.GetValueAsInt("alerts", 0) == 0)
             {
               WtSchedules objAlert = new WtSchedules();

@@ -228,5 +228,81 @@ namespace Pelmevia.Tests.Desktop
 				}
 			}
 		}
+
+		/// <summary>
+		/// "E-mail on backup failure", saved to an administrator with him as return address, is mailed each time a
+		/// backup schedule fails (its folder does not exist), not only the first: the alert of the first failure is run
+		/// and made inactive on the Time Server's passes before the next failure queues an alert of its own.
+		/// </summary>
+		[Fact]
+		public void BackupFailingTwiceMailsItsAlertTwice()
+		{
+			string sId = Guid.NewGuid().ToString("N").Substring(0, 8);
+			int nAdmin = Employee("Admin" + sId, 0, "admin" + sId + "@example.com");
+			WtEmployee admin = new WtEmployee();
+			admin.AddKeyField("emp_key");
+			admin.EmpKey = nAdmin;
+			admin.EmpSecuritylevel = (int)Members.SecurityLevel.WT_SECURITY_ADMIN;
+			admin.Update();
+			WtSchedules backup = new WtSchedules();
+			backup.Active = 1;
+			backup.Type = WtSchedules.BACKUP_SCHEDULE;
+			backup.ScheduleTime = DateTime.Now.AddMinutes(-1);
+			backup.FileName = "missing" + sId + "/backup.bkp";
+			int nBackup = Convert.ToInt32(backup.Insert().GetValueAsDecimal("Identity", 0));
+
+			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
+			Members.m_RemoteObject = m_server.Remote;
+			bool bOldPolling = m_server.Remote.GetServerProperties().bPollingClocks;
+			try
+			{
+				RunOnUiThread(new List<string>(), () =>
+				{
+					FormAlertSetup form = new FormAlertSetup();
+					form.Show();
+					Application.DoEvents();
+					CheckedListBox events = Field<CheckedListBox>(form, "checkedListBoxEvents");
+					events.SelectedIndex = (int)FormAlertSetup.AlertItemsEnum.EmailOnBackupFail;
+					events.SetItemChecked(events.SelectedIndex, true);
+					Field<CheckBox>(form, "checkBoxSelectedAdmins").Checked = true;
+					// the administrator, then the return address, is picked from the employees ("...")
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+					timer.Interval = 100;
+					timer.Tick += (s, e) =>
+					{
+						WtMultiPick pick = Application.OpenForms.OfType<WtMultiPick>().FirstOrDefault(f => f.Visible);
+						if (pick == null)
+							return;
+						Field<ListBox>(pick, "lbAvailable").SelectedItem = "Admin" + sId + ",Pat";
+						Field<Button>(pick, "btnAdd").PerformClick();
+						Field<Button>(pick, "btnOK").PerformClick();
+					};
+					timer.Start();
+					Field<Button>(form, "buttonMoreAdmins").PerformClick();
+					Field<Button>(form, "buttonMoreFrom").PerformClick();
+					timer.Dispose();
+					Field<Button>(form, "buttonApplyChanges").PerformClick();
+					form.Close();
+				}, "saving the alert");
+				m_server.Remote.EnableClockPolling(true);
+
+				string[] mails = new string[0];
+				for (int i = 0; i < 480 && mails.Length < 2; i++)
+				{
+					Thread.Sleep(1000);
+					mails = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains("X-Envelope-To: admin" + sId + "@example.com")).ToArray();
+				}
+				Assert.Equal(2, mails.Length);
+				Assert.All(mails, m => Assert.Contains("missing" + sId, m));
+			}
+			finally
+			{
+				m_server.Remote.EnableClockPolling(bOldPolling);
+				Members.m_RemoteObject = oldRemote;
+				m_sql.Exec("delete from schedules where schedule_id = @p0 or (type = 4 and clock_id = @p0); " +
+					"delete from schedules_email_settings where schedule_type = 3; delete from schedules_alerts_address_book where schedule_type = 3; " +
+					"delete from employee where emp_key = @p1", nBackup, nAdmin);
+			}
+		}
 	}
 }
