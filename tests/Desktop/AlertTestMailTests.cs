@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -161,49 +160,14 @@ namespace Pelmevia.Tests.Desktop
 			punch.TcType = 1;
 			punch.Insert();
 
-			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
-			Members.m_RemoteObject = m_server.Remote;
-			bool bOldPolling = m_server.Remote.GetServerProperties().bPollingClocks;
 			try
 			{
-				RunOnUiThread(new List<string>(), () =>
+				string[] mails = MailsOfAlert(FormAlertSetup.AlertItemsEnum.ScheduleEmailReportIncompleteTimecards, form =>
 				{
-					FormAlertSetup form = new FormAlertSetup();
-					form.Show();
-					Application.DoEvents();
-					CheckedListBox events = Field<CheckedListBox>(form, "checkedListBoxEvents");
-					events.SelectedIndex = (int)FormAlertSetup.AlertItemsEnum.ScheduleEmailReportIncompleteTimecards;
-					events.SetItemChecked(events.SelectedIndex, true);
 					Field<CheckBox>(form, "checkBoxEffectedEmployee").Checked = true;
 					Field<CheckBox>(form, "checkBoxEmployeeManager").Checked = true;
 					Field<RadioButton>(form, "radioButtonOnce").Checked = true;
-					// the return address is picked from the employees ("...")
-					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-					timer.Interval = 100;
-					timer.Tick += (s, e) =>
-					{
-						WtMultiPick pick = Application.OpenForms.OfType<WtMultiPick>().FirstOrDefault(f => f.Visible);
-						if (pick == null)
-							return;
-						timer.Stop();
-						Field<ListBox>(pick, "lbAvailable").SelectedItem = "Boss" + sId + ",Pat";
-						Field<Button>(pick, "btnAdd").PerformClick();
-						Field<Button>(pick, "btnOK").PerformClick();
-					};
-					timer.Start();
-					Field<Button>(form, "buttonMoreFrom").PerformClick();
-					timer.Dispose();
-					Field<Button>(form, "buttonApplyChanges").PerformClick();
-					form.Close();
-				}, "saving the alert");
-				m_server.Remote.EnableClockPolling(true);
-
-				string[] mails = new string[0];
-				for (int i = 0; i < 180 && mails.Length < 2; i++)
-				{
-					Thread.Sleep(1000);
-					mails = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains("Late" + sId)).ToArray();
-				}
+				}, "Boss" + sId + ",Pat", new[] { "buttonMoreFrom" }, m => m.Contains("Late" + sId), 180);
 				Assert.Equal(2, mails.Length);
 				Assert.All(mails, m => Assert.Contains("X-Envelope-From: boss" + sId + "@example.com", m));
 				Assert.Contains(mails, m => m.Contains("X-Envelope-To: late" + sId + "@example.com"));
@@ -211,21 +175,11 @@ namespace Pelmevia.Tests.Desktop
 			}
 			finally
 			{
-				m_server.Remote.EnableClockPolling(bOldPolling);
-				Members.m_RemoteObject = oldRemote;
-				using (SqlConnection c = m_sql.Open("CyvaVik"))
-				{
-					SqlCommand delete = new SqlCommand("delete from schedules where type = 5 and clock_id = 1001; " +
-						"delete from schedules_email_settings where schedule_type = 5 and schedule_code = 1001; " +
-						"delete from schedules_alerts_address_book where schedule_type = 5 and schedule_code = 1001; " +
-						"delete from attendance_punches where tc_emp = @employee; delete from employee where emp_key in (@employee, @manager); " +
-						"delete from department where dept_id = @dept; delete from groups where grp_id = @group", c);
-					delete.Parameters.AddWithValue("@employee", nEmployee);
-					delete.Parameters.AddWithValue("@manager", nManager);
-					delete.Parameters.AddWithValue("@dept", nDeptId);
-					delete.Parameters.AddWithValue("@group", dGroupId);
-					delete.ExecuteNonQuery();
-				}
+				m_sql.Exec("delete from schedules where type = 5 and clock_id = 1001; " +
+					"delete from schedules_email_settings where schedule_type = 5 and schedule_code = 1001; " +
+					"delete from schedules_alerts_address_book where schedule_type = 5 and schedule_code = 1001; " +
+					"delete from attendance_punches where tc_emp = @p0; delete from employee where emp_key in (@p0, @p1); " +
+					"delete from department where dept_id = @p2; delete from groups where grp_id = @p3", nEmployee, nManager, nDeptId, dGroupId);
 			}
 		}
 
@@ -251,6 +205,29 @@ namespace Pelmevia.Tests.Desktop
 			backup.FileName = "missing" + sId + "/backup.bkp";
 			int nBackup = Convert.ToInt32(backup.Insert().GetValueAsDecimal("Identity", 0));
 
+			try
+			{
+				// the administrator, then the return address
+				string[] mails = MailsOfAlert(FormAlertSetup.AlertItemsEnum.EmailOnBackupFail, form => Field<CheckBox>(form, "checkBoxSelectedAdmins").Checked = true,
+					"Admin" + sId + ",Pat", new[] { "buttonMoreAdmins", "buttonMoreFrom" }, m => m.Contains("X-Envelope-To: admin" + sId + "@example.com"), 480);
+				Assert.Equal(2, mails.Length);
+				Assert.All(mails, m => Assert.Contains("missing" + sId, m));
+			}
+			finally
+			{
+				m_sql.Exec("delete from schedules where schedule_id = @p0 or (type = 4 and clock_id = @p0); " +
+					"delete from schedules_email_settings where schedule_type = 3; delete from schedules_alerts_address_book where schedule_type = 3; " +
+					"delete from employee where emp_key = @p1", nBackup, nAdmin);
+			}
+		}
+
+		/// <summary>
+		/// Saves the alert in FormAlertSetup (the event ticked, fill, sPicked picked from the employees under each
+		/// "..." button named) with the Time Server's connection, turns clock polling on and returns the mails that
+		/// mine picks out once two have come or nSeconds have passed; the connection and polling are put back.
+		/// </summary>
+		string[] MailsOfAlert(FormAlertSetup.AlertItemsEnum item, Action<FormAlertSetup> fill, string sPicked, string[] pickButtons, Func<string, bool> mine, int nSeconds)
+		{
 			CyvaVikRemoteInterface oldRemote = Members.m_RemoteObject;
 			Members.m_RemoteObject = m_server.Remote;
 			bool bOldPolling = m_server.Remote.GetServerProperties().bPollingClocks;
@@ -262,10 +239,9 @@ namespace Pelmevia.Tests.Desktop
 					form.Show();
 					Application.DoEvents();
 					CheckedListBox events = Field<CheckedListBox>(form, "checkedListBoxEvents");
-					events.SelectedIndex = (int)FormAlertSetup.AlertItemsEnum.EmailOnBackupFail;
+					events.SelectedIndex = (int)item;
 					events.SetItemChecked(events.SelectedIndex, true);
-					Field<CheckBox>(form, "checkBoxSelectedAdmins").Checked = true;
-					// the administrator, then the return address, is picked from the employees ("...")
+					fill(form);
 					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 					timer.Interval = 100;
 					timer.Tick += (s, e) =>
@@ -273,13 +249,13 @@ namespace Pelmevia.Tests.Desktop
 						WtMultiPick pick = Application.OpenForms.OfType<WtMultiPick>().FirstOrDefault(f => f.Visible);
 						if (pick == null)
 							return;
-						Field<ListBox>(pick, "lbAvailable").SelectedItem = "Admin" + sId + ",Pat";
+						Field<ListBox>(pick, "lbAvailable").SelectedItem = sPicked;
 						Field<Button>(pick, "btnAdd").PerformClick();
 						Field<Button>(pick, "btnOK").PerformClick();
 					};
 					timer.Start();
-					Field<Button>(form, "buttonMoreAdmins").PerformClick();
-					Field<Button>(form, "buttonMoreFrom").PerformClick();
+					foreach (string sButton in pickButtons)
+						Field<Button>(form, sButton).PerformClick();
 					timer.Dispose();
 					Field<Button>(form, "buttonApplyChanges").PerformClick();
 					form.Close();
@@ -287,21 +263,17 @@ namespace Pelmevia.Tests.Desktop
 				m_server.Remote.EnableClockPolling(true);
 
 				string[] mails = new string[0];
-				for (int i = 0; i < 480 && mails.Length < 2; i++)
+				for (int i = 0; i < nSeconds && mails.Length < 2; i++)
 				{
 					Thread.Sleep(1000);
-					mails = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains("X-Envelope-To: admin" + sId + "@example.com")).ToArray();
+					mails = Directory.GetFiles(m_server.MailFolder, "*.eml").Select(File.ReadAllText).Where(mine).ToArray();
 				}
-				Assert.Equal(2, mails.Length);
-				Assert.All(mails, m => Assert.Contains("missing" + sId, m));
+				return mails;
 			}
 			finally
 			{
 				m_server.Remote.EnableClockPolling(bOldPolling);
 				Members.m_RemoteObject = oldRemote;
-				m_sql.Exec("delete from schedules where schedule_id = @p0 or (type = 4 and clock_id = @p0); " +
-					"delete from schedules_email_settings where schedule_type = 3; delete from schedules_alerts_address_book where schedule_type = 3; " +
-					"delete from employee where emp_key = @p1", nBackup, nAdmin);
 			}
 		}
 	}
