@@ -130,7 +130,7 @@ namespace Pelmevia.Tests.Desktop
 			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
 			List<string> messages = new List<string>();
 			List<int[]> widths = new List<int[]>();
-			int nFill = 0;
+			List<int> fills = new List<int>();
 			string sLayout = null;
 			try
 			{
@@ -150,14 +150,18 @@ namespace Pelmevia.Tests.Desktop
 							DataGridView view = grid.Controls.OfType<DataGridView>().Single();
 							if (nWidth == 1000)
 							{
-								// the user drags Last Name wider, sorts by it downwards (two header clicks) and groups by department
-								view.Columns[1].Width += 80;
+								// the user drags Last Name's edge past the grid's right edge, then back to a larger share,
+								// sorts by it downwards (two header clicks) and groups by department
+								view.Columns[1].Width = view.ClientSize.Width + 100;
+								widths.Add(view.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray());
+								fills.Add(view.ClientSize.Width - view.RowHeadersWidth);
+								view.Columns[1].Width = 300;
 								HeaderClick(view, 1);
 								HeaderClick(view, 1);
 								grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["dept_name"], Janus.Windows.GridEX.SortOrder.Ascending));
 							}
 							widths.Add(view.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray());
-							nFill = view.ClientSize.Width - view.RowHeadersWidth;
+							fills.Add(view.ClientSize.Width - view.RowHeadersWidth);
 							sLayout = grid.RootTable.SortKeys.Cast<GridEXSortKey>().Single().Column.Key + " " + grid.RootTable.SortKeys[0].SortOrder
 								+ ", " + grid.RootTable.Groups.Cast<GridEXGroup>().Single().Column.Key;
 							list.Close();
@@ -176,11 +180,15 @@ namespace Pelmevia.Tests.Desktop
 			}
 			Assert.True(messages.Count == 0, string.Join("\n", messages));
 			Assert.Equal("emp_lname Descending, dept_name", sLayout);
-			// Last Name's share of the width is as it was left, the others share the rest evenly
-			Assert.InRange(widths[1][1] / (double)widths[1][0], widths[0][1] / (double)widths[0][0] - 0.1, widths[0][1] / (double)widths[0][0] + 0.1);
-			Assert.All(widths[1].Where((w, i) => i != 1), w => Assert.InRange(w, widths[1][0] - 1, widths[1][0] + 1));
-			// and together they fill the grid's width (the view rounds each width down)
-			Assert.InRange(widths[1].Sum(), nFill - widths[1].Length, nFill);
+			// after each drag and reopened, the columns fill the grid's width, each in view (the view rounds each width down)
+			for (int i = 0; i < widths.Count; i++)
+			{
+				Assert.InRange(widths[i].Sum(), fills[i] - widths[i].Length, fills[i]);
+				Assert.All(widths[i], w => Assert.True(w >= 5, string.Join(",", widths[i])));
+			}
+			// reopened, Last Name's share of the width is as it was left, the others share the rest evenly
+			Assert.InRange(widths[2][1] / (double)widths[2][0], widths[1][1] / (double)widths[1][0] - 0.1, widths[1][1] / (double)widths[1][0] + 0.1);
+			Assert.All(widths[2].Where((w, i) => i != 1), w => Assert.InRange(w, widths[2][0] - 1, widths[2][0] + 1));
 		}
 
 		[Fact]

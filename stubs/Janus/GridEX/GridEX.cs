@@ -850,22 +850,31 @@ namespace Janus.Windows.GridEX
 			int index = e.Column.Index;
 			if (!syncing && !view.LayingOut && index >= 0 && index < viewColumns.Count && view.Columns[index] == e.Column)
 			{
-				viewColumns[index].TakeUserWidth(e.Column.Width);
-				// Filling the grid's width would take the user's width back; the other columns then fill the rest.
+				// Where the columns fill the grid's width, the width is the column's share of it, at most what the other
+				// columns' minimum widths leave, and the others share the rest as they did: every column stays in view.
 				if (e.Column.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
 				{
 					int width = e.Column.Width;
 					syncing = true;
 					try
 					{
-						e.Column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-						e.Column.Width = width;
+						// laid out by the shares as they were, the columns show the room they share
+						view.PerformLayout();
+						List<DataGridViewColumn> others = view.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c != e.Column).ToList();
+						int rest = others.Sum(c => c.Width);
+						int room = rest + e.Column.Width;
+						width = Math.Min(width, room - others.Sum(c => c.MinimumWidth));
+						foreach (DataGridViewColumn other in others)
+							other.FillWeight = (float)other.Width * (room - width) / rest;
+						e.Column.FillWeight = width;
+						view.PerformLayout();
 					}
 					finally
 					{
 						syncing = false;
 					}
 				}
+				viewColumns[index].TakeUserWidth(e.Column.Width);
 			}
 			PlaceFilterBoxes();
 		}
