@@ -151,8 +151,8 @@ namespace Pelmevia.NorlaNor
 			}
 			else if (nPeriods == 1)
 			{
-				// cbStart1 index 0 is day 1, so a plot value of 1 is the first day of the month.
-				int dayOnePlot = this.cbStart1.SelectedIndex + 1;		// days are from 1-31
+				// cbStart1 index 0 is day 1, so a plot value of 0 is the first day of the month.
+				int dayOnePlot = this.cbStart1.SelectedIndex;		// days are from 0-30
 				firstP.X = monthOffset + (offsetRatio * dayOnePlot);
 				// The monthly bar spans every day of the current month. A 30-day month gives 570
 				// pixels.
@@ -168,8 +168,7 @@ namespace Pelmevia.NorlaNor
 				// Advance from the start of the year to the current year - days are 14 day offset
 				while (dtStartDate.Year < DateTime.Today.Year)
 				{
-					// Stepping by 14 days keeps the weekday and the two-week phase of the stored
-					// start date, so the later DayOfWeek arithmetic still holds.
+					// Stepping by 14 days keeps the two-week phase of the stored start date.
 					dtStartDate = dtStartDate.AddDays(14);
 				}
 				// Advance from the start of the year to the start of the current month
@@ -180,7 +179,7 @@ namespace Pelmevia.NorlaNor
 
 				// We know what period is starting within the current month
 				// Now we need to calculate the number of days into the TimeLine control this is
-				int ii = (int)dtStartDate.DayOfWeek - (int)monthStart;		// Number of actual days since the control begins
+				int ii = (dtStartDate.Date - timeLine.FirstDate).Days;		// Number of actual days since the control begins
 				if (ii < 0)
 				{
 					ii = 7 + ii;
