@@ -1136,7 +1136,7 @@ GO
 -- Seed rows of a fresh install
 
 -- the single settings row; both programs require sys_db_version to start with "7.0"
-INSERT INTO globals (sys_id, sys_db_version) VALUES (1, '7.0')
+INSERT INTO globals (sys_id, sys_db_version, sys_pp_day_one, sys_pp_day_two) VALUES (1, '7.0', 1, 16)
 GO
 INSERT INTO web_globals (next_sessionlog_cleanup) VALUES ('1900-01-01')
 GO
