@@ -47,13 +47,15 @@ namespace Pelmevia.JobCostingCommon
 			
 			catch (Exception ex) 
 			{
-				sqlTran.Rollback();
+				if (sqlTran != null)
+					sqlTran.Rollback();
 				PunchDataRules.HandleException(ex);
 			}
 			
 			finally 
 			{
-				sqlConn.Close();
+				if (sqlConn != null)
+					sqlConn.Close();
 			}
 		}
 
@@ -75,6 +77,7 @@ namespace Pelmevia.JobCostingCommon
 			catch (Exception ex) 
 			{
 				PunchDataRules.HandleException(ex);
+				throw;
 			}
 		}
 		
