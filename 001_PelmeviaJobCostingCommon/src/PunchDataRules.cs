@@ -663,6 +663,7 @@ namespace Pelmevia.JobCostingCommon
             catch (Exception excp)
             {
                 HandleException(excp);
+                throw excp;
             }
         }
 
@@ -813,9 +814,10 @@ namespace Pelmevia.JobCostingCommon
                     UpdatePunchRecordJCFlag(CurrentJobPunchRecord, (int)JobCostingPunchDataRecordStatus.Processed, sqlConn, sqlTran);
                 }
 
-                // The end of day is recomputed from JobStartDateTime, which still holds the
-                // previous job start until SaveCurrentPunchState runs.
+                // The end of day is recomputed from JobStartDateTime, set here to the punch that
+                // opens the new day.
                 FirstJobOfTheDay = true;
+                JobStartDateTime = CurrentPunch.PunchTimestamp;
                 CalculateAndSetEndOfDay();
             }
             catch (Exception excp)
@@ -916,10 +918,10 @@ namespace Pelmevia.JobCostingCommon
                         }
                         // indicate we are in next day
                         FirstJobOfTheDay = true;
-                        // recalculate end of day
-                        CalculateAndSetEndOfDay();
                         // now save state,
                         SaveCurrentPunchState();
+                        // recalculate end of day
+                        CalculateAndSetEndOfDay();
                         CurrentState = PunchDataProcessState.InJob;
                     }
                     return;
