@@ -23,7 +23,7 @@ namespace Pelmevia.JobCostingCommon
 			DateTime temp = DateTime.Now;
 			DateTime endDate, startDate;
 			if (rptParameter == ReportParameters.StartToday)
-				temp = DateTime.Now.AddDays(-1);
+				temp = DateTime.Now;
 			else if (rptParameter == ReportParameters.FirstDayOfThisYear)
 				temp = new DateTime(DateTime.Now.Year, 1, 1);
 			else if (rptParameter == ReportParameters.FirstDayOfThisWeek ||
@@ -88,7 +88,7 @@ namespace Pelmevia.JobCostingCommon
 				}
 				else if (rptParameter == ReportParameters.LastDayOfNextMonth)
 				{
-					temp = temp.AddMonths(2).AddDays(-temp.Day);
+					temp = temp.AddDays(1).AddMonths(1).AddDays(-1);
 				}
 			}
 			else if (rptParameter == ReportParameters.FirstDayOfThisPayPeriod ||
@@ -106,7 +106,7 @@ namespace Pelmevia.JobCostingCommon
 				}
 				else if (rptParameter == ReportParameters.FirstDayOfPayPeriodAfterNext)
 				{
-					Members.GetPayPeriod(-1, ref startDate, ref temp);
+					Members.GetPayPeriod(2, ref temp, ref startDate);
 				}
 			}
 			else if (rptParameter == ReportParameters.LastDayOfThisPayPeriod)

@@ -93,6 +93,24 @@ namespace Pelmevia.Tests.JobCosting
 			Assert.Equal(14, report.ReportParams["Span"]);
 		}
 
+		[Fact]
+		public void TodayAndPayPeriodAfterNextResolveToTheirOwnDays()
+		{
+			ReportParameter("Today", PelmeviaReportParameterType.CSID_PARM_DATEDEF);
+			ReportParameter("After", PelmeviaReportParameterType.CSID_PARM_DATEDEF);
+			ScheduleParameter("Today", "0", (int)ReportParameters.StartToday, 0);
+			ScheduleParameter("After", "0", (int)ReportParameters.FirstDayOfPayPeriodAfterNext, 0);
+
+			ScheduledReport report;
+			Run(out report);
+
+			// the pay period two after the current one
+			DateTime start = DateTime.MinValue, end = DateTime.MinValue;
+			Members.GetPayPeriod(2, ref start, ref end);
+			Assert.Equal(DateTime.Now.ToShortDateString(), report.ReportParams["Today"]);
+			Assert.Equal(start.ToShortDateString(), report.ReportParams["After"]);
+		}
+
 		ReportEngineRules Run(out ScheduledReport report)
 		{
 			ReportEngineRules rules = new ReportEngineRules();
