@@ -21,15 +21,21 @@ namespace Pelmevia.JobCostingCommon
                 // "-123" passes the length check as four characters, so the sign is rejected here.
                 if (dNumber < 0)
                     return false;
+
+                if (dNumber.ToString() != decimal.Truncate(dNumber).ToString())
+                    return false;
             }
             catch(OverflowException)
             {
+                return false;
             }
             catch(FormatException)
             {
+                return false;
             }
             catch (Exception)
             {
+                return false;
             }
 
             // Good format
