@@ -58,7 +58,7 @@ namespace Pelmevia.JobCostingCommon
         /// <summary>
         /// Returns 0 on success, -1 when no employee is found, -2 when no group is found, and -3
         /// for missing globals, an invalid key or missing templates. Cached records are loaded
-        /// again only when the badge, key or group changes.
+        /// again only when the badge, key or group changes, or after a failed employee lookup.
         /// </summary>
         private int PopulateMembers(string sBadgeNumber, decimal dEmpKey, SqlConnection sqlConn, SqlTransaction sqlTran)
         {
@@ -130,6 +130,7 @@ namespace Pelmevia.JobCostingCommon
                     if (!m_dbEmp.Retrieve(sqlConn, sqlTran))
                     {
                         PunchDataRules.Log(WtLogLevel.error, "Populate Members unable to find BadgeNo = " + sBadgeNumber);
+                        m_dbEmp = null;
                         nRet = -1;
                         return nRet;
                     }
@@ -450,16 +451,19 @@ namespace Pelmevia.JobCostingCommon
             catch (WtDbException dbEx)
             {
                 PunchDataRules.Log(WtLogLevel.error, "Process New Punches. Exception: " + dbEx.InnerException.ToString());
-                sqlTran.Rollback();
+                if (sqlTran != null)
+                    sqlTran.Rollback();
             }
             catch (Exception ex)
             {
                 PunchDataRules.Log(WtLogLevel.error, "Process New Punches. Exception: " + ex.ToString());
-                sqlTran.Rollback();
+                if (sqlTran != null)
+                    sqlTran.Rollback();
             }
             finally
             {
-                sqlConn.Close();
+                if (sqlConn != null)
+                    sqlConn.Close();
             }
 
             PunchDataRules.Log(WtLogLevel.debug, "ProcessNewPunches(1, 2, 3)..end");
@@ -1285,7 +1289,7 @@ namespace Pelmevia.JobCostingCommon
             catch (Exception exc)
             {
                 PunchDataRules.Log(WtLogLevel.error, "Process Employee: Exception: " + exc.Message);
-                if (sqlTran.Connection != null)
+                if (sqlTran != null && sqlTran.Connection != null)
                     sqlTran.Rollback();
                 throw exc;
             }
@@ -2875,7 +2879,7 @@ namespace Pelmevia.JobCostingCommon
                     // In mode 3 (weekly) with the company flag set to "Y", minutes past the weekly
                     // limit move from regular to CaPlus and are repriced at the overtime factor
                     // using the rate of the 7th timecard day.
-                    int weeklyOvertimeMinutes = (int)m_dbGroup.GrpWklyOvtHrs * 60;
+                    int weeklyOvertimeMinutes = (int)(m_dbGroup.GrpWklyOvtHrs * 60);
 
 			        if (totalsWeek.CaPlus > weeklyOvertimeMinutes)
 				        totalsWeek.CaPlus -= weeklyOvertimeMinutes;
@@ -3208,7 +3212,7 @@ namespace Pelmevia.JobCostingCommon
 						        if (weeks[k].AddDays(6).Date <= dtWorkPeriodEnd.Date)
 							        payperiodTotals.CaPlus += totalsWeek.CaPlus;
 
-					        int regularMinutesPerWeek = (int)m_dbGroup.GrpWklyOvtHrs * 60;
+					        int regularMinutesPerWeek = (int)(m_dbGroup.GrpWklyOvtHrs * 60);
 					        if( tcol > regularMinutesPerWeek)
 						        payperiodTotals.Regular += regularMinutesPerWeek;
 					        else
@@ -3263,6 +3267,10 @@ namespace Pelmevia.JobCostingCommon
             catch(Exception ex) 
             {
                 PunchDataRules.Log(WtLogLevel.error, "PayPeriodTotals: Exception: " + ex.Message + " - " + nTmpKey.ToString() + " " + dtStart.ToShortDateString());
+                if (sqlTran != null && sqlTran.Connection != null)
+                    sqlTran.Rollback();
+                if (sqlConn != null)
+                    sqlConn.Close();
             }
 
 	        return bError;
@@ -3493,7 +3501,7 @@ namespace Pelmevia.JobCostingCommon
                 }
                 else
                 {
-                    DateTime dtPunch = rsData.GetValueAsDateTime(WtAttendancePunches.FIELD_TC_TIME, 0);
+                    DateTime dtPunch = rsData.GetValueAsDateTime(WtAttendancePunches.FIELD_TC_TIME, rsData.RowCount - 1);
                     DateTime dtNow = GetEmployeeCurrentTime(nEmpKey);
 
                     TimeSpan span = new TimeSpan(dtNow.Ticks - dtPunch.Ticks);
@@ -3509,6 +3517,8 @@ namespace Pelmevia.JobCostingCommon
                         nTimeOut = (span.Hours * 60) + span.Minutes;
                     }
                     hours = nTimeOut;
+                    for (int nP = 0; nP + 1 < rsData.RowCount; nP += 2)
+                        hours += (int)(rsData.GetValueAsDateTime(WtAttendancePunches.FIELD_TC_TIME, nP + 1) - rsData.GetValueAsDateTime(WtAttendancePunches.FIELD_TC_TIME, nP)).TotalMinutes;
                 }
             }
             else
