@@ -40,11 +40,11 @@ namespace Pelmevia.JobCostingCommon
 			}
 			catch (System.Exception)
 			{
-				sqlTran.Rollback();
+				if (sqlTran != null) sqlTran.Rollback();
 			}
 			finally
 			{
-				sqlConn.Close();
+				if (sqlConn != null) sqlConn.Close();
 			}
 			return count;
 		}
