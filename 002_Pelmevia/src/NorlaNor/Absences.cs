@@ -711,6 +711,7 @@ namespace Pelmevia.NorlaNor
                     {
                         MessageBox.Show("Error saving Absences: Timecard Not Found.", "Error");
                         WaspLogger.Log(WtLogLevel.Error, "Error saving Absences: Timecard Not Found.");
+                        bRetVal = false;
                     }
                 }
 
@@ -725,7 +726,7 @@ namespace Pelmevia.NorlaNor
                     ClearDirty();
 
                     // With m_bSaved set, closing and week navigation commit instead of rolling
-                    // back, and closing returns DialogResult OK.
+                    // back unless there are unsaved changes, and closing returns DialogResult OK.
                     m_bSaved = true;
                 }
             }
@@ -733,6 +734,7 @@ namespace Pelmevia.NorlaNor
             {
                 MessageBox.Show("Error saving Absence window: " + except.Message, "Error");
                 WaspLogger.Log(WtLogLevel.Error, "Exception saving Absences: " + except.Message);
+                bRetVal = false;
             }
 
             return bRetVal;
@@ -1093,7 +1095,7 @@ namespace Pelmevia.NorlaNor
         {
             if (CheckDirty())
             {
-                if (m_bSaved)
+                if (m_bSaved && !m_bDirty)
                 {
                     m_sqlTran.Commit();
                 }
@@ -1147,7 +1149,8 @@ namespace Pelmevia.NorlaNor
 
         /// <summary>
         /// Leaves the current week only when CheckDirty allows it. The open transaction is
-        /// committed if the window has been saved and rolled back otherwise, so unsaved adds and
+        /// committed if the window has been saved with no unsaved changes since, and rolled back
+        /// otherwise, so unsaved adds and
         /// deletes for this week are discarded. A fresh transaction then serves the next week.
         /// </summary>
         private void toolNext_Click(object sender, System.EventArgs e)
@@ -1155,7 +1158,7 @@ namespace Pelmevia.NorlaNor
             if (CheckDirty())
             {
                 // Commit the transaction and start a new one.
-                if (m_bSaved)
+                if (m_bSaved && !m_bDirty)
                 {
                     m_sqlTran.Commit();
                     m_sqlTran = m_sqlConn.BeginTransaction();
@@ -1187,7 +1190,7 @@ namespace Pelmevia.NorlaNor
             if (CheckDirty())
             {
                 // Commit the transaction and start a new one.
-                if (m_bSaved)
+                if (m_bSaved && !m_bDirty)
                 {
                     m_sqlTran.Commit();
                     m_sqlTran = m_sqlConn.BeginTransaction();
@@ -1279,10 +1282,10 @@ namespace Pelmevia.NorlaNor
                 if (wtHours1.ValueMinutes + m_nTotals[0] <= 1440)
                 {
                     // The insert runs inside m_sqlTran. The new row is kept only if that
-                    // transaction is later committed by Save, or by week navigation or closing
-                    // after a save.
+                    // transaction is later committed by Save.
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(0).Date, 0, wtHours1.ValueMinutes);
-                    SetAbsence(wtHours1.ValueMinutes, this.GetCode(0), 0, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(wtHours1.ValueMinutes, this.GetCode(0), 0, nAbsenceId);
                     cbCode1.SelectedIndex = 0;
                     // SetAbsenceType must follow SetAbsence. It reads the new entry from
                     // m_htAbsences to set the day's paid status and the Tag that Save writes.
@@ -1301,7 +1304,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours2.ValueMinutes + m_nTotals[1] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(1).Date, 1, dtHours2.ValueMinutes);
-                    SetAbsence(dtHours2.ValueMinutes, this.GetCode(1), 1, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours2.ValueMinutes, this.GetCode(1), 1, nAbsenceId);
                     cbCode2.SelectedIndex = 0;
                     SetAbsenceType(2);
                 }
@@ -1318,7 +1322,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours3.ValueMinutes + m_nTotals[2] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(2).Date, 2, dtHours3.ValueMinutes);
-                    SetAbsence(dtHours3.ValueMinutes, this.GetCode(2), 2, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours3.ValueMinutes, this.GetCode(2), 2, nAbsenceId);
                     cbCode3.SelectedIndex = 0;
                     SetAbsenceType(3);
                 }
@@ -1335,7 +1340,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours4.ValueMinutes + m_nTotals[3] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(3).Date, 3, dtHours4.ValueMinutes);
-                    SetAbsence(dtHours4.ValueMinutes, this.GetCode(3), 3, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours4.ValueMinutes, this.GetCode(3), 3, nAbsenceId);
                     cbCode4.SelectedIndex = 0;
                     SetAbsenceType(4);
                 }
@@ -1352,7 +1358,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours5.ValueMinutes + m_nTotals[4] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(4).Date, 4, dtHours5.ValueMinutes);
-                    SetAbsence(dtHours5.ValueMinutes, this.GetCode(4), 4, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours5.ValueMinutes, this.GetCode(4), 4, nAbsenceId);
                     cbCode5.SelectedIndex = 0;
                     SetAbsenceType(5);
                 }
@@ -1369,7 +1376,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours6.ValueMinutes + m_nTotals[5] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(5).Date, 5, dtHours6.ValueMinutes);
-                    SetAbsence(dtHours6.ValueMinutes, this.GetCode(5), 5, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours6.ValueMinutes, this.GetCode(5), 5, nAbsenceId);
                     cbCode6.SelectedIndex = 0;
                     SetAbsenceType(6);
                 }
@@ -1386,7 +1394,8 @@ namespace Pelmevia.NorlaNor
                 if (dtHours7.ValueMinutes + m_nTotals[6] <= 1440)
                 {
                     int nAbsenceId = SaveTempAbsence(m_dtThisWeekStart.AddDays(6).Date, 6, dtHours7.ValueMinutes);
-                    SetAbsence(dtHours7.ValueMinutes, this.GetCode(6), 6, nAbsenceId);
+                    if (nAbsenceId != 0)
+                        SetAbsence(dtHours7.ValueMinutes, this.GetCode(6), 6, nAbsenceId);
                     cbCode7.SelectedIndex = 0;
                     SetAbsenceType(7);
                 }
