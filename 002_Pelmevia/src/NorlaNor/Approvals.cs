@@ -742,6 +742,7 @@ namespace Pelmevia.NorlaNor
                             Janus.Windows.GridEX.GridEXRow curRow = gridEX.GetRow(row_no);
 
                             String strTemp = "";
+                            bool bNewRequest = false;
                             if (curRow.RowType == Janus.Windows.GridEX.RowType.Record && curRow.IsChecked == true)
                             {
                                 Int32 emp_key = Convert.ToInt32(curRow.Cells["emp_key"].Value.ToString());
@@ -810,6 +811,7 @@ namespace Pelmevia.NorlaNor
                                         sqlCmd.AddColumnValue("minutes_approved", nMinutesApproved);
                                         sqlCmd.AddColumnValue("record_status", 1);
                                         sqlCmd.ExecuteInsert(dbConnection, dbTransaction);
+                                        bNewRequest = true;
 
                                         // Email the employee 
                                         if (cbSendEmail.Checked)
@@ -829,7 +831,7 @@ namespace Pelmevia.NorlaNor
                                 }
 
                                 // Email the employee's manager
-                                if (cbSendEmail.Checked && EmployeeRules.EmployeeRequiresManagerApproval(emp_key))
+                                if (bNewRequest && cbSendEmail.Checked && EmployeeRules.EmployeeRequiresManagerApproval(emp_key))
                                 {
                                     string strEmailManagerForReview = EmployeeRules.GetEmployeeManagerEmail(emp_key);
                                     SendEmail(m_ApproveManagerEmailText + strTemp, strEmailManagerForReview, Members.m_LoggedInEmployee.Email);
