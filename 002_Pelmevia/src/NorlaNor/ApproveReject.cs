@@ -399,7 +399,7 @@ namespace Pelmevia.NorlaNor
         private void radioApprove_CheckedChanged(object sender, System.EventArgs e)
 		{
 			// CheckedChanged fires on uncheck as well, so only a user-driven check is acted on.
-			if(!m_bLoading && radioApprove.Checked == true)
+			if(!m_bLoading && radioApprove.Checked == true && m_SelectedApproval != null)
 			{
 				MakeDirty();
 				
@@ -447,7 +447,7 @@ namespace Pelmevia.NorlaNor
         /// <param name="e"></param>
         private void radioReject_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(!m_bLoading && radioReject.Checked == true)
+			if(!m_bLoading && radioReject.Checked == true && m_SelectedApproval != null)
 			{
 				radioApprove.Checked = false;
 
@@ -635,6 +635,10 @@ namespace Pelmevia.NorlaNor
 				{
 					// Passing null is fine because btnSave_Click ignores its arguments.
 					btnSave_Click(null, null);
+				}
+				else
+				{
+					ClearDirty();
 				}
 			}
 			else
