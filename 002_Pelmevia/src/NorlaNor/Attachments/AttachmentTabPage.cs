@@ -425,6 +425,10 @@ namespace NorlaNor.Attachments
                 alExtensions.Add("Folder");
             }
 
+            Icon icon = Icon.FromHandle(shinfo.hIcon);
+            this.ilAttachments.Images.Add(icon);
+            alExtensions.Add(sExtension);
+
             // Returns the index of the last image in the list.
             return ilAttachments.Images.Count - 1;
         }
