@@ -316,12 +316,12 @@ namespace NorlaNor.Attachments
 		{
 			this.setDBdefault(selectedImageFileName);
 
-			// Re-adds any entries missing from the live list, including ones marked deleted, since
-			// RecordStatus is not checked here.
+			// Re-adds any entries missing from the live list, skipping ones marked deleted
+			// (RecordStatus 3).
 			foreach (WtAttachmentRulesCollection wAttachment in this.m_arAttachmentCollections)
 			{
 				foreach (WtAttachmentRules attrule in wAttachment)
-					if (!Employees.curEmployeesAttachments.Contains(attrule))
+					if (attrule.RecordStatus != 3 && !Employees.curEmployeesAttachments.Contains(attrule))
 					{
 						Employees.curEmployeesAttachments.Add(attrule);
 					}
