@@ -43,8 +43,8 @@ namespace NorlaNor.Attachments
         {
             InitializeComponent();
 
-            // The field is static and shared by every instance, so each new tab clears the
-            // selection left by an earlier one.
+            // The static field is shared by every instance; Remove and View use this tab's own
+            // m_strCurrentFileName, which a new tab leaves alone.
             strCurrentFileName = String.Empty;
 
             loadPelmeviaText();
@@ -131,10 +131,15 @@ namespace NorlaNor.Attachments
 
         //--------------------------------------------------------------------------
         /// <summary>
-        /// Holds the selected filename for the picture
-        /// so that it can delete the associated file
+        /// Last selected picture filename, shared by every picture tab; Remove and View
+        /// use m_strCurrentFileName instead
         /// </summary>
         public static string strCurrentFileName = String.Empty;
+
+        /// <summary>
+        /// Selected filename for the picture shown on this tab only
+        /// </summary>
+        private string m_strCurrentFileName = String.Empty;
         #endregion
 
         #region Methods
@@ -167,7 +172,7 @@ namespace NorlaNor.Attachments
             // pbDefaultImage
             // 
             this.pbDefaultImage.Location = new System.Drawing.Point(17, 17);
-            this.pbDefaultImage.MaximumSize = new System.Drawing.Size(449, 349);
+            this.pbDefaultImage.MaximumSize = new System.Drawing.Size(0, 0);
             this.pbDefaultImage.Name = "pbDefaultImage";
             this.pbDefaultImage.Size = new System.Drawing.Size(353, 349);
             this.pbDefaultImage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
@@ -317,6 +322,7 @@ namespace NorlaNor.Attachments
                 // Recorded before the data is loaded, so Remove and View target this attachment
                 // even if it is never drawn.
                 strCurrentFileName = e.m_rulAttachment.FileName;
+                m_strCurrentFileName = e.m_rulAttachment.FileName;
                 WtAttachmentRules rulTmp = null;
 
                 rulTmp = new WtAttachmentRules(e.m_rulAttachment);
@@ -531,7 +537,7 @@ namespace NorlaNor.Attachments
             setPicIfNull();
             // Deletes by the last displayed file name, which is empty if no picture has been shown
             // since construction.
-            cmPicture.deleteImage(strCurrentFileName);
+            cmPicture.deleteImage(m_strCurrentFileName);
         }
 
         /// <summary>
@@ -545,7 +551,7 @@ namespace NorlaNor.Attachments
             foreach (WtAttachmentRules r in Pelmevia.NorlaNor.Employees.curEmployeesAttachments)
             {   // checks so we don't open the wrong picture
                 // Matches by file name, so every attachment with that name is opened.
-                if (r.FileName == strCurrentFileName)
+                if (r.FileName == m_strCurrentFileName)
                 {
                     r.viewFileExternal();
                 }
