@@ -246,7 +246,7 @@ namespace NorlaNor.Attachments
 			}
 			catch (WtException e)
 			{
-				sqlTran.Commit();
+				sqlTran.Rollback();
 				WtDbConnectionMgr.CloseConnection(sqlCon);
 				throw e;
 			}
@@ -485,7 +485,7 @@ namespace NorlaNor.Attachments
 			// Only the file name part is kept, so attachments with the same name share one temp
 			// path.
 			string sTempFilePath = sTempDir + "\\" + Path.GetFileName(rulAttachment.FileName);
-			if (rulAttachment.FileData.Length == 0)//Got to retrieve the file from the database
+			// SaveToFile writes the in-memory bytes, or retrieves them from the database when FileData is empty
 			{
 				int nError = 0;
 				if (!rulAttachment.SaveToFile(sTempFilePath, ref nError))//FileName Needs to include the path for possible conflicts
