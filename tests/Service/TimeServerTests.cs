@@ -145,6 +145,8 @@ namespace Pelmevia.Tests.Service
 					}
 				}, "the restore", "Yes");
 				Assert.True(messages.Contains(WtLanguageStrings.RESTORE_SUCCESS_MSG), string.Join("\n", messages));
+				// the upgrade's admin login on master is given back: later queries run as before the restore
+				Assert.Equal(m_sql.ConnectionString, WtDbConnectionMgr.ConnectionString);
 
 				using (SqlConnection c = m_sql.Open("CyvaVik"))
 					Assert.Equal(oCompany, new SqlCommand("select sys_company_name from globals", c).ExecuteScalar());

@@ -606,19 +606,25 @@ namespace Pelmevia.NorlaNor
 		/// <summary>
 		/// Runs a script from the Database folder under the application start-up path through
 		/// sqlcmd and blocks until it exits. Returns false when the script file is missing or
-		/// sqlcmd exits above 1.
+		/// sqlcmd exits with a non-zero code.
 		/// </summary>
 		private bool RunSQLScript(string sScript, string sLogin, string sPassword)
 		{
 			bool blnResult	= true;
 			string sModulePath =System.Windows.Forms.Application.StartupPath;
 			sModulePath		+= @"\Database\";
+			string sSaveConnect = WtDbConnectionMgr.ConnectionString;
 			if(CheckConnection(ref sLogin, ref sPassword))
 			{
 				// Holds the whole sqlcmd argument line, not just a path.
 				string scriptDataSourcePath = "-d " + CyvaVik.Members.m_StartupPacket.sDatabaseName;
-				scriptDataSourcePath += " -U " + sLogin;
-				scriptDataSourcePath += " -P " + sPassword;
+				if (CyvaVik.Members.m_StartupPacket.sIntegrated.Equals("YES"))
+					scriptDataSourcePath += " -E";
+				else
+				{
+					scriptDataSourcePath += " -U \"" + sLogin + "\"";
+					scriptDataSourcePath += " -P \"" + sPassword + "\"";
+				}
 				// -b makes sqlcmd end with a non-zero exit code when a statement fails, so the
 				// exit code checked below reflects script errors. -o sends output to the script
 				// path plus ".log", so CyvaVik7.sql writes CyvaVik7.sql.log beside it.
@@ -631,7 +637,7 @@ namespace Pelmevia.NorlaNor
 
 				// The password is masked before anything is logged. The real argument line goes
 				// only to the process.
-				string scriptLogPath = scriptDataSourcePath.Replace(" -P " + sPassword, " -P ****");
+				string scriptLogPath = scriptDataSourcePath.Replace(" -P \"" + sPassword + "\"", " -P \"****\"");
 
 				WaspLogger.Log(WtLogLevel.debug, "RunSQLScript : Data Path : " + scriptLogPath);
 				WaspLogger.Log(WtLogLevel.debug, "RunSQLScript : ISQL Call : " + scriptLogPath);
@@ -654,8 +660,8 @@ namespace Pelmevia.NorlaNor
 					// respond until sqlcmd ends.
 					process.WaitForExit();
 
-					// Only exit codes above 1 count as a failure. 0 and 1 leave blnResult true.
-					if(process.ExitCode > 1)
+					// Any non-zero exit code counts as a failure. Only 0 leaves blnResult true.
+					if(process.ExitCode != 0)
 					{
 						MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " " + sModulePath + sScript  + " " +  process.ExitCode.ToString());
 						WaspLogger.Log(WtLogLevel.warning, Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FAILED + " : RunSQLScript : " + scriptLogPath);
@@ -668,6 +674,7 @@ namespace Pelmevia.NorlaNor
 					MessageBox.Show(Pelmevia.Resources.WtLanguageStrings.DIALOG_BACKUP_UPGRADE_FILE_NOT_FOUND + " " + sModulePath + sScript);
 				}
 			}
+			WtDbConnectionMgr.ConnectionString = sSaveConnect;
 			this.Cursor = Cursors.Default;
 			return blnResult;
 		}
