@@ -381,9 +381,9 @@ namespace Pelmevia.NorlaNor
         string sName = PE_PropList.StringFromPEProperty(props);
         if(m_htPropIndex.ContainsKey(sName))
         {
-          // The index comes from m_htPropIndex, which only Add fills; a list deserialized without
-          // going through Add, or an entry removed or replaced through the base collection, leaves
-          // this index pointing at the wrong entry or past the end.
+          // The index comes from m_htPropIndex, which Add fills and removals rebuild; a list
+          // deserialized without going through Add, or an entry replaced through the base
+          // collection, leaves this index pointing at the wrong entry.
           int nIndex = (int)m_htPropIndex[sName];
           PE_Prop pep = (PE_Prop)List[nIndex];
 
@@ -455,6 +455,27 @@ namespace Pelmevia.NorlaNor
     { 
       // Goes through Add(PE_Prop), so the same duplicate-name rule applies.
       return Add(new PE_Prop(sName, sVal));
+    }
+
+    protected override void OnClearComplete()
+    {
+      m_htPropIndex.Clear();
+    }
+
+    protected override void OnRemoveComplete(int index, object value)
+    {
+      RebuildIndex();
+    }
+
+    private void RebuildIndex()
+    {
+      m_htPropIndex.Clear();
+      for(int i = 0; i < List.Count; i++)
+      {
+        string sName = ((PE_Prop)List[i]).Name;
+        if(sName != null && !m_htPropIndex.ContainsKey(sName))
+          m_htPropIndex.Add(sName, i);
+      }
     }
   } 
 
