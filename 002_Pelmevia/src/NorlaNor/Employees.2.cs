@@ -540,6 +540,7 @@ namespace Pelmevia.NorlaNor
             }
             catch (Exception ex)
             {
+                this.Cursor = Cursors.Default;
                 MessageBox.Show("Error uploading changes to clocks. Please see the log file.", "Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 PelmeviaLogger.Log(WtLogLevel.DEBUG, "error in offerSaveClockData(): " + ex.Message);
                 enableAndUnlockClock();
@@ -695,6 +696,7 @@ namespace Pelmevia.NorlaNor
             catch (Exception ex)
             {
                 PelmeviaLogger.Log(WtLogLevel.DEBUG, ex.Message);
+                throw;
             }
             return extraLogInfo;
         }
@@ -807,6 +809,7 @@ namespace Pelmevia.NorlaNor
             catch (Exception ex)
             {
                 PelmeviaLogger.Log(WtLogLevel.DEBUG, ex.Message);
+                throw;
             }
             return extraLogInfo;
         }
