@@ -1143,7 +1143,8 @@ namespace Pelmevia.NorlaNor
 					// without saving.
 					case 1008:        // record updated since we started editing it
 					{
-						_sqlTran.Rollback();
+						if (_sqlTran.Connection != null)
+							_sqlTran.Rollback();
 
 						WaspLogger.Log(WtLogLevel.error, "errno=" + ex.GetErrorNumber() +
 							"; Error Description=" + ex.Message);
@@ -1184,7 +1185,8 @@ namespace Pelmevia.NorlaNor
 					// handle timeout exception error
 					case 1010:
 					{
-						_sqlTran.Rollback();
+						if (_sqlTran.Connection != null)
+							_sqlTran.Rollback();
 
 						MessageBox.Show(WtLanguageStrings.EMPLOYEE_ERROR_MSG_HANDLE_SQLTIMEOUT,
 							Text,
@@ -1199,13 +1201,15 @@ namespace Pelmevia.NorlaNor
 
 					default:
 					{
-						_sqlTran.Rollback();
+						if (_sqlTran.Connection != null)
+							_sqlTran.Rollback();
 
 						WaspLogger.Log(WtLogLevel.error, "errno=" + ex.GetErrorNumber() +
 							"; Error Description=" + ex.Message);
 
 						MessageBox.Show("Error saving user: " + ex.Message, "Error");
 
+						bResult = false;
 						break;
 					}
 				}
@@ -1215,7 +1219,9 @@ namespace Pelmevia.NorlaNor
 				WaspLogger.Log(WtLogLevel.error, "Exception saving user: " + ex.Message);
 
 				MessageBox.Show("Failed to save the user: " + ex.Message, "Error");
-				_sqlTran.Rollback();
+				bResult = false;
+				if (_sqlTran != null && _sqlTran.Connection != null)
+					_sqlTran.Rollback();
 			}
 			finally
 			{
