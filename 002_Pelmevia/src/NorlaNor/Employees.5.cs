@@ -295,9 +295,10 @@ WaspLogger.Log(WtLogLevel.error, "Employees function fptpDB() encountered error:
                     }
                 }
             }
-            catch (SqlException)
+            catch (WtDbException ex)
             {
-                sqlTran.Rollback();
+                WaspLogger.Log(WtLogLevel.error, "Error in UpdateEmployeeClocksFromGrid(): " + ex.Message);
+                throw;
             }
             catch (Exception ex)
             {
