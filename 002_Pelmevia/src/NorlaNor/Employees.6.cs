@@ -40,6 +40,7 @@ namespace Pelmevia.NorlaNor
             PopulateJobTitle();
             
             Cursor = Cursors.WaitCursor;
+            var nPrevEmpKey = curEmpKey;
             curEmpKey = nEmpKey;
 
             // Only an existing record needs the dirty check and a fresh retrieve. A new employee
@@ -66,7 +67,12 @@ namespace Pelmevia.NorlaNor
                     
                 }
                 else
-                    { return; }
+                {
+                    curEmpKey = nPrevEmpKey;
+                    Cursor = Cursors.Default;
+                    ResumeLayout();
+                    return;
+                }
             }
             else
             {
