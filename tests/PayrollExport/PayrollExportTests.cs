@@ -160,6 +160,65 @@ namespace Pelmevia.Tests.PayrollExport
 			}
 		}
 
+		[Fact]
+		public void PayrollExportFormKeepsTheDepartmentFilterWhenInactiveEmployeesAreShown()
+		{
+			string sRun = Guid.NewGuid().ToString("N").Substring(0, 8);
+			Members.PopulateGlobals();
+			DateTime dtFrom = DateTime.MinValue, dtTo = DateTime.MinValue;
+			Members.GetPayPeriod(-1, ref dtFrom, ref dtTo);
+			int nDept = Insert(new WtDepartment { DeptName = "PS" + sRun, DeptExtCode = "S" + sRun, RecordStatus = 1 }, WtDepartment.CD_DEPT_ID);
+			int nOther = Insert(new WtDepartment { DeptName = "PT" + sRun, DeptExtCode = "T" + sRun, RecordStatus = 1 }, WtDepartment.CD_DEPT_ID);
+			int nGroup = Insert(new WtGroups { GrpName = "PS" + sRun, RecordStatus = 1, GrpExpSchOrAct = 0 }, WtGroups.CD_GRP_ID);
+			int nEmp = AddEmployee(9421, nDept, nGroup, dtFrom, 480, 0);
+			int nOut = AddEmployee(9422, nOther, nGroup, dtFrom, 240, 0);
+			string sFile = Path.Combine(Path.GetTempPath(), "payroll-" + sRun + ".csv");
+			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Wasp Technologies\CyvaVik5\Options");
+			object oldCode = key.GetValue("PayrollExportCode");
+			StartupPacket oldPacket = Members.m_StartupPacket;
+			WtEmployee oldLoggedIn = Members.m_LoggedInEmployee;
+			try
+			{
+				key.SetValue("PayrollExportCode", "R");
+				Members.m_StartupPacket = new StartupPacket();
+				Members.m_LoggedInEmployee = new WtEmployee { EmpSecuritylevel = 1 };
+				List<string> messages = new List<string>();
+				RunOnUiThread(messages, () =>
+				{
+					FormPayrollExport form = new FormPayrollExport();
+					typeof(PayrollExportMgr).GetMethod("LoadPEXmlFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<PayrollExportMgr>(form, "m_PayrollExportManager"),
+						new object[] { Path.Combine(Path.GetDirectoryName(typeof(PayrollExportMgr).Assembly.Location), "PE_ROW.xml") });
+					form.Show();
+					System.Windows.Forms.Application.DoEvents();
+					// one department picked, then inactive employees shown too
+					System.Windows.Forms.ComboBox depts = Field<System.Windows.Forms.ComboBox>(form, "cbFilterDept");
+					depts.SelectedIndex = depts.Items.Cast<Pelmevia.Utility.WaspMembers.WtDualObject>().ToList().FindIndex(d => d.Name == "PS" + sRun);
+					Field<System.Windows.Forms.CheckBox>(form, "cbShow").Checked = true;
+					typeof(FormPayrollExport).GetMethod("PerformExport", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { sFile, false });
+					form.Close();
+				}, "the payroll export form");
+				Assert.Equal(new[] { "Payroll export completed successfully." }, messages.ToArray());
+				string[] lines = File.ReadAllLines(sFile);
+				Assert.Contains(lines, s => s.StartsWith("9421,"));
+				Assert.DoesNotContain(lines, s => s.StartsWith("9422,"));
+			}
+			finally
+			{
+				if (oldCode == null) key.DeleteValue("PayrollExportCode", false); else key.SetValue("PayrollExportCode", oldCode);
+				key.Close();
+				Members.m_StartupPacket = oldPacket;
+				Members.m_LoggedInEmployee = oldLoggedIn;
+				File.Delete(sFile);
+				foreach (int n in new[] { nEmp, nOut })
+				{
+					m_sql.Exec("DELETE FROM totals WHERE emp_key = @p0", n);
+					m_sql.Exec("DELETE FROM employee WHERE emp_key = @p0", n);
+				}
+				m_sql.Exec("DELETE FROM department WHERE dept_id IN (@p0, @p1)", nDept, nOther);
+				m_sql.Exec("DELETE FROM groups WHERE grp_id = @p0", nGroup);
+			}
+		}
+
 		/// <summary>An active employee with the pay period's totals (minutes) from its first day.</summary>
 		static int AddEmployee(int nEmpId, int nDept, int nGroup, DateTime dtFirstDay, int nRegular, int nOvertime)
 		{

@@ -557,8 +557,7 @@ namespace Pelmevia.NorlaNor
 
 		private void cbShow_CheckedChanged(object sender, System.EventArgs e)
 		{
-			LoadEmployees(!cbShow.Checked, -1, -1, m_bQuickBooksExport);
-			RefreshGridUILayout();
+			LoadEmployees();
 		}
 
 		private void cbApprove_CheckedChanged(object sender, System.EventArgs e)
@@ -756,7 +755,7 @@ namespace Pelmevia.NorlaNor
 
 		/// <summary>
 		/// Fills m_dictQBListId2Name from QB, mapping each qualifying employee's list id to its
-		/// flag string. Reports whether any flag was non-empty. The connection is always closed in
+		/// flag string. Reports whether the read succeeded and any flag was non-empty. The connection is always closed in
 		/// finally.
 		/// </summary>
 		bool LoadQuickBooksEmployeesHash()
@@ -796,7 +795,7 @@ namespace Pelmevia.NorlaNor
 							}
 
 							// A repeated list id makes Add throw ArgumentException. The catch
-							// below only logs it, and the map stays partly filled.
+							// below logs it and reports failure.
 							m_dictQBListId2Name.Add(sQbListId , sQbAllowed);
 						}
 					}
@@ -813,19 +812,23 @@ namespace Pelmevia.NorlaNor
 				else
 				{
 					MessageBox.Show(WtLanguageStrings.IMPEXP_CANNOTESTABLISHAQUICKBOOKSCONNECTION, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					bSuccess = false;
 				}
 			}
 			catch(System.Runtime.InteropServices.COMException ex )
 			{
 				WaspLogger.Log(WtLogLevel.error, ex.Message);
+				bSuccess = false;
 			}
 			catch(WtQbException ex  )
 			{
 				WaspLogger.Log(WtLogLevel.error, QuickBooks.WtQbManager.GetWtQbExceptionVerboseErrorMessage(ex));
+				bSuccess = false;
 			}
 			catch(Exception ex)
 			{
 				WaspLogger.Log(WtLogLevel.error, ex.Message);
+				bSuccess = false;
 			}
 			finally
 			{
@@ -1164,8 +1167,8 @@ namespace Pelmevia.NorlaNor
 
 		/// <summary>
 		/// Builds every line in memory from the scheme's field list, then writes the optional
-		/// header row and the lines to sFile with the scheme's separator. Errors are only logged;
-		/// the user sees no message for them.
+		/// header row and the lines to sFile with the scheme's separator. Errors are logged and
+		/// shown to the user.
 		/// </summary>
 		private void PerformExport(string sFile, bool bCustom)
 		{
@@ -2158,6 +2161,7 @@ namespace Pelmevia.NorlaNor
 			catch(Exception ex)
 			{
 				WaspLogger.Log(WtLogLevel.error, ex.Message);
+				MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
