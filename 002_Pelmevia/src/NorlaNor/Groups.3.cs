@@ -603,9 +603,13 @@ namespace Pelmevia.NorlaNor
                                 break;
                             case DialogResult.No: //Discard changes (settings are lost, view reloads existing).
                                 // Rebuilds the screen from the database and discards the user's
-                                // edits. PopulateMealBreakTypes adds items again without clearing
-                                // the combos here.
+                                // edits. The break and meal combos are cleared before
+                                // PopulateMealBreakTypes adds their items again.
                                 PopulatePayrollCodes();
+                                cbB1Type.Items.Clear();
+                                cbB2Type.Items.Clear();
+                                cbM1Type.Items.Clear();
+                                cbM2Type.Items.Clear();
                                 PopulateMealBreakTypes();
                                 SetupFirstDay();
                                 LoadGroup();
