@@ -396,10 +396,10 @@ namespace Pelmevia.NorlaNor
                         bResume = true;
 
                         DateTime dtTime = wtTwo.Value;
-                        // After SetRelativeDates, the previous out is on day 7 only when it
-                        // belongs to row 7 and does not cross midnight. That pair is the week wrap
-                        // to row 1, so it is not counted as an overlap.
-                        if (dtTime.Day == 7)
+                        // After SetRelativeDates, a row 7 out that does not cross midnight is on
+                        // day 7. That pair is the week wrap to row 1, so it is not counted as an
+                        // overlap.
+                        if (dtTime.Day == 7 && wtTwo == wtScheduleOut7)
                             bResume = false;
                     }
                 }
@@ -409,7 +409,7 @@ namespace Pelmevia.NorlaNor
                     {
                         bResume = true;
 
-                        if (wtTwo.Value.Day == 7)
+                        if (wtTwo.Value.Day == 7 && wtTwo == wtScheduleOut7)
                             bResume = false;
                     }
                 }
@@ -1051,10 +1051,10 @@ namespace Pelmevia.NorlaNor
             {
                 lblInEarlyInInfo.Text = "Employees who punch in before their scheduled In time will be paid starting at the scheduled time.";
                 lblInEarlyInInfo.ForeColor = System.Drawing.Color.Red;
-                numPrelim.Enabled = true;
                 // Unchecking the buffer runs its handler, which zeroes numPrelim. numPrelim is
                 // then re-enabled as a plain preliminary period.
                 checkInShiftBuffer.Checked = false;
+                numPrelim.Enabled = true;
                 checkInShiftBuffer.Enabled = false;
                 UpdateInLabel();
             }
