@@ -108,8 +108,8 @@ namespace Pelmevia.NorlaNor
             {
                 lblOutLateOutInfo.Text = "Employees who punch out after their scheduled Out time will be paid up to the scheduled time only.";
                 lblOutLateOutInfo.ForeColor = System.Drawing.Color.Red;
-                numConclude.Enabled = true;
                 checkOutShiftBuffer.Checked = false;
+                numConclude.Enabled = true;
                 checkOutShiftBuffer.Enabled = false;        // when not paying past out time shift buffer is not availaible
             }
             UpdateOutLabel();
@@ -617,11 +617,10 @@ namespace Pelmevia.NorlaNor
                                  rbB1Prior,
                                  rbB1Daily,
                                  false);
-            // Calling the type handler directly re-applies the selected type. That resets this
-            // break's duration, required time, auto flag and Prior/Daily choice to that type's
-            // defaults, and refreshes the label from the reset values. So toggling the break on or
-            // off always discards the entered times.
-            cbB1Type_SelectedIndexChanged(null, null);
+            // Re-applies which controls the selected type allows to be edited, keeping this
+            // break's entered values. In/out-only mode keeps its locked setup.
+            if (!cbInOutOnly.Checked)
+                BreakMealTypeChangedNoValueReset(cbB1Type.SelectedIndex, wtTimeB1Duration, cbB1Auto, wtTimeB1Required, rbB1Prior, rbB1Daily);
             // The group box is enabled only after the controls inside it have been set up, and it
             // follows the checkbox directly.
             gbBreak1.Enabled = cbBreak1.Checked;
@@ -825,9 +824,9 @@ namespace Pelmevia.NorlaNor
                                  rbB2Prior,
                                  rbB2Daily,
                                  false);
-            // Same as for break 1: re-applying the type resets break 2's values whenever the break
-            // is turned on or off.
-            cbB2Type_SelectedIndexChanged(null, null);
+            // Same as for break 1: re-applies the type's enabled controls, keeping break 2's values.
+            if (!cbInOutOnly.Checked)
+                BreakMealTypeChangedNoValueReset(cbB2Type.SelectedIndex, wtTimeB2Duration, cbB2Auto, wtTimeB2Required, rbB2Prior, rbB2Daily);
             gbBreak2.Enabled = cbBreak2.Checked;
         }
 
@@ -1003,9 +1002,9 @@ namespace Pelmevia.NorlaNor
                                  rbM1Prior,
                                  rbM1Daily,
                                  true);
-            // Same as for the breaks: re-applying the type resets meal 1's values whenever the
-            // meal is turned on or off.
-            cbM1Type_SelectedIndexChanged(null, null);
+            // Same as for the breaks: re-applies the type's enabled controls, keeping meal 1's values.
+            if (!cbInOutOnly.Checked)
+                BreakMealTypeChangedNoValueReset(cbM1Type.SelectedIndex, wtTimeM1Duration, cbM1Auto, wtTimeM1Required, rbM1Prior, rbM1Daily);
             gbMeal1.Enabled = cbMeal1.Checked;
         }
 

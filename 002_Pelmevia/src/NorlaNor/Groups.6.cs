@@ -70,9 +70,10 @@ namespace Pelmevia.NorlaNor
 		{
 			Meal2Setup();
 			BreakMealInfoChanged(lblM2TypeInfo, cbM2Type.SelectedIndex, wtTimeM2Duration, cbM2Auto, wtTimeM2Required, rbM2Prior, rbM2Daily, true);
-			// The type change handler runs after Meal2Setup so the duration and option fields get
-			// the defaults of the current type once their enabled state is set.
-			cbM2Type_SelectedIndexChanged(null, null);
+			// Re-applies the type's enabled controls after Meal2Setup, keeping meal 2's values.
+			// In/out-only mode keeps its locked setup.
+			if (!cbInOutOnly.Checked)
+				BreakMealTypeChangedNoValueReset(cbM2Type.SelectedIndex, wtTimeM2Duration, cbM2Auto, wtTimeM2Required, rbM2Prior, rbM2Daily);
 			// The group box is enabled last; in in/out mode it becomes enabled because Meal2Setup
 			// checked cbMeal2, though its fields stay locked.
 			gbMeal2.Enabled = this.cbMeal2.Checked;
