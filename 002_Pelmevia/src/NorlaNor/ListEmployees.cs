@@ -656,6 +656,8 @@ namespace Pelmevia.NorlaNor
                             GridHelper.SaveGridSettings(Members.m_LoggedInEmployee.EmpKey, this.Name, employeeGrid);
                             GetEmployees();
                         }
+                        else
+                            return;
 
                         // Fingerprints are stored by badge number. A badge that getBadgeFromEmpKey
                         // cannot read as a number gives -1, which is reported as an error instead
