@@ -702,6 +702,8 @@ namespace Pelmevia.NorlaNor
 
 		private void groupGrid_DoubleClick(object sender, System.EventArgs e)
 		{
+			if ( groupGrid.SelectedItems.Count == 0 )
+				return;
 			EditGroup();		
 		}
 
@@ -874,11 +876,11 @@ namespace Pelmevia.NorlaNor
 		{
 			int nId = Convert.ToInt32(groupGrid.SelectedItems[0].GetRow().Cells[0].Value);
 			Pelmevia.Generated.WtGroups groupCpy = GroupRules.Duplicate( nId );
-			groupCpy.GrpName = "";
-			groupCpy.GrpId = 0;
-
 			if ( null != groupCpy )
 			{
+				groupCpy.GrpName = "";
+				groupCpy.GrpId = 0;
+
 				Groups groupVars = new Groups( -1, null, groupCpy );
 				groupVars.ShowDialog();				
 				GridHelper.SaveGridSettings( Members.m_LoggedInEmployee.EmpKey, this.Name, groupGrid );
