@@ -77,7 +77,10 @@ namespace Pelmevia.NorlaNor
                     try
                     {
                         AppSetup();
-                        PECommandLine.ParseCommandLine(args);
+                        if (CyvaVik.Members.m_sServerVersion.StartsWith(m_sServerVersion))
+                        {
+                            PECommandLine.ParseCommandLine(args);
+                        }
                     }
                     catch (Exception e)
                     {
@@ -218,6 +221,7 @@ namespace Pelmevia.NorlaNor
                     WaspLogger.Log(WtLogLevel.error, "Error connecting to the service: The Service is the wrong version. Expecting " + m_sServerVersion + " Server Is:" + CyvaVik.Members.m_StartupPacket.sServerVersion);
                     MessageBox.Show("Failed to connect to the Time Server because it is the wrong version. You need to make sure the server and client are all the latest version. This client is expecting " + m_sServerVersion + ". The program can not run without the Time Server so it will exit. Current Time Server Version: " + CyvaVik.Members.m_StartupPacket.sServerVersion, "Time Server Version Incorrect");
                     Application.Exit();
+                    return;
                 }
 
                 if (!InitializeDatabase())
@@ -874,6 +878,10 @@ namespace Pelmevia.NorlaNor
             try
             {
                 AppSetup();
+                if (!CyvaVik.Members.m_sServerVersion.StartsWith(m_sServerVersion))
+                {
+                    return;
+                }
 
                 // set the control's background and font colors to standard XP colors
                 // this can be overriden by the theme
