@@ -490,7 +490,7 @@ namespace Pelmevia.NorlaNor
     private int CheckDirty()
     {
       // 0 means the caller may go on and 1 means stay put. "No" returns 0 and drops the changes.
-      // "Yes" returns whatever Save returns, and Save returns 1 only when the totals differ.
+      // "Yes" returns whatever Save returns, and Save returns 1 when the totals differ or the save fails.
       int nResult = 0;
       if (m_bDirty == true)
       {
@@ -709,8 +709,10 @@ namespace Pelmevia.NorlaNor
       catch (Exception ex)
       {
         PelmeviaLogger.Log(WtLogLevel.Error, "Exception saving make up data to database: " + ex.Message);
-        // Errors here are logged but not shown. nReturn stays 0, so CheckDirty callers carry on as
-        // if the save had worked.
+        // Errors here are logged and shown. nReturn is set to 1, so CheckDirty callers stay put
+        // and the edits remain on screen.
+        MessageBox.Show("Error saving the makeup time: " + ex.Message, "Error");
+        nReturn = 1;
         if (myTransaction != null)
           myTransaction.Rollback();
       }
