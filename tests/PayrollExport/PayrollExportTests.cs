@@ -84,6 +84,8 @@ namespace Pelmevia.Tests.PayrollExport
 				// employee id, regular and overtime hours, department code
 				Assert.Equal(new[] { "9401 15.50 1.25 D" + sRun, "9402 6. 0 D" + sRun },
 					lines.Skip(1).Select(s => s.Split(',')).Select(f => f[1] + " " + f[2] + " " + (f[4] == "" ? "0" : f[4]) + " " + f[9]).OrderBy(s => s).ToArray());
+				// no group option given: the group column holds each employee's own group
+				Assert.Equal(new[] { "PE" + sRun, "PE" + sRun }, lines.Skip(1).Select(s => s.Split(',')[8]).ToArray());
 			}
 			finally
 			{

@@ -20,6 +20,7 @@ namespace Pelmevia.NorlaNor
 				int nPayPeriod, string sDept, string sGroup, bool bSalaryOverrideOption ) {
 
 			bool bAbsenceAdjusted = false;
+			bool bFileWritten = false;
 			try {
 
 				Hashtable hsCaptions = new Hashtable();
@@ -141,7 +142,7 @@ namespace Pelmevia.NorlaNor
 						 peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_CodeDay ) ||
 						 peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_CodeDate ) ) {
 						PE_UtilFunc.PE_CollectCodesAndHours( dtEmployee.EmpKey, dtStart, dtEnd,
-							                                 ref qsCollectionCodes, ref qnCollectionValues, ref qsCollectionDates, dtGroup, bSalaryAdjustment );
+							                                 ref qsCollectionCodes, ref qnCollectionValues, ref qsCollectionDates, dtEmployeeGroup, bSalaryAdjustment );
 						if ( qsCollectionCodes.Count > 0 ) {
 							bEmpHasTimePerCodePerDayInAPayPeriod = true;
 						}
@@ -149,13 +150,13 @@ namespace Pelmevia.NorlaNor
 
 					bool bEmpHasTimePerCodePerPayPeriod = false;
 					DateTime dtCollectionDate = DateTime.MinValue;
-					if ( peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_PayCode_PP ) ||
-						 peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_Totals_PP ) ) {
-						// This call fills the same queues as the per-day collection above. If both
-						// kinds of iterator field are present, the per-day branch below is taken
-						// first and consumes entries added by both calls.
+					if ( !bEmpHasTimePerCodePerDayInAPayPeriod &&
+						 ( peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_PayCode_PP ) ||
+						   peFile.Fields.HasField( PE_FieldList.PEFields.IteratorElem_Totals_PP ) ) ) {
+						// This call fills the same queues as the per-day collection above, so it is
+						// only made when the per-day collection found no codes.
 						PE_UtilFunc.PE_CollectCodesAndHours_PP( dtEmployee.EmpKey, dtStart, dtEnd,
-							ref qsCollectionCodes, ref qnCollectionValues, ref qsCollectionDates, dtGroup, bSalaryAdjustment );
+							ref qsCollectionCodes, ref qnCollectionValues, ref qsCollectionDates, dtEmployeeGroup, bSalaryAdjustment );
 						if ( qsCollectionCodes.Count > 0 ) {
 							bEmpHasTimePerCodePerPayPeriod = true;
 						}
@@ -183,7 +184,7 @@ namespace Pelmevia.NorlaNor
 						int nColumn = 0;
 
 						// consume one return code and one return value from the queue, if we're iterating
-						if ( bEmpHasTimePerCodePerDayInAPayPeriod ) {
+						if ( bEmpHasTimePerCodePerDayInAPayPeriod && qsCollectionCodes.Count > 0 ) {
 							sRowCode = (string) qsCollectionCodes.Dequeue();
 							sRowValue = ((double) qnCollectionValues.Dequeue()).ToString();
 							dtCollectionDate = (DateTime) qsCollectionDates.Dequeue();
@@ -231,7 +232,7 @@ namespace Pelmevia.NorlaNor
 									break;
 
 								case PE_FieldList.PEFields.GroupName:
-									sValue = dtGroup.GrpName;
+									sValue = dtEmployeeGroup.GrpName;
 									break;
 
 								// Both dates come from PE_PayrollPP and are stored in locals that
@@ -422,7 +423,7 @@ namespace Pelmevia.NorlaNor
 								case PE_FieldList.PEFields.Abs_Hrs_Day:
 									PE_UtilFunc.PE_HoursPerDay( dtEmployee.EmpKey, CyvaVik.Members.GetServerTime().Date,
 										                        ref nSecondsReg, ref nSecondsOT, ref nSecondsOT2, ref nSecondsAbs );
-									sValue = nSecondsReg.ToString();
+									sValue = nSecondsAbs.ToString();
 									bEmpHasHours |= PE_UtilFunc.PE_ValueHasHours( peField, sValue );
 									break;
 
@@ -798,6 +799,7 @@ namespace Pelmevia.NorlaNor
 				writer.WriteLine( sbLine.ToString() );
 				writer.Flush();
 				writer.Close();
+				bFileWritten = true;
 
 				// bAbsenceAdjusted is shared across all employees. It is set by any absence
 				// collection that trimmed time, and it only chooses which completion message is
@@ -808,9 +810,13 @@ namespace Pelmevia.NorlaNor
 					MessageBox.Show( "Payroll completed successfully. Some absence time was adjusted to prevent exporting more paid time then entered. The adjusted reported absence time was done according to the payroll code settings, priority being given to absences marked with codes set for accrual tracking." );
 				}
 			} catch ( Exception ex ) {
-				// Any failure, including a file that cannot be written, is only logged here; no
-				// message box is shown for it.
+				// Any failure, including a file that cannot be written, is logged here. One that
+				// comes before the file is written is also shown in a message box; after that only
+				// the completion message is left to fail.
 				PelmeviaLogger.Log( WtLogLevel.error, ex.Message );
+				if ( !bFileWritten ) {
+					MessageBox.Show( ex.Message );
+				}
 			}
 		} // sub
 
@@ -976,24 +982,29 @@ namespace Pelmevia.NorlaNor
 
 			// Bracketed options are found in all arguments joined with no separator, so a name may
 			// span several arguments, and any spaces between those arguments are lost. The value
-			// runs up to the first closing bracket found anywhere in the string.
+			// runs up to the first closing bracket after its opening one; without one it stays
+			// empty.
 			if ( sTemp.IndexOf( "/(" ) >= 0 ) {
 				int nStart = ( sTemp.IndexOf( "/(" ) + 2 );
-				int nEnd = ( sTemp.IndexOf( ")" ) - 1 );
-				sDept = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				int nEnd = ( sTemp.IndexOf( ")", nStart ) - 1 );
+				if ( nEnd >= nStart - 1 ) {
+					sDept = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				}
 			}
 			if ( sTemp.IndexOf( "/{" ) >= 0 ) {
 				int nStart = ( sTemp.IndexOf( "/{" ) + 2 );
-				int nEnd = ( sTemp.IndexOf( "}" ) - 1 );
-				sGroup = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				int nEnd = ( sTemp.IndexOf( "}", nStart ) - 1 );
+				if ( nEnd >= nStart - 1 ) {
+					sGroup = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				}
 			}
-			// The file name starts after the last "/[" but ends at the first "]". A closing
-			// bracket that appears earlier in the joined string gives a negative length, and
-			// Substring then throws.
+			// The file name starts after the last "/[" and ends at the first "]" after it.
 			if ( sTemp.LastIndexOf( "/[" ) >= 0 ) {
 				int nStart = ( sTemp.LastIndexOf( "/[" ) + 2 );
-				int nEnd = ( sTemp.IndexOf( "]" ) - 1 );
-				sFile = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				int nEnd = ( sTemp.IndexOf( "]", nStart ) - 1 );
+				if ( nEnd >= nStart - 1 ) {
+					sFile = sTemp.Substring( nStart, nEnd - nStart + 1 );
+				}
 			}
 
 			// A file name is required even for the QuickBooks export, which never uses it.
