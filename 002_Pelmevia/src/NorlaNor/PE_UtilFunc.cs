@@ -185,6 +185,8 @@ namespace Pelmevia.NorlaNor
 
                 //prepare any data type field
                 PE_PostFormatField(ref sVal, fld);
+
+                PE_FormatField(ref sVal, sFiller, nLen);
             }
             catch (Exception e)
             {
@@ -213,7 +215,6 @@ namespace Pelmevia.NorlaNor
                 PE_FormatField(ref s2, sFiller2, nLen2);
 
                 //prepare any data type field
-                PE_PostFormatField(ref s1, fld);
                 PE_PostFormatField(ref s2, fld);
             }
             catch (Exception e)
@@ -1810,6 +1811,8 @@ namespace Pelmevia.NorlaNor
                     int nTotalAbsTime = resAbs.GetValueAsInt("total", i);
                     htHours.Enqueue(nTotalAbsTime/60.0);
                 }
+
+                bRet = true;
             }
             catch (Exception e)
             {
@@ -2495,21 +2498,31 @@ namespace Pelmevia.NorlaNor
                     {
                         //weeks before + days each week
                         int nSerial = i * 7 + j;
-
-                        // Rows beyond the result set are skipped, so a short period or missing
-                        // timecards leave the later panels at zero.
-                        if (res.RowCount > nSerial)
+                        DateTime dtDay = dtFrom.AddDays(nSerial).Date;
+                        int nRow = -1;
+                        for (int r = 0; r < res.RowCount; r++)
                         {
-                            nRegWk += (res.GetValueAsString(WtTimecards.CD_TC_REG_HRS, nSerial) != "") ?
-                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_REG_HRS, nSerial))
+                            if (CyvaVik.Members.TcDateToDateTime(res.GetValueAsString(WtTimecards.CD_TC_DATE, r)).Date == dtDay)
+                            {
+                                nRow = r;
+                                break;
+                            }
+                        }
+
+                        // Days without a timecard row are skipped, so a short period or missing
+                        // timecards leave those days at zero.
+                        if (nRow >= 0)
+                        {
+                            nRegWk += (res.GetValueAsString(WtTimecards.CD_TC_REG_HRS, nRow) != "") ?
+                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_REG_HRS, nRow))
                                 : 0;
 
-                            nOtWk += (res.GetValueAsString(WtTimecards.CD_TC_OVT_HRS, nSerial) != "") ?
-                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_OVT_HRS, nSerial))
+                            nOtWk += (res.GetValueAsString(WtTimecards.CD_TC_OVT_HRS, nRow) != "") ?
+                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_OVT_HRS, nRow))
                                 : 0;
 
-                            nOt2Wk += (res.GetValueAsString(WtTimecards.CD_TC_OVT2_HRS, nSerial) != "") ?
-                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_OVT2_HRS, nSerial))
+                            nOt2Wk += (res.GetValueAsString(WtTimecards.CD_TC_OVT2_HRS, nRow) != "") ?
+                                Convert.ToInt32(res.GetValueAsString(WtTimecards.CD_TC_OVT2_HRS, nRow))
                                 : 0;
 
                             WtSqlSelect at = new WtSqlSelect();
@@ -3004,9 +3017,16 @@ namespace Pelmevia.NorlaNor
                         {
                             int nScheduled = PE_UtilFunc.PE_Scheduled_Hrs_Day(emp.GroupId, dtTmp.Date);
 
+                            WtSqlSelect selDayPunch = new WtSqlSelect();
+                            selDayPunch.AddFromTable("attendance_punches");
+                            selDayPunch.AddSelectColumn("Count(*)");
+                            selDayPunch.AddWhereCriteria("tc_emp", WtSqlOp.Ops.Equal, emp.EmpKey);
+                            selDayPunch.AddWhereCriteria("tc_date", WtSqlOp.Ops.GreaterThanEqualTo, dtTmp.Date);
+                            selDayPunch.AddWhereCriteria("tc_date", WtSqlOp.Ops.LessThanEqualTo, dtTmp.Date);
+                            int nDayPunchCount = selDayPunch.ExecuteSql().GetValueAsInt(0, 0);
 
                             if (hr_reg + hr_ot + hr_ot2 < nScheduled
-                                && nPunchCount > 0)
+                                && nDayPunchCount > 0)
                             {
                                 hr_reg = hr_reg + hr_ot + hr_ot2 - nPaidAbs;
                             }
