@@ -625,8 +625,7 @@ namespace Pelmevia.NorlaNor {
 
         /// <summary>
         /// This scans for the first field whose FieldName equals the name of fldType. When nothing
-        /// matches, rc is left on the last field, so the last field comes back. It returns null
-        /// only for an empty list.
+        /// matches, or the list is empty, it returns null.
         /// </summary>
         public PE_Field GetFieldOfType(PEFields fldType)
         {
@@ -643,9 +642,9 @@ namespace Pelmevia.NorlaNor {
                 string fldName = rc.Properties[PE_PropList.PEProperties.FieldName];
 
                 if (fldTypeStr == fldName)
-                    break;
+                    return rc;
             }
-            return rc;
+            return null;
         }
     }
     
