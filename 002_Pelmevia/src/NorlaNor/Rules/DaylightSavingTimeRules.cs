@@ -326,7 +326,7 @@ namespace Pelmevia.NorlaNor.Rules
             {
                 result = false;
                 WaspLogger.Log(WtLogLevel.error, "Exception in DaylightSavingTimeRules.UpdateTimecardTcRawAdjust " + e.Message);
-                if (subTxn.Connection != null)
+                if (subTxn != null && subTxn.Connection != null)
                 {
                     subTxn.Rollback();
 
