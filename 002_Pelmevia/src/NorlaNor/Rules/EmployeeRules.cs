@@ -374,7 +374,7 @@ namespace Pelmevia.NorlaNor.Rules
                                 // change badge to next available
                                 WtSqlCmd maxBadge = new WtSqlCmd();
                                 maxBadge.AddTable("employee");
-                                maxBadge.AddSelectColumn("max(badge_no) as 'max'");
+                                maxBadge.AddSelectColumn("max(right(replicate('0', 20) + badge_no, 20)) as 'max'");
                                 WtSqlResults resultBadge = maxBadge.ExecuteSql();
                                 // The next badge is the highest existing badge number plus one,
                                 // for example a maximum of 1047 gives 1048; a non-numeric maximum
