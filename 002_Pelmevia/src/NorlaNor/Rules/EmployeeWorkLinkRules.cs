@@ -214,7 +214,10 @@ namespace Pelmevia.NorlaNor.Rules
                     WtEmployee a_WtEmployee_GenerateWorkPairsTable = new WtEmployee();
                     // Runs inside the same transaction, so the pairs are committed together with
                     // the manager_key changes.
-                    GenerateWorkPairsTable(sqlConn, sqlTran, false, ref a_WtEmployee_GenerateWorkPairsTable);
+                    if (!GenerateWorkPairsTable(sqlConn, sqlTran, false, ref a_WtEmployee_GenerateWorkPairsTable))
+                    {
+                        throw new Exception("GenerateWorkPairsTable failed");
+                    }
                     sqlTran.Commit();
                     bVal = true;
                 }
