@@ -147,8 +147,8 @@ namespace Pelmevia.NorlaNor.Rules
                 dbGroup2.RecordStatus = 1;
                 if (dbGroup2.Retrieve(sqlConn, sqlTran))
                 {
-                    // A group with GrpId <= 0 is treated as new and skips this clash check.
-                    if ((dbGroup.GrpId > 0) && (dbGroup2.GrpId != dbGroup.GrpId))
+                    // Any active group with this name other than the one being saved is a clash.
+                    if (dbGroup2.GrpId != dbGroup.GrpId)
                     {
                         throw new WtGroupException(1001);
                     }
@@ -747,13 +747,12 @@ namespace Pelmevia.NorlaNor.Rules
 
                         // nNewShift is the old slot (1 to 7) that becomes the new slot 1. For
                         // example, old 1 and new 3 give 3 - 1 + 1 = 3, and old 3 and new 1 give 7
-                        // - 2 + 1 = 6. When the two are equal, the else branch gives 8, which has
-                        // no pair at key 15.
+                        // - 2 + 1 = 6. When the two are equal, the first branch gives 1.
                         int nNewShift = nNewFirstDay;
                         // Times are rotated by GroupFuncs using this signed day difference,
                         // separately from the pay-type slots below.
                         int nDaysToRotate = nOldFirstDay - nNewFirstDay;
-                        if (nNewShift > nOldFirstDay)
+                        if (nNewShift >= nOldFirstDay)
                         {
                             nNewShift = nNewShift - nOldFirstDay + 1;
                         }
