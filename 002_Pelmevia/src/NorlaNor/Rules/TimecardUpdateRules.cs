@@ -164,6 +164,7 @@ namespace Pelmevia.NorlaNor.Rules
                     }
                 }
 
+                return true;
             }
             catch (Exception exc)
             {
