@@ -232,11 +232,18 @@ namespace Pelmevia.NorlaNor
                 objUpdateEmployee.SetTableName("employee");
                 objUpdateEmployee.AddColumnValue("base_time_zone", sServerTZKey);
 
-                // Only employees whose base_time_zone is an empty string are changed; rows that
-                // already hold a zone keep it.
+                // Only employees whose base_time_zone is an empty string or the reset value -1 are
+                // changed; rows that already hold a zone keep it.
                 objUpdateEmployee.AddWhereCriteria("base_time_zone", "=", "");
 
                 objUpdateEmployee.ExecuteSql(objDbconn, objTransaction);
+
+                WtSqlUpdate objUpdateEmployeeReset = new WtSqlUpdate();
+                objUpdateEmployeeReset.AddFromTable("employee");
+                objUpdateEmployeeReset.SetTableName("employee");
+                objUpdateEmployeeReset.AddColumnValue("base_time_zone", sServerTZKey);
+                objUpdateEmployeeReset.AddWhereCriteria("base_time_zone", "=", "-1");
+                objUpdateEmployeeReset.ExecuteSql(objDbconn, objTransaction);
 
                 // update the clock table
                 WaspLogger.Log(WtLogLevel.DL0, "Updating Clocks");
@@ -247,6 +254,13 @@ namespace Pelmevia.NorlaNor
                 // Same rule as employees: clocks that already hold a zone keep it.
                 objUpdateClock.AddWhereCriteria("clock_time_zone", "=", "");
                 objUpdateClock.ExecuteSql(objDbconn, objTransaction);
+
+                WtSqlUpdate objUpdateClockReset = new WtSqlUpdate();
+                objUpdateClockReset.AddFromTable("clock");
+                objUpdateClockReset.SetTableName("clock");
+                objUpdateClockReset.AddColumnValue("clock_time_zone", sServerTZKey);
+                objUpdateClockReset.AddWhereCriteria("clock_time_zone", "=", "-1");
+                objUpdateClockReset.ExecuteSql(objDbconn, objTransaction);
 
                 // update the punch table -- punches of the last four months whose time zone is null
                 WtSqlSelect objSelectPunches = new WtSqlSelect();
@@ -278,6 +292,14 @@ namespace Pelmevia.NorlaNor
                     objUpdatePunch.AddWhereCriteria("punch_key", "=", sPunchKey);
                     objUpdatePunch.ExecuteSql(objDbconn, objTransaction);
                 }
+
+                // punches reset to -1 take the new zone
+                WtSqlUpdate objUpdatePunchReset = new WtSqlUpdate();
+                objUpdatePunchReset.SetTableName("punch_data");
+                objUpdatePunchReset.AddFromTable("punch_data");
+                objUpdatePunchReset.AddColumnValue("time_zone", sServerTZKey);
+                objUpdatePunchReset.AddWhereCriteria("time_zone", "=", "-1");
+                objUpdatePunchReset.ExecuteSql(objDbconn, objTransaction);
 
                 WaspLogger.Log(WtLogLevel.DL0, "Updating punches in error");
                 WtSqlUpdate objUpdatePunchInError = new WtSqlUpdate();
