@@ -90,7 +90,7 @@ namespace Pelmevia.NorlaNor
 							int time = wtDefaultAbsenseHours.ValueMinutes;
 							bool bOldPaid	 = cbPaidAbsence.Checked;
 							bool bOldOT		 = cbOTAbsence.Checked;
-							int NEWPayCode = (int)gridAbsences.SelectedItems[0].GetRow().Cells["abs_pay_code"].Value;
+							int NEWPayCode = comboCodeAbsence.SelectedIndex >= 0 ? ((Pelmevia.Utility.WaspMembers.WtDualObject)comboCodeAbsence.Items[comboCodeAbsence.SelectedIndex]).Id:-1;
 
 							// remove the current data from the collection, zero out the variables, and put the old data back
 							ClearDirty(Tabs.Absences);
