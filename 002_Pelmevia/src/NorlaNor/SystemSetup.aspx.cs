@@ -380,7 +380,7 @@ namespace Pelmevia.NorlaNor
 
 		private void ClearAllDirty()
 		{
-			for ( Tabs nTab = Tabs.Company; nTab < Tabs.Holidays; nTab++ )
+			for ( Tabs nTab = Tabs.Company; nTab <= Tabs.Holidays; nTab++ )
 				ClearDirty(nTab);
 		}
 
@@ -777,7 +777,7 @@ namespace Pelmevia.NorlaNor
 		/// </summary>
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{
-            if (CheckDirty(TabIndexToTabs(tabControl.SelectedIndex)) != 1)
+            if (CheckDirty(TabIndexToTabs(tabControl.SelectedIndex)) != 3)
             {
                 Close();
             }
