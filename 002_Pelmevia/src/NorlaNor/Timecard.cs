@@ -418,8 +418,7 @@ namespace Pelmevia.NorlaNor
             Sql.AddSelectColumn("tc_prev_time");
             Sql.AddWhereCriteria("tc_edit_emp", "=", m_CurrentEmp.EmpKey);
 
-            // Both ends are inclusive. This range is the same one Save deletes and re-inserts, so
-            // load and save cover exactly the same rows.
+            // Both ends are inclusive. This range is the same one Save deletes.
             Sql.AddWhereCriteria("tc_edit_date", ">=", m_dtPeriodStart.Date);
             Sql.AddWhereCriteria("tc_edit_date", "<=", m_dtPeriodEnd.Date);
 
@@ -1145,8 +1144,8 @@ namespace Pelmevia.NorlaNor
 
         #region Dirty Flag functions
         /// <summary>
-        /// Returns false only when the user cancels. Yes continues whatever Save returns. No
-        /// continues without clearing the flag; the caller's reload then discards the temp copy.
+        /// Returns false when the user cancels or Yes fails to save. No continues without clearing
+        /// the flag; the caller's reload then discards the temp copy.
         /// </summary>
         private bool CheckDirty()
         {
@@ -1156,8 +1155,7 @@ namespace Pelmevia.NorlaNor
                 DialogResult DRes = MessageBox.Show("Some times on this timecard have changed. Do you want to save those changes before continuing? If you choose no, the timecard will be reloaded from the last saved data. If you choose cancel the action will be canceled.", "Save?", MessageBoxButtons.YesNoCancel);
                 if (DRes == DialogResult.Yes)
                 {
-                    Save();
-                    bContinue = true;
+                    bContinue = Save();
                 }
                 else if (DRes == DialogResult.No)
                 {
@@ -1741,7 +1739,8 @@ namespace Pelmevia.NorlaNor
         /// <summary>
         /// Writes one history row under the temp ID for each punch change. The change date and time
         /// hold the punch's new time, while tc_edit_date and tc_edit_time hold the server time.
-        /// PopulateData and Save select history rows by tc_edit_date within the period.
+        /// PopulateData selects history rows by tc_edit_date within the period; Save also takes the
+        /// temp rows dated today.
         /// </summary>
         private void wtTimecard_HistoryChanged(object sender, DateTime dtOld, DateTime dtNew)
         {
@@ -1930,6 +1929,7 @@ namespace Pelmevia.NorlaNor
 
             SqlConnection DbCon = null;
             SqlTransaction tran = null;
+            bool bCommitted = false;
             try
             {
                 DbCon = WtDbConnectionMgr.GetSqlConnection();
@@ -2044,6 +2044,7 @@ namespace Pelmevia.NorlaNor
                             // user's edits are then dropped, and the temp copy is rebuilt from
                             // live data.
                             tran.Rollback();
+                            tran = null;
                             ClearDirty();
                             GetTCPayPeriod();
                             PopulateData();
@@ -2098,8 +2099,11 @@ namespace Pelmevia.NorlaNor
                 SqlSelect.AddSelectColumn("tc_edit_time");
                 SqlSelect.AddSelectColumn("tc_prev_time");
                 SqlSelect.AddWhereCriteria("tc_edit_emp", "=", wtTimecard.m_nTempID);
-                SqlSelect.AddWhereCriteria("tc_edit_date", ">=", m_dtPeriodStart.Date);
-                SqlSelect.AddWhereCriteria("tc_edit_date", "<=", m_dtPeriodEnd.Date);
+                // History rows written in this window are dated with the server's today, which can
+                // lie outside the period being edited.
+                DateTime dtEditToday = CyvaVik.Members.GetServerTime().Date;
+                SqlSelect.AddWhereCriteria("tc_edit_date", ">=", (dtEditToday < m_dtPeriodStart.Date ? dtEditToday : m_dtPeriodStart.Date));
+                SqlSelect.AddWhereCriteria("tc_edit_date", "<=", (dtEditToday > m_dtPeriodEnd.Date ? dtEditToday : m_dtPeriodEnd.Date));
                 SqlResults = SqlSelect.ExecuteSql(DbCon, tran);
 
                 for (int I = 0; I < SqlResults.RowCount; I++)
@@ -2471,6 +2475,8 @@ namespace Pelmevia.NorlaNor
                 // Emails are sent only after the commit succeeds, so a rolled-back save never
                 // notifies anyone.
                 tran.Commit();
+                tran = null;
+                bCommitted = true;
                 // Reloads the temp copy and the grid from the rows just saved. The dirty flag is
                 // cleared after this because loading raises it.
                 PopulateData();
@@ -2488,6 +2494,10 @@ namespace Pelmevia.NorlaNor
             {
                 WaspLogger.Log(WtLogLevel.error, "Exception saving timecards: " + ex.Message);
                 MessageBox.Show("Failed to save the timecards: " + ex.Message, "Error");
+                if (!bCommitted)
+                {
+                    bReply = false;
+                }
                 if (tran != null)
                 {
                     tran.Rollback();
