@@ -297,6 +297,7 @@ namespace Pelmevia.NorlaNor
 
             GetPunches();
             GridSettings();
+            GridColumnSettings();
         }
 
         /// <summary>
