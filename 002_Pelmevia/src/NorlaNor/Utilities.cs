@@ -69,7 +69,7 @@ namespace NorlaNor.Attachments
 		/// The struct is laid out sequentially for marshalling, so field order, types and the fixed
 		/// string sizes must stay as they are; longer strings are cut to fit.
 		/// </summary>
-		public IntPtr iIcon;
+		public int iIcon;
 
 		public uint dwAttributes;
 		/// <summary>
