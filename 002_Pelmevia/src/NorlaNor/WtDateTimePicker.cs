@@ -33,6 +33,8 @@ namespace Pelmevia.NorlaNor
 				m_sFormat = basePicker.CustomFormat;
 			basePicker.Format = DateTimePickerFormat.Custom;
 			basePicker.CustomFormat = m_sFormat;
+			if (basePicker.Value <= DateTimePicker.MinimumDateTime)
+				Value = DateTime.MinValue;
 		}
 
 		private void WtDateTimePicker_Load(object sender, System.EventArgs e)
