@@ -18,6 +18,7 @@ namespace Pelmevia.NorlaNor
             set { m_Severity = value; }
         }
         public WtRestoreTimecardException(string sMsg, SeveritySpec svr)
+            : base(sMsg)
         {
             m_excp = new Exception(sMsg);
             Severity = svr;
