@@ -56,6 +56,8 @@ namespace Pelmevia.NorlaNor
 				int nMins = (m_nHourPart*60) + m_nMinutePart;	
 				if( m_nHourPart < 12 && !m_bIsAM )
 					nMins += (12*60);
+				else if( m_nHourPart == 12 && m_bIsAM && !Hours )
+					nMins -= (12*60);
 				// Do NULL time checking - We do this so that if someone enters 12:00 am has the total, but it is
 				// filtered down to 0
 				if( ( Hours == true ) && ( m_bIsAM ) && ( nMins == (12*60) ) )
@@ -833,12 +835,9 @@ namespace Pelmevia.NorlaNor
                     }
                     else
                     {
-                        // Adding 60 minus the shortfall lands on the wrapped minute inside the
-                        // same hour. For example, 5 with -15 adds 50, giving minute 55? No: the
-                        // shortfall is 15 - 5 = 10, so it adds 60 - 10 = 50 and lands on minute 55
-                        // of the hour before the wrap; read the example above as the intended
-                        // range of 0 to 59.
-                        dtTime = dtTime.AddMinutes(60 - (Math.Abs(nAddMinutes) - dtTime.Minute));
+                        // Moving to the wrapped minute inside the same hour. For example, 5 with
+                        // -15 adds 45, giving minute 50.
+                        dtTime = dtTime.AddMinutes((((dtTime.Minute + nAddMinutes) % 60) + 60) % 60 - dtTime.Minute);
                     }
                 }
                 else
