@@ -468,7 +468,6 @@ namespace Pelmevia.NorlaNor
 
 							tcTimes.Controls.Add(txtTime);
 						
-							if (!m_bNew) AddRow();
 						}
 						else
 						{
@@ -1515,6 +1514,8 @@ namespace Pelmevia.NorlaNor
 								// e is null when reached from NextDay, so there is no validation
 								// to cancel.
 								if (e != null) e.Cancel = true;
+								this.Cursor = Cursors.Default;
+								this.ResumeLayout();
 								return;
 							}
 						}
@@ -1927,11 +1928,11 @@ namespace Pelmevia.NorlaNor
 		private int GetGroupWeeklyOTThreshold ()
 		{
 			int nMinutes = 0;
-			// Weekly thresholds apply when GrpOvtDayOrWk is above 0. The cast binds before the
-			// multiply, so fractional hours are dropped: 40.5 gives 2400.
+			// Weekly thresholds apply when GrpOvtDayOrWk is above 0. Fractional hours count:
+			// 40.5 gives 2430.
 			if (m_CurrentGroup.GrpOvtDayOrWk > 0)
 			{
-				nMinutes = (int)m_CurrentGroup.GrpWklyOvtHrs * 60;
+				nMinutes = (int)(m_CurrentGroup.GrpWklyOvtHrs * 60);
 			}
 			return nMinutes;
 		}
@@ -1941,7 +1942,7 @@ namespace Pelmevia.NorlaNor
 			int nMinutes = 0;
 			if (m_CurrentGroup.GrpOvtDayOrWk > 0)
 			{
-				nMinutes = (int)m_CurrentGroup.GrpWklyOv2Hrs * 60;
+				nMinutes = (int)(m_CurrentGroup.GrpWklyOv2Hrs * 60);
 			}
 			return nMinutes;
 		}
