@@ -266,10 +266,10 @@ namespace Pelmevia.NorlaNor
                 // title.
                 SqlSelect.AddWhereCriteria("emp_key", "=", m_nTempKey);
                 SqlSelect.AddWhereCriteria("adj_date", ">=", m_dtStart.Date);
-                // The upper bound is midnight after the end date, inclusive, so every time on the
-                // end day matches. For example, an end of 5 March 14:00 gives adj_date <= 6 March
+                // The upper bound is midnight after the end date, exclusive, so every time on the
+                // end day matches. For example, an end of 5 March 14:00 gives adj_date < 6 March
                 // 00:00.
-                SqlSelect.AddWhereCriteria("adj_date", "<=", m_dtEnd.AddDays(1).Date);
+                SqlSelect.AddWhereCriteria("adj_date", "<", m_dtEnd.AddDays(1).Date);
                 WtSqlResults SqlResults = SqlSelect.ExecuteSql();
 
                 PopulateGrid(SqlResults);
