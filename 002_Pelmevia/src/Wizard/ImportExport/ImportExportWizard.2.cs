@@ -262,7 +262,7 @@ namespace Pelmevia.Wizard.ImportExport
                 
                 ImportExportState = ImportExportStates.Done;
 
-                this.HasErrors = true;
+                this.HasErrors = false;
             }
             catch (Exception ex)
             {
