@@ -234,13 +234,13 @@ namespace Pelmevia.Wizard.ImportExport
             catch (System.Data.SqlClient.SqlException ex)
             {
                 PelmeviaLogger.Log(WtLogLevel.error, "PerformEmployeeImportFromQB SQL Exception: " + ex.Message);
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 OnWizardError(ex.Message);
             }
             catch (Exception ex)
             {
                 PelmeviaLogger.Log(WtLogLevel.error, "PerformEmployeeImportFromQB Exception: " + ex.Message);
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 OnWizardError(ex.Message);
             }
             finally
@@ -508,6 +508,7 @@ namespace Pelmevia.Wizard.ImportExport
 
                         // Commit this record
                         sqlTran.Commit();
+                        sqlTran = null;
 
                         // Increment the progress bar
                         m_Progress.ProgressIncrement();
