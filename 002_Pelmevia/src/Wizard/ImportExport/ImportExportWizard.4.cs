@@ -634,7 +634,7 @@ namespace Pelmevia.Wizard.ImportExport
 
                 gridEX_FieldMapping.EnableGrouping = false;
                 gridEX_FieldMapping.AlternatingColors = true;
-                gridEX_FieldMapping.AllowEdit = InheritableBoolean.False;
+                gridEX_FieldMapping.AllowEdit = InheritableBoolean.True;
                 // Set before binding so that opening a cell shows its drop-down list at once.
                 gridEX_FieldMapping.CurrentCellDroppedDown = true;
 
