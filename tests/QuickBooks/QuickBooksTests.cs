@@ -87,6 +87,36 @@ namespace Pelmevia.Tests.QuickBooks
 		}
 
 		[Fact]
+		public void AQuickBooksEmployeeNamedLikeAStaffEmployeeLinkedToAnotherIsAddedAsNew()
+		{
+			// two QuickBooks employees of one name; the staff employee of that name is linked to the first
+			string sRun = Unique();
+			string sFile = CompanyFile(
+				"<Employee ListID='E1-" + sRun + "' FirstName='Ann' MiddleName='' LastName='Carter" + sRun + "' IsActive='true' UseTimeDataToCreatePaychecks='UseTimeData' />",
+				"<Employee ListID='E2-" + sRun + "' FirstName='Ann' MiddleName='' LastName='Carter" + sRun + "' IsActive='true' UseTimeDataToCreatePaychecks='UseTimeData' />");
+			int nAnn = AddEmployee("Ann", "Carter" + sRun, AddGroup("QB" + sRun, 0, 0), "E1-" + sRun);
+
+			StartupPacket oldPacket = Members.m_StartupPacket;
+			Members.m_StartupPacket = new StartupPacket { nAllowedUsers = 100000, nAllowedManagers = 100000 };
+			WtQbManager.CompanyFileName = sFile;
+			try
+			{
+				List<string> messages = new List<string>();
+				RunOnUiThread(messages, () => RunQuickBooksImport(0), "the QuickBooks job");
+				Assert.Empty(messages);
+
+				Assert.Equal(nAnn, EmployeeByListId("E1-" + sRun).EmpKey);
+				Assert.NotEqual(nAnn, EmployeeByListId("E2-" + sRun).EmpKey);
+			}
+			finally
+			{
+				WtQbManager.CompanyFileName = "";
+				Members.m_StartupPacket = oldPacket;
+				System.IO.File.Delete(sFile);
+			}
+		}
+
+		[Fact]
 		public void WithNoCompanyFileTheImportReportsThatTheCompanyFileMustBeOpen()
 		{
 			string sOldSetting = Environment.GetEnvironmentVariable(QBSDKILib.QBSessionManager.COMPANY_FILE_SETTING);

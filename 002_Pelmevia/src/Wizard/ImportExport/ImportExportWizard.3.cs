@@ -925,7 +925,7 @@ namespace Pelmevia.Wizard.ImportExport
 
                         // Employees are matched by "first middle last" joined with single spaces.
                         // This must match how the grid list builds the names, or nothing is found.
-                        if (sb.ToString() == strCyvaVikEmployee)
+                        if (sb.ToString() == strCyvaVikEmployee && findExisting.Current.Value == "")
                         {
                             found = true;
                         }

@@ -269,6 +269,21 @@ namespace Pelmevia.Wizard.ImportExport
 				OnWizardError(e.Message);
 			}
 		}
+
+		/// <summary>
+		/// True when an employee with this full name has no stored link yet
+		/// </summary>
+		private bool HasUnlinkedEmployeeNamed(string strName)
+		{
+			foreach (KeyValuePair<WtEmployee, string> pair in m_dictWT5Emp2EmpName)
+			{
+				if (pair.Value == strName && m_dictWT5Emp2ListId[pair.Key] == "")
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 		#endregion HashObject methods
 
 
@@ -340,11 +355,11 @@ namespace Pelmevia.Wizard.ImportExport
 					{
 						#region EmployeeNotAlreadyMapped
 						// check if the strings are the same or are similar
-						if (m_dictWT5Emp2EmpName.ContainsValue(pairQb.Value))
+						if (HasUnlinkedEmployeeNamed(pairQb.Value))
 						{
 							// try to find the hash pair
 							bool bFind = false;
-							// As above, ContainsValue guarantees this scan finds the first
+							// The check above guarantees this scan finds the first unlinked
 							// employee with an equal name.
 							var enumHashObject = m_dictWT5Emp2EmpName.GetEnumerator();
 							
@@ -352,7 +367,7 @@ namespace Pelmevia.Wizard.ImportExport
 							{
 								enumHashObject.MoveNext();
 
-								if (enumHashObject.Current.Value == pairQb.Value)
+								if (enumHashObject.Current.Value == pairQb.Value && m_dictWT5Emp2ListId[enumHashObject.Current.Key] == "")
 								{
 									bFind = true;
 								}
