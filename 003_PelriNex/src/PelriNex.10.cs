@@ -613,7 +613,7 @@ namespace PelriNex
                 // Save fingerprint content Array to a DAT File
                 FileStream fs = null;
                 BinaryWriter bw = null;
-                FileInfo fi = new FileInfo(Environment.CurrentDirectory + "\\Temp_FP.dat");
+                FileInfo fi = new FileInfo(Environment.CurrentDirectory + "\\Temp_FP_" + Guid.NewGuid().ToString("N") + ".dat");
                 if (fi.Exists)
                 {
                     fi.Delete();
@@ -629,12 +629,13 @@ namespace PelriNex
                 fs.Close();
 
                 // Open the newly saved file to convert it into a byte array
-                Stream s = File.Open(Environment.CurrentDirectory + "\\Temp_FP.dat", FileMode.Open, FileAccess.Read);
+                Stream s = File.Open(fi.FullName, FileMode.Open, FileAccess.Read);
                 byte[] finger = new byte[s.Length];
 
                 // read bytes from stream into the byte array
                 int nIndex = s.Read(finger, 0, finger.Length);
                 s.Close();
+                fi.Delete();
 
                 if (nIndex != finger.Length)
                 {
@@ -686,12 +687,12 @@ namespace PelriNex
                     bEnabled = wfp.UserEnabled;
 
                     // load it into a file first
-                    FileInfo fi = new FileInfo(Environment.CurrentDirectory + "\\Temp_FP.dat");
+                    FileInfo fi = new FileInfo(Environment.CurrentDirectory + "\\Temp_FP_" + Guid.NewGuid().ToString("N") + ".dat");
                     if (fi.Exists)
                     {
                         fi.Delete();
                     }
-                    Stream sFP = File.Open(Environment.CurrentDirectory + "\\Temp_FP.dat", FileMode.Create, FileAccess.Write);
+                    Stream sFP = File.Open(fi.FullName, FileMode.Create, FileAccess.Write);
 
                     if (sFP == null)
                         return false;
@@ -701,12 +702,15 @@ namespace PelriNex
                     sFP.Close();
 
                     // Read it into Int array
-                    FileStream rs = new FileStream(Environment.CurrentDirectory + "\\Temp_FP.dat", FileMode.Open, FileAccess.Read);
+                    FileStream rs = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read);
                     BinaryReader br = new BinaryReader(rs);
+
+                    if (fp.Length < rs.Length)
+                        Array.Resize(ref fp, (int)rs.Length);
 
                     for (int i = 0; i < rs.Length; i++)
                     {
-                        if (br.PeekChar() != -1)
+                        if (rs.Position < rs.Length)
                         {
                             fp[i] = br.ReadByte();
                         }
@@ -714,6 +718,7 @@ namespace PelriNex
 
                     br.Close();
                     rs.Close();
+                    fi.Delete();
 
                     return true;
                 }
@@ -797,19 +802,25 @@ namespace PelriNex
                     {
                         lock (PunchDataRules.QueTaskIDs)
                         {
-                            nTaskId = (int)PunchDataRules.QueTaskIDs[0];
-                            if (ValidTaskID(nTaskId))
+                            try
                             {
-                                WtStoredProc proc = new WtStoredProc();
-                                proc.ProcName = "SpCalcTotals";
-                                proc.AddParm("@pTaskID", nTaskId);
-                                proc.ExecuteSql();
+                                nTaskId = (int)PunchDataRules.QueTaskIDs[0];
+                                if (ValidTaskID(nTaskId))
+                                {
+                                    WtStoredProc proc = new WtStoredProc();
+                                    proc.ProcName = "SpCalcTotals";
+                                    proc.AddParm("@pTaskID", nTaskId);
+                                    proc.ExecuteSql();
+                                }
+                                else
+                                {
+                                    Log(WtLogLevel.ERROR, "Error in CalculateTotals Thread: Invalid task id - " + nTaskId.ToString());
+                                }
                             }
-                            else
+                            finally
                             {
-                                Log(WtLogLevel.ERROR, "Error in CalculateTotals Thread: Invalid task id - " + nTaskId.ToString());
+                                PunchDataRules.QueTaskIDs.RemoveAt(0);
                             }
-                            PunchDataRules.QueTaskIDs.RemoveAt(0);
                         }
                     }
                 }
