@@ -55,12 +55,12 @@ namespace PelriNex
             }
             catch (SqlException sqle)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 WaspLogger.Log(WtLogLevel.FatalError, sqle.Message);
             }
             catch (Exception e)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 WaspLogger.Log(WtLogLevel.FatalError, e.Message);
             }
             finally
@@ -94,12 +94,12 @@ namespace PelriNex
             }
             catch (SqlException sqle)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 WaspLogger.Log(WtLogLevel.FatalError, sqle.Message);
             }
             catch (Exception e)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 WaspLogger.Log(WtLogLevel.FatalError, e.Message);
             }
             finally
@@ -119,7 +119,7 @@ namespace PelriNex
                 DateTime dtLastDayOfWeek = Members.GetFirstDayOfThisWeek(dtEnd).AddDays(6);
                 DateTime dtWeekEnd = dtFirstDayOfWeek.AddDays(6);
                 DateTime dtWeekStart = dtFirstDayOfWeek;
-                while (dtWeekEnd <= dtEnd)
+                while (dtWeekEnd <= dtLastDayOfWeek)
                 {
                     weekEndList.Add(dtWeekEnd);
                     dtWeekStart = dtWeekEnd.AddDays(1);
@@ -651,7 +651,7 @@ namespace PelriNex
             }
             catch (Exception sqle)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 Log(WtLogLevel.FatalError, "Exception approving time for: " + nEmpKey.ToString() + " " + dtApproveStart.ToShortDateString() + " " + sqle.Message);
             }
             finally
@@ -769,7 +769,7 @@ namespace PelriNex
             }
             catch (Exception e)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 Log(WtLogLevel.FatalError, "Exception in GetNextWebLogCleanupDateTime: " + e.Message);
             }
             finally

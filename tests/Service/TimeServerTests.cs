@@ -75,6 +75,22 @@ namespace Pelmevia.Tests.Service
 		}
 	
 		[Fact]
+		public void APayPeriodEndingMidWeekListsItsLastWeekToo()
+		{
+			int nFirstDay;
+			using (SqlConnection c = m_sql.Open("CyvaVik"))
+				nFirstDay = Convert.ToInt32(new SqlCommand("select isnull(sys_1st_day, 0) from globals where sys_id = 1", c).ExecuteScalar());
+			DateTime dtStart = new DateTime(2031, 3, 2);
+			while ((int)dtStart.DayOfWeek != nFirstDay)
+				dtStart = dtStart.AddDays(1);
+
+			// ten days: a whole week and three days of the next
+			DateTime[] weekEnds = m_server.Remote.GetWeekEndsInPayPeriodListFromPPInterval(dtStart, dtStart.AddDays(9));
+
+			Assert.Equal(new[] { dtStart.AddDays(6), dtStart.AddDays(13) }, weekEnds);
+		}
+
+		[Fact]
 		public void BackupWritesTheBackupFileInTheBackupFolder()
 		{
 			string sFolder = Path.Combine(Path.GetDirectoryName(m_server.MailFolder), "backup");
