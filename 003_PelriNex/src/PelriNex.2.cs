@@ -368,6 +368,7 @@ namespace PelriNex
 		    while (m_queue.Count > 0)
 		    {
 		      WtSchedules schedule = (WtSchedules)m_queue.Dequeue();
+		      b = false;
 
 		      WtClock clock = new WtClock();
 		      clock.AddKeyField( "clock_id" );
