@@ -143,18 +143,22 @@ namespace PelriNex
             {
                 Log(WtLogLevel.err, "Error Deleting Punches: " + e.ToString());
                 // cpr is null here if the exception came before the loop, such as from
-                // GetSqlConnection or an empty array, so these lines would throw inside the catch.
-                Log(WtLogLevel.err, "Error Deleting Punches Data IP: " + cpr.IpAddress);
-                Log(WtLogLevel.err, "Error Deleting Punches Data Date: " + cpr.PunchDate);
-                Log(WtLogLevel.err, "Error Deleting Punches Data InOut: " + cpr.PunchEventAsInt.ToString());
-                Log(WtLogLevel.err, "Error Deleting Punches Data Badge: " + cpr.PunchID);
-                Log(WtLogLevel.err, "Error Deleting Punches Data Job: " + cpr.JobCode);
-                Log(WtLogLevel.err, "Error Deleting Punches Time Zone: " + cpr.TimeZone);
+                // GetSqlConnection or an empty array, so the record details are only logged when set.
+                if (cpr != null)
+                {
+                    Log(WtLogLevel.err, "Error Deleting Punches Data IP: " + cpr.IpAddress);
+                    Log(WtLogLevel.err, "Error Deleting Punches Data Date: " + cpr.PunchDate);
+                    Log(WtLogLevel.err, "Error Deleting Punches Data InOut: " + cpr.PunchEventAsInt.ToString());
+                    Log(WtLogLevel.err, "Error Deleting Punches Data Badge: " + cpr.PunchID);
+                    Log(WtLogLevel.err, "Error Deleting Punches Data Job: " + cpr.JobCode);
+                    Log(WtLogLevel.err, "Error Deleting Punches Time Zone: " + cpr.TimeZone);
+                }
 
                 retVal = false;
                 // t is still null if opening the connection failed, so Rollback is only reached
                 // safely when the transaction was begun.
-                t.Rollback();
+                if (t != null)
+                    t.Rollback();
             }
             finally
             {
@@ -230,14 +234,18 @@ namespace PelriNex
             catch (Exception e)
             {
                 Log(WtLogLevel.err, "Error Persisting Punches: " + e.ToString());
-                Log(WtLogLevel.err, "Error Persisting Punches Data IP: " + cpr.IpAddress);
-                Log(WtLogLevel.err, "Error Persisting Punches Data Date: " + cpr.PunchDate);
-                Log(WtLogLevel.err, "Error Persisting Punches Data InOut: " + cpr.PunchEventAsInt.ToString());
-                Log(WtLogLevel.err, "Error Persisting Punches Data Badge: " + cpr.PunchID);
-                Log(WtLogLevel.err, "Error Persisting Punches Data Job: " + cpr.JobCode);
-                Log(WtLogLevel.err, "Error Persisting Punches Time Zone: " + cpr.TimeZone);
+                if (cpr != null)
+                {
+                    Log(WtLogLevel.err, "Error Persisting Punches Data IP: " + cpr.IpAddress);
+                    Log(WtLogLevel.err, "Error Persisting Punches Data Date: " + cpr.PunchDate);
+                    Log(WtLogLevel.err, "Error Persisting Punches Data InOut: " + cpr.PunchEventAsInt.ToString());
+                    Log(WtLogLevel.err, "Error Persisting Punches Data Badge: " + cpr.PunchID);
+                    Log(WtLogLevel.err, "Error Persisting Punches Data Job: " + cpr.JobCode);
+                    Log(WtLogLevel.err, "Error Persisting Punches Time Zone: " + cpr.TimeZone);
+                }
 
-                t.Rollback();
+                if (t != null)
+                    t.Rollback();
                 retVal = false;
             }
             finally
