@@ -610,8 +610,13 @@ namespace PelriNex
                 strDir += @"\";
             string sConnection = "data source=" + Pelmevia.Utility.WaspMembers.ServerName;
             sConnection += ";initial catalog=master;persist security info=False;workstation id=Contoso Systems;packet size=4096;";
-            sConnection += "user id=" + Pelmevia.Utility.WaspMembers.DatabaseLogin;
-            sConnection += ";pwd=" + Pelmevia.Utility.WaspMembers.DatabasePassword + ";";
+            if (Pelmevia.Utility.WaspMembers.Integrated == "YES")
+                sConnection += "Integrated Security=SSPI;";
+            else
+            {
+                sConnection += "user id=" + Pelmevia.Utility.WaspMembers.DatabaseLogin;
+                sConnection += ";pwd=" + Pelmevia.Utility.WaspMembers.DatabasePassword + ";";
+            }
             sConnection += "Connect Timeout=" + Pelmevia.Utility.WaspMembers.DbTimeout.ToString();
             Log(LogLevel.DEBUG, "Restore : Path : " + strDir + strFileName);
             Log(LogLevel.DEBUG, "Restore : Initial Connect : " + HidePassword(sConnection));
@@ -730,6 +735,8 @@ namespace PelriNex
         public int UserLoggedIn(int nEmpKey, string sMachineName)
         {
             int nRetVal = 0;
+            lock (m_htLoggedInUsers)
+            {
             IDictionaryEnumerator enumerator;
             enumerator = m_htLoggedInUsers.GetEnumerator();
 
@@ -857,10 +864,13 @@ namespace PelriNex
                 m_htLoggedInUsers.Add(nEmpKey, lf);
                 Log(LogLevel.DEBUG, "Logged In: " + nEmpKey.ToString() + ", " + sMachineName);
             }
+            }
             return nRetVal;
         }
         public void UserLoggingOut(int nEmpKey, string sMachineName)
         {
+            lock (m_htLoggedInUsers)
+            {
             if (nEmpKey == -1)
             {
                 //The user changed within the session - resulting changing the ID.  
@@ -888,11 +898,14 @@ namespace PelriNex
                     }
                 }
             }
+            }
         }
         public void UserTouch(int nEmpKey, string sMachineName)
         {
             //a ping to the server to say "I'm still alive" - required to keep our
             //user list clean of unused log-ins.
+            lock (m_htLoggedInUsers)
+            {
             if (m_htLoggedInUsers.ContainsKey(nEmpKey))
             {
                 LogInFrom lf;
@@ -908,6 +921,7 @@ namespace PelriNex
             else
             {
                 Log(LogLevel.ERROR, "Touch From Unknown User: " + nEmpKey.ToString());
+            }
             }
         }
         
