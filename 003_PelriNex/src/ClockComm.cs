@@ -18,6 +18,7 @@ namespace PelriNex
 			public void Run()
 			{
 				PelriNex.Log(WtLogLevel.Comm, "Inside ClockComm Run Method " + Thread.CurrentThread.Name);
+				Thread.CurrentThread.IsBackground = true;
 
 				while (true)
 				{

@@ -41,6 +41,8 @@ namespace PelriNex
             {
                 // Lookup is by name, so the first thread found with a matching name wins and a
                 // dead thread still counts as present. Threads started without a name never match.
+                lock (m_ThreadCollection)
+                {
                 Dictionary<Thread, ThreadStart>.Enumerator it = m_ThreadCollection.GetEnumerator();
                 while (it.MoveNext())
                 {
@@ -52,6 +54,7 @@ namespace PelriNex
                         bRet = true;
                         break;
                     }
+                }
                 }
             }
             catch (Exception ex)
@@ -81,6 +84,7 @@ namespace PelriNex
                     // The null check means a second Init would reuse the same monitor thread, and
                     // calling Start on it again throws into the catch below.
                     m_pThreadMonitor = new Thread(new ThreadStart(SuperviseThreads));
+                    m_pThreadMonitor.IsBackground = true;
                 }
                 // A dictionary of ThreadStart and Thread running that thread
                 // Since a thread is a collection of delegate functions we can use any of them to find the Thread running it
@@ -119,12 +123,14 @@ namespace PelriNex
                             && m_ThreadCollection != null
                             && m_PoolingInterval > 0)
                         {
+                            lock (m_ThreadCollection)
+                            {
                             //Set my thread monitor priority to low
                             // The Supervisor is not a mission critical thread and should be out of the way of time crunching
                             Thread.CurrentThread.Priority = ThreadPriority.Lowest;
                             // Only the supervisor walks the dictionary here, but StartNewThread
-                            // adds to it from other threads. An add during this walk makes
-                            // MoveNext throw; the pass is logged and retried after the next sleep.
+                            // adds to it from other threads, so both hold a lock on the
+                            // dictionary while using it.
                             Dictionary<Thread, ThreadStart>.Enumerator it = m_ThreadCollection.GetEnumerator();
                             List<Thread> lthrdlist = new List<Thread>();
                             while (it.MoveNext())
@@ -170,6 +176,7 @@ namespace PelriNex
                                 //Start the new thread
                                 newthrd.Start();
                             }
+                            }
 
                         }
 
@@ -200,8 +207,11 @@ namespace PelriNex
                 }
                 // Registering before Start means a thread that ends at once is still seen as dead
                 // and restarted on the next pass.
-                m_ThreadCollection.Add(thrd, threadFn);
-                thrd.Start();
+                lock (m_ThreadCollection)
+                {
+                    m_ThreadCollection.Add(thrd, threadFn);
+                    thrd.Start();
+                }
             }
             catch (Exception ex)
             {
