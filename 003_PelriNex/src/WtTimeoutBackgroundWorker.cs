@@ -65,6 +65,11 @@ namespace PelriNex
 
         void _internalDoWork(object objectState)
         {
+            _internalDoWork(objectState, _eventWaitHandle, new bool[1]);
+        }
+
+        void _internalDoWork(object objectState, AutoResetEvent doneEvent, bool[] failed)
+        {
             try
             {
                 if (WorkToDo != null)
@@ -78,6 +83,7 @@ namespace PelriNex
 
             catch (Exception ex)
             {
+                failed[0] = true;
                 WaspLogger.Log(WtLogLevel.WERROR, ex.Message);
             }
 
@@ -85,7 +91,7 @@ namespace PelriNex
             {
                 // The signal is sent even after an exception, so the waiter wakes at once instead
                 // of waiting out the full timeout.
-                _eventWaitHandle.Set();
+                doneEvent.Set();
             }
         }
 
@@ -101,17 +107,24 @@ namespace PelriNex
                     // Each run gets a new event, so a late Set from a timed-out earlier run can't
                     // release this wait. The old run still writes m_ReturnObject when it finishes,
                     // though.
-                    _eventWaitHandle = new AutoResetEvent(false);
+                    AutoResetEvent runEvent = new AutoResetEvent(false);
+                    bool[] runFailed = new bool[1];
+                    _eventWaitHandle = runEvent;
                     
                     // The work runs on a pool thread and isn't cancelled on timeout. It keeps
                     // running, and may set ReturnObject later, after this method has returned
                     // false.
-                    ThreadPool.QueueUserWorkItem(_internalDoWork, ObjectParameter);
+                    ThreadPool.QueueUserWorkItem(state => _internalDoWork(state, runEvent, runFailed), ObjectParameter);
 
                     // if specified timeout==-1 then it means wait for as long as needed
 
-                    bRet = _eventWaitHandle.WaitOne(Timeout, false);
-                    if (bRet)
+                    bRet = runEvent.WaitOne(Timeout, false);
+                    if (bRet && runFailed[0])
+                    {
+                        bRet = false;
+                        WaspLogger.Log(WtLogLevel.WMINIMUM, "Background task failed");
+                    }
+                    else if (bRet)
                         WaspLogger.Log(WtLogLevel.WMINIMUM, "Background task completed");
                     else
                         WaspLogger.Log(WtLogLevel.WMINIMUM, "!!!Background task timeout!!!");
