@@ -844,7 +844,8 @@ namespace Pelmevia.NorlaNor
                     }
                     catch (Exception ex)
                     {
-                        dbTransaction.Rollback();
+                        if (dbTransaction != null)
+                            dbTransaction.Rollback();
                         WaspLogger.Log(WtLogLevel.ERROR, ex.Message);
                     }
                     finally

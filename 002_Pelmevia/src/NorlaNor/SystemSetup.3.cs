@@ -582,7 +582,8 @@ namespace Pelmevia.NorlaNor
 			}
 			catch(Exception exc)
 			{
-				tx.Rollback();
+				if (tx != null)
+					tx.Rollback();
 				WaspLogger.Log(WtLogLevel.error, "Exception saving the payroll settings record: " + exc.Message);
 				MessageBox.Show("Exception saving the payroll settings record: " + exc.Message, "Error");
 			}

@@ -1002,7 +1002,8 @@ namespace Pelmevia.NorlaNor
 			}
 			catch ( System.Exception err )
 			{
-                trans.Rollback();
+                if (trans != null)
+                    trans.Rollback();
 
 				PelmeviaLogger.Log(WtLogLevel.failure, "Exception saving the company information: " + err.Message);
 				MessageBox.Show("Exception saving the company information: " + err.Message, "Error");

@@ -137,12 +137,14 @@ namespace Pelmevia.NorlaNor.Rules
 			catch( SqlException ex )
 			{
 				PelmeviaLogger.Log( WtLogLevel.error, ex.Message );
-				transaction.Rollback();
+				if( transaction != null )
+					transaction.Rollback();
 			}
 			catch ( Exception ex )
 			{
 				PelmeviaLogger.Log( WtLogLevel.error, ex.Message );
-				transaction.Rollback();
+				if( transaction != null )
+					transaction.Rollback();
 			}
 			finally
 			{
@@ -212,12 +214,14 @@ namespace Pelmevia.NorlaNor.Rules
 			catch( SqlException ex )
 			{
 				PelmeviaLogger.Log( WtLogLevel.error, ex.Message );
-				transaction.Rollback();
+				if( transaction != null )
+					transaction.Rollback();
 			}
 			catch ( Exception ex )
 			{
 				PelmeviaLogger.Log( WtLogLevel.error, ex.Message );
-				transaction.Rollback();
+				if( transaction != null )
+					transaction.Rollback();
 			}
 			finally
 			{
