@@ -4110,7 +4110,7 @@ namespace Pelmevia.JobCostingCommon
 	        int nInterval = 0;
 	        int nAfter = 0;
 	        bool bSchedule = false;
-	        DateTime dtWho = dtInDate;
+	        DateTime dtOriginal = dtInDate;
 
 	        switch  (nType)
 	        {
@@ -4144,8 +4144,8 @@ namespace Pelmevia.JobCostingCommon
 	        if (nInterval > 0 && !bSchedule) 
 	        {
 		        int nMin = dtInDate.Minute;
-		        int nHigher = nMin/nInterval;
-		        int nLow = (nHigher*nInterval);
+		        int nIntervals = nMin/nInterval;
+		        int nLow = (nIntervals*nInterval);
 		        int nRem = nMin-nLow;
 		        int nMins = nLow;
 		        // Round-down rule: the minute is floored to the interval, and goes up one interval
@@ -4160,19 +4160,19 @@ namespace Pelmevia.JobCostingCommon
 		        dtInDate = dtInDate.AddMinutes(nMins);
 		        if (nType == (int)PunchType.ShiftIn) 
 		        {
-			        Adjustment(ref dbAdj,dtWho, dtInDate, 3, sqlConn, sqlTran);
+			        Adjustment(ref dbAdj,dtOriginal, dtInDate, 3, sqlConn, sqlTran);
 		        } 
 		        else if (nType == (int)PunchType.ShiftOut) 
 		        {
-			        Adjustment(ref dbAdj,dtWho, dtInDate, 5, sqlConn, sqlTran);
+			        Adjustment(ref dbAdj,dtOriginal, dtInDate, 5, sqlConn, sqlTran);
 		        } 
 		        else if (nType == (int)PunchType.Meal1Out || nType == (int)PunchType.Meal1In || nType == (int)PunchType.Meal2Out || nType == (int)PunchType.Meal2In) 
 		        {
-			        Adjustment(ref dbAdj,dtWho, dtInDate, 17, sqlConn, sqlTran);
+			        Adjustment(ref dbAdj,dtOriginal, dtInDate, 17, sqlConn, sqlTran);
 		        } 
 		        else 
 		        {
-			        Adjustment(ref dbAdj,dtWho, dtInDate, 18, sqlConn, sqlTran);
+			        Adjustment(ref dbAdj,dtOriginal, dtInDate, 18, sqlConn, sqlTran);
 		        }
 	        }
 	        return dtInDate;

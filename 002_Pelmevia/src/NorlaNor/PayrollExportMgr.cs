@@ -959,7 +959,7 @@ namespace Pelmevia.NorlaNor
 			SavePEXmlFile(pef,"PE_PayChoice.xml");
 		}
 		
-		public static void CreateTemplate_PayChex_Issue109836()
+		public static void CreateTemplate_PayChex_PZ()
 		{
 			PE_File pef = new PE_File();	
 			pef.Properties[PE_PropList.PEProperties.ExportName] = "PayChex / Issue109836";

@@ -701,18 +701,18 @@ Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.NETWORK, "******** E
 			DateTime dSel, dSelToEnd;
 			dSel = CyvaVik.Members.MinSqlDateTime;
 			dSelToEnd = CyvaVik.Members.MinSqlDateTime;
-			int nitest = 0;
+			int nMonthDays = 0;
 			DateTime dTest = CyvaVik.Members.MinSqlDateTime;
 			
 			// test days in month
-			nitest = CyvaVik.Members.GetMonthlyPayperiodDayCount(DateTime.Today.AddDays(7 * nOffset));
+			nMonthDays = CyvaVik.Members.GetMonthlyPayperiodDayCount(DateTime.Today.AddDays(7 * nOffset));
 			
 			// test pay  period
 			CyvaVik.Members.GetPayPeriod(nOffset, ref dSel, ref dSelToEnd);
 			
 			// test week
 			dTest = CyvaVik.Members.GetFirstDayOfThisWeek(DateTime.Today.AddDays(7 * nOffset));
-			Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.NETWORK, ", " + nOffset.ToString() + ", " + nitest.ToString() + ", " + dTest.ToShortDateString() + ", " + dSel.ToShortDateString() + ", " + dSelToEnd.ToShortDateString());
+			Pelmevia.Utility.WaspLogger.Log(Pelmevia.Utility.WtLogLevel.NETWORK, ", " + nOffset.ToString() + ", " + nMonthDays.ToString() + ", " + dTest.ToShortDateString() + ", " + dSel.ToShortDateString() + ", " + dSelToEnd.ToShortDateString());
 		}
 
 		/// <summary>

@@ -1010,20 +1010,20 @@ namespace Pelmevia.NorlaNor
         /// </summary>
         public void UpdatePayPeriodtotals(object sender)
         {
-            DateTime dtStartOfWeek;
-            DateTime dtDis;
+            DateTime dtPayPeriodStart;
+            DateTime dtPayPeriodEnd;
 
-            dtStartOfWeek = DateTime.Now;
-            dtDis = DateTime.Now;
+            dtPayPeriodStart = DateTime.Now;
+            dtPayPeriodEnd = DateTime.Now;
             // Uses the real pay period start, not the widened one. The totals row is keyed by the
             // first day of the pay period.
-            CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref dtStartOfWeek, ref dtDis);
+            CyvaVik.Members.GetPayPeriod(m_PayPeriodOffset, ref dtPayPeriodStart, ref dtPayPeriodEnd);
 
             WtTotals Totals = new WtTotals();
             Totals.AddKeyField("emp_key");
             Totals.AddKeyField("first_day");
             Totals.EmpKey = wtTimecard.m_nTempID;
-            Totals.FirstDay = dtStartOfWeek.Date;
+            Totals.FirstDay = dtPayPeriodStart.Date;
             if (Totals.Retrieve())
             {
                 tbPPTotalPunch.Text = CyvaVik.Members.GetTimeFromMinutes(Totals.Raw);
@@ -1039,7 +1039,7 @@ namespace Pelmevia.NorlaNor
             {
                 // With no totals row, the boxes show zero instead of the previous employee's
                 // figures.
-                WaspLogger.Log(WtLogLevel.warn, "Failed to find pay period total for: " + m_CurrentEmp.EmpKey + " - " + dtStartOfWeek.ToShortDateString());
+                WaspLogger.Log(WtLogLevel.warn, "Failed to find pay period total for: " + m_CurrentEmp.EmpKey + " - " + dtPayPeriodStart.ToShortDateString());
                 tbPPTotalPunch.Text = CyvaVik.Members.GetTimeFromMinutes(0);
                 tbPPTotalAbsences.Text = CyvaVik.Members.GetTimeFromMinutes(0);
                 tbPPTotalRegular.Text = CyvaVik.Members.GetTimeFromMinutes(0);

@@ -173,14 +173,14 @@ namespace Pelmevia.NorlaNor.Rules
                 // With the <= test below, the outer loop runs at most Count + 2 passes; for
                 // example, 10 active employees allow 12. Each failing pass clears one manager_key.
                 int nMainLoop = lstEmployees.Count + 1; //it has to go only n-1 times but just being careful
-                bool bWorksForPran = true;
+                bool bNoCycleFound = true;
                 //we are going to loop trough all employee's managers. This kind of loop can be endless in case
                 //some employee ends up being their own parent, or their parents are circular. if it ends up going
                 //behond nMainLoop, we need to fix the manager_key for that employee one shot to stop the loop. it
                 //will reset the employee generated infinite loop
                 while (bKeepLooping && nMainLoopTillItGoesThroughAllEmp <= nMainLoop)
                 {
-                    bWorksForPran = true;
+                    bNoCycleFound = true;
                     List<int> listOfEmpReports;
                     foreach (int nEmpKey in lstEmployees)
                     {
@@ -200,16 +200,16 @@ namespace Pelmevia.NorlaNor.Rules
                                 a_WtEmployee_RepKeyOfEmployee.ManagerKey = 0; //directly giving 0 means that employee is not managed
                                 a_WtEmployee_RepKeyOfEmployee.Update(sqlConn, sqlTran);
                             }
-                            bWorksForPran = false;
+                            bNoCycleFound = false;
                             break;
                         }
                     }
-                    bKeepLooping = !bWorksForPran;
+                    bKeepLooping = !bNoCycleFound;
                     nMainLoopTillItGoesThroughAllEmp++;
                 }
 
                 // True only when the last pass walked every employee without finding a loop.
-                if (bWorksForPran)
+                if (bNoCycleFound)
                 {
                     WtEmployee a_WtEmployee_GenerateWorkPairsTable = new WtEmployee();
                     // Runs inside the same transaction, so the pairs are committed together with
