@@ -265,7 +265,7 @@ namespace PelriNex
                         if (tc.Retrieve(conn, tran))
                         {
                             tc.TcOther = dabs.dtAbsenceDate;
-                            tc.TcOtherCode = GetAbsenceType(conn, tran, nEmpKey, dabs.dtAbsenceDate, (int)absentcode.AbsCode);
+                            tc.TcOtherCode = GetAbsenceType(conn, tran, nEmpKey, dabs.dtAbsenceDate, absentcode.AbsCode);
                             tc.TcOthHrs += (int)dabs.dAbsenceHours;
                             // deal with limits
                             if (tc.TcOthHrs == 0)
@@ -383,7 +383,7 @@ namespace PelriNex
                                     tc.SetFieldValue("tc_oth_hrs", null);
                                 else if (tc.TcOthHrs >= (int)CyvaVik.Enums.tcMaxLimits.MAX_MINUTES)
                                     tc.TcOthHrs = (int)CyvaVik.Enums.tcErrorLimits.ERR_MINUTES;
-                                tc.TcOtherCode = GetAbsenceType(conn, tran, nEmpKey, dabs.dtAbsenceDate, -(int)absentcode.AbsCode);
+                                tc.TcOtherCode = GetAbsenceType(conn, tran, nEmpKey, dabs.dtAbsenceDate, -absentcode.AbsCode);
                                 tc.TcLastChanged = CyvaVik.Members.GetServerTime();
                                 tc.Update(conn, tran);
                                 tran.Commit();
@@ -468,7 +468,7 @@ namespace PelriNex
                 double nTotalHours = 0;
 
                 DateTime t1; // in
-                t1 = res.GetValueAsDateTime("punch_timestamp", (int)0);
+                t1 = res.GetValueAsDateTime("punch_timestamp", 0);
                 DateTime t2; // out
                 int i = 0;
                 if (nCount % 2 != 0)

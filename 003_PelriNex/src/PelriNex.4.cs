@@ -741,7 +741,7 @@ namespace PelriNex
                 bool bEdited = false;
                 for (int i = 0; i < nRows; i++)			//Loop through these punches looking to match the old punch with the edited flag changed.
                 {
-                    DateTime dtPunch = (DateTime)results.GetValueAsDateTime("tc_time", i);
+                    DateTime dtPunch = results.GetValueAsDateTime("tc_time", i);
                     DateTime dtTmp = new DateTime(cprOld.PunchDateTimeTicks);
 
                     // Punches are matched to the minute, so seconds are ignored. For example,

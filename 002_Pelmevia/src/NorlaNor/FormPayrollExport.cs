@@ -1466,7 +1466,7 @@ namespace Pelmevia.NorlaNor
 											sWholeField = PE_UtilFunc.PE_DepartmentCode(employee.EmpKey);
 											break;
 										case PE_FieldList.PEFields.GroupName:
-											sWholeField = (string) groups.GrpName;
+											sWholeField = groups.GrpName;
 											break;
 										case PE_FieldList.PEFields.PayPeriodStartDate:
 											// Start and end dates come from PE_PayrollPP with the

@@ -571,7 +571,7 @@ namespace Pelmevia.NorlaNor
             Employees e = new Employees(index, items, null);
             e.ShowDialog();
             //Update logged in employee
-            if (Members.m_LoggedInEmployee != null && Members.m_LoggedInEmployee.EmpKey > (int)0)
+            if (Members.m_LoggedInEmployee != null && Members.m_LoggedInEmployee.EmpKey > 0)
             {
                 WtEmployee emp = new WtEmployee();
                 emp.AddKeyField("emp_key");

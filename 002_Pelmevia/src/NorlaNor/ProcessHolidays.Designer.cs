@@ -909,7 +909,7 @@ namespace Pelmevia.NorlaNor
 							if (rbAddHoliday.Checked == true)
 							{
 								wtAbsences = new WtAbsences();
-								wtAbsences.AbsenceAddedBy = (int)CyvaVik.Members.m_LoggedInEmployee.EmpKey;
+								wtAbsences.AbsenceAddedBy = CyvaVik.Members.m_LoggedInEmployee.EmpKey;
 								wtAbsences.AbsenceAddedOn = DateTime.Now;
 								wtAbsences.AbsenceCode = nAbsenceCode;
 								wtAbsences.AbsenceDate = stat.StatDate.Date;

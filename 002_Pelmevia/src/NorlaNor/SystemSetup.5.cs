@@ -562,7 +562,7 @@ namespace Pelmevia.NorlaNor
                 }
 
                 // Show the tips on startup
-                int nShowTips = WaspRegistry.GetCurrentUserRegistryValueAsInt("Options", "Assistant", (int)0);
+                int nShowTips = WaspRegistry.GetCurrentUserRegistryValueAsInt("Options", "Assistant", 0);
                 cbAssistant.Checked = false;
                 if (nShowTips == 0)
                 {

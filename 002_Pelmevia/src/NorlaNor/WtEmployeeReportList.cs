@@ -108,7 +108,7 @@ namespace Pelmevia.NorlaNor
 					// Non-administrators are limited to themselves and their subordinates. The own
 					// key comes first, so the IN list is never empty: key 12 with subordinates
 					// {30, 41} gives "emp_key IN ( 12,30,41 )".
-					int iEmpKey = (int) Members.m_LoggedInEmployee.EmpKey;
+					int iEmpKey = Members.m_LoggedInEmployee.EmpKey;
 					int[] arrSubordinates = Members.m_RemoteObject.GetWorkForKeyList (iEmpKey);
 					sWhere += " and emp_key IN  ( ";
 					sWhere += iEmpKey.ToString();
@@ -253,7 +253,7 @@ namespace Pelmevia.NorlaNor
 				else 
 				{
 					// Own key first, then subordinates, so the IN list is never empty.
-					int iEmpKey = (int) Members.m_LoggedInEmployee.EmpKey;
+					int iEmpKey = Members.m_LoggedInEmployee.EmpKey;
 					int[] arrSubordinates = Members.m_RemoteObject.GetWorkForKeyList (iEmpKey);
 					sWhere += " and emp_key IN  ( ";
 					sWhere += iEmpKey.ToString();
@@ -396,7 +396,7 @@ namespace Pelmevia.NorlaNor
 				else 
 				{
 					// Own key first, then subordinates, so the IN list is never empty.
-					int iEmpKey = (int) Members.m_LoggedInEmployee.EmpKey;
+					int iEmpKey = Members.m_LoggedInEmployee.EmpKey;
 					int[] arrSubordinates = Members.m_RemoteObject.GetWorkForKeyList (iEmpKey);
 					sWhere += " and emp_key IN  ( ";
 					sWhere += iEmpKey.ToString();
@@ -582,7 +582,7 @@ namespace Pelmevia.NorlaNor
                     // The IN list always starts with the user's own key, so it is never empty even
                     // when no subordinates come back. Key 12 with subordinates {30, 41} produces
                     // "employee.emp_key IN ( 12,30,41 )".
-                    int iEmpKey = (int) Members.m_LoggedInEmployee.EmpKey;
+                    int iEmpKey = Members.m_LoggedInEmployee.EmpKey;
                     int[] arrSubordinates = Members.m_RemoteObject.GetWorkForKeyList (iEmpKey);
                     sWhere += " and employee.emp_key IN  ( ";
                     sWhere += iEmpKey.ToString();

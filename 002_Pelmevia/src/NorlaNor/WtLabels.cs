@@ -57,8 +57,7 @@ namespace Pelmevia.NorlaNor
 		public static string GetLabel(WtEnumLabelGroups oLabelGroup, string sColumnName)
 		{
 			string sKey = ((int)oLabelGroup).ToString() + sColumnName;
-			string sRtVal = ht_Labels[sKey].ToString();
-			return sRtVal;
+			return ht_Labels[sKey].ToString();
 		}
 	}
 }

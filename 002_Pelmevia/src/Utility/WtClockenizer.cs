@@ -165,10 +165,10 @@ namespace Pelmevia.Utility
                 // The hand end is two thirds of the rim point plus an offset, and the start is a
                 // third of the opposite point plus an offset. For example, rim point (409,118)
                 // gives end (411,125).
-                int X = (int)pX[i].X;
-                int Y = (int)pX[i].Y;
-                int iX = (int)pX[iO].X;
-                int iY = (int)pX[iO].Y;
+                int X = pX[i].X;
+                int Y = pX[i].Y;
+                int iX = pX[iO].X;
+                int iY = pX[iO].Y;
 
                 // correction
                 int phx = X * 2 / 3 + 139;
@@ -188,13 +188,13 @@ namespace Pelmevia.Utility
 
             try
             {
-                int mi = (int)dtNow.Minute;
+                int mi = dtNow.Minute;
                 // The opposite position wraps at 60, so minute 45 maps to 15.
                 int miO = mi >= 30 ? mi - 30 : mi + 30;
-                int pmx = (int)pX[mi].X;
-                int pmy = (int)pX[mi].Y;
-                int opmx = (int)pX[miO].X;
-                int opmy = (int)pX[miO].Y;
+                int pmx = pX[mi].X;
+                int pmy = pX[mi].Y;
+                int opmx = pX[miO].X;
+                int opmy = pX[miO].Y;
 
                 // correction
                 int iopmx = opmx / 3 + 279;

@@ -661,7 +661,7 @@ namespace NorlaNor.Attachments
 
             // Status 3 flags the entry for removal in the collection. Only the tree node is
             // actually deleted.
-            ar.RecordStatus = 3;
+            ar.RecordStatus = (int)RecordStatus.Deleted;
             tvAttachments.SelectedNode.Remove();
             // When the default is removed, listeners first get a null image. SetDefaultImage then
             // reports any remaining node whose text still shows the default suffix.

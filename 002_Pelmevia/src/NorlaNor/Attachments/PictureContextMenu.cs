@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Pelmevia.Resources;
 using Pelmevia.NorlaNor;
+using Pelmevia.DataAccess;
 
 namespace NorlaNor.Attachments
 {
@@ -245,7 +246,7 @@ namespace NorlaNor.Attachments
 				{
 					if (wAttachment[i].FileName==delImageFileText) 
 					{
-						wAttachment[i].RecordStatus = 3;
+						wAttachment[i].RecordStatus = (int)RecordStatus.Deleted;
 						
 						if (wAttachment[i].IsDefault==true)
 						{
@@ -255,7 +256,7 @@ namespace NorlaNor.Attachments
 							{
 								if (cnt!=i)
 								{
-									if (wAttachment[cnt].RecordStatus!=3)
+									if (wAttachment[cnt].RecordStatus!=(int)RecordStatus.Deleted)
 									{
 										wAttachment[cnt].IsDefault = true;
 										PictureTabPage.strCurrentFileName = wAttachment[cnt].FileName;
@@ -270,7 +271,7 @@ namespace NorlaNor.Attachments
 
 				foreach (WtAttachmentRules wAtRules in wAttachment)
 				{
-					if (wAtRules.RecordStatus!=3)
+					if (wAtRules.RecordStatus!=(int)RecordStatus.Deleted)
 						Employees.curEmployeesAttachments.Add(wAtRules);
 					else
 					{
@@ -321,7 +322,7 @@ namespace NorlaNor.Attachments
 			foreach (WtAttachmentRulesCollection wAttachment in this.m_arAttachmentCollections)
 			{
 				foreach (WtAttachmentRules attrule in wAttachment)
-					if (attrule.RecordStatus != 3 && !Employees.curEmployeesAttachments.Contains(attrule))
+					if (attrule.RecordStatus != (int)RecordStatus.Deleted && !Employees.curEmployeesAttachments.Contains(attrule))
 					{
 						Employees.curEmployeesAttachments.Add(attrule);
 					}
