@@ -821,7 +821,7 @@ CREATE TABLE [Adjust_Type] (
 )
 GO
 
--- no class; PelriNex.4.cs:724-730, PelriNex.5.cs:79, PelriNex.9.cs:358
+-- no class; PelriNex.Mail.cs:724-730, PelriNex.ClockDownload.cs:79, PelriNex.EmployeeHours.cs:358
 CREATE TABLE [Punch_Type] (
   [type_id] int NOT NULL,
   [type_name] nvarchar(50) NULL,
@@ -835,7 +835,7 @@ CREATE TABLE [Templates] (
 )
 GO
 
--- no class; Employees.5.cs:538
+-- no class; Employees.FingerprintsAndLists.cs:538
 CREATE TABLE [security_level] (
   [security_level_id] int NOT NULL,
   [security_level_desc] nvarchar(50) NULL,
@@ -860,7 +860,7 @@ CREATE TABLE [punch_data_errors] (
 )
 GO
 
--- no class; PelriNex.10.cs:918-940, PelriNex.11.cs:24-95
+-- no class; PelriNex.AbsencesAndTotals.cs:918-940, PelriNex.Approvals.cs:24-95
 CREATE TABLE [web_notes] (
   [id] int IDENTITY(1,1) NOT NULL,
   [emp_key] int NULL,
@@ -1062,7 +1062,7 @@ CREATE TABLE [clock_types] (
 )
 GO
 
--- fingerprint changes of a badge for a clock (ClockHelper.InsertBioclockUpdate, Employees.3.cs)
+-- fingerprint changes of a badge for a clock (ClockHelper.InsertBioclockUpdate, Employees.ClockBadges.cs)
 CREATE TABLE [bioclock_update] (
   [badge_no] int NOT NULL,
   [clock_id] int NOT NULL,
@@ -1087,7 +1087,7 @@ SELECT subprojects.job_number, subprojects.project_id, subprojects.subproject_id
 FROM subprojects
 GO
 
--- active subprojects (status 1) of active projects (status 1), with the project name (PelriNex.8.cs)
+-- active subprojects (status 1) of active projects (status 1), with the project name (PelriNex.EmployeeInfo.cs)
 CREATE VIEW [vAllActiveSubprojects] AS
 SELECT subprojects.job_number, subprojects.project_id, subprojects.subproject_id,
        subprojects.subproject_name, projects.project_name
@@ -1095,7 +1095,7 @@ FROM subprojects INNER JOIN projects ON subprojects.project_id = projects.projec
 WHERE subprojects.subproject_status_id = 1 AND projects.project_status_id = 1
 GO
 
--- shift-in punches (tc_type 1) with the day's scheduled start and the group's grace minutes (PelriNex.3.cs tardy alert)
+-- shift-in punches (tc_type 1) with the day's scheduled start and the group's grace minutes (PelriNex.Notifications.cs tardy alert)
 CREATE VIEW [vTardy] AS
 SELECT attendance_punches.tc_emp AS emp_key, attendance_punches.tc_date, attendance_punches.tc_time AS InTime,
        timecards.tc_sched_in AS ScheduleTime, groups.grp_in_grace
@@ -1120,7 +1120,7 @@ FROM job_punches
 WHERE emp_key = @emp_key AND punch_date = @day
 GO
 
--- Totals of the job punches booked to one task (subproject) and to its project (PelriNex.10.cs CalculateTotals,
+-- Totals of the job punches booked to one task (subproject) and to its project (PelriNex.AbsencesAndTotals.cs CalculateTotals,
 -- queued after each job_punches insert/update).
 CREATE PROCEDURE [SpCalcTotals]
   @pTaskID int

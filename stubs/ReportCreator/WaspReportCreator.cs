@@ -1,4 +1,4 @@
-// Stand-in for WaspReportCreator.exe, the program the Time Server (PelriNex.12.cs, Worker_ScheduledReport) starts,
+// Stand-in for WaspReportCreator.exe, the program the Time Server (PelriNex.ClockCommAndReports.cs, Worker_ScheduledReport) starts,
 // beside itself, to run a scheduled report. It takes the settings file the service writes
 // (<WaspReport><ReportInfo>, <ConnectionInfo> with the password encrypted, <Parameters>) and renders the report
 // with the plain report stand-in (stubs/Reports/ReportRenderer.cs: the report's name, its parameters and the rows of

@@ -16,9 +16,9 @@ namespace Pelmevia.Tests.Clocks
 {
 	/// <summary>
 	/// Job 13 through the Employees screen's own methods: the clock push of a save
-	/// (Employees.2.cs PushClockData_* → Employees.3.cs updateCurrentClockForBadge) writes the
+	/// (Employees.SetupAndClocks.cs PushClockData_* → Employees.ClockBadges.cs updateCurrentClockForBadge) writes the
 	/// employee with its fingerprints to the folder clock (stubs/Clocks); the enroll of a save
-	/// (Employees.5.cs fptoDb) reads the clock's fingerprints into bioscan_fingerprints.
+	/// (Employees.FingerprintsAndLists.cs fptoDb) reads the clock's fingerprints into bioscan_fingerprints.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class EmployeesClockJobTests : IDisposable

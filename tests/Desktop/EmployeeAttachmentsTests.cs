@@ -20,7 +20,7 @@ using static Pelmevia.Tests.Support.UiTest;
 namespace Pelmevia.Tests.Desktop
 {
 	/// <summary>
-	/// The Employees form's Save (Employees.4.cs) of a new employee with a picture and an attachment: the employee rows in
+	/// The Employees form's Save (Employees.Save.cs) of a new employee with a picture and an attachment: the employee rows in
 	/// its transaction, the attachments through WtAttachmentRules on a second connection while that transaction is open;
 	/// the employee opened again (LoadEmployee) shows the picture and lists both.
 	/// </summary>

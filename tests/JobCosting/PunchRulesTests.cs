@@ -10,9 +10,9 @@ using Xunit;
 namespace Pelmevia.Tests.JobCosting
 {
 	/// <summary>
-	/// Punches through the rules the way the Time Server runs them for a new punch (PelriNex.6.cs ProcessPunch:
+	/// Punches through the rules the way the Time Server runs them for a new punch (PelriNex.ClocksAndPunches.cs ProcessPunch:
 	/// PunchDataRules.ProcessNewPunches(badge, punch time), then WaspTimeRules.ProcessNewPunches(badge, day, day)),
-	/// and the job-costing totals the punch rules queue for SpCalcTotals (PelriNex.10.cs CalculateTotals).
+	/// and the job-costing totals the punch rules queue for SpCalcTotals (PelriNex.AbsencesAndTotals.cs CalculateTotals).
 	/// Every row is written with this class's own badge, employee, group, project and task and removed again.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
@@ -145,7 +145,7 @@ namespace Pelmevia.Tests.JobCosting
 		[Fact]
 		public void PolledRunProcessesTheNewPunchesOfEveryBadge()
 		{
-			// PelriNex.5.cs RunTheRules after a clock download: all badges with unprocessed punches of the look-back days
+			// PelriNex.ClockDownload.cs RunTheRules after a clock download: all badges with unprocessed punches of the look-back days
 			string sBadge2 = NewBadge();
 			int nEmpKey2 = AddEmployee(sBadge2, "A");
 			DateTime day = DateTime.Today.AddDays(-3);
@@ -323,7 +323,7 @@ namespace Pelmevia.Tests.JobCosting
 
 		#region helpers
 
-		// PelriNex.6.cs ProcessPunch after PersistPunchRecords.
+		// PelriNex.ClocksAndPunches.cs ProcessPunch after PersistPunchRecords.
 		static void RunRulesForPunch(string sBadge, DateTime dtPunch)
 		{
 			PunchDataRules pdr = new PunchDataRules();
@@ -332,7 +332,7 @@ namespace Pelmevia.Tests.JobCosting
 			wtr.ProcessNewPunches(sBadge, dtPunch, dtPunch);
 		}
 
-		// PelriNex.10.cs CalculateTotals, for this test's tasks only.
+		// PelriNex.AbsencesAndTotals.cs CalculateTotals, for this test's tasks only.
 		static void DrainQueue(params int[] tasks)
 		{
 			lock (PunchDataRules.QueTaskIDs)
@@ -416,7 +416,7 @@ namespace Pelmevia.Tests.JobCosting
 			return sJob;
 		}
 
-		// As PelriNex.5.cs PersistPunchRecords stores a clock punch.
+		// As PelriNex.ClockDownload.cs PersistPunchRecords stores a clock punch.
 		static int AddPunch(string sBadge, DateTime dtPunch, string sJob)
 		{
 			WtPunchData wtpd = new WtPunchData();

@@ -11,7 +11,7 @@ using Xunit;
 namespace Pelmevia.Tests.JobCosting
 {
 	/// <summary>
-	/// A report schedule's parameters as the Time Server runs it (PelriNex.12.cs: ReportHelper.GetReportScheduleParameters,
+	/// A report schedule's parameters as the Time Server runs it (PelriNex.ClockCommAndReports.cs: ReportHelper.GetReportScheduleParameters,
 	/// then ReportEngineRules.ComputeDynamicParameters and CheckTrigger), with rows of this class's own schedule and report.
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
