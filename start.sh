@@ -26,7 +26,7 @@ server)
   ps -o pgid= $! > bin/start.pids
   wait_port $PELSQL_PORT bin/SqlServer.out
   if [ ! -f "$PELSQL_DATA/cyvavik.db" ]; then
-    $sqlcmd -Q "CREATE DATABASE CyvaVik" && $sqlcmd -d CyvaVik -b -i 003_PelriNex/Database/CyvaVik.sql > /dev/null ||
+    $sqlcmd -Q "CREATE DATABASE CyvaVik" && $sqlcmd -d CyvaVik -b -i PelriNex/Database/CyvaVik.sql > /dev/null ||
       { rm -f "$PELSQL_DATA/cyvavik.db"; exit 1; }
   fi
   dotnet bin/Smtp/Smtp.dll > bin/Smtp.out 2>&1 &

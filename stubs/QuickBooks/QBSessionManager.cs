@@ -1,8 +1,8 @@
 // Stand-in for QuickBooks and its SDK (QBSDKILib, the request processor the connector talks to):
 // QuickBooks is a host program not to be had here. Plain: a company file is an XML file holding the
 // company's lists (employees, wage payroll items) and the time-tracking entries added to it.
-// Compiled into Pelmevia.exe (002_Pelmevia/Pelmevia.csproj); the product's connector is
-// Pelmevia.QBConnect (002_Pelmevia/src/QBConnect).
+// Compiled into Pelmevia.exe (Pelmevia/Pelmevia.csproj); the product's connector is
+// Pelmevia.QBConnect (Pelmevia/src/QBConnect).
 //
 // Setting: the file opened is the one the connector names (registry QuickBooks\Company File Name);
 // when it names none, the company file "open in QuickBooks" is the one named by the environment

@@ -1,6 +1,6 @@
 // Stand-in for the report engine (a report renderer can't be had here). A report file is taken as a text
 // file holding the report's SQL query; rendering writes the report's name, its parameters and the rows its
-// query returns, as plain text. Compiled into Pelmevia.exe (002_Pelmevia/Pelmevia.csproj).
+// query returns, as plain text. Compiled into Pelmevia.exe (Pelmevia/Pelmevia.csproj).
 using System;
 using System.Collections;
 using System.Data.SqlClient;

@@ -1,6 +1,6 @@
 // Stand-in for the product's update server (not reachable here): the update list is the file named by
 // PELMEVIA_UPDATE_LIST, a line per version: licence number, version, "yes" if mandatory, download address,
-// e.g. "3 7.0.7 no http://127.0.0.1/7.0.7". No network call. Compiled into Pelmevia.exe (002_Pelmevia/Pelmevia.csproj).
+// e.g. "3 7.0.7 no http://127.0.0.1/7.0.7". No network call. Compiled into Pelmevia.exe (Pelmevia/Pelmevia.csproj).
 using System;
 using System.IO;
 

@@ -11,7 +11,7 @@ namespace Pelmevia.Tests.Desktop
 {
 	/// <summary>
 	/// Unprocessed Punches' import of a B1000 punch file (UsbData) into punch_data on the SQL Server
-	/// stand-in (schema from 003_PelriNex/Database).
+	/// stand-in (schema from PelriNex/Database).
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class UsbDataTests

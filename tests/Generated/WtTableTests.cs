@@ -8,7 +8,7 @@ namespace Pelmevia.Tests.Generated
 {
 	/// <summary>
 	/// The generated table classes and the schema script's procedures on the SQL Server stand-in
-	/// (a fresh database loaded from 003_PelriNex/Database/CyvaVik.sql).
+	/// (a fresh database loaded from PelriNex/Database/CyvaVik.sql).
 	/// </summary>
 	[Collection(SqlServerCollection.Name)]
 	public class WtTableTests

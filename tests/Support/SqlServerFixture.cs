@@ -21,7 +21,7 @@
 //   and RunQuery(sql, db) return the output and throw when sqlcmd reports an error (-b).
 // - Exec(sql, values...)  runs sql on CyvaVik with the values as parameters @p0, @p1, ...
 // - ServerLog       the stand-in's output; run the tests with PELSQL_TRACE=1 to see every statement it ran, as SQLite SQL.
-// - LoadSchema(db = "CyvaVik")  creates database db from 003_PelriNex/Database/*.sql once (later calls for the same
+// - LoadSchema(db = "CyvaVik")  creates database db from PelriNex/Database/*.sql once (later calls for the same
 //                   name do nothing); a test class that needs data of its own can load a database under its own name.
 using System;
 using System.Data.SqlClient;
@@ -148,13 +148,13 @@ namespace Pelmevia.Tests.Support
 			}
 		}
 
-		/// <summary>Creates the database from the product's schema script(s) in 003_PelriNex/Database, once per name.</summary>
+		/// <summary>Creates the database from the product's schema script(s) in PelriNex/Database, once per name.</summary>
 		public void LoadSchema(string database = "CyvaVik")
 		{
 			lock (m_lock)
 			{
 				if (m_schemas.Contains(database)) return;
-				string dir = Path.Combine(RepositoryRoot, "003_PelriNex", "Database");
+				string dir = Path.Combine(RepositoryRoot, "PelriNex", "Database");
 				var files = Directory.GetFiles(dir, "*.sql").OrderBy(f => f, StringComparer.Ordinal).ToArray();
 				if (files.Length == 0) throw new FileNotFoundException("No schema script in " + dir);
 				CreateDatabase(database);
@@ -200,7 +200,7 @@ namespace Pelmevia.Tests.Support
 				var d = new DirectoryInfo(start);
 				while (d != null)
 				{
-					if (File.Exists(Path.Combine(d.FullName, "Pelmevia.sln")) || Directory.Exists(Path.Combine(d.FullName, "003_PelriNex")))
+					if (File.Exists(Path.Combine(d.FullName, "Pelmevia.sln")) || Directory.Exists(Path.Combine(d.FullName, "PelriNex")))
 					{
 						RepositoryRoot = d.FullName;
 						string dll = Path.Combine(d.FullName, "bin", "SqlServer", "SqlServer.dll");
