@@ -63,11 +63,6 @@ namespace PelriNex
             get { return m_ReturnObject; }
         }
 
-        void _internalDoWork(object objectState)
-        {
-            _internalDoWork(objectState, _eventWaitHandle, new bool[1]);
-        }
-
         void _internalDoWork(object objectState, AutoResetEvent doneEvent, bool[] failed)
         {
             try
