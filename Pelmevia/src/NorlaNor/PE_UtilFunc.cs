@@ -2878,16 +2878,6 @@ namespace Pelmevia.NorlaNor
                     //two cases 
                     // 1: some punches on that day, punches reg hrs = scheduled reg
                     // 2: punches are out, so the regular hrs = scheduled hrs - absences
-                    WtSqlSelect selPunch = new WtSqlSelect();
-                    selPunch.AddFromTable("attendance_punches");
-                    selPunch.AddSelectColumn("Count(*)");
-                    selPunch.AddWhereCriteria("tc_emp", WtSqlOp.Ops.Equal, emp.EmpKey);
-                    selPunch.AddWhereCriteria("tc_date", WtSqlOp.Ops.GreaterThanEqualTo, dtFrom.Date);
-                    selPunch.AddWhereCriteria("tc_date", WtSqlOp.Ops.LessThanEqualTo, dtTo.Date);
-
-                    WtSqlResults resPunch = selPunch.ExecuteSql();
-                    int nPunchCount = resPunch.GetValueAsInt(0, 0);
-                    //--
 
                     //loop through days
                     for (int i = 0; i < res.GetRowCount(); i++)
