@@ -162,7 +162,6 @@ namespace NorlaNor.Attachments
 					// make sure the required fields are set
 					picRules.FileDataType = 2;
 					picRules.FileName = strOnlyFileName;
-					PictureTabPage.strCurrentFileName = strOnlyFileName;
 					picRules.IsDefault = false;
 					picRules.RecordStatus = 1;
 					picRules.CompanyId = 1;
@@ -259,7 +258,6 @@ namespace NorlaNor.Attachments
 									if (wAttachment[cnt].RecordStatus!=(int)RecordStatus.Deleted)
 									{
 										wAttachment[cnt].IsDefault = true;
-										PictureTabPage.strCurrentFileName = wAttachment[cnt].FileName;
 										this.setDBdefault(wAttachment[cnt].FileName);
 										break;
 									}
@@ -337,7 +335,6 @@ namespace NorlaNor.Attachments
 					if (wAttachment[i].FileName==selectedImageFileName)
 					{
 						WtAttachmentRules cur_attachment_rules = wAttachment[i];
-						PictureTabPage.strCurrentFileName = selectedImageFileName;
 
                         cur_attachment_rules.IsDefault = true;
 					}

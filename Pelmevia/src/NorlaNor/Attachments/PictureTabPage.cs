@@ -43,10 +43,6 @@ namespace NorlaNor.Attachments
         {
             InitializeComponent();
 
-            // The static field is shared by every instance; Remove and View use this tab's own
-            // m_strCurrentFileName, which a new tab leaves alone.
-            strCurrentFileName = String.Empty;
-
             loadPelmeviaText();
             // The picture box is added to Controls before the buttons, which puts it above them,
             // and its bounds cover the button row. Without this the buttons would be hidden.
@@ -130,12 +126,6 @@ namespace NorlaNor.Attachments
         protected WtAttachmentRulesCollection[] m_arAttachmentCollections;
 
         //--------------------------------------------------------------------------
-        /// <summary>
-        /// Last selected picture filename, shared by every picture tab; Remove and View
-        /// use m_strCurrentFileName instead
-        /// </summary>
-        public static string strCurrentFileName = String.Empty;
-
         /// <summary>
         /// Selected filename for the picture shown on this tab only
         /// </summary>
@@ -321,7 +311,6 @@ namespace NorlaNor.Attachments
                 setPicIfNull();
                 // Recorded before the data is loaded, so Remove and View target this attachment
                 // even if it is never drawn.
-                strCurrentFileName = e.m_rulAttachment.FileName;
                 m_strCurrentFileName = e.m_rulAttachment.FileName;
                 WtAttachmentRules rulTmp = null;
 
