@@ -753,7 +753,9 @@ namespace PelriNex
             {
                 Directory.CreateDirectory(directory);
                 DirectorySecurity security = new DirectorySecurity();
-                FileSystemAccessRule rule = new FileSystemAccessRule("Everyone",
+                // Full control goes to the service's own account alone, which also runs the report
+                // creator; the folder holds the database login and the exported reports.
+                FileSystemAccessRule rule = new FileSystemAccessRule(System.Security.Principal.WindowsIdentity.GetCurrent().Name,
                     FileSystemRights.FullControl,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.InheritOnly,
