@@ -640,12 +640,12 @@ namespace Pelmevia.NorlaNor
 						end = iCounter;
 					}
 
-					for(int iCounter2 = start; iCounter2 < end; iCounter2++)
+					for(int iCounter2 = start; iCounter2 <= end; iCounter2++)
 					{
 						CyvaVik.Members.GetPayPeriod(iCounter2, ref tempStart, ref tempEnd);
 						CyvaVik.EmployeeHours[] emphours = CyvaVik.Members.m_RemoteObject.GetEmployeePayPeriodTotals(iEmp, tempStart, tempEnd);
-						if (emphours != null)
-							break;
+						if (emphours == null)
+							continue;
 
 						CyvaVik.Members.m_RemoteObject.SetWeeklyTotals(iEmp, tempStart, tempEnd);
 					}
