@@ -266,9 +266,9 @@ namespace Pelmevia.NorlaNor
 				// A stored second day of 0 or less leaves cbStart2 at its current selection.
 				if (m_dbGlobals.SysPpDayTwo - 1 >= 0)
 				{
-					// Combo indices are the stored day minus one. Any stored day of 28 or more
+					// Combo indices are the stored day minus one. Any stored day of 29 or more
 					// maps to index 28, the end-of-month entry.
-					if (m_dbGlobals.SysPpDayTwo >= 28)
+					if (m_dbGlobals.SysPpDayTwo >= 29)
 					{
 						cbStart2.SelectedIndex = 28;
 					}
@@ -517,6 +517,7 @@ namespace Pelmevia.NorlaNor
 					// holds the saved state.
 					m_dbGlobals.Retrieve(cn, tx);
 					tx.Commit();
+					tx = null;
 
 					CyvaVik.Members.PopulateGlobals();
 					CyvaVik.Members.m_RemoteObject.UpdateServerGlobals();
@@ -527,10 +528,10 @@ namespace Pelmevia.NorlaNor
 					
 					// The group schedule is rotated only when the week's first day changed since
 					// the tab was loaded or last saved. The rotation covers the previous periods
-					// from numApplyPrevious plus the current one.
+					// from numApplyPrevious, when applying to them is ticked, plus the current one.
 					if (m_nOldFirstDay != m_dbGlobals.Sys1stDay)
 					{
-						Pelmevia.NorlaNor.Rules.GroupRules.RotateGroupSchedule(m_dbGlobals.Sys1stDay, m_nOldFirstDay, (int) numApplyPrevious.Value + 1);
+						Pelmevia.NorlaNor.Rules.GroupRules.RotateGroupSchedule(m_dbGlobals.Sys1stDay, m_nOldFirstDay, (cbApplyPrevious.Checked ? (int) numApplyPrevious.Value : 0) + 1);
 					}
 				}
 				// Update the old days
@@ -569,13 +570,15 @@ namespace Pelmevia.NorlaNor
 						}
 						break;
 					case 1010:
-						tx.Rollback();
+						if (tx != null)
+							tx.Rollback();
 						MessageBox.Show(WtLanguageStrings.PAYROLLEXPORT_EMPLOYEE_ERROR_MSG_HANDLE_SQLTIMEOUT, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						WaspLogger.Log(WtLogLevel.error, "An error occured while trying to save the group: " + wtDbE.Message);
 						res = false;
 						break;
 					default:
-						tx.Rollback();
+						if (tx != null)
+							tx.Rollback();
 						WaspLogger.Log(WtLogLevel.error, "errno=" + wtDbE.GetErrorNumber() + "; Error Description=" + wtDbE.Message);
 						break;
 				}
@@ -617,7 +620,7 @@ namespace Pelmevia.NorlaNor
 			WtGroups[] aGroups = dbGroup.RetrieveArray();
 
 			// Invalidate approvals from the new pay period
-			ResetApprovals((int)this.numApplyPrevious.Value);			
+			ResetApprovals(this.cbApplyPrevious.Checked ? (int)this.numApplyPrevious.Value : 0);			
 
 
 			// UPDATE ALL GROUPS ======================
