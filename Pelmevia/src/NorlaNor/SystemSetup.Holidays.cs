@@ -241,6 +241,7 @@ namespace Pelmevia.NorlaNor
 					// The commit also runs after a duplicate is rejected, but in that case nothing
 					// has been written in the transaction.
 					tx.Commit();
+					tx = null;
 
 					if (bRet == true)
 					{
@@ -520,6 +521,7 @@ namespace Pelmevia.NorlaNor
 				{
 					holidayRow.Delete(conn, tx);
 					tx.Commit();
+					tx = null;
 				}
 				PopulateHolidays();
             }
