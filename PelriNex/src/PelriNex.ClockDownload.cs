@@ -259,14 +259,16 @@ namespace PelriNex
 
         #region private static bool PersistPunchRecords(ClockPunchRecord[] aCpr)
         /// <summary>
-        /// Saves raw clock punches into the punch data table, each record on its own with no shared
-        /// transaction. One failing record is logged and sets the result to false, but the others
-        /// are still inserted, so a false return does not mean nothing was written.
+        /// Saves raw clock punches into the punch data table in one transaction. One failing
+        /// record is logged and sets the result to false, and then none of the records is kept,
+        /// so a false return means nothing was written and the records can be saved again.
         /// </summary>
         private static bool PersistPunchRecords(ClockPunchRecord[] aCpr)
         {
             bool retVal = true;
             IDictionary<string, TimeZoneInfo.TimeZoneInformation> aTimeZones = TimeZoneInfo.GetStaticTimeZones();
+            SqlConnection cn = WtDbConnectionMgr.GetSqlConnection();
+            SqlTransaction t = cn.BeginTransaction();
 
             // An empty array returns false, which DownloadClock treats as a failed download.
             if (aCpr.Length == 0)
@@ -290,12 +292,12 @@ namespace PelriNex
                     wtpd.Status = "1";
                     wtpd.TimeZone = cpr.TimeZone;
                     // The dictionary lookup throws when the record's zone key is not loaded; that
-                    // record is then logged and skipped, and the result becomes false.
+                    // record is then logged, and the result becomes false.
                     wtpd.UtcTime = TimeZoneInfo.ConvertTimeZoneToUtc(cpr.PunchDateAsDate, aTimeZones[wtpd.TimeZone]);
 
                     // Do not persist bad dates
                     if (wtpd.PunchTimestamp.Date > CyvaVik.Members.MinSqlDateTime.Date)
-                        wtpd.Insert();
+                        wtpd.Insert(cn, t);
                 }
                 catch (Exception e)
                 {
@@ -310,6 +312,11 @@ namespace PelriNex
                     retVal = false;
                 }
             }
+            if (retVal)
+                t.Commit();
+            else
+                t.Rollback();
+            WtDbConnectionMgr.CloseConnection(cn);
             return retVal;
         }
         #endregion
