@@ -559,10 +559,15 @@ namespace PelriNex
 				int t1h = Convert.ToInt32(t1.Substring(5, 2));
 				int t1m = Convert.ToInt32(t1.Substring(8, 2));
 				double offset1 = t1h + (t1m/60.0);
+				// The display text starts "(UTC-05:00)": a minus sign before the hours is west of UTC.
+				if (t1[4] == '-')
+					offset1 = -offset1;
 
 				t1h = Convert.ToInt32(t2.Substring(5, 2));
 				t1m = Convert.ToInt32(t2.Substring(8, 2));
 				double offset2 = t1h + (t1m/60.0);
+				if (t2[4] == '-')
+					offset2 = -offset2;
 
 				return offset1 - offset2;
 			}
@@ -613,11 +618,18 @@ namespace PelriNex
 						nEmpKey = employee.EmpKey;
 
 					// The recalculated range is the full week of the old punch, the first day plus
-					// 6 days. A move into another week does not recalculate the new week here.
+					// 6 days, and the new punch's week too when the move leaves that week.
 					DateTime dtFrom = CyvaVik.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date);
 
 					UpdateTimecards(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date, nEmpKey);
 					SetWeeklyTotals(nEmpKey, dtFrom.Date, dtFrom.AddDays(6).Date);
+
+					DateTime dtNewFrom = CyvaVik.Members.GetFirstDayOfThisWeek(cprNew.PunchDateAsDate.Date);
+					if (dtNewFrom.Date != dtFrom.Date)
+					{
+						UpdateTimecards(nEmpKey, dtNewFrom.Date, dtNewFrom.AddDays(6).Date, nEmpKey);
+						SetWeeklyTotals(nEmpKey, dtNewFrom.Date, dtNewFrom.AddDays(6).Date);
+					}
 
                     WaspTimeRules wtr = new WaspTimeRules();
                     // The approval-reset notice is sent only when approvals for that day were
@@ -626,8 +638,9 @@ namespace PelriNex
                         SendNotificationApprovalReset(nEmpKeyAddedBy, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cprOld.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				Log(WtLogLevel.eError, e.ToString());
 			}
 		}
 
@@ -669,8 +682,9 @@ namespace PelriNex
                         SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				Log(WtLogLevel.eError, e.ToString());
 			}
 		}
 
@@ -728,8 +742,9 @@ namespace PelriNex
                         SendNotificationApprovalReset(nEmpKeyAuthor, nEmpKey, CyvaVik.Members.GetFirstDayOfThisWeek(cpr.PunchDateAsDate.Date), DateTime.Now);
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				Log(WtLogLevel.eError, e.ToString());
 			}
 		}
 
@@ -855,8 +870,8 @@ namespace PelriNex
 				{
 					DateTime dtNow = DateTime.Now;
 					cpr.PunchDate = dtNow.Year + "/" + dtNow.Month + "/" + dtNow.Day;
-					// Unlike DoNewPunch, PunchDateTimeTicks is not refreshed here.
 					cpr.PunchTime = dtNow.Hour + ":" + dtNow.Minute + ":00";
+					cpr.PunchDateTimeTicks = cpr.PunchDateAsDate.Ticks;
 					cpr.TimeZone = GetServerTimeZone();
 				}
 
@@ -881,8 +896,9 @@ namespace PelriNex
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				Log(WtLogLevel.eError, e.ToString());
 			}
 		}
 
