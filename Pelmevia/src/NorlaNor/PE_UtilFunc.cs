@@ -2937,6 +2937,8 @@ namespace Pelmevia.NorlaNor
 
                             string absCd = resAbs.GetValueAsString(WtAbsences.CD_ABSENCE_CODE, j);
                             int nAbsCode = (absCd != "") ? Convert.ToInt32(absCd) : 0;
+                            pc_abs = "";
+                            absPayCode = 0;
 
                             WtAbsentCodes absent_codes = new WtAbsentCodes();
                             absent_codes.AddKeyField(WtAbsentCodes.CD_ABS_CODE);
@@ -2973,9 +2975,8 @@ namespace Pelmevia.NorlaNor
                                 }
                             }
 
-                            // absPayCode and pc_abs keep the previous row's values when this row's
-                            // codes are not found, so such a row is exported under the last code
-                            // resolved.
+                            // absPayCode and pc_abs stay empty when this row's codes are not found,
+                            // so such a row is logged and exported with no payroll list ID.
                             pc_abs_qb = PE_QB_PayrollCodeEntityRefListID(absPayCode);
 
                             if (pc_abs_qb == "" && nAbs > 0)
