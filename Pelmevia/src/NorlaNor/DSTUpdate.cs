@@ -730,6 +730,10 @@ namespace Pelmevia.NorlaNor
             catch (Exception ex)
             {
                 WaspLogger.Log(WtLogLevel.err, "Exception in btnSave_Click " + ex.Message);
+                MessageBox.Show("Exception applying DST: " + ex.Message,
+                    this.Text,
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
             }
             finally
             {
