@@ -176,6 +176,10 @@ namespace Pelmevia.Tests.QuickBooks
 			// Dan: 6 h regular on the first day; and a day of the period before, which is not exported.
 			AddTimecard(nDan, dtFrom, 360, 0);
 			AddTimecard(nDan, dtFrom.AddDays(-1), 240, 0);
+			// Dan is also away 2 h on the first day under an absence code of the overtime item, then 1 h
+			// under one whose payroll code has since been deleted: that hour goes with no payroll item.
+			AddAbsence(nDan, dtFrom, 120, nOvertime);
+			AddAbsence(nDan, dtFrom, 60, AddPayrollCode("Gone", "", (int)RecordStatus.Deleted));
 
 			WtQbManager.CompanyFileName = sFile;
 			try
@@ -201,6 +205,8 @@ namespace Pelmevia.Tests.QuickBooks
 				"E1 " + sTo + " P1 450",
 				"E1 " + sTo + " P2 75",
 				"E2 " + sFrom + " P1 360",
+				"E2 " + sFrom + " P2 120",
+				"E2 " + sFrom + " -- 60",
 			}.OrderBy(s => s).ToArray();
 			Assert.Equal(expected, entries);
 			// The employees and payroll items are still there: entries are appended.
@@ -283,13 +289,13 @@ namespace Pelmevia.Tests.QuickBooks
 
 		/// <summary>
 		/// The company file's time entries as "employee date payroll-item minutes" (list ids cut to
-		/// their first two letters), sorted.
+		/// their first two letters, "--" for none), sorted.
 		/// </summary>
 		static string[] TimeEntries(XmlDocument doc)
 		{
 			return doc.DocumentElement.GetElementsByTagName("TimeTracking").Cast<XmlElement>()
 				.Select(e => e.GetAttribute("EntityRefListID").Substring(0, 2) + " " + e.GetAttribute("TxnDate") + " " +
-					e.GetAttribute("PayrollItemWageRefListID").Substring(0, 2) + " " + XmlConvert.ToTimeSpan(e.GetAttribute("Duration")).TotalMinutes)
+					(e.GetAttribute("PayrollItemWageRefListID") + "--").Substring(0, 2) + " " + XmlConvert.ToTimeSpan(e.GetAttribute("Duration")).TotalMinutes)
 				.OrderBy(s => s).ToArray();
 		}
 
@@ -358,7 +364,7 @@ namespace Pelmevia.Tests.QuickBooks
 			return found[0];
 		}
 
-		static int AddPayrollCode(string sCode, string sListId)
+		static int AddPayrollCode(string sCode, string sListId, int nStatus = 1)
 		{
 			WtPayrollCodes code = new WtPayrollCodes();
 			code.NullColumn(WtPayrollCodes.CD_PAYCD_ID);
@@ -366,7 +372,7 @@ namespace Pelmevia.Tests.QuickBooks
 			code.PaycdPayrollCd = sCode;
 			code.PaycdType = 0;
 			code.QbEntityrefListid = sListId;
-			code.RecordStatus = 1;
+			code.RecordStatus = nStatus;
 			return Convert.ToInt32(code.Insert().GetValueAsDecimal("Identity", 0));
 		}
 
@@ -415,6 +421,30 @@ namespace Pelmevia.Tests.QuickBooks
 			tc.TcOvt2Hrs = 0;
 			tc.TcOthHrs = 0;
 			tc.Insert();
+		}
+
+		/// <summary>
+		/// An unpaid absence of nMinutes on day, under a new absence code of the payroll code nPayrollCode.
+		/// </summary>
+		static void AddAbsence(int nEmp, DateTime day, int nMinutes, int nPayrollCode)
+		{
+			WtAbsentCodes code = new WtAbsentCodes();
+			code.NullColumn(WtAbsentCodes.CD_ABS_CODE);
+			code.AbsReason = "QB " + Unique();
+			code.AbsPaid = 0;
+			code.AbsOvertime = 0;
+			code.AbsPayCode = nPayrollCode;
+			code.DefaultTime = 0;
+			code.RecordStatus = 1;
+
+			WtAbsences absence = new WtAbsences();
+			absence.NullColumn(WtAbsences.CD_ABSENCE_ID);
+			absence.EmpKey = nEmp;
+			absence.AbsenceDate = day.Date;
+			absence.AbsenceTime = nMinutes;
+			absence.AbsenceCode = Convert.ToInt32(code.Insert().GetValueAsDecimal("Identity", 0));
+			absence.RecordStatus = 1;
+			absence.Insert();
 		}
 
 		static void ChooseQuickBooks(ImportExportWizard wizard)
